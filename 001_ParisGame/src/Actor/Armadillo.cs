@@ -1,0 +1,36 @@
+using System.ComponentModel.DataAnnotations;
+using Paris.Engine;
+using Paris.Engine.Physic;
+using Paris.Engine.Audio;
+using Paris.Engine.Helper;
+using Paris.Engine.Context;
+using Paris.Engine.Entity;
+using Paris.Engine.Scene;
+using Paris.Engine.Graphics.Animations.Event;
+using Paris.Game.Camera;
+using Paris.Game.Combat;
+using Paris.Game.Damage;
+using Paris.Game.Gameplay;
+using Paris.Game.Graphics;
+using Paris.Game.Scene;
+using Paris.Game.System;
+using Paris.Game.System.Ai;
+using Paris.Game.System.Attacks.Status;
+using Paris.Game.System.Components;
+using Paris.Game.System.Constraints;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace Paris.Game.Actor;
+
+public class Armadillo : Enemy
+{
+    /// <summary>
+    /// Public field holding the rolled-up state; the constructor sets nothing, so it starts false.
+    /// </summary>
+    public bool _isRolledUp;
+
+    public Armadillo()
+    {
+    }
+}

@@ -1,0 +1,101 @@
+namespace Paris.Game
+{
+    /// <summary>
+    /// Values run 53 to 134 with no gaps, and Count is 135, one past the last message, not the
+    /// number of entries.
+    /// </summary>
+    public enum GameNetworkMessageType
+    {
+        /// <summary>
+        /// Numbering continues from 53, the same value as GameMessageType.Custom, so the two enums
+        /// overlap at that number.
+        /// </summary>
+        CharacterKill = 53,
+        CharacterAttacked = 54,
+        IncrementXP = 55,
+        IncreasePlayerCombo = 56,
+        DoPickup = 57,
+        ActorSpawned = 58,
+        OwnedActorSpawned = 59,
+        ProjectileSpawned = 60,
+        ProjectileSpawnedEx = 61,
+        ProjectileDeflected = 62,
+        ProjectileTargetChanged = 63,
+        ProjectileReturn = 64,
+        ProjectileDead = 65,
+        PartsCountChanged = 66,
+        WaveStarted = 67,
+        IntroWaveStarted = 68,
+        CameraBlockStart = 69,
+        CameraBlockEnd = 70,
+        CameraBlockTriggerActivating = 71,
+        CameraBlockTriggerDone = 72,
+        CameraBlockTriggerRemoteAddToWave = 73,
+        EnemyTargetChanged = 74,
+        EnemyCombatRingSlotChanged = 75,
+        EnemyKO = 76,
+        PlayerHeroSwap = 77,
+        EnemyStopsGrabReaction = 78,
+        BossMaxHP = 79,
+        BossHUD = 80,
+        GrudgeReactionAvailable = 81,
+        LevelCompleted = 82,
+        PlayerEndBoss = 83,
+        CharacterThrown = 84,
+        TeamSpecialJoin = 85,
+        TeamSpecialRefreshParticipants = 86,
+        TeamSpecialWithdraw = 87,
+        TeamSpecialInitiate = 88,
+        TeamSpecialExecute = 89,
+        IncrementScore = 90,
+        SwordProjectileHitVictim = 91,
+        TaskmasterShieldCatch = 92,
+        TaskmasterShieldDeflect = 93,
+        TaskmasterShieldPickup = 94,
+        TaskMasterShieldRedirect = 95,
+        PlayerAuthoritativeProjectileSpawned = 96,
+        PlayerAuthoritativeProjectileSpawnedEx = 97,
+        PlayerDiveKickBounce = 98,
+        PlayerExtraJump = 99,
+        ThanosTurretDiagonal = 100,
+        ThanosTurretHurt = 101,
+        VampireHeal = 102,
+        BlockPreventiveStarted = 103,
+        BlockCounterAvailable = 104,
+        GalactusIdle = 105,
+        GalactusThrowDebris = 106,
+        GalactusShootLaser = 107,
+        GalactusCosmicAbsorption = 108,
+        ProjectileHit = 109,
+        PassiveAbilityBegin = 110,
+        PassiveAbilityEnd = 111,
+        PassiveAbilityUseInstantly = 112,
+        TossedInPit = 113,
+        SpikerDamagingSkin = 114,
+        ExterminaMeleeHit = 115,
+        MagnetActivated = 116,
+        TrapActivated = 117,
+        TrapDisabled = 118,
+        TrapTriggered = 119,
+        DroneAlerted = 120,
+        DroneSummon = 121,
+        BugPodStartHatch = 122,
+        BugPodHatch = 123,
+        HelaThrowHelBlade = 124,
+        ActorSpawnedFalling = 125,
+        UpdateArcadeLives = 126,
+        PlayerHeroAssist = 127,
+        SpawnedCosmicAbsorption = 128,
+        VulnerabilityUpdated = 129,
+        RusherAttackFinish = 130,
+        ProjectileBounced = 131,
+        ComplexSpawnFinished = 132,
+        WebPullBreak = 133,
+        WebPullStart = 134,
+        /// <summary>
+        /// Bounds loops and tables indexed by message value; new messages go before Count and raise
+        /// it.
+        /// </summary>
+        Count = 135
+    }
+}
