@@ -1,0 +1,16 @@
+// Stand-in for the game engine: names a localised string.
+namespace Paris.Engine.Localisation
+{
+    public class LocID : CollectionIDStringIndexed
+    {
+        public LocID()
+        {
+        }
+
+        public LocID(string id) : base(id)
+        {
+        }
+
+        public override int Index { get { return LocManager.Singleton.GetStringIndex(ID); } }
+    }
+}

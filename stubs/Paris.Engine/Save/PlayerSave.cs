@@ -1,0 +1,7 @@
+// Stand-in for the game engine: the base of a player's save; the game derives its own.
+namespace Paris.Engine.Save
+{
+    public class PlayerSave
+    {
+    }
+}
