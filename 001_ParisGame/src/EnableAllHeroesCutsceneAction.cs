@@ -1,6 +1,7 @@
 using Paris.Engine.Cutscenes;
 using Paris.Engine.Player;
 using Paris.Engine.Scene;
+using Paris.Game.Data;
 using System.ComponentModel;
 using System.Linq;
 

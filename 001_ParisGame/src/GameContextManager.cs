@@ -11,7 +11,6 @@ using Paris.Engine.Messaging;
 using Paris.Engine.Player;
 using Paris.Game.Menu;
 using Paris.Game.System.Audio;
-using Paris.Game.System.Save;
 
 namespace Paris.Game
 {

@@ -26,6 +26,8 @@ namespace Paris.Game
         QueenHpDepleted = 50,
         QueenPatternAttackReady = 51,
         QueenPhaseThreshold = 52,
+        /// <summary>The engine's hit result message, under the name the traps give it.</summary>
+        AttackResult = Paris.Engine.Messaging.MessageType.HitResult,
         Custom = 53
     }
 }

@@ -63,7 +63,7 @@ namespace Paris.Game {
             int result = 0;
             // Counts rewards from ranks below the current rank; rank 3 checks HeroRanks[0..2],
             // capped at the list length.
-            for (int i=0;i< System.Math.Min(curRank, settings.HeroRanks.Count); i++)
+            for (int i=0;i< global::System.Math.Min(curRank, settings.HeroRanks.Count); i++)
             {
                 if (settings.HeroRanks[i].Reward == rewardType)
                 {

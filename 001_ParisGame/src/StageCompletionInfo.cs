@@ -13,7 +13,7 @@ namespace Paris.Game
 
         public float BestTime { get; set; }
         
-        public List<System.Guid> ChallengesCompleted = new List<System.Guid>();
+        public List<global::System.Guid> ChallengesCompleted = new List<global::System.Guid>();
 
         public int CompletionCount { get; set; }
 
@@ -28,7 +28,7 @@ namespace Paris.Game
             writer.Write(BestTime);
 
             writer.Write(ChallengesCompleted.Count);
-            foreach (System.Guid guid in ChallengesCompleted)
+            foreach (global::System.Guid guid in ChallengesCompleted)
             {
                 NetworkHelper.Write(writer, guid);
             }
@@ -49,7 +49,7 @@ namespace Paris.Game
 
                 for (int i = 0; i < challengesCompletedCount; ++i)
                 {
-                    System.Guid guid = NetworkHelper.ReadGuid(reader);
+                    global::System.Guid guid = NetworkHelper.ReadGuid(reader);
                     ChallengesCompleted.Add(guid);
                 }
             }

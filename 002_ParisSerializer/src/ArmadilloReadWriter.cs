@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine.Data;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Spatial;
 using Paris.Game.Actor;
 using Paris.Engine.BinaryContent;
 using System.Collections.Generic;

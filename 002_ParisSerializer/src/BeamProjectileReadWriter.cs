@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using Paris.Engine.BinaryContent;
 using Paris.Engine;
 using Paris.Engine.Graphics;
-using Paris.Engine.Graphics.Renderers;
-using Paris.Engine.Graphics.Cameras;
 using System;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics.Animations;

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using Paris.Engine.BinaryContent;
-using Paris.Engine.Collections;
 using Paris.Engine.Localisation;
 using Paris.Engine.Cutscenes;
 using Paris.Engine.Input;
-using Paris.Engine.Layers;
-using Paris.Engine.Scenes;
-using Paris.Engine.Sprites;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;

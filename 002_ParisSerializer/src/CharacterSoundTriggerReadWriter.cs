@@ -3,9 +3,7 @@ namespace ParisSerializer
     using Paris.Engine;
     using Paris.Engine.Audio;
     using Paris.Engine.GameObject;
-    using Paris.Game.Characters;
     using Paris.Game.Data;
-    using Paris.Game.Data.Settings;
     using Paris.Game.Triggers;
     using System.Collections.Generic;
     using System.IO;

@@ -4,27 +4,15 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Paris;
-using Paris.Engine.Console;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Particles;
-using Paris.Engine.Graphics.Renderer;
+using static Paris.Engine.Graphics.Renderer;
 using Paris.Engine.Menu;
 using Paris.Engine.Menu.Control;
-using Paris.Engine.PauseMenu;
-using Paris.Engine.Script;
-using Paris.Engine.Script.Variables;
-using Paris.Engine.Sprites.Specialized;
-using Paris.Engine.UI;
-using Paris.Engine.Utilites;
-using ParisEngine;
-using ParisEngine.Engine.Graphics.Particles;
-using ParisEngine.Engine.Scenes;
+using Paris.Engine;
 using Paris.Engine.BinaryContent;
 using System.Collections.Generic;
-using Paris.Engine.Graphics.Animations.Shaders;
-using Paris.Engine.Graphics.Renderer;
+using static Paris.Engine.Graphics.Renderer;
 using Microsoft.Xna.Framework;
-using Paris.Engine.Time;
 
 
 namespace ParisSerializer

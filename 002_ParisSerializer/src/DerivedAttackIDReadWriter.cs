@@ -3,8 +3,6 @@ using Paris.Game.System.Attacks;
 using Paris.Engine.BinaryContent;
 using System.IO;
 using System;
-using Paris.Game.Observation;
-using ParisCore.Game.Collections;
 using Paris.Engine.Data;
 using Paris.Engine.Localisation;
 using System.Collections.Generic;

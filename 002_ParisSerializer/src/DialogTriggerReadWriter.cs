@@ -6,7 +6,6 @@ namespace ParisSerializer
 	using Paris.Engine.GameObject;
 	using Paris.Engine.Scene;
 	using Paris.Game.Data;
-	using Paris.Game.Game;
 	using Paris.Game.Triggers;
     using System;
     using System.Collections.Generic;

@@ -11,7 +11,6 @@ using Paris.Game.System.Attacks;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Stats;
 using Paris.Engine.Types;
-using Paris.Game.Visuals;
 using Paris.Engine.Scene;
 using Paris.Engine.Audio;
 

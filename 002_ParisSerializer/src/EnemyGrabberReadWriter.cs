@@ -10,7 +10,6 @@ using Paris.Game.Data;
 using Paris.Game.System.Attacks;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Stats;
-using Paris.Game.Visuals;
 using Paris.Engine.Audio;
 
 namespace ParisSerializer

@@ -10,8 +10,6 @@ using Paris.Game.Actor;
 using Paris.Game.Data;
 using Paris.Engine.Types;
 using Paris.Engine;
-using Paris.Engine.CollisionModule;
-using Paris.Engine.ColorGrading;
 using Paris.Engine.Graphics;
 using Paris.Game.System.Attacks;
 using Paris.Game.Attacks;

@@ -1,13 +1,9 @@
 using Paris;
 using Paris.Game.Actor;
-using Paris.Game.Actor.Controller;
 using Paris.Engine;
 using Paris.Engine.BinaryContent;
 using Paris.Engine.Scene;
-using Paris.Engine.Graphics.Animations.Sprite;
 using Paris.Game.Data;
-using Paris.Game.Gameplay;
-using Paris.Game.Loader;
 using System.Collections.Generic;
 using System.IO;
 

@@ -4,11 +4,8 @@ using Microsoft.Xna.Framework;
 using Paris.Engine.BinaryContent;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Types;
-using Paris.Engine.Util;
 using System.IO;
 using Paris.Engine;
-using Paris.Engine.IO;
-using Paris.Engine.Graphics.Vfx;
 using Paris.Engine.Data;
 
 namespace ParisSerializer

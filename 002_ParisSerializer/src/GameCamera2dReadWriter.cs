@@ -1,6 +1,5 @@
 using Paris.Engine;
 using Paris.Engine.BinaryContent;
-using Paris.Engine.Rendering;
 using Paris.Engine.Scene;
 using System;
 using System.Collections.Generic;

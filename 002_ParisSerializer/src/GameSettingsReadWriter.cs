@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Paris.Engine.BinaryContent;
 using Paris.Engine.Data;
 using Paris.Game.Data;
-using Paris.Engine.Base;
 using Paris.Game.System.Attacks;
 using Paris.Game.Menu;
 using Paris.Engine.Types;

@@ -1,7 +1,5 @@
 namespace ParisSerializer
 {
-    using Paris.Game.Characters;
-    using Paris.Game.Data.Settings;
     using Paris.Game.Triggers;
     using System.Collections.Generic;
     using System.IO;

@@ -4,7 +4,7 @@ namespace ParisSerializer
     using Paris.Engine;
     using Paris.Engine.BinaryContent;
     using Paris.Engine.Graphics.Font;
-    using Paris.Engine.Graphics.Renderer;
+    using static Paris.Engine.Graphics.Renderer;
     using Paris.Engine.Localisation;
     using Paris.Engine.Menu;
     using Paris.Engine.Menu.Control;

@@ -8,7 +8,6 @@ using Paris.Engine.Scene;
 using Paris.Engine.Types;
 using Paris.Game.Actor;
 using Paris.Game.Attacks;
-using Paris.Game.Collision;
 using Paris.Game.Data;
 using Paris.Game.System.Attacks;
 

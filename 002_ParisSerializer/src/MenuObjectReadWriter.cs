@@ -1,7 +1,6 @@
 using Paris.Engine;
 using Paris.Engine.BinaryContent;
 using Paris.Engine.Menu;
-using Paris.Engine.Rendering;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -2,8 +2,6 @@ using Paris.Game.System.Challenges;
 using Paris.Engine.BinaryContent;
 using System.IO;
 using System;
-using Paris.Game.Observation;
-using ParisCore.Game.Collections;
 using Paris.Game.Data;
 using Paris.Engine.Data;
 using Paris.Engine.Localisation;

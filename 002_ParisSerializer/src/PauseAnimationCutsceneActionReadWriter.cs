@@ -5,7 +5,6 @@ namespace ParisSerializer
 
     using Paris.Engine.BinaryContent;
     using Paris.Engine.Cutscenes;
-    using Paris.Engine.Events;
 
 	/// <summary>
 	/// Serializer for PauseAnimationCutsceneAction. It adds no fields of its own, so its payload is

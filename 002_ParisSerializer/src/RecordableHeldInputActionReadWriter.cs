@@ -7,14 +7,6 @@ using Microsoft.Xna.Framework;
 using System.Collections.Generic;
 
 using Paris;
-using Paris.IO;
-using Paris.Display;
-using Paris.Data;
-using Paris.Tile;
-using Paris.Sprite;
-using Paris.Animations;
-using Paris.GameTree;
-using Paris.Input;
 
 namespace ParisSerializer
 {

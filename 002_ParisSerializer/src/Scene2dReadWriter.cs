@@ -5,7 +5,6 @@ using Paris.Engine.Data;
 using Paris.Engine.Graphics.Playfield;
 using Paris.Engine.Input;
 using Paris.Engine.Menu;
-using Paris.Engine.Rendering;
 using Paris.Engine.Scene;
 using System;
 using System.Collections.Generic;

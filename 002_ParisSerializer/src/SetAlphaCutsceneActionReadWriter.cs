@@ -5,7 +5,6 @@ namespace ParisSerializer
 
     using Paris.Engine.BinaryContent;
     using Paris.Engine.Cutscenes;
-    using Paris.Engine.Events;
 
 	/// <summary>
 	/// Serializer for SetAlphaCutsceneAction. After the base fields comes one 4-byte float for

@@ -5,7 +5,6 @@ namespace ParisSerializer
 
     using Paris.Engine.BinaryContent;
     using Paris.Engine.Cutscenes;
-    using Paris.Engine.Events;
 
 	/// <summary>
 	/// Serializer for SetFollowCastAction. Its only field is FollowCast, stored as a

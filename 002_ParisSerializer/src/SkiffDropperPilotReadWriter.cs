@@ -1,16 +1,11 @@
 using Paris;
 using Paris.Game.Actor;
-using Paris.Game.Actor.Controller;
 using Paris.Engine;
 using Paris.Engine.BinaryContent;
 using Paris.Engine.Scene;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Animations.GameObject;
 using Paris.Game.Attacks;
 using Paris.Game.Data;
-using Paris.Game.Gameplay.State;
-using Paris.Game.Gameplay.Trigger;
-using Paris.Engine.Physics;
 using System.Collections.Generic;
 using System.IO;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Paris.Engine.BinaryContent;
-using Paris.Engine.Collections;
 using Paris.Engine.Localisation;
 using Paris.Engine.Cutscenes;
 using Paris.Engine.Audio;

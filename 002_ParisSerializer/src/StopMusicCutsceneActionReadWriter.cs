@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Paris.Engine.BinaryContent;
-using Paris.Engine.Collections;
 using Paris.Engine.Localisation;
 using Paris.Engine.Cutscenes;
 using Paris.Engine.Audio;

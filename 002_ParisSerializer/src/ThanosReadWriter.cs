@@ -6,7 +6,6 @@ using Paris.Engine.BinaryContent;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Audio;
 using Paris.Engine.Scene;
-using Paris.Engine.Serialization;
 using Paris.Game.Attacks;
 using Microsoft.Xna.Framework;
 

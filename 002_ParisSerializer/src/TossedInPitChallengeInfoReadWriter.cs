@@ -1,8 +1,6 @@
 using Paris.Game.System.Challenges;
 using Paris.Engine.BinaryContent;
 using System.IO;
-using Paris.Game.Observation;
-using ParisCore.Game.Collections;
 using Paris.Engine.Data;
 using Paris.Engine.Localisation;
 using System.Collections.Generic;

@@ -6,15 +6,12 @@ using Paris.Game;
 using Paris.Engine;
 using Paris.Game.Actor;
 using Paris.Game.Attacks;
-using Paris.Content;
 using Paris.Engine.Graphics;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.BinaryContent;
-using Paris.Game.World;
-using Paris.Game.Magic;
 
 namespace ParisSerializer
 {

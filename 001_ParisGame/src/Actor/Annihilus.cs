@@ -15,25 +15,16 @@ using Paris.Engine.Data;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Graphics.Shaders;
-using Paris.Engine.GUI;
 using Paris.Engine.Effects;
-using Paris.Engine.Content;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Engine.Types;
 using Paris.Game.Attacks;
 using Paris.Game.Camera;
-using Paris.Game.Components;
-using Paris.Game.Components.AI;
-using Paris.Game.Components.AI.Picker;
 using Paris.Game.Data;
-using Paris.Game.Enum;
-using Paris.Game.Equip;
-using Paris.Game.GUI.Menu;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine.Graphics;
-using Paris.Game.Tools;
 
 namespace Paris.Game.Actor
 {

@@ -3,7 +3,6 @@ using Paris.Engine;
 using Paris.Engine.Attributes;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
-using Paris.Engine.Graphics.Animation;
 using Paris.Engine.Helper;
 using Paris.Engine.Scene;
 using Paris.Engine.Utilities;

@@ -12,19 +12,18 @@ using System.ComponentModel;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Attributes;
-using Paris.Engine.Bodies.Tickables;
 using Paris.Engine.Context;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Helper;
-using Paris.Engine.Logger;
-using Paris.Engine.Network;
 using Paris.Game.Attacks;
 
 #endregion
 
 namespace Paris.Game.Actor
 {
+    // Combat.AttackPhase below names the engine's attack phase.
+    using Combat = Paris.Engine.Combat;
     public class Beetle : Boss
     {
         protected enum BeetleAttackState

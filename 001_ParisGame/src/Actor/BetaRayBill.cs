@@ -9,24 +9,16 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Attributes;
 using Paris.Engine.Combat;
-using Paris.Engine.Components;
 using Paris.Engine.Damage;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Primitives;
 using Paris.Engine.Helper;
-using Paris.Engine.Reflection;
-using Paris.Game.Actor.Components;
-using Paris.Game.Actor.Projectiles;
 using Paris.Game.Attacks;
 using Paris.Game.Data;
 using Paris.Game.Damage;
-using Paris.Game.Scripts.Attributes;
 using Paris.Game.System;
 using Paris.Game.System.Attacks;
 using Paris.Game.System.Components;
-using Paris.Game.System.Displacements;
-using Paris.Game.UI;
 
 namespace Paris.Game.Actor
 {
@@ -210,9 +202,9 @@ namespace Paris.Game.Actor
             _hammerCombo.Clear();
             // The list order sets the combo order: entry 0 is the first hit and entry 2 is the
             // last.
-            _hammerCombo.Add(_attack1Hammer.GetAttack());
-            _hammerCombo.Add(_attack2Hammer.GetAttack());
-            _hammerCombo.Add(_attack3Hammer.GetAttack());
+            _hammerCombo.Add(_attack1Hammer.GetAttack<PlayerAttackStats>());
+            _hammerCombo.Add(_attack2Hammer.GetAttack<PlayerAttackStats>());
+            _hammerCombo.Add(_attack3Hammer.GetAttack<PlayerAttackStats>());
 
             // Call the base version.
             base.SetupAttacks();
@@ -252,7 +244,7 @@ namespace Paris.Game.Actor
         {
             if (HasHammer)
             {
-                return _attackFinisherHammer.GetAttack();
+                return _attackFinisherHammer.GetAttack<PlayerAttackStats>();
             }
             return base.GetStandardAttackFinisher();
         }
@@ -261,7 +253,7 @@ namespace Paris.Game.Actor
         {
             if (HasHammer)
             {
-                return _tackleAttackHammer.GetAttack();
+                return _tackleAttackHammer.GetAttack<PlayerAttackStats>();
             }
             return base.GetTackleAttack();
         }
@@ -270,7 +262,7 @@ namespace Paris.Game.Actor
         {
             if (HasHammer)
             {
-                return _airAttackHammer.GetAttack();
+                return _airAttackHammer.GetAttack<PlayerAttackStats>();
             }
             return base.GetAirAttack();
         }

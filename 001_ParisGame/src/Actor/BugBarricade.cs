@@ -6,7 +6,6 @@ using System.ComponentModel;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Attributes;
-using Paris.Engine.Behaviours;
 using Paris.Engine.Combat;
 using Paris.Engine.Context;
 using Paris.Engine.FSM;

@@ -5,7 +5,6 @@ using Paris.Engine.Audio;
 using Paris.Engine.Effects;
 using Paris.Engine.FSM;
 using Paris.Engine.Helper;
-using Paris.Engine.Renderer;
 using Paris.Engine.Scene;
 using System.ComponentModel;
 using System.IO;

@@ -6,12 +6,8 @@ using Microsoft.Xna.Framework.Input;
 using Paris.Game.System.Components;
 using Paris.Game.Data;
 using Paris.Game.Effects;
-using Paris.Game.UI.HUD;
 using Paris.Engine;
-using Paris.Engine.Actor;
-using Paris.Engine.Attacks;
 using Paris.Engine.Audio;
-using Paris.Engine.Collision;
 using Paris.Engine.Combat;
 using Paris.Engine.Context;
 using Paris.Engine.Effects;
@@ -22,18 +18,10 @@ using Paris.Engine.Helper;
 using Paris.Engine.Input;
 using Paris.Engine.Messaging;
 using Paris.Engine.Networking;
-using Paris.Engine.Project;
 using Paris.Engine.Scene;
 using Paris.Engine.Utilities;
-using Paris.Engine.Synchronization;
 using Paris.Game.Combat;
 using Paris.Game.Attacks;
-using MovementSpeed = Paris.Game.Attacks.MovementSpeed;
-using ThrownAttackType = Paris.Game.Attacks.ThrownAttackType;
-using Paris.Game.Audio;
-using Paris.Game.ProjectData;
-using Paris.Game.Replication;
-using Paris.Game.Status;
 
 namespace Paris.Game.Actor
 {
@@ -42,6 +30,8 @@ namespace Paris.Game.Actor
 		public override void PostTick(float deltaTime)
 		{
 			base.PostTick(deltaTime);
+			TickFreeze(deltaTime);
+			UpdateLanding();
 
 			if (_overlay != null)
 				_overlay.HorizontalFlipped = HorizontalFlipped;
@@ -780,8 +770,8 @@ namespace Paris.Game.Actor
 									var pas = GetProjectileAttackStep(CurrentAttack, AttackShotIndex);
 									var projectileParams = GetCurrentProjectileSpawnInfo(
 										projectileAttack: pas.ProjectileAttack, 
-										attackAnchor: data.Anchor,
-										multiShotIndex: 0);
+										anchorName: data.Anchor,
+										animIndex: 0);
 									ShootProjectileAttack(projectileParams);
 								}
 							}

@@ -2,31 +2,24 @@ namespace Paris.Game.Actor
 {
     using Paris;
     using Paris.Engine;
-    using Paris.Engine.Camera;
     using Paris.Engine.Combat;
     using Paris.Engine.Damage;
     using Paris.Engine.GameObject;
     using Paris.Engine.Graphics;
     using Paris.Engine.Graphics.Animations;
-    using Paris.Engine.Graphics.Animations.Particle;
     using Paris.Engine.Helper;
-    using Paris.Engine.Logic;
     using Paris.Engine.Networking;
     using Paris.Engine.Scene;
-    using Paris.Engine.Sound;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
     using Paris.Game.Attacks;
-    using Paris.Game.Logic;
-    using Paris.Game.Screens;
-    using Paris.Game.Sound;
     using Paris.Game.Effects;
     using Paris.Game.Damage;
-    using Paris.Game.GameServices;
     using Paris.Game.Combat;
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
+    using DamageProperty = Paris.Engine.Damage.DamageFlag;
 
     public abstract partial class Character : Actor2d, IDamageTaker, IHealthStat, IFreezable, IPushback, IShakable,
         IAutoScrollObject
@@ -241,7 +234,7 @@ namespace Paris.Game.Actor
             CurrentAttackPhase = AttackPhase.Recovery;
         }
 
-        public virtual void StopAttack(bool isContinuingAttack)
+        public virtual void StopAttack(bool isContinuingAttack = false)
         {
             // While packet data is being read, the attack state is kept so a remote update cannot
             // clear an attack that is still in progress.

@@ -7,20 +7,17 @@ using Paris.Engine.Effects;
 using Paris.Engine.Graphics;
 using Paris.Engine.Combat;
 using Paris.Game.Combat;
-using Paris.Engine.Sequencing.MotionGraph;
-using Paris.Engine.Sequencing;
 using Paris.Game.Damage;
 using Paris.Engine.Messaging;
 using Paris.Engine.Networking;
-using Paris.Game.Game;
-using Paris.Game.Item;
 using Paris.Game.Data;
 using Paris.Engine.Data;
 using Paris.Engine.Helper;
-using Paris.Engine.Graph;
 using Paris.Engine.Input;
 using Paris.Engine.Audio;
 using Paris.Engine.Physic;
+
+using Paris.Game.Attacks;
 
 namespace Paris.Game.Actor
 {

@@ -3,40 +3,33 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using NLog;
-using NBug;
 using Paris.Engine;
 using Paris.Engine.Physic;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
+using static Paris.Engine.Graphics.Animations.Animator2dData.HitBox;
 using Paris.Engine.Context;
-using Paris.Engine.Context.Property;
 using Paris.Engine.Scene;
-using Paris.Engine.Collision;
 using Paris.Engine.Audio;
 using Paris.Engine.Helper;
 using Paris.Engine.Combat;
 using Paris.Game.Attacks;
 using Paris.Game.Combat;
 using Paris.Game.Damage;
-using Paris.Game.Scene;
 using Paris.Game.System;
 using Paris.Game.System.Components;
 using Paris.Game.System.Attacks;
-using Paris.Game.Rollback;
-using Paris.Game.Graphics;
 using Paris.Engine.Graphics.Font;
-using Paris.Engine.Graphics.Animations.Event;
-using Paris.Engine.Forms;
-using Paris.Engine.Gameplay.Network;
 using Paris.Engine.Damage;
-using Paris.Engine.Math;
-using Paris.Engine.Network;
 using Paris.Game.Camera;
-using Paris.Game.Gameplay;
-using Paris.Game.System.Network;
 using Paris.Engine.Gameplay;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Paris.Engine.Attributes;
+using Paris.Engine.Effects;
+using Paris.Game.Data;
+using Paris.Engine.Data;
+using HomingMode = Paris.Game.Actor.HomingDataType;
 
 namespace Paris.Game.Actor;
 
@@ -74,6 +67,7 @@ public abstract partial class Character : Actor2d, IDamageTaker, IHealthStat, IF
     {
         Normal,
         Shield,
+        None,
     }
 
     public enum StopGrabReason
@@ -84,6 +78,7 @@ public abstract partial class Character : Actor2d, IDamageTaker, IHealthStat, IF
         AttackerDisappeared,
         AuthoritativeReplication,
         SimultaneousGrabArbitration,
+        OwnerInitiated = AttackerDisappeared,
     }
     #endregion
 
@@ -220,7 +215,7 @@ public abstract partial class Character : Actor2d, IDamageTaker, IHealthStat, IF
         Vector2 anchorPos = Vector2.Zero;
         if (!String.IsNullOrEmpty(projectileSpawnInfo.AnchorName))
         {
-            Animator.TryGetAnchorPointByName(projectileSpawnInfo.AnchorName, ref anchorPos);
+            Animator.TryGetAnchorPointByName(projectileSpawnInfo.AnchorName, out anchorPos);
         }
         else
         {
@@ -680,5 +675,933 @@ public abstract class CharacterReplication
         ReplicateHomingData = new bool[2];
         ReplicateGrabTarget = false;
         ReplicateLastAttacker = false;
+    }
+}
+
+public abstract partial class Character
+{
+    protected static readonly Logger _log = LogManager.GetCurrentClassLogger();
+
+    #region Message ids
+
+    // Messages a character sends to itself (replicated to its peers) or to the game. Those the
+    // HUD and the game already listen to are the game's message types; the others follow the
+    // game's custom ones.
+
+    // Int constants: message handlers switch on the int message type with these as cases.
+    public static class GameMessages
+    {
+        public const int Attacked = (int)GameMessageType.CharacterAttacked;
+        public const int PlayerEnergyLack = (int)GameMessageType.EnergyBarInsufficient;
+        public const int PlayerAmmoEmpty = (int)GameMessageType.AmmoDepleted;
+        public const int PlayerAmmoLack = (int)GameMessageType.AmmoInsufficient;
+        public const int WebPullerStart = (int)GameMessageType.Custom + 20;
+        public const int PlayerChangeDirectionInWebPull = WebPullerStart + 1;
+        public const int PlayerChangedSoHardyMessage = WebPullerStart + 2;
+    }
+
+    public enum CharacterMessages
+    {
+        PLAYER_HURT = GameMessageType.Custom + 30
+    }
+
+    public enum CharacterMessageType
+    {
+        GrabThrowTarget = GameMessageType.Custom + 31,
+        Grabbing
+    }
+
+    public enum PlayerMessage
+    {
+        ThrownOutcomePlaying = GameMessageType.Custom + 40,
+        Jump
+    }
+
+    public enum PlayerMessages
+    {
+        BeginBlockState = GameMessageType.Custom + 50
+    }
+
+    #endregion
+
+    #region Attributes (read by the serializer)
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category("Combat")]
+    public bool CanGrab { get; set; }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category("Combat")]
+    public bool CanBeGrabbed { get; set; } = true;
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category("Combat")]
+    public bool HasPermanentArmor { get; set; }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category("Combat")]
+    public bool ApplyPushbackOnKO { get; set; } = true;
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category("Combat")]
+    public bool KnockdownGrantInvulnerability { get; set; }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category("Combat")]
+    public float KnockdownPostRecoveryIgnoreDuration { get; set; }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category(CATEGORY_VFX)]
+    public bool FlashOnHurt { get; set; } = true;
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category(CATEGORY_VFX)]
+    public float PreDeathDuration { get; set; }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category(CATEGORY_VFX)]
+    public bool PreDeathFXInheritFlip { get; set; }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category(CATEGORY_VFX)]
+    public bool DeathFXInheritFlip { get; set; }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category(CATEGORY_VFX)]
+    public AnimationID BlobAnimation { get; set; } = new AnimationID();
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category(CATEGORY_VFX)]
+    public Vector2 TossedScalePivotOffset { get; set; }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category(CATEGORY_VFX)]
+    public int ShaderPaletteIndex
+    {
+        get => _shaderPaletteIndex;
+        set => _shaderPaletteIndex = value;
+    }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category(CATEGORY_SHADOW)]
+    public bool HasShadow
+    {
+        get => _hasShadow;
+        set => _hasShadow = value;
+    }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category(CATEGORY_SHADOW)]
+    public global::Paris.Game.Effects.ShadowRenderer.ShadowTypes ShadowType
+    {
+        get => _shadowType;
+        set => _shadowType = value;
+    }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category("Equipment")]
+    public string EquipmentAnimationSet
+    {
+        get => _equipmentAnimationSet;
+        set => _equipmentAnimationSet = value;
+    }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category("Health Regen")]
+    public bool EnableHealthRegen { get; set; }
+
+    [GameObjectAttributes]
+    [global::System.ComponentModel.Category("Health Regen")]
+    public float HealthRegenRadius { get; set; }
+
+    #endregion
+
+    #region Health
+
+    private int _hp = 1;
+
+    /// <summary>The engine's damage taker of this character (health stat, invulnerability).</summary>
+    public global::Paris.Engine.Combat.DamageTaker DamageTaker => _damageTaker;
+
+    public virtual int HP
+    {
+        get => _hp;
+        set => _hp = value;
+    }
+
+    public virtual int MaxHP { get; set; } = 1;
+
+    /// <summary>HP a hit cannot take the character under (1 while the min-HP cheat is on).</summary>
+    public int MinHP { get; set; }
+
+    public bool IsDead => HP <= 0;
+
+    public bool IsKO => IsDead || IsInStateKO;
+
+    public bool CanBeHurt { get; set; } = true;
+
+    public bool CanDie { get; set; } = true;
+
+    public bool CanRevive { get; set; } = true;
+
+    public bool HasArmor { get; set; }
+
+    public bool HasArmorNoKO { get; set; }
+
+    public virtual bool IsCurrentlyArmored => HasArmor || HasPermanentArmor || _isAttackArmorActive || ReinforcedArmorHP > 0;
+
+    protected virtual bool HasBodyShield => false;
+
+    protected virtual ShieldType ShieldBlockType => ShieldType.Normal;
+
+    protected virtual ShieldSetupType ShieldSetup => ShieldSetupType.ShieldBlocker;
+
+    public int ReinforcedArmorHP
+    {
+        get => _reinforcedArmorHP;
+        set => _reinforcedArmorHP = value;
+    }
+
+    public int ReinforcedArmorMaxHP { get; set; }
+    public int ReinforcedArmorRepairDamageCounter { get; set; }
+    public float ReinforcedArmorRepairTimer { get; set; }
+    public float ReinforcedArmorRepairTimeLimit { get; set; }
+
+    protected virtual bool ShouldRenderArmoredHP => ReinforcedArmorMaxHP > 0;
+
+    /// <summary>Heals amount HP, up to MaxHP; true when HP went up.</summary>
+    public virtual bool Heal(int amount)
+    {
+        int before = HP;
+        HP = Math.Min(MaxHP, HP + amount);
+        if (HP > before)
+        {
+            PlayHealFX();
+            return true;
+        }
+        return false;
+    }
+
+    public void PlayHealFX()
+    {
+        if (_healFlashFX != null)
+            StartTintedFlashEffect(_healFlashFX, TintedFlashLoopType.Once);
+    }
+
+    #endregion
+
+    #region Attack state
+
+    private MeleeAttackStats _currentAttack;
+
+    /// <summary>
+    /// The attack being delivered. Setting it makes the damage of its hits, unless the attack
+    /// comes from a packet (then the replicated damage info is kept).
+    /// </summary>
+    public MeleeAttackStats CurrentAttack
+    {
+        get => _currentAttack;
+        set
+        {
+            _currentAttack = value;
+            if (!_keepAttackDataOnPacketRead)
+                CurrentAttackDamageInfo = value?.GenerateDamageInfo(this);
+        }
+    }
+
+    public DamageInfoEx CurrentAttackDamageInfo { get; set; }
+
+    public DamageInfoEx CurrentGrabDetectionDamageInfo { get; set; }
+
+    public AttackPhase CurrentAttackPhase { get; set; }
+
+    public int AttackShotIndex { get; set; }
+
+    public float? AttackLoopTimer { get; set; }
+
+    public int AttackAlternateCounter { get; set; }
+
+    public bool AttackStartedInAir { get; set; }
+
+    public bool AttackStartedInMovement { get; set; }
+
+    public bool IsStationary => BodyComponent == null || BodyComponent.Displacement.Speed.X == 0f && BodyComponent.Displacement.Speed.Y == 0f;
+
+    /// <summary>The last object that hit this character.</summary>
+    public GameObject2d LastAttacker
+    {
+        get => _lastAttacker;
+        set => _lastAttacker = value;
+    }
+
+    public bool HasStartedHitReaction { get; set; }
+
+    public virtual float HurtDuration => GameSettings.Singleton.DefaultHurtDuration * HurtDurationFactor;
+
+    public float CurrentKnockdownImpulseScale => KnockdownImpulseScale;
+
+    public bool IsThrownByOpponent { get; set; }
+
+    public Character StaggerInstigator { get; protected set; }
+
+    public Character SyncedThrownReactionInstigator { get; set; }
+
+    public bool HasDamageAuthority => HasAuthority;
+
+    public bool HasReactionAuthority => HasAuthority;
+
+    #endregion
+
+    #region Grab state
+
+    /// <summary>The character this one holds, or null.</summary>
+    public Character GrabTarget { get; set; }
+
+    /// <summary>The character holding this one, or null.</summary>
+    public Character GrabInstigator { get; set; }
+
+    /// <summary>The last character that held this one.</summary>
+    public Character LastGrabInstigator { get; set; }
+
+    public bool IsInStateGrabReaction => GrabInstigator != null;
+
+    #endregion
+
+    #region Movement and animation
+
+    public override float GravityAcceleration => GameSettings.Singleton.GravityAcceleration;
+
+    public override float GravityMaxSpeed => GameSettings.Singleton.GravityMaxSpeed;
+
+    public virtual string IdleAnimName => "Idle";
+
+    protected virtual string WalkAnimName => "Walk";
+
+    protected virtual string RunAnimName => "Run";
+
+    public bool IsTurningAround { get; set; }
+
+    public bool CanStepHop { get; set; } = true;
+
+    public Vector3 CurrentStatusEffectLinkOffset { get; set; }
+
+    public bool EquipmentRenderInFront { get; set; }
+
+    protected virtual bool ShouldRenderShadow => HasShadow && !_shadowHiddenSpawnToggled;
+
+    protected virtual bool ShouldRenderPrimaryShadow => _shadow != null && _shadow.Visible;
+
+    /// <summary>Where the camera follows this character; null for its position.</summary>
+    public Vector3? CameraFollowPosition { get; set; }
+
+    /// <summary>Position of the next debug text line.</summary>
+    public Vector2 DebugTextPosition;
+
+    /// <summary>Objects a projectile shot by this character never hits: the character itself.</summary>
+    protected GameObject2d[] DefaultProjectileObjectsToIgnore => new GameObject2d[] { this };
+
+    public ITintedFlashFX TintedFlashEffect => _tintedFlashFX;
+
+    /// <summary>Plays a flash animation on the sprite unless a flash that can't be interrupted runs.</summary>
+    public void StartTintedFlashEffect(TintedFlashAnimation animation, TintedFlashLoopType loopType = TintedFlashLoopType.Once)
+    {
+        if (_tintedFlashFX == null || (_tintedFlashFX.Active && !_tintedFlashFX.Interruptible))
+            return;
+        _tintedFlashFX.Start(animation, loopType);
+    }
+
+    /// <summary>Plays a flash animation on the sprite, replacing any running one.</summary>
+    public void ForceStartTintedFlashEffect(TintedFlashAnimation animation, TintedFlashLoopType loopType = TintedFlashLoopType.Once)
+    {
+        _tintedFlashFX?.Start(animation, loopType);
+    }
+
+    public void StopTintedFlashEffect()
+    {
+        _tintedFlashFX?.Stop();
+    }
+
+    #endregion
+
+    /// <summary>Back to a fresh character (spawn, respawn from a pool): full health, no attack, grab or status effect.</summary>
+    public override void Reset()
+    {
+        base.Reset();
+        _hp = MaxHP;
+        CanBeHurt = true;
+        CanDoDamage = true;
+        HasArmor = false;
+        StopAttack();
+        GrabTarget = null;
+        GrabInstigator = null;
+        LastGrabInstigator = null;
+        LastAttacker = null;
+        StaggerInstigator = null;
+        SyncedThrownReactionInstigator = null;
+        _pendingHitReceivedResult = null;
+        _currentHitReceivedResult = null;
+        _statusEffectList?.ClearStatusEffects();
+        _freezable.Reset();
+    }
+
+    #region Combat methods
+
+    private Paris.Engine.Data.Impulse _pushbackImpulse;
+    private Vector3 _pushbackDirection;
+
+    public bool IsFrozen => _freezable.IsFrozen;
+
+    /// <summary>Freezes the character (hit stop) for duration seconds; its animation holds too unless told otherwise.</summary>
+    public void StartFreeze(float duration, bool freezeAnimation = true)
+    {
+        _freezable.IsFrozen = true;
+        _freezable.FreezeTimer = Math.Max(_freezable.FreezeTimer, duration);
+        if (freezeAnimation && Animator != null)
+            Animator.Paused = true;
+    }
+
+    /// <summary>Counts the hit stop down and ends it.</summary>
+    protected void TickFreeze(float deltaTime)
+    {
+        if (!_freezable.IsFrozen)
+            return;
+        _freezable.FreezeTimer -= deltaTime;
+        if (_freezable.FreezeTimer <= 0f)
+        {
+            _freezable.IsFrozen = false;
+            _freezable.FreezeTimer = 0f;
+            if (Animator != null)
+                Animator.Paused = false;
+        }
+    }
+
+    /// <summary>True for the frame after the character reached the ground.</summary>
+    public bool JustLanded { get; private set; }
+
+    private void UpdateLanding()
+    {
+        bool onGround = IsOnGround;
+        JustLanded = onGround && !_previouslyOnGround;
+        _previouslyOnGround = onGround;
+    }
+
+    /// <summary>The little shake of a blocked hit.</summary>
+    public void StartBlockShake()
+    {
+        StartShake(GameSettings.Singleton.GrabReactionShakeDuration, GameSettings.Singleton.GrabReactionShakeFrequency, GameSettings.Singleton.GrabReactionShakeAmplitude);
+    }
+
+    public virtual bool IsInStateWebPulled => false;
+
+    /// <summary>Whether falling in a pit kills the character.</summary>
+    public virtual bool CanDieInPits => CanDie;
+
+    /// <summary>How a hit of this damage chooses its direction (relative to the pivots when the attack does not say).</summary>
+    public static HitDirectionReaction GetAdjustedHitDirectionReaction(DamageInfoEx damageInfoEx)
+    {
+        return damageInfoEx?.Attack?.HitDirectionType ?? HitDirectionReaction.RelativeToPivot;
+    }
+
+    protected virtual bool IsSuccessfulParry => false;
+
+    protected virtual bool IsSuccessfulBlock => false;
+
+    public virtual bool CanCurrentlyBeGrabbed => CanBeGrabbed && !IsDead && GrabInstigator == null;
+
+    public virtual bool GrabAttackAffectsGrabTarget => true;
+
+    public virtual bool CanGrabBeInterupted => true;
+
+    /// <summary>The thrower's throw reaction message: the thrown character follows the thrower's animation.</summary>
+    public void SyncThrowReactionMessage(Character thrower, ThrowReactionAnimationMessageData data, bool isFarThrow)
+    {
+        _lastThrowMessageData = data;
+        SyncedThrownReactionInstigator = thrower;
+        StartSyncedReactionInstigatorAnimSync();
+    }
+
+    protected virtual bool ShouldKnockdownBounce => !_hasBounced;
+
+    protected virtual bool ShouldThrownBounce => !_hasBounced;
+
+    /// <summary>The animator the attack plays on (the character's own by default).</summary>
+    public virtual Animator2d GetAttackAnimator(AttackStats attack)
+    {
+        return Animator;
+    }
+
+    public virtual void PlayAttackAnimation(AttackStats attack, string animationName)
+    {
+        Animator2d attackAnimator = GetAttackAnimator(attack);
+        if (attackAnimator == Animator)
+            PlayAnimation(animationName);
+        else
+            attackAnimator?.Play(animationName, false, 1f);
+    }
+
+    /// <summary>The box the attacks of this animation reach, relative to the character.</summary>
+    public virtual Rectangle GetAnimationAttackReach(Animator2d attackAnimator, string animName)
+    {
+        if (attackAnimator == null || string.IsNullOrEmpty(animName) || !attackAnimator.TryGetAnimationByName(animName, out int animIndex))
+            return Rectangle.Empty;
+        return attackAnimator.GetAttackBoxReach(animIndex, "");
+    }
+
+    /// <summary>How far in front of the character the attack reaches.</summary>
+    public float GetAttackReach(MeleeAttackStats attack)
+    {
+        if (attack == null)
+            return 0f;
+        Rectangle reach = GetAttackReach(attack, false);
+        float distance = reach.Right;
+        if (attack.AttackReachAddsProjectile)
+        {
+            foreach (ProjectileAttackStep step in attack.ProjectileAttackSteps)
+                distance = Math.Max(distance, (step.ProjectileAttack?.Reach ?? 0) + step.RangeAdjustment);
+        }
+        return distance;
+    }
+
+    /// <summary>
+    /// The box the attack reaches (its reach override, else its animation's attack boxes), for a
+    /// character facing right; mirrored to the left when flipped.
+    /// </summary>
+    public Rectangle GetAttackReach(MeleeAttackStats attack, bool flipped)
+    {
+        if (attack == null)
+            return Rectangle.Empty;
+        Rectangle reach = attack.AttackReachOverrideEnabled
+            ? attack.AttackReachOverrideValue
+            : GetAnimationAttackReach(GetAttackAnimator(attack), attack.AnimNormal.AnimLoop.ID ?? attack.AnimNormal.AnimStart.ID);
+        if (flipped)
+            reach.X = -reach.Right;
+        return reach;
+    }
+
+    /// <summary>Starts an attack from a standstill.</summary>
+    public void StartAttack(MeleeAttackStats attack)
+    {
+        StartAttack(attack, false);
+    }
+
+    /// <summary>
+    /// Starts an attack: its damage, its animation from the asked phase on (wind-up by
+    /// default), and the attacker's own movement for it.
+    /// </summary>
+    public virtual void StartAttack(MeleeAttackStats attack, bool inMovement, HomingDataType dataType = HomingDataType.Normal, bool checkHoming = true, AttackPhase skipToAttackPhase = AttackPhase.WindUp)
+    {
+        CurrentAttack = attack;
+        AttackStartedInMovement = inMovement;
+        AttackStartedInAir = !IsOnGround;
+        AttackShotIndex = 0;
+        AttackLoopTimer = null;
+        ++AttackAlternateCounter;
+        if (attack == null)
+            return;
+
+        AttackAnimationInfo animInfo = GetAttackAnimationInfo(GetAttackAnimator(attack), attack, GetCurrentAttackAnimationFlags());
+        AttackLoopTimer = animInfo.LoopDuration;
+
+        if (BodyComponent != null && attack.HardStopOnStart)
+            BodyComponent.Displacement.Speed = new Vector3(0f, 0f, BodyComponent.Displacement.Speed.Z);
+        if (attack.AttackerVerticalMovementEnabledAntic)
+            ApplyAttackVerticalMovement();
+
+        if (skipToAttackPhase == AttackPhase.Recovery && !string.IsNullOrEmpty(animInfo.AttackAnimRecovery))
+        {
+            OnAttackRecoveryStart();
+            PlayAttackAnimation(attack, animInfo.AttackAnimRecovery);
+        }
+        else if ((skipToAttackPhase == AttackPhase.Active || string.IsNullOrEmpty(animInfo.AttackAnim)) && !string.IsNullOrEmpty(animInfo.AttackAnimLoop))
+        {
+            OnAttackAnticEnd();
+            PlayAttackAnimation(attack, animInfo.AttackAnimLoop);
+        }
+        else
+        {
+            CurrentAttackPhase = AttackPhase.Anticipation;
+            PlayAttackAnimation(attack, animInfo.AttackAnim);
+        }
+    }
+
+    /// <summary>Makes the attacker rise or fall as the attack asks.</summary>
+    protected void ApplyAttackVerticalMovement()
+    {
+        if (CurrentAttack == null || BodyComponent == null)
+            return;
+        BodyComponent.Displacement.Speed = BodyComponent.Displacement.Speed.WithZ(CurrentAttack.AttackerVerticalSpeedZ);
+        BodyComponent.Displacement.Acceleration = BodyComponent.Displacement.Acceleration.WithZ(GravityAcceleration * CurrentAttack.AttackerVerticalGravityFactor);
+    }
+
+    /// <summary>Moves toward the homing target on the depth axis while its homing timer runs.</summary>
+    protected void ApplyHomingSpeedY(HomingDataType dataType)
+    {
+        if (BodyComponent == null || !_homingTimer[(int)dataType].HasValue)
+            return;
+        BodyComponent.Displacement.Speed = BodyComponent.Displacement.Speed.WithY(_homingSpeedY[(int)dataType]);
+        BodyComponent.Displacement.MaxSpeed = BodyComponent.Displacement.MaxSpeed.WithY(_homingSpeedY[(int)dataType]);
+    }
+
+    /// <summary>Sets the push a hit gives: direction and impulse (speed and deceleration).</summary>
+    public void InitializePushback(Paris.Engine.Data.Impulse impulse, Vector3 direction)
+    {
+        _pushbackImpulse = impulse;
+        _pushbackDirection = direction;
+    }
+
+    /// <summary>Pushes the character as set by InitializePushback.</summary>
+    public void ApplyPushback(GameObject2d instigator = null)
+    {
+        if (BodyComponent == null || !_pushback.CanBePushedBack || _pushbackImpulse.IsEmpty)
+            return;
+        float speed = _pushbackImpulse.Speed * PushbackSpeedFactor;
+        var displacement = BodyComponent.Displacement;
+        displacement.Speed = new Vector3(_pushbackDirection.X * speed, _pushbackDirection.Y * speed, displacement.Speed.Z);
+        displacement.MaxSpeed = new Vector3(0f, 0f, displacement.MaxSpeed.Z);
+        displacement.Acceleration = new Vector3(_pushbackImpulse.Deceleration, _pushbackImpulse.Deceleration, displacement.Acceleration.Z);
+    }
+
+    protected virtual bool ShouldRenderAnimator => Visible;
+
+    /// <summary>True while the character is over a pit.</summary>
+    public bool IsInsidePit => BodyComponent != null && BodyComponent.IsInsidePit;
+
+    /// <summary>Whether a knockdown this character gives may be mirrored to push the victim the other way.</summary>
+    public bool CanPushbackBeMirrored { get; set; }
+
+    /// <summary>
+    /// Finds the height of a step just ahead of the character (within half its collision box).
+    /// </summary>
+    protected bool DetectStep(out float height)
+    {
+        height = Position.Z;
+        if (Scene?.Playfield == null || !IsOnGround)
+            return false;
+        Vector2 ahead = Position2D + new Vector2(HorizontalValue * CollisionBox.Width * 0.5f, 0f);
+        var tileInfo = Scene.Playfield.GetHeightAtPos(ahead);
+        if (tileInfo == null)
+            return false;
+        height = tileInfo.Height;
+        return height > Position.Z;
+    }
+
+    /// <summary>Undoes the flips a throw reaction animation put on the sprite.</summary>
+    protected void ResetThrowReactionFlips()
+    {
+        Animator.VerticalFlipped = false;
+    }
+
+    /// <summary>While thrown, the victim keeps facing the character that threw it.</summary>
+    protected void StartSyncedReactionInstigatorAnimSync()
+    {
+        _syncReactionInstigatorAnim = true;
+    }
+
+    protected void UpdateSyncedReactionInstigatorAnimSync(Character instigator, float deltaTime)
+    {
+        if (_syncReactionInstigatorAnim && instigator != null && instigator.Position.X != Position.X)
+            HorizontalFlipped = instigator.Position.X < Position.X;
+    }
+
+    /// <summary>Whether killing this character is counted (score, challenges).</summary>
+    protected bool ProcessKill
+    {
+        get => _processKill;
+        set => _processKill = value;
+    }
+
+    /// <summary>The equipment overlay's animation for a body animation: the one of the same name, or null.</summary>
+    protected string FindEquipmentAnimation(string animationName)
+    {
+        if (_equipmentOverlay?.Animator == null || string.IsNullOrEmpty(animationName))
+            return null;
+        return _equipmentOverlay.Animator.TryGetAnimationByName(animationName, out int _) ? animationName : null;
+    }
+
+    #endregion
+
+    #region Hits taken
+
+    /// <summary>A new result of a hit on this character, filled with what is known before it is processed.</summary>
+    protected AttackResultEx CreateDefaultAttackResult(GameObject2d attacker, int attackBoxIndex, DamageInfoEx damageInfoEx, int vulnerabilityBoxIndex)
+    {
+        var hitDirectionReaction = damageInfoEx?.Attack?.HitDirectionType ?? HitDirectionReaction.RelativeToPivot;
+        return new AttackResultEx(this, damageInfoEx)
+        {
+            Instigator = attacker,
+            Normal = Vector3.UnitX * AttackResultEx.GetHitDirection(hitDirectionReaction, attacker, this, Math.Sign(Position.X - (attacker?.Position.X ?? Position.X))),
+            WasOnGround = IsOnGround
+        };
+    }
+
+    /// <summary>Counts one more hit toward a knockdown by hit count.</summary>
+    protected void RegisterHit()
+    {
+        ++_hitsTowardKnockdown;
+    }
+
+    public virtual bool Hurt(DamageInfo dmg)
+    {
+        if (dmg == null)
+            return false;
+        float damage = dmg is DamageInfoEx dmgEx ? dmgEx.GetEffectiveDamage(this).Damage : dmg.Damage;
+        return Hurt((int)damage);
+    }
+
+    /// <summary>Takes damage unless the character can't be hurt; HP stops at MinHP (and at 1 if it can't die).</summary>
+    public virtual bool Hurt(int damage)
+    {
+        if (!CanBeHurt || damage <= 0 || IsDead)
+            return false;
+        HurtDirect(damage);
+        return true;
+    }
+
+    /// <summary>Takes damage whatever the state of the character.</summary>
+    public virtual void HurtDirect(int damage)
+    {
+        int minHP = CanDie ? MinHP : Math.Max(MinHP, 1);
+        HP = Math.Max(minHP, HP - damage);
+    }
+
+    /// <summary>Applies a hit that got through: damage, and the result kept for the hit reaction.</summary>
+    protected virtual void InternalHurt(DamageInfoEx dmgEx, AttackResultEx attackResult, bool instantKo)
+    {
+        int hpBefore = HP;
+        if (instantKo)
+            HurtDirect(HP);
+        else
+            Hurt(dmgEx);
+        attackResult.DamageDone = hpBefore - HP;
+        attackResult.VictimHasJustDied = hpBefore > 0 && IsDead;
+        ApplyDamageStatusEffects(dmgEx);
+        _pendingHitReceivedResult = attackResult;
+        ProcessAttackResult(attackResult, AttackResultProcessType.Victim);
+    }
+
+    /// <summary>
+    /// The status effects the damage type of a hit inflicts: slowed, cosmic hold, and burning for
+    /// fire (the burn keeps the damage to deal again when it detonates).
+    /// </summary>
+    protected void ApplyDamageStatusEffects(DamageInfoEx dmgEx)
+    {
+        DamageType damageType = dmgEx?.DamageType;
+        if (damageType == null || IsDead)
+            return;
+
+        if (damageType.CanInflictSlowed && damageType.SlowedDuration > 0f)
+        {
+            _slowedFXPath = damageType.SlowedFXPath;
+            StatusEffectList.AddStatusEffect(StatusEffectType.Slowed, damageType.SlowedDuration);
+        }
+
+        if (damageType.CanInflictCosmicHold && dmgEx.Attack != null && dmgEx.Attack.CosmicHoldDuration > 0f)
+        {
+            _cosmicHoldFXPath = damageType.CosmicHoldFXPath;
+            StatusEffectList.AddStatusEffect(StatusEffectType.CosmicHold, dmgEx.Attack.CosmicHoldDuration);
+        }
+
+        if ((damageType.Elemental & DamageType.ElementalFlag.Fire) != 0 && !StatusEffectList.HasStatusEffect(StatusEffectType.Burning))
+        {
+            _burningFXPath = damageType.BurningFXPath;
+            _burnInstigator = dmgEx.Owner;
+            _residualBurnDamage = (DamageInfoEx)dmgEx.Clone();
+            // Burning ends when the burn logic removes it.
+            StatusEffectList.AddStatusEffect(StatusEffectType.Burning, float.PositiveInfinity);
+            OnBurningStarted(dmgEx.IsKnockdown);
+        }
+    }
+
+    /// <summary>Reacts to the result of a hit: the victim keeps it for its hit reaction.</summary>
+    protected virtual void ProcessAttackResult(AttackResult attackResult, AttackResultProcessType processType = AttackResultProcessType.Victim)
+    {
+        if (processType == AttackResultProcessType.Victim && attackResult is AttackResultEx result)
+        {
+            _pendingHitReceivedResult = result;
+            Replication.ReplicateCurrentHitReceivedResult = true;
+        }
+    }
+
+    protected virtual void ParryIncomingAttack(DamageInfoEx dmgEx, AttackResultEx attackResult)
+    {
+        attackResult.Result = (int)AttackResultTypeEx.Parried;
+        OnAttackParry(dmgEx, attackResult);
+    }
+
+    public virtual void BlockIncomingAttack(DamageInfoEx dmgEx, AttackResultEx attackResult)
+    {
+        attackResult.Result = (int)AttackResultTypeEx.Blocked;
+        OnAttackBlock(dmgEx, attackResult);
+    }
+
+    protected virtual void DodgeIncomingAttack(DamageInfoEx dmgEx, AttackResultEx attackResult)
+    {
+        attackResult.Result = (int)AttackResultTypeEx.Dodged;
+        OnAttackDodge(dmgEx, attackResult);
+    }
+
+    public virtual void OnAttackParry(DamageInfoEx attackInfo, AttackResult attackResult)
+    {
+    }
+
+    public virtual void OnAttackBlock(DamageInfoEx attackInfo, AttackResult attackResult)
+    {
+    }
+
+    public virtual void OnAttackDodge(DamageInfoEx attackInfo, AttackResult attackResult)
+    {
+    }
+
+    /// <summary>Starts the reaction to a normal hit: the hit taken becomes the current one and pushes the character.</summary>
+    public void StartNormalHit(bool applyPushback = true)
+    {
+        if (_pendingHitReceivedResult != null)
+            _currentHitReceivedResult = _pendingHitReceivedResult;
+        _pendingHitReceivedResult = null;
+        if (applyPushback && _currentHitReceivedResult?.DamageInfoEx != null)
+        {
+            InitializePushback(_currentHitReceivedResult.DamageInfoEx.PushbackImpulse, _currentHitReceivedResult.Normal);
+            ApplyPushback(_currentHitReceivedResult.Instigator);
+        }
+    }
+
+    public void UpdateNormalHit(float deltaTime)
+    {
+    }
+
+    public void StopNormalHit(bool stopMovement = true)
+    {
+        _currentHitReceivedResult = null;
+        if (stopMovement && BodyComponent != null)
+            BodyComponent.Displacement.Speed = new Vector3(0f, 0f, BodyComponent.Displacement.Speed.Z);
+    }
+
+    /// <summary>Starts a knockdown from the hit taken; UpdateKnockdownHit launches the character.</summary>
+    public virtual void StartKnockdownHit()
+    {
+        if (_pendingHitReceivedResult != null)
+            _currentHitReceivedResult = _pendingHitReceivedResult;
+        _pendingHitReceivedResult = null;
+        ResetKnockdownHit();
+        _hasBounced = false;
+        _hasFinishedLargeBounce = false;
+        _hitsTowardKnockdown = 0;
+        if (KnockdownGrantInvulnerability)
+            CanBeHurt = false;
+        if (BodyComponent != null)
+            _cameraCollisionsEnabledBeforeHit = (BodyComponent.CollisionMask & CollisionFlag.Camera) != 0;
+    }
+
+    protected void PlayStaggerFX()
+    {
+        if (_staggerFlashFx != null)
+            StartTintedFlashEffect(_staggerFlashFx, TintedFlashLoopType.Once);
+    }
+
+    /// <summary>Shakes the sprite (duration in seconds, shakes per second, amplitude in pixels).</summary>
+    public void StartShake(float duration, float frequency, float amplitude)
+    {
+        _shakable.StartShake(duration, frequency, amplitude);
+    }
+
+    public void StopShake()
+    {
+        _shakable.StopShake();
+    }
+
+    protected void StartStaggerShake()
+    {
+        if (ShakeOnHurt)
+            StartShake(GameSettings.Singleton.GrabReactionShakeDuration, GameSettings.Singleton.GrabReactionShakeFrequency, GameSettings.Singleton.GrabReactionShakeAmplitude);
+    }
+
+    #endregion
+
+    #region Grab
+
+    /// <summary>Takes hold of GrabTarget, which starts its grab reaction.</summary>
+    public void StartGrab()
+    {
+        if (GrabTarget != null && GrabTarget.GrabInstigator != this)
+            GrabTarget.StartGrabReaction(this);
+    }
+
+    /// <summary>Lets go of GrabTarget; its reaction ends for the same reason.</summary>
+    public virtual void StopGrab(StopGrabReason reason)
+    {
+        Character target = GrabTarget;
+        GrabTarget = null;
+        if (target != null && target.GrabInstigator == this)
+            target.StopGrabReaction(reason);
+    }
+
+    public virtual void StartGrabReaction(Character attacker)
+    {
+        GrabInstigator = attacker;
+        LastGrabInstigator = attacker;
+        StopAttack();
+        if (BodyComponent != null)
+            BodyComponent.Displacement.Speed = Vector3.Zero;
+    }
+
+    /// <summary>Keeps the held character where its grabber holds it.</summary>
+    public virtual void UpdateGrabReaction(float deltaTime, bool keepOwnPlayfieldPassiveSpeed = false)
+    {
+        if (GrabInstigator != null && _followGrabInstigator)
+            Position = GrabInstigator.GetGrabVictimPosition();
+    }
+
+    /// <summary>Ends the grab reaction; the grabber lets go when the victim broke free.</summary>
+    public virtual void StopGrabReaction(StopGrabReason reason)
+    {
+        Character instigator = GrabInstigator;
+        GrabInstigator = null;
+        if (instigator != null && instigator.GrabTarget == this && (reason == StopGrabReason.VictimInterrupted || reason == StopGrabReason.VictimNormalReaction))
+            instigator.StopGrab(reason);
+    }
+
+    /// <summary>Where the grabbed character is held: GrabVictimOffset in front of the grabber.</summary>
+    protected virtual Vector3 GetGrabVictimPosition()
+    {
+        return Position + new Vector3(GrabVictimOffset.X * HorizontalValue, GrabVictimOffset.Y, 0f);
+    }
+
+    #endregion
+
+    #region Colors and animations the subclasses choose
+
+    protected virtual Color GetPlayerDealingDamageColor(DamageInfoEx damageInfo, bool isCritical)
+    {
+        return isCritical ? Color.Yellow : Color.White;
+    }
+
+    protected virtual Color GetPlayerDealingDamageOutlineColor(DamageInfoEx damageInfo, bool isCritical)
+    {
+        return Color.Black;
+    }
+
+    protected virtual string GetThrowReactionAnimationName(ThrowReactionAnimationMessageData.Animation animToPlay)
+    {
+        return animToPlay.ToString();
+    }
+
+    #endregion
+
+    /// <summary>The status effects running on this character.</summary>
+    public StatusEffectList StatusEffectList => _statusEffectList;
+
+    /// <summary>The hit this character is reacting to, or null.</summary>
+    public AttackResultEx CurrentHitReceivedResult => _currentHitReceivedResult;
+
+    /// <summary>Adds a component the character ticks, renders and logs with itself.</summary>
+    public void AddComponent(CharacterComponent component)
+    {
+        component.Owner = this;
+        _components.Add(component);
+    }
+
+    public void RemoveComponent(CharacterComponent component)
+    {
+        _components.Remove(component);
     }
 }

@@ -12,21 +12,15 @@ using Paris.Engine.Data;
 using Paris.Engine.Effects;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Shapes;
 using Paris.Engine.Input;
 using Paris.Engine.Messaging;
-using Paris.Engine.Serialization;
-using Paris.Engine.System;
 using Paris.Engine.Types;
-using Paris.Engine.Types.Events;
 using Paris.Game.Attacks;
 using Paris.Game.Combat;
-using Paris.Game.Controls;
 using Paris.Game.Damage;
 using Paris.Game.Data;
 using Paris.Game.Effects;
 using Paris.Game.Messaging.Entity_Messages;
-using Paris.Game.Stage;
 using Paris.Game.System.Components;
 using Paris.Engine.Utilities;
 
@@ -856,6 +850,7 @@ namespace Paris.Game.Actor
 			// The status effect list keeps a reference back to this character, so it is built in
 			// the constructor, where "this" is available, rather than in a field initializer.
 			_statusEffectList = new global::Paris.Game.Combat.StatusEffectList(this);
+			_components.Add(_statusEffectList);
         }
 
         public abstract bool StartStagger(Character staggerInstigator = null);

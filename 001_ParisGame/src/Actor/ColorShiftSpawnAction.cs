@@ -1,7 +1,6 @@
 using Paris.Engine.Effects;
 using Paris.Engine.Graphics.Shaders;
 using Paris.Engine.Helper;
-using Paris.Game.Actor.Attributes;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -219,7 +219,7 @@ namespace Paris.Game.Actor
             Vector2 grabOffset = Vector2.Zero;
             // Without a GrabOffset anchor the offset stays zero and the victim is pulled to the
             // boss origin.
-            Animator.TryGetAnchorPointByName("GrabOffset", ref grabOffset);
+            Animator.TryGetAnchorPointByName("GrabOffset", out grabOffset);
 
             // The anchor X is mirrored by facing, and the anchor Y maps to negative Z, which is
             // height.

@@ -1,14 +1,11 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine;
-using Paris.Engine.Collision2d;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Helper;
 using Paris.Game.Attacks;
 using Paris.Game.Combat;
-using Paris.Game.CustomCode;
+using Paris.Engine.Combat;
 using Paris.Game.Data;
-using Paris.Game.Data.ActorData;
-using Paris.Game.Mechanics;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -258,7 +255,7 @@ namespace Paris.Game.Actor
             return lastAttack;
         }
 
-        public virtual EnemyAttackSettings GetRandomAttack(EnemyAttackSettings.AttackRangeCategory rangeCategory, EnemyAttackSettings.AttackReaction reaction, bool needsDepthCheck, List<EnemyAttackChoice> choicesResult = null)
+        public virtual EnemyAttackSettings GetRandomAttack(EnemyAttackSettings.AttackRangeCategory rangeCategory, EnemyAttackSettings.AttackReaction reaction, bool needsDepthCheck = false, List<EnemyAttackChoice> choicesResult = null)
         {
             choicesResult = choicesResult ?? _tempAttackChoices;
 
@@ -453,7 +450,7 @@ namespace Paris.Game.Actor
             _selectedNextAttack = null;
             _selectNextAttackCheckTimer = 0.0f;
 
-            var newAttackState = atk.EnemyAttackState.Index;
+            var newAttackState = (byte)atk.EnemyAttackState.Index;
 
             // Attacks needing a specific spot first move there and remember the state to enter on
             // arrival; spawn-sequence attacks can skip the move when
@@ -507,7 +504,7 @@ namespace Paris.Game.Actor
         }
 
         #region Common Enemy Attacks
-        protected override void OnProjectileJustShot(Attacks.Projectile projectile)
+        protected override void OnProjectileJustShot(Projectile projectile)
         {
             base.OnProjectileJustShot(projectile);
 

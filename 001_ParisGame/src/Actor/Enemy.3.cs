@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework;
-using NBug.Enums;
 using Paris.Engine;
+using Paris.Engine.FSM;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
 using Paris.Engine.Damage;
@@ -11,28 +11,18 @@ using Paris.Engine.Effects;
 using Paris.Engine.GameObject;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Text;
 using Paris.Engine.Helper;
-using Paris.Engine.Library;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
-using Paris.Engine.Triggers;
 using Paris.Engine.Utilities;
 using Paris.Game.Attacks;
 using Paris.Game.Combat;
-using Paris.Game.Combat.Modifiers;
-using Paris.Game.Control;
 using Paris.Game.Damage;
 using Paris.Game.Data;
-using Paris.Game.Object.Pickups;
 using Paris.Game.System;
 using Paris.Game.System.Attacks;
 using Paris.Game.System.Audio;
 using Paris.Game.System.Components;
-using Paris.Game.System.DirectorModes;
-using Paris.Game.System.Messaging;
-using Paris.Game.System.Messaging.GameEvents;
-using Paris.Game.World;
 
 namespace Paris.Game.Actor
 {
@@ -524,7 +514,7 @@ namespace Paris.Game.Actor
 			{
 			case FSM.StateStep.Enter:
 				StopAnimation();
-				ToggleShadow(show: false);
+				ToggleShadow(value: false);
 				base.BodyComponent.Enabled = false;
 				CanBeHurt = false;
 				_spawnSequencePlayer?.Reset();
@@ -594,7 +584,7 @@ namespace Paris.Game.Actor
 			{
 			case FSM.StateStep.Enter:
 				StopAnimation();
-				ToggleShadow(show: false);
+				ToggleShadow(value: false);
 				base.BodyComponent.Enabled = false;
 				CanBeHurt = false;
 				_spawnSequencePlayer?.Reset();

@@ -8,35 +8,20 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Paris;
-using Paris.Debugging;
 using Paris.Engine;
-using Paris.Engine.Animation;
 using Paris.Engine.Combat;
-using Paris.Engine.Controller;
 using Paris.Engine.FSM;
-using Paris.Engine.Diagnostic;
 using Paris.Engine.GameObject;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
 using Paris.Engine.Save;
-using Paris.Engine.Script;
 using Paris.Engine.Scene;
-using Paris.Engine.Spy;
-using Paris.Engine.System;
-using Paris.Engine.Text;
 using Paris.Game.Attacks;
-using Paris.Game.FSM;
-using Paris.Game.Level;
 using Paris.Game.Combat;
 using Paris.Game.Data;
-using Paris.Game.Data.Script;
-using Paris.Game.GameObject;
 using Paris.Game.HUD;
-using Paris.Game.Save;
 using Paris.Game.System.Components;
-using Paris.Helper;
-using Paris.Scene;
 
 #pragma warning disable // there are too many warnings with this file.
 

@@ -6,33 +6,16 @@ using Paris.Engine;
 using Paris.Engine.Combat;
 using Paris.Engine.Data;
 using Paris.Engine.Effects;
-using Paris.Engine.Event;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Rendering;
-using Paris.Engine.Graphics.Rendering.Shaders;
-using Paris.Engine.Hash;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
-using Paris.Engine.Network;
-using Paris.Engine.Physics;
-using Paris.Engine.Physics.Collision;
 using Paris.Engine.Scene;
-using Paris.Game.Actor.Behavior.Ai;
-using Paris.Game.Actor.Behavior.Ai.Fsm;
-using Paris.Game.Actor.Behavior.Ai.Trigger;
-using Paris.Game.Actor.Drops;
 using Paris.Game.Attacks;
-using Paris.Game.Audio;
 using Paris.Game.Combat;
 using Paris.Game.Data;
 using Paris.Game.Damage;
-using Paris.Game.Menu.HUD;
-using Paris.Game.MiscObject;
-using Paris.Game.MiscObject.Pickups;
-using Paris.Game.Playfields;
-using Paris.Game.Utils.Serialization;
 
 namespace Paris.Game.Actor
 {
@@ -285,7 +268,7 @@ namespace Paris.Game.Actor
                     // When the next state is Thrown and the new hit comes from a different
                     // instigator than the knockdown hit, force replication to the knockdown
                     // instigator so it still sees the handover.
-                    if (_fsm.NextState == EnemyState.Thrown && _currentHitReceivedResult != null && _pendingHitReceivedResult != null)
+                    if (_fsm.NextState == (byte)EnemyState.Thrown && _currentHitReceivedResult != null && _pendingHitReceivedResult != null)
                     {
                         if (_currentHitReceivedResult.Instigator != _pendingHitReceivedResult.Instigator)
                         {
@@ -743,7 +726,7 @@ namespace Paris.Game.Actor
                     CanBeHurt = true;
 
                     // The grab reaction is kept only when the enemy moves straight into Grabbed.
-                    if (_fsm.NextState != EnemyState.Grabbed)
+                    if (_fsm.NextState != (byte)EnemyState.Grabbed)
                         StopGrabReaction(StopGrabReason.VictimInterrupted);
 
                     Scene.CollisionManager.InvalidateRigidBody(BodyComponent);
@@ -817,7 +800,7 @@ namespace Paris.Game.Actor
 
                     // Moving into GrabSuccess skips BaseStateAttack's Exit, so the attack is not
                     // stopped.
-                    if (_fsm.NextState == EnemyState.GrabSuccess)
+                    if (_fsm.NextState == (byte)EnemyState.GrabSuccess)
                         return;
 
                     break;

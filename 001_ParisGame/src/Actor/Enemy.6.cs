@@ -11,13 +11,10 @@ using Paris.Game.Attacks;
 using Paris.Game.Combat;
 using Paris.Game.Data;
 using Paris.Game.Damage;
-using Paris.Game.Scenes;
-using Paris.Game.Stages;
 using Paris.Game.System.Attacks;
 using Paris.Game.System.Components;
-using Paris.Game.UI;
-using Paris.Game.UI.HUD;
 using Paris.Engine;
+using Paris.Engine.FSM;
 using Paris.Engine.GameObject;
 using Paris.Engine.Player;
 

@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine;
+using Paris.Engine.FSM;
 using Paris.Engine.Attributes;
 using Paris.Engine.Data;
 using Paris.Engine.Effects;
@@ -9,11 +10,7 @@ using Paris.Engine.Graphics.Shaders;
 using Paris.Engine.Types;
 using Paris.Game.Attacks;
 using Paris.Game.Data;
-using Paris.Game.Debugging;
 using Paris.Game.Effects;
-using Paris.Game.ExtensionMethods;
-using Paris.Game.Levels;
-using Paris.Game.Replication;
 using Paris.Game.System.Attacks;
 using System.Collections.Generic;
 using System.ComponentModel;

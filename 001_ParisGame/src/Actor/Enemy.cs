@@ -130,7 +130,7 @@ namespace Paris.Game.Actor
 			base.StartAttack(attack, inMovement, dataType, checkHoming, skipToAttackPhase);
 		}
 
-		public override void StopAttack(bool isContinuingAttack)
+		public override void StopAttack(bool isContinuingAttack = false)
 		{
 			// Captured before base.StopAttack, which may clear the current attack.
 			var currentEnemyAttack = CurrentEnemyAttack;

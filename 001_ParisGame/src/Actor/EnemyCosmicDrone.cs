@@ -5,13 +5,10 @@ using Microsoft.Xna.Framework;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
 using Paris.Engine.Attributes;
-using Paris.Engine.GUI;
 using Paris.Engine.Helper;
 using Paris.Engine.Scene;
-using Paris.Game.GUI;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine.FSM;
-using Paris.Game.Actor.FX;
 
 namespace Paris.Game.Actor
 {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using Microsoft.Xna.Framework;
 
-using FSMState = Paris.Engine.FSM.State;
+using FSMState = Paris.Engine.FSM.FSM.State;
 
 using Paris.Engine;
 using Paris.Engine.Attributes;

@@ -1,7 +1,5 @@
 using Microsoft.Xna.Framework;
 using Paris.Game.Attacks;
-using Paris.Game.Character;
-using Paris.Manager;
 
 namespace Paris.Game.Actor
 {

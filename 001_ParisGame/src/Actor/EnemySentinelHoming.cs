@@ -7,36 +7,21 @@ using Paris.Engine.Attributes;
 using Paris.Engine.Audio;
 using Paris.Engine.Combat;
 using Paris.Engine.Data;
-using Paris.Engine.Debug;
-using Paris.Engine.DevHelper;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.TiledBackgrounds;
 using Paris.Engine.Helper;
 using Paris.Engine.Input;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
-using Paris.Engine.Platform;
 using Paris.Engine.Stats;
-using Paris.Engine.Timers;
-using Paris.Editor.Attributes;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Paris.Engine.Graphics.Preview;
 using Microsoft.Xna.Framework.Content;
 using Paris.Game.Attacks;
 using Paris.Game.Damage;
 using Paris.Game.Data;
-using Paris.Game.Effects.Components;
-using Paris.Game.Gel;
-using Paris.Game.GelAI;
-using Paris.Common;
-using Paris.Game.Messages;
 using Paris.Engine.Scene;
-using Paris.Game.Misc;
-using Paris.Game.UI;
-using Paris.Engine.Helper.Debug;
 
 namespace Paris.Game.Actor
 {

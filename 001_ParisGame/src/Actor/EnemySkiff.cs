@@ -8,9 +8,7 @@ using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Helper;
 using Paris.Engine.Physic;
-using Paris.Engine.Render;
 using Paris.Engine.Scene;
-using Paris.Engine.Scene.Playfield;
 using Paris.Engine.Types;
 using Paris.Engine.Utilities;
 using Paris.Engine.Menu;
@@ -25,7 +23,6 @@ using Paris.Engine.FSM;
 using Paris.Engine.Messaging;
 using Paris.Engine.GameObject;
 using Paris.Game.Triggers;
-using Paris.Game.Skiff;
 using Paris.Game.Attacks;
 using Paris.Game.System.Attacks;
 
@@ -33,6 +30,14 @@ namespace Paris.Game.Actor
 {
     public class EnemySkiff : Enemy
     {
+        /// <summary>
+        /// The enemy states under the name the skiff gives them.
+        /// </summary>
+        private static class GameObjectState
+        {
+            public const EnemyState Roaming = EnemyState.Roaming;
+        }
+
         private class EnemyTracking
         {
             public Enemy Target { get; private set; }

@@ -6,21 +6,17 @@ using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
-using Paris.Engine.Diagnostics;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Helper;
 using Paris.Engine.Input;
 using Paris.Engine.Messaging;
-using Paris.Engine.Messaging.MessageManager;
 using Paris.Engine.Physic;
-using Paris.Engine.Preferences;
-using Paris.Engine.Renderable;
 using Paris.Engine.Scene;
-using Paris.Engine.Vs;
 using Paris.Engine.Attributes;
 using Paris.Game.Camera;
+using GameMessage = Paris.Game.GameNetworkMessageType;
 using System.ComponentModel;
 
 namespace Paris.Game.Actor
@@ -142,8 +138,8 @@ namespace Paris.Game.Actor
         {
             base.AddStates();
 
-            _fsm.AddState(new Paris.Engine.FSM.State(StateSpawnEnemy));
-            _fsm.AddState(new Paris.Engine.FSM.State(StatePostSpawning));
+            _fsm.AddState(new Paris.Engine.FSM.FSM.State(StateSpawnEnemy));
+            _fsm.AddState(new Paris.Engine.FSM.FSM.State(StatePostSpawning));
         }
 
         protected override void AddMessageLinks()

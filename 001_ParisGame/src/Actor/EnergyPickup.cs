@@ -1,7 +1,5 @@
 using Paris.Engine.Attributes;
 using Paris.Engine.Audio;
-using Paris.Engine.Components;
-using Paris.Engine.Geometry2d;
 using Paris.Engine.Graphics;
 using Paris.Engine.Player;
 using Paris.Game.Combat;

@@ -8,8 +8,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 
 using Paris.Engine;
-using Paris.Engine.Actor;
-using Paris.Engine.Actor.Enums;
 using Paris.Engine.Attributes;
 using Paris.Engine.Audio;
 using Paris.Engine.Combat;
@@ -18,15 +16,10 @@ using Paris.Engine.Damage;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Enums;
-using Paris.Engine.Graphics.Primitives;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
-using Paris.Engine.NetContext;
 using Paris.Engine.Physic;
-using Paris.Engine.Pooling;
 using Paris.Engine.Scene;
-using Paris.Engine.Toolset.CLIHelpers;
 using Paris.Engine.Types;
 using Paris.Engine.Utilities;
 
@@ -36,11 +29,8 @@ using Paris.Game.Combat;
 using Paris.Game.Data;
 using Paris.Game.Damage;
 using Paris.Game.Effects;
-using Paris.Game.Scene;
-using Paris.Game.Shaders;
 using Paris.Game.System.Components;
-using Paris.Game.Item;
-using Paris.Game.Modifiers;
+using CharacterState = Paris.Game.Actor.Player.PlayerState;
 
 namespace Paris.Game.Actor
 {

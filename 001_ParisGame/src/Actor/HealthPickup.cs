@@ -1,10 +1,7 @@
 using Paris.Engine.Attributes;
 using Paris.Engine.Audio;
-using Paris.Engine.Components;
-using Paris.Engine.Geometry2d;
 using Paris.Engine.Graphics;
 using Paris.Engine.Player;
-using Paris.Engine.SFX;
 using Microsoft.Xna.Framework;
 using System.ComponentModel;
 

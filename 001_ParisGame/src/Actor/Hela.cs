@@ -11,14 +11,11 @@ using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
-using Paris.Engine.Scene.CollisionManagement;
 using Paris.Engine.Types;
 using Paris.Engine.Utilities;
-using Paris.Game.Actor.DarkForce;
 using Paris.Game.Attacks;
 using Paris.Game.System;
 using Paris.Game.System.Attacks;
-using Paris.Game.System.Constants;
 
 namespace Paris.Game.Actor
 {

@@ -1,4 +1,5 @@
 using Paris.Engine;
+using Paris.Engine.FSM;
 using Paris.Engine.Graphics.Animations;
 
 namespace Paris.Game.Actor

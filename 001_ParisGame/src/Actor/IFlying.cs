@@ -1,16 +1,11 @@
 using Paris.Engine;
 using Microsoft.Xna.Framework;
-using Paris.Engine.Physic.Components;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine.Input;
-using Paris.Game.Physic;
 using Paris.Engine.Utilities;
-using Paris.Engine.Serialization;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Graphics;
-using Paris.Game.Pickups;
 using Paris.Game.Combat;
-using Paris.Engine.Utilities.Xml;
 
 namespace Paris.Game.Actor
 {

@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine;
+using Paris.Engine.FSM;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics.Animations;
 using Paris.Game.Attacks;

@@ -58,7 +58,7 @@ namespace Paris.Game.Actor
             return player.Owner.IsDoneJumpFall;
         }
 
-        public override void Read(System.IO.BinaryReader reader)
+        public override void Read(global::System.IO.BinaryReader reader)
         {
             // The order is vertical angle, horizontal angle, speed, then peak flag, and it must
             // match Write.
@@ -68,7 +68,7 @@ namespace Paris.Game.Actor
             EndAtPeak = reader.ReadBoolean();
         }
 
-        public override void Write(System.IO.BinaryWriter writer)
+        public override void Write(global::System.IO.BinaryWriter writer)
         {
             writer.Write(AngleVertical);
             writer.Write(AngleHorizontal);

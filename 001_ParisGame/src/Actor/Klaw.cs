@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
-using Paris.Engine.Core;
 using Paris.Engine.Effects;
 using Paris.Engine.Types;
 using Paris.Engine.Attributes;
@@ -13,24 +12,15 @@ using Paris.Engine.Damage;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Map;
 using Paris.Engine.Helper;
-using Paris.Engine.Log;
 using Paris.Engine.Messaging;
-using Paris.Engine.MovementComponent;
-using Paris.Engine.Network;
-using Paris.Engine.Physics;
-using Paris.Engine.Resource;
-using Paris.Engine.Scripting;
 
 using Paris.Game.Attacks;
 using Paris.Game.Combat;
-using Paris.Game.Components;
 using Paris.Game.Damage;
 using Paris.Game.Data;
 using Paris.Game.System;
 using Paris.Game.System.Attacks;
-using Paris.Game.Window;
 
 namespace Paris.Game.Actor
 {
@@ -46,6 +36,14 @@ namespace Paris.Game.Actor
 			GeneratorBreak = 37,
 			Count = 38,
 			Custom = Count,
+		}
+
+		/// <summary>The attack states under the names this file uses: the enemy's melee (00) and ranged (01) attacks and Klaw's energy rush (09).</summary>
+		protected new enum EnemyAttackState
+		{
+			Attack00 = Enemy.EnemyAttackState.AttackMelee,
+			Attack01 = Enemy.EnemyAttackState.AttackRanged,
+			Attack09 = KlawAttackState.EnergyRush,
 		}
 
 		protected enum KlawAttackState

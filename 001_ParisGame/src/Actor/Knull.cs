@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Paris.Engine;
-using Paris.Engine.Animations;
 using Paris.Engine.Attributes;
 using Paris.Engine.Combat;
 using Paris.Engine.Damage;
@@ -10,7 +9,6 @@ using Paris.Engine.FSM;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Graphics.Shaders;
-using Paris.Engine.Graphics.VertexBuffer;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
@@ -26,6 +24,7 @@ using System.IO;
 using Paris.Engine.Effects;
 using System.ComponentModel;
 using Paris.Engine.Types;
+using Paris.Game.Combat;
 
 namespace Paris.Game.Actor
 {

@@ -4,22 +4,14 @@ using System;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.Collision;
-using Paris.Engine.Collision.Shapes;
 using Paris.Engine.Damage;
 using Paris.Engine.Effects;
-using Paris.Engine.Extension;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Graphics.Shaders;
-using Paris.Engine.Graphics.Sprites;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
-using Paris.Game.Common;
-using Paris.Game.Environment;
-using Paris.Game.Helper;
-using Paris.Game.Sound;
 
 #endregion
 

@@ -5,19 +5,13 @@ using System.ComponentModel;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Attributes;
-using Paris.Engine.Collision;
-using Paris.Engine.Collision.Shapes;
 using Paris.Engine.Combat;
 using Paris.Engine.Damage;
-using Paris.Engine.Event;
 using Paris.Engine.FSM;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
 using Paris.Game.Attacks;
 using Paris.Game.Damage;
-using Paris.Game.Event;
-using Paris.Game.Helper;
-using Paris.Game.Sound;
 using Paris.Game.System.Attacks;
 
 #endregion
@@ -78,7 +72,7 @@ namespace Paris.Game.Actor
             base.AddStates();
 
             // Registers StateActive so ChangeState to MagnetState.Active has a target.
-            this._fsm.AddState(new Paris.Engine.FSM.State(this.StateActive));
+            this._fsm.AddState(new Paris.Engine.FSM.FSM.State(this.StateActive));
 		}
 
 		public override void Reset()

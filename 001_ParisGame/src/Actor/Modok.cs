@@ -12,18 +12,22 @@ using Paris.Engine.Context;
 using Paris.Engine.Helper;
 using Paris.Engine.FSM;
 using Paris.Game.Actor;
-using Paris.Game.Actor.TerrainObject;
-using Paris.Game.Actor.Trigger;
 using Paris.Game.Combat;
 using Paris.Game.Attacks;
-using Paris.Game.Mission;
-using Paris.Game.Upgrades;
 using Paris.Game.Data;
 
 namespace Paris.Game.Actor
 {
     public class Modok : Boss
     {
+        /// <summary>
+        /// The combat ring layers under the names Modok gives them: the front ring is the close one.
+        /// </summary>
+        private static class CombatRingLayers
+        {
+            public const CombatRingLayer Front = CombatRingLayer.Close;
+        }
+
         #region Configurable vars
 
         /// <summary>
@@ -134,6 +138,12 @@ namespace Paris.Game.Actor
             MobileBlades,
             BouncingCrystals,
         }
+        /// <summary>The attack state under the name this file uses: the mind barrage is the enemy's ranged attack.</summary>
+        protected new enum EnemyAttackState
+        {
+            RangedAttack = Enemy.EnemyAttackState.AttackRanged,
+        }
+
         protected enum ModokAttackState
         {
             MobileBlades = 9,

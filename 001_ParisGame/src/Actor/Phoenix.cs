@@ -10,7 +10,6 @@ using Paris.Engine.Graphics;
 using Paris.Engine.Helper;
 using Paris.Engine.Input;
 using Paris.Engine.Scene;
-using Paris.Engine.Physics;
 using Paris.Engine.Attributes;
 using Paris.Engine.Audio;
 using Paris.Game.Attacks;

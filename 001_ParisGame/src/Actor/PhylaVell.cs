@@ -6,7 +6,6 @@ using Paris.Engine.Graphics;
 using Paris.Engine.Helper;
 using Paris.Game.Attacks;
 using System.ComponentModel;
-using Paris.Engine.Collision;
 using Paris.Engine.Damage;
 using Paris.Engine.GameObject;
 using Paris.Engine.Messaging;
@@ -14,13 +13,23 @@ using Paris.Engine.Scene;
 using Paris.Engine.Stats;
 using Paris.Game.Data;
 using Paris.Game.Damage;
-using Paris.Game.Damage.Behaviors;
 using Paris.Game.Stats;
 
 namespace Paris.Game.Actor
 {
 	public class PhylaVell : Player
 	{
+		/// <summary>
+		/// The message kinds PhylaVell links, under the name it gives them.
+		/// </summary>
+		private static class MessagingManager
+		{
+			public enum MessageTypes
+			{
+				ProjectileHit = GameNetworkMessageType.ProjectileHit
+			}
+		}
+
 		#region CONSTRUCTOR
 		#endregion CONSTRUCTOR
 
@@ -86,8 +95,8 @@ namespace Paris.Game.Actor
 		{
 			base.AddStates();
 
-			_fsm.AddState(new global::Paris.Engine.FSM.State(StateFollowUpInPowerAttack));
-			_fsm.AddState(new global::Paris.Engine.FSM.State(StateFollowUpOutPowerAttack));
+			_fsm.AddState(new global::Paris.Engine.FSM.FSM.State(StateFollowUpInPowerAttack));
+			_fsm.AddState(new global::Paris.Engine.FSM.FSM.State(StateFollowUpOutPowerAttack));
 		}
 
 		protected override void AddMessageLinks()

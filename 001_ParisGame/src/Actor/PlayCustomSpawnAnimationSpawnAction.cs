@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using Paris.Engine.Graphics.Animation;
 using System.ComponentModel;
 
 namespace Paris.Game.Actor

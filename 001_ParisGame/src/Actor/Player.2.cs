@@ -2,9 +2,7 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Cutscenes;
 using Paris.Engine.Data;
-using Paris.Engine.Datastore;
 using Paris.Engine.Damage;
-using Paris.Engine.Debugging;
 using Paris.Engine.GameObject;
 using Paris.Engine.Gameplay;
 using Paris.Engine.Helper;
@@ -15,20 +13,17 @@ using Paris.Engine.Stages;
 using Paris.Engine.Utilities;
 using Paris.Game;
 using Paris.Game.Attacks;
-using Paris.Game.Audio;
 using Paris.Game.Combat;
 using Paris.Game.Controller;
 using Paris.Game.Damage;
 using Paris.Game.Data;
 using Paris.Game.HUD;
-using Paris.Game.Stages;
-using Paris.Game.System.Damage;
-using Paris.Game.Trigger;
 using System;
 using System.Linq;
 using Paris.Game.System.Attacks;
 using Maestro = Paris.Game.Music.Maestro;
 using Paris.Game.Music;
+using Reaction = Paris.Engine.Damage.DamageReaction;
 
 namespace Paris.Game.Actor
 {
@@ -294,17 +289,6 @@ namespace Paris.Game.Actor
 
             // A tackle reads the jump buffer without clearing it.
             return IsBackBufferActive(ActionBackBuffers.Jump, false);
-        }
-
-        enum TeamHelp
-        {
-            None,
-            Defense,
-            Special,
-            PowerAttack,
-            ComboAttack,
-            Launcher,
-            TeamSpecial
         }
 
         /// <summary>

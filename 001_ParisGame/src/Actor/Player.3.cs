@@ -1,9 +1,6 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine;
-using Paris.Engine.Actor;
 using Paris.Engine.Combat;
-using Paris.Engine.Complementary;
-using Paris.Engine.ContentManagement;
 using Paris.Engine.Cutscenes;
 using Paris.Engine.Damage;
 using Paris.Engine.Data;
@@ -11,30 +8,22 @@ using Paris.Engine.GameObject;
 using Paris.Engine.Gameplay;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.GUI;
 using Paris.Engine.Helper;
 using Paris.Engine.Input;
 using Paris.Engine.Menu;
 using Paris.Engine.Messaging;
 using Paris.Engine.Networking;
 using Paris.Engine.Physic;
-using Paris.Engine.Routing;
-using Paris.Engine.Scene.Context;
 using Paris.Engine.Utilities;
-using Paris.Game.Actor.StateMachines;
 using Paris.Game.Attacks;
 using Paris.Game.Damage;
 using Paris.Game.Data;
-using Paris.Game.Debugging;
-using Paris.Game.Gameplay;
-using Paris.Game.Gui;
-using Paris.Game.Network.Messages;
 using Paris.Game.Network.Packets;
 using System;
 using System.Linq;
 using System.Xml.Serialization;
-using BribeVia;
 using CombatLayer = Paris.Engine.Utilities.Layer;
+using PacketType = Paris.Game.Network.Packets.GamePacketType;
 
 namespace Paris.Game.Actor
 {
@@ -458,7 +447,7 @@ namespace Paris.Game.Actor
             if (ShouldDodgeBlockParry())
             {
                 // The character data decides whether defense is a dodge or a block.
-                if (CurrentCharacterInfo.Defense == DefenseToUse.Dodge)
+                if (CurrentCharacterInfo.Defense == DefenseType.Dodge)
                 {
                     Vector2 dir = GetDirection();
                     DoDodgeOrRoundoff(dir);

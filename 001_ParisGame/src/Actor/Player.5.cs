@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Combat;
-using Paris.Engine.Controller;
 using Paris.Engine.Damage;
 using Paris.Engine.Data;
 using Paris.Engine.Gameplay;
@@ -13,7 +12,6 @@ using Paris.Engine.Input;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
 using Paris.Engine.Player;
-using Paris.Engine.Rendering;
 using Paris.Engine.Scene;
 using Paris.Engine.Stages;
 using Paris.Engine.Types;
@@ -21,16 +19,13 @@ using Paris.Game.Attacks;
 using Paris.Game.Combat;
 using Paris.Game.Data;
 using Paris.Game.Effects;
-using Paris.Game.Environment;
 using Paris.Game.System;
-using Paris.Game.UI.Screens;
 using System;
 using System.IO;
 using Paris.Engine.Audio;
 #if PARIS_MANAGED_FNA 
 using Microsoft.Xna.Framework.Input;
 #elif DX
-using SharpDX.XInput;
 #endif
 
 namespace Paris.Game.Actor
@@ -241,7 +236,7 @@ namespace Paris.Game.Actor
             }
             return false;
         }
-        public override void StopAttack(bool isContinuingAttack)
+        public override void StopAttack(bool isContinuingAttack = false)
         {
             _currentTeamSwapSettings = null;
 
@@ -254,7 +249,7 @@ namespace Paris.Game.Actor
             }
             base.StopAttack(isContinuingAttack);
         }
-        public bool HasEnergyRequired(int energyCost, bool isSpecial)
+        public bool HasEnergyRequired(int energyCost, bool isSpecial = false)
         {
             return (isSpecial && CustomGameConfig.Singleton.IsActive(CustomGameSetting.OldSchoolSuper))
                 ? CurrentHeroInfo.HP > GameSettings.Singleton.OldSchoolSuperCost
@@ -300,7 +295,7 @@ namespace Paris.Game.Actor
         {
             return Ammo >= ammoCost || HasInfiniteAmmo;
         }
-        public virtual bool TryConsumeAmmo(int ammoCost)
+        public virtual bool TryConsumeAmmo(int ammoCost = 1)
         {
             if (HasAuthority == false)
                 return false;
@@ -381,7 +376,7 @@ namespace Paris.Game.Actor
             _initialInputDir = GetDirection();
             _isWaitingToReleaseInputDir = false;
         }
-        public virtual bool CheckHeavyAttack(float deltaTime, bool onlyTestRiseKick, bool inRecoveryOnly = false)
+        public virtual bool CheckHeavyAttack(float deltaTime, bool onlyTestRiseKick = false, bool inRecoveryOnly = false)
         {
             if (HasAuthority == false)
                 return false;

@@ -6,12 +6,9 @@ using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Cutscenes;
 using Paris.Engine.Damage;
-using Paris.Engine.Detection;
-using Paris.Engine.DynamicSound;
 using Paris.Engine.FSM;
 using Paris.Engine.GameObject;
 using Paris.Engine.Gameplay;
-using Paris.Engine.Gameplay.EventComponent;
 using Paris.Engine.Helper;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
@@ -19,11 +16,8 @@ using Paris.Engine.Stages;
 using Paris.Game.Attacks;
 using Paris.Game.Controller;
 using Paris.Game.Data;
-using Paris.Game.Scripts.Characters;
 using Paris.Engine.Combat;
 using Paris.Engine.Input;
-using Paris.Engine.Scripting;
-using Paris.Engine.Control;
 
 namespace Paris.Game.Actor
 {
@@ -297,7 +291,7 @@ namespace Paris.Game.Actor
                         {
                             if (ShouldDodgeBlockParry())
                             {
-                                if (CurrentCharacterInfo.Defense == Paris.Engine.Detection.HeroDefenseType.Dodge)
+                                if (CurrentCharacterInfo.Defense == DefenseType.Dodge)
                                 {
                                     DoDodgeOrRoundoff(dir);
                                 }
@@ -505,7 +499,7 @@ namespace Paris.Game.Actor
                             }
                             else if (ShouldDodgeBlockParry())
                             {
-                                if (CurrentCharacterInfo.Defense == Paris.Engine.Detection.HeroDefenseType.Dodge)
+                                if (CurrentCharacterInfo.Defense == DefenseType.Dodge)
                                 {
                                     Vector2 dir = GetDirection();
 

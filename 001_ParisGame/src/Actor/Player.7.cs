@@ -1,36 +1,23 @@
 using System;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
-using Paris.Engine.Animation;
 using Paris.Engine.Audio;
 using Paris.Engine.Combat;
-using Paris.Engine.Controller;
 using Paris.Engine.Data;
-using Paris.Engine.Debugging;
-using Paris.Engine.Displacement;
 using Paris.Engine.FSM;
 using Paris.Engine.GameObject;
-using Paris.Engine.GameObject.Interactables;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
 using Paris.Engine.Networking;
 using Paris.Engine.Physic;
-using Paris.Engine.Rendering;
-using Paris.Engine.Resources;
 using Paris.Engine.Utilities;
-using Paris.Game.AI;
 using Paris.Game.Attacks;
 using Paris.Game.Combat;
-using Paris.Game.Combat.Parry;
 using Paris.Game.Controller;
 using Paris.Game.Damage;
 using Paris.Game.Data;
-using Paris.Game.Data.Spawn;
-using Paris.Game.Networking;
 using Paris.Game.System;
 using Paris.Game.System.Attacks;
-using Paris.Game.System.Saving;
-using Paris.Engine.Paths;
 
 namespace Paris.Game.Actor
 {
@@ -503,7 +490,7 @@ namespace Paris.Game.Actor
                 case StateStep.Initialization:
                     // The power throw flag picks between the power throw and the air throw data;
                     // air grab initialization always clears it.
-                    AttackStats attackInfo = _throwWasPowerThrow ?
+                    MeleeAttackStats attackInfo = _throwWasPowerThrow ?
                         CurrentCharacterInfo.PowerThrowAttack.GetAttack<MeleeAttackStats>() :
                         CurrentCharacterInfo.AirThrowAttack.GetAttack<MeleeAttackStats>();
                     StartAttack(attackInfo, false);
@@ -537,18 +524,40 @@ namespace Paris.Game.Actor
         #endregion
 
         #region Act_State_BaseAttack
-        public void BaseStateAttack(StateStep stateStep, float deltaTime, bool enableInterruptWithDodge = true, bool? forceMoving = null, bool changeMaxSpeed = true)
+        /// <param name="triggerLoopHit">False when the state drives UpdateAttack (the attack's loop and its end) itself.</param>
+        /// <param name="doManualHover">True when the state moves the hero itself: the stick movement is not applied over it.</param>
+        /// <param name="allowMovementInput">False to ignore the stick during the attack.</param>
+        /// <param name="resetHorSpeed">True to stop the hero's horizontal movement when the attack state ends.</param>
+        /// <param name="consumeWhenFirstFramePressed">True to use up the attack presses buffered when the attack starts, so they start no follow-up.</param>
+        /// <param name="checkMove">False to start the attack as not moving, whatever the stick says.</param>
+        /// <param name="gravity">True to put the hero under gravity when the attack starts.</param>
+        /// <param name="checkEnd">False when the state leaves the attack itself: the end of the attack changes no state here.</param>
+        public void BaseStateAttack(StateStep stateStep, float deltaTime, bool enableInterruptWithDodge = true, bool? forceMoving = null, bool changeMaxSpeed = true, bool triggerLoopHit = true, bool doManualHover = false, bool allowMovementInput = true, bool resetHorSpeed = false, bool consumeWhenFirstFramePressed = false, bool checkMove = true, bool gravity = false, bool checkEnd = true)
         {
             Vector2 direction = GetDirection();
+            if (!allowMovementInput)
+                direction = Vector2.Zero;
 
             // forceMoving overrides stick input for the start of the attack only; later frames
             // read the stick again.
             bool move = (forceMoving ?? (direction != Vector2.Zero));
+            if (!checkMove)
+                move = false;
 
             switch (stateStep)
             {
                 case StateStep.Initialization:
                     StartAttack(CurrentAttack, move);
+                    if (gravity)
+                    {
+                        BodyComponent.Displacement.Acceleration = BodyComponent.Displacement.Acceleration.WithZ(GravityAcceleration);
+                        BodyComponent.Displacement.MaxSpeed = BodyComponent.Displacement.MaxSpeed.WithZ(GravityMaxSpeed);
+                    }
+                    if (consumeWhenFirstFramePressed)
+                    {
+                        ClearBackBuffer(ActionBackBuffers.Attack);
+                        ClearBackBuffer(ActionBackBuffers.RisingAttack);
+                    }
                     SetupCheckHeavyAttack();
 
                     if (CurrentAttackDamageInfo != null)
@@ -585,7 +594,8 @@ namespace Paris.Game.Actor
                         }
                     }
                     // An active cutscene also ends the attack.
-                    bool isEnded = this.UpdateAttack(deltaTime) || (_currentCutscene != null);
+                    bool isEnded = (triggerLoopHit && this.UpdateAttack(deltaTime)) || (_currentCutscene != null);
+                    if (allowMovementInput && !doManualHover)
                     HandleMovement(deltaTime, false, changeMaxSpeed);
 
                     if (HasAuthority)
@@ -688,7 +698,7 @@ namespace Paris.Game.Actor
                         // The character's defense setting decides between dodging and defending.
                         if (enableIF && ShouldDodgeBlockParry())
                         {
-                            if (CurrentCharacterInfo.Defense == Defense.Dodge)
+                            if (CurrentCharacterInfo.Defense == DefenseType.Dodge)
                             {
                                 Vector2 dir = GetDirection();
                                 DoDodgeOrRoundoff(dir);
@@ -747,6 +757,7 @@ namespace Paris.Game.Actor
                         }
                     }
 
+                    if (!checkEnd) break;
                     if (!isEnded) break;
                     if (!HasAuthority) break;
 
@@ -766,6 +777,8 @@ namespace Paris.Game.Actor
                     PreventPitFalloff();
                     break;
                 case StateStep.Destructor:
+                    if (resetHorSpeed)
+                        BodyComponent.Displacement.Speed = BodyComponent.Displacement.Speed.WithX(0f);
                     // Attack data is kept when the next state is another attack.
                     StopAttack(IsNextStateAnAttackState);
 

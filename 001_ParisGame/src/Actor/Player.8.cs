@@ -8,33 +8,15 @@ using Paris.Engine.Effects;
 using Paris.Engine.Gameplay;
 using Paris.Engine.GameObject;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Drawable;
 using Paris.Engine.Helper;
 using Paris.Engine.Physic;
-using Paris.Game.Actor.Conversation;
-using Paris.Engine.Sound;
 using Paris.Engine.Utilities;
 using Paris.Game.Attacks;
-using Paris.Game.Content;
-using Paris.Engine.Collision;
 using Paris.Game.Controller;
 using Paris.Engine.Player;
-using Paris.Game.Traps;
 using Debug = System.Diagnostics.Debug;
 using Paris.Game.Data;
-using Paris.Game.PlayState;
-using Paris.Game.Enums;
-using FlyingBehaviorType = Paris.Game.Actor.FlyingHelper.FlyingBehaviorType;
-using Paris.Game.Interactables;
-using Paris.Game.Rumble;
-using Paris.Game.Sound;
 using Paris.Engine.FSM;
-using Engine.Destruction;
-using Paris.Engine.Graphics.Particles;
-using Paris.Engine.Graphics.Animations.Triggers;
-using Paris.Engine.Log;
-using Paris.Game.Actor.Boss;
-using Paris.Game.Command;
 
 namespace Paris.Game.Actor
 {
@@ -79,7 +61,7 @@ namespace Paris.Game.Actor
             }
             // Shared attack handling runs after the state-specific branch for every step,
             // including after a state change requested above, so keep this call last.
-            BaseStateAttack(stateStep, deltaTime, attackInterruptable: true);
+            BaseStateAttack(stateStep, deltaTime, enableInterruptWithDodge: true);
         }
 
         public void StateLauncher(StateStep stateStep, float deltaTime)
@@ -102,7 +84,7 @@ namespace Paris.Game.Actor
                     }
                     break;
             }
-            BaseStateAttack(stateStep, deltaTime, attackInterruptable: true);
+            BaseStateAttack(stateStep, deltaTime, enableInterruptWithDodge: true);
         }
 
         public virtual void StatePowerAttack(StateStep stateStep, float deltaTime)
@@ -178,7 +160,7 @@ namespace Paris.Game.Actor
                     }
                     break;
             }
-            BaseStateAttack(stateStep, deltaTime, attackInterruptable: true);
+            BaseStateAttack(stateStep, deltaTime, enableInterruptWithDodge: true);
         }
 
         protected virtual void StateSpecialAttack(StateStep stateStep, float deltaTime)
@@ -332,7 +314,7 @@ namespace Paris.Game.Actor
                     }
                     break;
             }
-            BaseStateAttack(stateStep, deltaTime, attackInterruptable: false);
+            BaseStateAttack(stateStep, deltaTime, enableInterruptWithDodge: false);
             // Reversal is handled after the shared attack logic so that it acts on the movement
             // values that logic has just set.
             HandleMovementReversal();
@@ -507,7 +489,7 @@ namespace Paris.Game.Actor
                     {
                         // Heroes without a defense pose dodge or roll instead, in the held
                         // direction.
-                        if (CurrentCharacterInfo.Defense == MeleeToDefensePoseType.None)
+                        if (CurrentCharacterInfo.Defense == DefenseType.Dodge)
                         {
                             Vector2 direction = GetDirection();
                             DoDodgeOrRoundoff(direction);
@@ -591,7 +573,7 @@ namespace Paris.Game.Actor
                     {
                         // A null attack means the charged variant is used here and released on the
                         // first loop.
-                        CurrentAttack = CurrentCharacterInfo.HeavySwingAttackFullyCharged.GetAttack();
+                        CurrentAttack = CurrentCharacterInfo.HeavySwingAttackFullyCharged.GetAttack<MeleeAttackStats>();
                         _heldAttackShouldUnleash = true; //dust attack releases auto after first chargeloop. Because of some illogical UpdateAttack/StateAttack bullshit we just skip already the first tick of
                         AttackLoopTimer = 0;
                         //4 lines above creates the first tick to exist in attack anim loop, just so there is hitreaction consistency among enemies.

@@ -1,7 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using Paris.Engine.Gameplay.Component;
-using Paris.Engine.Physic.Colliders;
 using Paris.Game.Controller;
 using Paris.Game.Data;
 
@@ -75,7 +73,7 @@ namespace Paris.Game.Actor
             }
         }
 
-        public void Update( float deltaTime, bool checkInMovement )
+        public void Update( float deltaTime, bool checkInMovement = false )
         {
             // In flick mode only the flick timer counts down. The analog double-tap timer is
             // handled only when no flick is running.

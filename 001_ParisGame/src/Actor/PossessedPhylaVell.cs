@@ -6,15 +6,11 @@ using Paris.Engine.Combat;
 using Paris.Engine.Damage;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Particle;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
-using Paris.Engine.Utility;
-using Paris.Engine.Utility.Performance;
 using Paris.Game.Attacks;
 using Paris.Game.Data;
 using Paris.Game.Damage;
-using Paris.Game.States;
 
 namespace Paris.Game.Actor;
 
@@ -83,6 +79,12 @@ public class PossessedPhylaVell : Boss
     private EnemyAttackSettings _parryAttackSettings;
     private bool _isInParry;
     private bool _shouldLaunchDodge;
+
+    /// <summary>The enemy states under the name this file uses for them.</summary>
+    protected enum CharacterState
+    {
+        Idle = EnemyState.Idle
+    }
 
     protected enum PossessedPhylaVellState
     {

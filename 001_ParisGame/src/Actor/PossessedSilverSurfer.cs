@@ -7,7 +7,6 @@ using Paris.Engine;
 using Paris.Engine.Attributes;
 using Paris.Engine.Combat;
 using Paris.Engine.Damage;
-using Paris.Engine.Display;
 using Paris.Engine.FSM;
 using Paris.Engine.GameObject;
 using Paris.Engine.Graphics;
@@ -20,13 +19,19 @@ using Paris.Engine.Types;
 using Paris.Game.Attacks;
 using Paris.Game.Damage;
 using Paris.Game.Data;
-using Paris.Game.Physic;
-using Paris.Game.Surfer;
 
 namespace Paris.Game.Actor
 {
     public class PossessedSilverSurfer : Boss, ICosmicSurfer
     {
+        /// <summary>
+        /// The message kind Possessed Silver Surfer sends when it spawns a cosmic absorption.
+        /// </summary>
+        private static class GameMessageType
+        {
+            public const int AddActiveCosmicAbsorption = (int)GameNetworkMessageType.SpawnedCosmicAbsorption;
+        }
+
         public enum Encounter
         {
             FirstEncounter,

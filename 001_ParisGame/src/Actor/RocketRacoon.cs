@@ -16,6 +16,14 @@ namespace Paris.Game.Actor
 {
 	public class RocketRacoon : Player
 	{
+		/// <summary>The player states Rocket's code names: the two in-air states (the rocket booster stays on between them) and the air attack.</summary>
+		protected enum State
+		{
+			InAir1 = (int)PlayerState.Jump,
+			InAir2 = (int)PlayerState.Fall,
+			AirAttack = (int)PlayerState.AirAttack
+		}
+
 		#region CONSTRUCTOR
 		/// <summary>
 		/// A grenade entry with its relative weight. Clone copies Projectile deeply, so edited

@@ -61,7 +61,7 @@ namespace Paris.Game.Actor
         {
             base.AddStates();
 
-            this._fsm.AddState(new Paris.Engine.FSM.State(this.StateRotate));
+            this._fsm.AddState(new Paris.Engine.FSM.FSM.State(this.StateRotate));
         }
 
         protected override Boolean ShouldIgnoreAttack(DamageInfo dmg)

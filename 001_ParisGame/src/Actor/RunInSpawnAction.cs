@@ -3,7 +3,6 @@ using Paris.Engine;
 using Paris.Engine.Graphics;
 using Paris.Engine.Helper;
 using Paris.Engine.Scene;
-using Paris.Game.Actor.Attributes;
 using Paris.Game.Triggers;
 using System;
 using System.ComponentModel;

@@ -251,6 +251,12 @@ namespace Paris.Game.Actor
         /// <summary>
         /// These values continue the base attack state numbers and map one to one onto SauronState.
         /// </summary>
+        /// <summary>The attack state under the name this file uses: the life absorption is the enemy's grab attack.</summary>
+        protected new enum EnemyAttackState
+        {
+            LifeAbsorption = Enemy.EnemyAttackState.GrabAttack,
+        }
+
         protected enum SauronAttackState
         {
             FlyToPosition = 9,

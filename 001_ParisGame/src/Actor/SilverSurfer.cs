@@ -13,14 +13,14 @@ using Paris.Engine.Input;
 using Paris.Engine.Attributes;
 using Paris.Game.Combat;
 using Paris.Game.Camera;
-using Paris.Engine.Particle;
 using Paris.Engine.Scene;
 using Paris.Engine.Audio;
-using Paris.Engine.Achievements;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Game.Attacks;
+using Paris.Engine.Combat;
 using Paris.Game.Data;
 using Paris.Engine.Stats;
+using Paris.Engine.Achievements;
 
 namespace Paris.Game.Actor
 {
@@ -191,7 +191,7 @@ namespace Paris.Game.Actor
             _achievementComboCounter += 1;
             if (_achievementComboCounter >= AchievementComboRequirement)
             {
-                AchievementManagerBase.Singleton.UnlockAchievement((int)Achievement.coma_drama, CurrentSave);
+                AchievementManagerBase.Singleton.UnlockAchievement((int)AchievementID.SilverSurferTackle, CurrentSave);
             }
         }
         public void ResetAchievementCombo()

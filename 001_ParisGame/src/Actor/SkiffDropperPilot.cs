@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.Collision.Shapes;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Helper;

@@ -3,7 +3,6 @@ using NLog;
 using Paris.Engine;
 using Paris.Engine.Attributes;
 using Paris.Engine.Context;
-using Paris.Extension;
 using System.ComponentModel;
 using System.IO;
 using System.Xml.Serialization;

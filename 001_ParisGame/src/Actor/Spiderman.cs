@@ -1,27 +1,21 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using Paris.Engine.Achievements;
 using Paris.Engine.Attributes;
 using Paris.Engine.Combat;
-using Paris.Engine.ComponentStates;
 using Paris.Engine.Damage;
 using Paris.Engine.FSM;
 using Paris.Engine.Helper;
-using Paris.Engine.Interface;
 using Paris.Engine.Messaging;
 using Paris.Engine.Player;
 using Paris.Engine.Scene;
 using Paris.Engine.Utilities;
 using Paris.Game.Attacks;
-using Paris.Game.Components;
 using Paris.Game.Damage;
 using Paris.Game.Effects;
-using Paris.Game.Messaging;
-using Paris.Game.Player;
-using Paris.Game.Scene;
-using Paris.Game.Weather;
 using System.ComponentModel;
+using Paris.Engine.Achievements;
+using Paris.Game.Data;
 
 namespace Paris.Game.Actor
 {
@@ -177,7 +171,7 @@ namespace Paris.Game.Actor
 			++_achievementComboCounter;
 
 			if( _achievementComboCounter >= AchievementComboRequirement )
-				AchievementManager.Singleton.UnlockAchievement( (int) AchievementID.AMAZING_ACROBATIC, CurrentSave );
+				AchievementManager.Singleton.UnlockAchievement( (int) AchievementID.SpidermanSwingingKick, CurrentSave );
 		}
 
 		public void ResetAchievementCombo()

@@ -9,6 +9,7 @@ using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Game.Data;
+using Attacktypes = Paris.Engine.CollisionFlag;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Game.Actor

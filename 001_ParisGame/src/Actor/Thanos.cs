@@ -1,22 +1,17 @@
 namespace Paris.Game.Actor
 {
-	using System;
-	using System.Collections.Generic;
-	using System.ComponentModel;
-	using System.IO;
-	using System.Linq;
-	using Paris.Data;
+	using global::System;
+	using global::System.Collections.Generic;
+	using global::System.ComponentModel;
+	using global::System.IO;
+	using global::System.Linq;
 	using Paris.Engine;
-	using Paris.Engine.Actor;
 	using Paris.Engine.Attributes;
 	using Paris.Engine.Audio;
-	using Paris.Engine.Component;
 	using Paris.Engine.Data;
 	using Paris.Engine.Damage;
-	using Paris.Engine.Extensions;
 	using Paris.Engine.FSM;
 	using Paris.Engine.Graphics.Animations;
-	using Paris.Engine.Graphics.ImageEffect;
 	using Paris.Engine.Helper;
 	using Paris.Engine.Input;
 	using Paris.Engine.Messaging;
@@ -39,6 +34,12 @@ namespace Paris.Game.Actor
 
 			Count = 39,
 			Custom = Count,
+		}
+
+		/// <summary>The attack state under the name this file uses: the energy blast is the enemy's ranged attack.</summary>
+		protected new enum EnemyAttackState
+		{
+			UnknownAttack0 = Enemy.EnemyAttackState.AttackRanged,
 		}
 
 		protected enum ThanosAttackState

@@ -8,6 +8,7 @@ using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Messaging;
 using Paris.Game.Damage;
 using Paris.Game.System.Attacks;
+using Paris.Game.Attacks;
 
 namespace Paris.Game.Actor
 {
@@ -25,6 +26,9 @@ namespace Paris.Game.Actor
             /// subclasses add their own states from Custom.
             /// </summary>
             Active = 10,
+            Idle = BreakableState.Idle,
+            Cooldown = BreakableState.Cooldown,
+            Attack = Active,
             Count,
             Custom = Count
         }

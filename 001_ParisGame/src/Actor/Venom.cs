@@ -1,21 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using Paris.Engine.Actor;
 using Paris.Engine.Attributes;
 using Paris.Engine.Combat;
-using Paris.Engine.Components.Legacy;
-using Paris.Engine.Effect;
-using Paris.Engine.Effect.Sprite;
 using Paris.Engine.FSM;
 using Paris.Engine.Helper;
 using Paris.Engine.Utilities;
 using Paris.Game.Attacks;
-using Paris.Game.Components;
 using Paris.Game.Damage;
 using Paris.Game.Data;
-using Paris.Game.Scene;
-using Paris.Game.Weather;
 using System.ComponentModel;
 using Paris.Engine.Achievements;
 
@@ -164,7 +157,7 @@ namespace Paris.Game.Actor
 			++_achievementComboCounter;
 
 			if( _achievementComboCounter >= AchievementComboRequirement )
-				AchievementManager.Singleton.UnlockAchievement( (int) AchievementID.THOUGHT_U_COULD_SNAP, CurrentSave );
+				AchievementManager.Singleton.UnlockAchievement( (int) AchievementID.VenomSmashingGround, CurrentSave );
 		}
 
 		/// <summary>

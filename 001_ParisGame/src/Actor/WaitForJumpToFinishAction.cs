@@ -26,11 +26,11 @@ namespace Paris.Game.Actor
             return player.Owner.IsDoneJumpFall;
         }
 
-        public override void Read(System.IO.BinaryReader reader)
+        public override void Read(global::System.IO.BinaryReader reader)
         {
         }
 
-        public override void Write(System.IO.BinaryWriter writer)
+        public override void Write(global::System.IO.BinaryWriter writer)
         {
         }
     }

@@ -1,6 +1,5 @@
 namespace Paris.Game.Actor
 {
-	using Audio;
 	using Combat;
 	using Engine;
 	using Engine.Audio;
@@ -9,8 +8,8 @@ namespace Paris.Game.Actor
 	using Engine.Helper;
 	using Engine.Types;
 	using Microsoft.Xna.Framework;
-	using System;
-	using System.Collections.Generic;
+	using global::System;
+	using global::System.Collections.Generic;
 
 	public class WebSwing
 	{

@@ -1,15 +1,15 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine;
+using Paris.Engine.FSM;
 using Paris.Engine.Attributes;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics.Animations;
-using Paris.Game.Actor.Behavior;
 using Paris.Game.Attacks;
 using Paris.Game.Data;
 using Paris.Game.System.Attacks;
 using System.Collections.Generic;
 using System.ComponentModel;
-using static Paris.Engine.FSM;
+using static Paris.Engine.FSM.FSM;
 
 namespace Paris.Game.Actor
 {
@@ -40,6 +40,8 @@ namespace Paris.Game.Actor
             /// </summary>
             PreWebSwing = 34,
             SwingingKick = 35,
+            WebShoot = PreWebSwing,
+            WebSwing = SwingingKick,
             /// <summary>
             /// Custom is the first value left free for derived bosses. Any new state added here
             /// must stay below it.

@@ -1,6 +1,7 @@
 namespace Paris.Game.Actor
 {
     using Paris.Engine;
+    using Paris.Engine.FSM;
     using Paris.Engine.Attributes;
     using Paris.Engine.Audio;
     using Paris.Engine.Context;
@@ -24,9 +25,20 @@ namespace Paris.Game.Actor
     using Microsoft.Xna.Framework;
     using Paris.Engine.Physic;
     using Paris.Game.Damage;
+    using Paris.Engine.Damage;
+    using Range = Paris.Engine.Types.Range;
 
     public abstract class WebUsingPlayer : Player, IWebSwingOwner
     {
+        /// <summary>
+        /// The web pull message kinds, under the names the web users give them.
+        /// </summary>
+        private enum EntityMessage
+        {
+            WebPullBreak = GameNetworkMessageType.WebPullBreak,
+            WebPullGrab = GameNetworkMessageType.WebPullStart
+        }
+
         #region Constants
         protected const string CATEGORY_COMBAT_WEB_PULL = "Combat - Web Pull";
         protected const string CATEGORY_PLAYER_WEB_SWING = "Player - Web Swing";

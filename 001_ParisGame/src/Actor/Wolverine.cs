@@ -4,8 +4,8 @@ using Paris.Engine;
 using Paris.Engine.Attributes;
 using Paris.Engine.Audio;
 using Paris.Engine.Combat;
+using Paris.Engine.Damage;
 using Paris.Engine.Data;
-using Paris.Engine.Debugging;
 using Paris.Engine.Effects;
 using Paris.Engine.FSM;
 using Paris.Engine.Graphics;
@@ -13,15 +13,13 @@ using Paris.Engine.Graphics.Shaders;
 using Paris.Engine.Helper;
 using Paris.Engine.Input;
 using Paris.Engine.Messaging;
-using Paris.Engine.Pathfinding;
 using Paris.Engine.Utilities;
 using Microsoft.Xna.Framework;
 using Paris.Game.Attacks;
 using Paris.Game.Combat;
 using Paris.Game.Data;
-using Paris.Game.Placeable;
-using Paris.Game.Attacks.BackBuffers;
 using Paris.Game.Damage;
+using States = Paris.Game.Actor.Player.PlayerState;
 
 namespace Paris.Game.Actor
 {
@@ -38,6 +36,7 @@ namespace Paris.Game.Actor
 
         private int _mashCount;
         private bool _doneMash;
+        private float _blockStartTimer;
 
         private AttackID _powerMashAttack = new AttackID("PhoenixMashAttack");
         private AttackID _blockChargeAttack = new AttackID("PlayerBlockChargedAttack");

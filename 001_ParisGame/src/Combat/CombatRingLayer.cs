@@ -12,6 +12,12 @@ namespace Paris.Game.Combat
         Close = 1,
         Medium = 2,
         Far = 4,
-        All = 7
+        All = 7,
+
+        // Other names the enemy code uses for these layers.
+        Near = Close,
+        Ground = Close | Medium,
+        Flying = Far,
+        _All = All
     }
 }

@@ -8,6 +8,10 @@ namespace Paris.Game.Damage
         PlayersAndEnemies = 0,
         Enemies = 1,
         Players = 2,
-        NotSet = 3
+        NotSet = 3,
+
+        // Other names the game code uses.
+        All = PlayersAndEnemies,
+        Combatant = PlayersAndEnemies
     }
 }

@@ -1,4 +1,3 @@
-using Paris.Engine.Achievements;
 using Paris.Engine.Helper;
 using Paris.Game.System.Achievements;
 using System;

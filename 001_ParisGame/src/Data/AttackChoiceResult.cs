@@ -19,6 +19,10 @@ namespace Paris.Game.Data
         CantAttackStraight = 11,
         CantAttackDown = 12,
         TargetAlreadyInGrab = 13,
-        ExcludedByChanceModifier = 14
+        ExcludedByChanceModifier = 14,
+
+        // Other names the enemy code uses for Ok.
+        None = Ok,
+        Valid = Ok
     }
 }

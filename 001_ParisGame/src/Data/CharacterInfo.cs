@@ -9,7 +9,7 @@ using Paris.Engine.Localisation;
 using Paris.Engine.Menu;
 using Paris.Engine.Save;
 using Paris.Engine.Scene;
-using Paris.Game.Actor.Player;
+using static Paris.Game.Actor.Player;
 using Paris.Game.Attacks;
 using Paris.Game.DLC;
 using Paris.Game.Menu;

@@ -1,5 +1,4 @@
 using Paris.Engine.Context;
-using Paris.Engine.DLC;
 using Paris.Engine.Helper;
 using Paris.Game.DLC;
 

@@ -39,7 +39,8 @@ namespace Paris.Game.Data
         {
             None = 0,
             Melee = 1 << 1,
-            Ranged = 1 << 2
+            Ranged = 1 << 2,
+            Both = Melee | Ranged
         }
         /// <summary>
         /// Not marked [Flags], but it is combined and tested as bits. Values run from 8 to 64.
@@ -168,7 +169,7 @@ namespace Paris.Game.Data
         /// checked. When RequireCombatSlot is false, the result is Ok before the null-target,
         /// depth, range, lane and direction checks run.
         /// </summary>
-        public AttackChoiceResult IsGoodForTarget(Enemy attacker, GameObject2d target, bool needsDepthCheck)
+        public AttackChoiceResult IsGoodForTarget(Enemy attacker, GameObject2d target, bool needsDepthCheck = false)
         {
             if (HPRequirements.Contains(attacker.HPRatio) == false)
                 return AttackChoiceResult.AttackerInffuficientHP;

@@ -38,5 +38,11 @@ namespace Paris.Game.Data
 
         };
 
+        /// <summary>
+        /// The stat Phyla-Vell's power attack counts when its follow-up lands her after the
+        /// teleport: STAT_NB_PHYLA_VELL_TELEPORTS.
+        /// </summary>
+        public const int PowerAttack = Paris.Engine.Stats.StatID.PvConsumeTeleports;
+
     }
 }

@@ -5,17 +5,14 @@ using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Data;
 using Paris.Engine.Helper;
-using Paris.Engine.Image;
 using Paris.Engine.Localisation;
 using Paris.Engine.Menu;
 using Paris.Engine.Menu.Control;
-using Paris.Engine.Vfs;
 
 using Paris.Game.Data;
 using Paris.Game.System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Paris.Engine.Graphics.Animation;
 
 namespace Paris.Game.HUD
 {
@@ -325,7 +322,7 @@ namespace Paris.Game.HUD
                     // Clamping to the target makes the current value land exactly on the target,
                     // so the exact float equality in IsTallyDone and the checks below can become
                     // true.
-                    _mainXPCurrent = System.Math.Min(_mainXPCurrent + val, _mainXPTarget);
+                    _mainXPCurrent = global::System.Math.Min(_mainXPCurrent + val, _mainXPTarget);
                     int endRank = settings.ConvertXPToRank((int)_mainXPCurrent);
 
                     int startRankXP = settings.GetRankXPRequirements(startRank - 1);
@@ -384,7 +381,7 @@ namespace Paris.Game.HUD
                     AudioManagerBase.Singleton.PlaySound(MenuSettings.Singleton.MenuEndScreenPlayerTallySound);
 
                     int startRank = settings.ConvertXPToRank((int)_secondaryXPCurrent);
-                    _secondaryXPCurrent = System.Math.Min(_secondaryXPCurrent + val, _secondaryXPTarget);
+                    _secondaryXPCurrent = global::System.Math.Min(_secondaryXPCurrent + val, _secondaryXPTarget);
                     int endRank = settings.ConvertXPToRank((int)_secondaryXPCurrent);
 
                     int startRankXP = settings.GetRankXPRequirements(startRank - 1);
@@ -539,7 +536,7 @@ namespace Paris.Game.HUD
             _mainXPCurrent = info.MainStartXP;
             // The target is capped at the last rank's requirement, so XP beyond max rank is never
             // counted, and a hero already at the cap has nothing to tally.
-            _mainXPTarget = System.Math.Min(_mainXPCurrent + totalXP, settings.GetRankXPRequirements(settings.HeroRanks.Count - 1));
+            _mainXPTarget = global::System.Math.Min(_mainXPCurrent + totalXP, settings.GetRankXPRequirements(settings.HeroRanks.Count - 1));
 
             // Secondary Character Xp bar
             int secondaryStartRank = settings.ConvertXPToRank(info.SecondaryStartXP);
@@ -558,7 +555,7 @@ namespace Paris.Game.HUD
             _secondaryXPGauge.SetRatio((float)secondaryCurrent / (float)secondaryTarget, 0, AnimatedGaugeBar.AnimationMethod.Value);
 
             _secondaryXPCurrent = info.SecondaryStartXP;
-            _secondaryXPTarget = System.Math.Min(_secondaryXPCurrent + totalXP, settings.GetRankXPRequirements(settings.HeroRanks.Count - 1));
+            _secondaryXPTarget = global::System.Math.Min(_secondaryXPCurrent + totalXP, settings.GetRankXPRequirements(settings.HeroRanks.Count - 1));
 
             _maxCombo.Value = info.BestCombo;
             _score.Value = info.Score;

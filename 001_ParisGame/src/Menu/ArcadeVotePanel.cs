@@ -1,6 +1,7 @@
 using System;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
+using Paris.Engine.FSM;
 using Paris.Engine.Data;
 using Paris.Engine.Helper;
 using Paris.Engine.Menu;

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
 using Paris.Engine.Data;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Font;

@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
 using Paris.Engine.Data;
 using Paris.Engine.FSM;
 using Paris.Engine.Helper;

@@ -1,5 +1,4 @@
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
 using Paris.Engine.Input;
 using Paris.Engine.Menu;
 using Paris.Engine.Menu.Control;

@@ -7,6 +7,9 @@ namespace Paris
 {
     public static class DiscordWebHook
     {
+        /// <summary>Where bug reports are posted; a run or a test points it at its own listener.</summary>
+        public static string WebhookUrl { get; set; } = "https://discord.com/api/webhooks/<WEBHOOK_ID>/<WEBHOOK_TOKEN>";
+
         /// <summary>
         /// Synchronous: returns only after the whole reply body has been read as text.
         /// </summary>
@@ -20,7 +23,7 @@ namespace Paris
             formData.Add("username", "Bug Report");
             formData.Add("content", mssgBody);
 
-            var discordWebhookUrl = "https://discord.com/api/webhooks/<WEBHOOK_ID>/<WEBHOOK_TOKEN>";
+            var discordWebhookUrl = WebhookUrl;
 
             HttpWebResponse webResponse = FormUpload.MultipartFormDataPost(discordWebhookUrl, System.Reflection.Assembly.GetEntryAssembly().FullName, formData);
 

@@ -1,6 +1,3 @@
-using ParisEngine.Components;
-using ParisEngine.Joysticks;
-using ParisEngine.Systems.Rendering2D;
 using Paris;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -41,6 +41,15 @@ namespace Paris.Engine.Audio
                 _sfxPausedOnStart.Add(false);
             }
 
+            PlaySound(id, playerID);
+        }
+
+        /// <summary>Plays the sound of the bank at this index (see GetSFXIDByName); nothing for an unknown index.</summary>
+        public void PlaySound(int id, int playerID = -1)
+        {
+            if (id < 0 || id >= _sfxNames.Count)
+                return;
+
             SoundEventInstance instance = CreateSoundEvent(id);
             instance.Init();
             _playing.Add(instance);
@@ -51,6 +60,31 @@ namespace Paris.Engine.Audio
         public void StopSound(SoundID sound, bool immediate)
         {
             _playing.RemoveAll(instance => instance.Name == sound.ID);
+        }
+
+        /// <summary>Whether the sound still plays: silent sounds last 0 s, so none outlasts its start.</summary>
+        public bool IsSoundPlaying(SoundID sound)
+        {
+            return sound != null && _playing.Exists(instance => instance.Name == sound.ID && instance.Duration > 0f);
+        }
+
+        /// <summary>The name of the music track playing (empty for none). Tracks are silent here.</summary>
+        public string CurrentMusicName { get; private set; } = "";
+
+        public void PlayMusic(string name, bool loop = true, bool restartIfPlaying = false, float volume = 1f)
+        {
+            CurrentMusicName = name ?? "";
+        }
+
+        public void StopMusic(float fadeDuration = 0f)
+        {
+            CurrentMusicName = "";
+        }
+
+        /// <summary>How far the music track has played, from 0 to 1; silent tracks stay at their start.</summary>
+        public float GetMusicTimelineNormalized()
+        {
+            return 0f;
         }
 
         protected virtual SoundEventInstance CreateSoundEvent(int soundEventID)

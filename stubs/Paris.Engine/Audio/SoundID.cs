@@ -12,5 +12,10 @@ namespace Paris.Engine.Audio
         }
 
         public override int Index { get { return AudioManagerBase.Singleton.GetSFXIDByName(ID); } }
+
+        public int GetIndex()
+        {
+            return Index;
+        }
     }
 }

@@ -13,6 +13,11 @@ namespace Paris.Engine.Context
         {
         }
 
+        /// <summary>Sets the context up for a showing; the context manager calls it after Init.</summary>
+        public virtual void Reset()
+        {
+        }
+
         public virtual void Uninit()
         {
         }

@@ -154,6 +154,7 @@ namespace Paris.Engine.Context
             _contexts.Add(context);
             _log.Info("Context switch: {0} -> {1}", previous == null ? "(none)" : previous.GetType().FullName, type.FullName);
             context.Init();
+            context.Reset();
         }
 
         public virtual void Render()

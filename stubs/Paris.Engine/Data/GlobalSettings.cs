@@ -24,7 +24,7 @@ namespace Paris.Engine.Data
                     types = e.Types.Where(type => type != null).ToArray();
                 }
 
-                foreach (Type type in types.Where(type => type.IsSubclassOf(typeof(GlobalSettings)) && !type.IsAbstract))
+                foreach (Type type in types.Where(type => type.IsSubclassOf(typeof(GlobalSettings)) && !type.IsAbstract && !type.ContainsGenericParameters))
                     Activator.CreateInstance(type);
             }
         }

@@ -12,5 +12,11 @@ namespace Paris.Engine.Localisation
         }
 
         public override int Index { get { return LocManager.Singleton.GetStringIndex(ID); } }
+
+        /// <summary>The localised text (the ID itself while the string tables are missing).</summary>
+        public string GetString()
+        {
+            return LocManager.Singleton.GetString(ID);
+        }
     }
 }

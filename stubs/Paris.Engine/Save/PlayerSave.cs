@@ -3,5 +3,9 @@ namespace Paris.Engine.Save
 {
     public class PlayerSave
     {
+        /// <summary>Writes the save's state to the log (for debugging).</summary>
+        public virtual void LogDump()
+        {
+        }
     }
 }

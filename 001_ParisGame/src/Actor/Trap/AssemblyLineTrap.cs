@@ -177,7 +177,7 @@ namespace Paris.Game.Actor.Trap
 
             Vector2 projectileOffset = Vector2.Zero;
             Animator.CurrentAnimationID = Idle.GetAnimID();
-            if (Animator.TryGetAnchorPointByName("ArmProjectile", ref projectileOffset))
+            if (Animator.TryGetAnchorPointByName("ArmProjectile", out projectileOffset))
             {
                 _projectileOffset = projectileOffset;
             }

@@ -1,4 +1,3 @@
-using Paris.Engine.Achievements;
 using Paris.Engine.Player;
 using Paris.Engine.Save;
 using Paris.Engine.Stages;

@@ -1,6 +1,7 @@
 using Paris.Engine.Audio;
 using Paris.Engine.Messaging;
 using Paris.Engine.Localisation;
+using Paris.Engine.Helper;
 using Paris.Game.Data;
 
 namespace Paris.Game.System.Audio

@@ -1,4 +1,4 @@
-namespace Syriren.Game.Actor
+namespace Paris.Game.Actor
 {
     using Engine;
     using Engine.Attributes;
@@ -7,18 +7,16 @@ namespace Syriren.Game.Actor
     using Engine.Graphics;
     using Engine.Graphics.Animations;
     using Engine.Helper;
-    using Engine.Media.Editor;
     using Engine.Messaging;
     using Engine.Physic;
-    using Engine.Resource;
     using Engine.Scene;
     using Engine.Utilities;
-    using Syriren.Game.Camera;
+    using Paris.Game.Camera;
     using Microsoft.Xna.Framework;
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.IO;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.ComponentModel;
+    using global::System.IO;
     using static Engine.Graphics.Animations.AnimationCustomMessage;
 
     public class EnemySpawnerComplex : Enemy
@@ -325,10 +323,10 @@ namespace Syriren.Game.Actor
         {
             base.AddStates();
 
-            _fsm.AddState(new Engine.FSM.State(StateSpawn));
-            _fsm.AddState(new Engine.FSM.State(StatePostSpawn));
-            _fsm.AddState(new Engine.FSM.State(StateTeleportOut));
-            _fsm.AddState(new Engine.FSM.State(StateTeleportIn));
+            _fsm.AddState(new Engine.FSM.FSM.State(StateSpawn));
+            _fsm.AddState(new Engine.FSM.FSM.State(StatePostSpawn));
+            _fsm.AddState(new Engine.FSM.FSM.State(StateTeleportOut));
+            _fsm.AddState(new Engine.FSM.FSM.State(StateTeleportIn));
         }
 
         public override void Tick(float deltaTime)
@@ -386,7 +384,7 @@ namespace Syriren.Game.Actor
                         _teleportCheckTimer += deltaTime;
                         if (_teleportCheckTimer >= _teleportAfterSeconds)
                         {
-                            if (TeleportChance + _teleportChanceIncrease > SyrirenMath.DefaultRandomizer.NextDouble())
+                            if (TeleportChance + _teleportChanceIncrease > ParisMath.DefaultRandomizer.NextDouble())
                             {
                                 _teleportReady = true;
                                 _teleportChanceIncrease = 0;
@@ -444,7 +442,7 @@ namespace Syriren.Game.Actor
             }
         }
 
-        public override void ProcessMessage(SyrirenObject sender, int messageType, MessageExtraInfo param)
+        public override void ProcessMessage(ParisObject sender, int messageType, MessageExtraInfo param)
         {
             base.ProcessMessage(sender, messageType, param);
 
@@ -474,7 +472,7 @@ namespace Syriren.Game.Actor
                     }
                     else
                     {
-                        _fsm.ChangeState((int)Enemy.State.Idle);
+                        _fsm.ChangeState((int)EnemyState.Idle);
                     }
                     break;
             }
@@ -846,7 +844,7 @@ namespace Syriren.Game.Actor
                 case StateStep.Update:
                     if (Animator.Finished)
                     {
-                        _fsm.ChangeState((int)Enemy.State.Idle);
+                        _fsm.ChangeState((int)EnemyState.Idle);
                     }
                     break;
 

@@ -1,48 +1,39 @@
 using Microsoft.Xna.Framework;
-using Syriren.Engine;
-using Syriren.Engine.Controller;
-using Syriren.Engine.GameObject;
-using Syriren.Game.Attacks;
-using Syriren.Game.Controller;
-using Syriren.Game.Data;
-using Syriren.Engine.FSM;
+using Paris.Engine;
+using Paris.Engine.GameObject;
+using Paris.Game.Attacks;
+using Paris.Game.Controller;
+using Paris.Game.Data;
+using Paris.Engine.FSM;
 using System;
 using System.IO;
-using Syriren.Engine.Combat;
-using Syriren.Engine.Physic;
-using Syriren.Engine.Input;
-using Syriren.Engine.Graphics;
-using Syriren.Engine.Graphics.Shaders;
-using Syriren.Engine.Messaging;
-using Syriren.Engine.Data;
-using Syriren.Engine.Utilities;
-using Syriren.Engine.Audio;
-using Syriren.Engine.Physic.Collider;
-using Syriren.Game.HUD;
-using Syriren.Game.Camera;
-using Syriren.Engine.Scene;
-using Syriren.Engine.Achievements;
-using Syriren.Engine.Stats;
-using Syriren.Game.State;
-using Syriren.Engine.Networking;
-using Syriren.Engine.Helper;
-using Syriren.Game.Effects;
-using Syriren.Engine.Effects.Lighting;
-using Syriren.Engine.Effects;
-using Syriren.Engine.Stage;
-using Syriren.Engine.Player;
-using Syriren.Game.UserInterface;
-using Syriren.Game.Replication;
-using Syriren.Engine.Network;
-using Syriren.Engine.Gameplay;
-using Syriren.Game.Network.Packets;
-using Syriren.Engine.Stages;
-using Syriren.Engine.Save;
-using Syriren.Engine.Context;
-using Syriren.Game.PhysicSolver;
-using Syriren.Game.Trigger;
+using Paris.Engine.Combat;
+using Paris.Engine.Physic;
+using Paris.Engine.Input;
+using Paris.Engine.Graphics;
+using Paris.Engine.Graphics.Shaders;
+using Paris.Engine.Messaging;
+using Paris.Engine.Data;
+using Paris.Engine.Utilities;
+using Paris.Engine.Audio;
+using Paris.Game.HUD;
+using Paris.Game.Camera;
+using Paris.Engine.Scene;
+using Paris.Engine.Stats;
+using Paris.Engine.Networking;
+using Paris.Engine.Helper;
+using Paris.Game.Effects;
+using Paris.Engine.Effects;
+using Paris.Engine.Player;
+using Paris.Engine.Gameplay;
+using Paris.Game.Network.Packets;
+using Paris.Engine.Stages;
+using Paris.Engine.Save;
+using Paris.Engine.Context;
+using NetworkPacketEventType = Paris.Game.Network.Packets.GamePacketType;
+using Paris.Engine.Achievements;
 
-namespace Syriren.Game.Actor
+namespace Paris.Game.Actor
 {
     public partial class Player : Character, IAnimatedGameObject, IPlayer
     {
@@ -388,7 +379,7 @@ namespace Syriren.Game.Actor
             DamageTaker.StartInvulnerability(GameSettings.Singleton.PlayerRespawnInvulnerabilityDuration);
         }
 
-        public void TeleportToClimbOutPosition(bool forceGroundLevel, float additionalOffsetZ = 0.0f)
+        public void TeleportToClimbOutPosition(bool forceGroundLevel = false, float additionalOffsetZ = 0.0f)
         {
             float pointZ = ClimbOutPosition.Z;
 
@@ -645,7 +636,7 @@ namespace Syriren.Game.Actor
             {
                 if ((oldPlayer is Wolverine && newPlayer is Storm) || (oldPlayer is Storm && newPlayer is Wolverine))
                 {
-                    AchievementManagerBase.Singleton.UnlockAchievement(AchievementType.DLC_PrisonersOfSpace_MutantUnited, CurrentSave);
+                    AchievementManagerBase.Singleton.UnlockAchievement((int)AchievementID.MutantUnited, CurrentSave);
                 }
             }
         }
@@ -665,7 +656,7 @@ namespace Syriren.Game.Actor
                     }
                 }
 
-                AchievementManagerBase.Singleton.UnlockAchievementAll(AchievementType.FullTeamSpecialAttack);
+                AchievementManagerBase.Singleton.UnlockAchievementAll((int)AchievementID.SpecialAttackAssemble);
             }
         }
 
@@ -806,7 +797,7 @@ namespace Syriren.Game.Actor
                 case StateStep.End:
                     // When leaving for a real state, the body is re-enabled and collision caches
                     // are invalidated, so the object is registered again at its current position.
-                    if (_fsm.NextState != PlayerState.PlayerStateWaitForGameToLoad)
+                    if (_fsm.NextState != (byte)PlayerState.PlayerStateWaitForGameToLoad)
                     {
                         BodyComponent.Enabled = true;
                         Scene2d.Active.CollisionManager.InvalidateGameObject(this);

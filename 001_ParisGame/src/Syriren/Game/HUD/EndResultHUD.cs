@@ -2,26 +2,25 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-using Syriren.Engine;
-using Syriren.Engine.Audio;
-using Syriren.Engine.Context;
-using Syriren.Engine.Data;
-using Syriren.Engine.Drawing;
-using Syriren.Engine.Helper;
-using Syriren.Engine.HUD;
-using Syriren.Engine.Localisation;
-using Syriren.Engine.Menu;
-using Syriren.Engine.Menu.Control;
-using Syriren.Engine.Networking;
-using Syriren.Engine.Scene;
-using Syriren.Engine.Stages;
+using Paris.Engine;
+using Paris.Engine.FSM;
+using Paris.Engine.Audio;
+using Paris.Engine.Context;
+using Paris.Engine.Data;
+using Paris.Engine.Helper;
+using Paris.Engine.Localisation;
+using Paris.Engine.Menu;
+using Paris.Engine.Menu.Control;
+using Paris.Engine.Networking;
+using Paris.Engine.Scene;
+using Paris.Engine.Stages;
 
-using Syriren.Game.Data;
-using Syriren.Game.Menu;
+using Paris.Game.Data;
+using Paris.Game.Menu;
 
 using Microsoft.Xna.Framework;
 
-namespace Syriren.Game.HUD
+namespace Paris.Game.HUD
 {
     /// <summary>
     /// Runs the end-of-stage results screen as a state machine: time count, enemy count, player

@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.Linq;
+using Paris.Engine.Helper;
+using Paris.Engine.Player;
+
+namespace Paris.Game.Data
+{
+    /// <summary>
+    /// The game's player: its heroes (one GamePlayerHeroInfo per hero slot, the first being the main
+    /// hero), the hero being played, its score and the stats of the stage being played, which the
+    /// level awards compare.
+    /// </summary>
+    public class GamePlayerInfo : PlayerInfo
+    {
+        public GamePlayerInfo()
+        {
+            int heroCount = GameSettings.Singleton?.MaxHeroLimitPerPlayer ?? 0;
+            for (int i = 0; i < heroCount; i++)
+                Heroes.Add(new GamePlayerHeroInfo(this));
+        }
+
+        /// <summary>The hero slots, in team order.</summary>
+        public List<GamePlayerHeroInfo> Heroes { get; } = new List<GamePlayerHeroInfo>();
+
+        /// <summary>Index of the hero being played in Heroes.</summary>
+        public int CurrentHeroIndex { get; set; }
+
+        /// <summary>How many heroes this player plays: the slots with a character selected.</summary>
+        public int HeroLimit => Heroes.Count(hero => hero.SlotUsed);
+
+        /// <summary>Makes the hero of that slot the one being played (as a peer's packet tells).</summary>
+        public void SetCurrentHeroIndex(int heroIndex)
+        {
+            CurrentHeroIndex = heroIndex;
+        }
+
+        /// <summary>The hero being played, or null.</summary>
+        public GamePlayerHeroInfo CurrentHeroInfo => Heroes.ValueOrDefault(CurrentHeroIndex);
+
+        /// <summary>The character data of the hero being played, or null.</summary>
+        public CharacterInfo CurrentCharacterInfo => CurrentHeroInfo?.CharacterInfo;
+
+        /// <summary>Set by a team swap that the entering hero's own swap-in effect must not repeat.</summary>
+        public bool JustSwapped { get; set; }
+
+        public int Score { get; set; }
+
+        #region Stage stats
+        public int EnemiesDefeated { get; set; }
+        public int DodgesPerformed { get; set; }
+        public int JumpsPerformed { get; set; }
+        public float TimeSprinting { get; set; }
+        public int BlocksPerformed { get; set; }
+        public int ParriesPerformed { get; set; }
+        public int TotalDamageTaken { get; set; }
+        public int TotalPickupsCollected { get; set; }
+        public int SwapsPerformed { get; set; }
+        public int PowerAttacksPerformed { get; set; }
+        #endregion
+
+        /// <summary>The saved record of the hero in the given slot, or null without a save or a character.</summary>
+        public HeroInfo GetHeroSaveInfo(int heroIndex)
+        {
+            SaveGame save = Save as SaveGame;
+            GamePlayerHeroInfo hero = Heroes.ValueOrDefault(heroIndex);
+            if (save == null || hero == null)
+                return null;
+
+            return save.Heroes.ValueOrDefault(hero.CharacterIndex);
+        }
+
+        /// <summary>Starts a new game: the score is cleared, each hero takes its values from its save record, then the first level starts.</summary>
+        public override void StartGame()
+        {
+            base.StartGame();
+            Score = 0;
+            foreach (GamePlayerHeroInfo hero in Heroes)
+                hero.StartGame(Save);
+
+            StartLevel();
+        }
+
+        /// <summary>Starts a level: the stage stats are cleared, the main hero plays, and each hero is refilled.</summary>
+        public override void StartLevel()
+        {
+            base.StartLevel();
+            EnemiesDefeated = 0;
+            DodgesPerformed = 0;
+            JumpsPerformed = 0;
+            TimeSprinting = 0;
+            BlocksPerformed = 0;
+            ParriesPerformed = 0;
+            TotalDamageTaken = 0;
+            TotalPickupsCollected = 0;
+            SwapsPerformed = 0;
+            PowerAttacksPerformed = 0;
+            CurrentHeroIndex = 0;
+            JustSwapped = false;
+
+            foreach (GamePlayerHeroInfo hero in Heroes)
+                hero.StartLevel();
+        }
+    }
+}

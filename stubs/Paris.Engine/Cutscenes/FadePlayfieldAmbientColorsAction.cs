@@ -1,0 +1,24 @@
+// Stand-in for the game engine: a cutscene action (fade playfield ambient colors action), as its read-writer (FadePlayfieldAmbientColorsActionReadWriter.cs) stores it.
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+
+namespace Paris.Engine.Cutscenes
+{
+    public class FadePlayfieldAmbientColorsAction : Paris.Engine.Cutscenes.CutsceneAction
+    {
+        public Color BackgroundColorEnd { get; set; }
+
+        public bool BackgroundColorFromCurrent { get; set; }
+
+        public Color BackgroundColorStart { get; set; }
+
+        public float Duration { get; set; }
+
+        public Color ForegroundColorEnd { get; set; }
+
+        public bool ForegroundColorFromCurrent { get; set; }
+
+        public Color ForegroundColorStart { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for the game engine: a cutscene cast member (simple particle fx cast), as its read-writer (SimpleParticleFXCastReadWriter.cs) stores it.
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+
+namespace Paris.Engine.Cutscenes
+{
+    public class SimpleParticleFXCast : Paris.Engine.Cutscenes.CutsceneCast
+    {
+        public string AnimationSet { get; set; } = "";
+
+        public int ParticleCount { get; set; }
+
+        public float ParticleSpread { get; set; }
+
+        public Rectangle SpawnZone { get; set; }
+
+        public Vector3 Speed { get; set; }
+
+        public Paris.Engine.Graphics.Animations.AnimationID StartAnimation { get; set; }
+    }
+}

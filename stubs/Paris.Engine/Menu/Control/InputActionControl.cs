@@ -1,0 +1,36 @@
+// Stand-in for the game engine: a menu control (input action control), as its read-writer (InputActionControlReadWriter.cs) stores it.
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+
+namespace Paris.Engine.Menu.Control
+{
+    public class InputActionControl : Paris.Engine.Menu.MenuObject
+    {
+        public Paris.Engine.ActionIDProperty Action { get; set; }
+
+        public Paris.Engine.Graphics.Renderer.Alignment Alignement { get; set; }
+
+        public Paris.Engine.Menu.TextCase Case { get; set; }
+
+        public Paris.Engine.Types.OptionalColorID DropShadowColor { get; set; }
+
+        public Vector2 DropShadowOffset { get; set; }
+
+        public Paris.Engine.Types.OptionalColorID DropShadowOutlineColor { get; set; }
+
+        public int LineBreakSize { get; set; }
+
+        public Paris.Engine.Types.OptionalColorID OutlineColor { get; set; }
+
+        public string OverrideString { get; set; } = "";
+
+        public Paris.Engine.Localisation.LocID Text { get; set; }
+
+        public Paris.Engine.Types.OptionalColorID TextColor { get; set; }
+
+        public Paris.Engine.Graphics.Font.FontID TextFont { get; set; }
+
+        public Paris.Engine.Types.OptionalColorID TextGradientColor { get; set; }
+    }
+}

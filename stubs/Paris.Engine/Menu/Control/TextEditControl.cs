@@ -1,0 +1,40 @@
+// Stand-in for the game engine: a menu control (text edit control), as its read-writer (TextEditControlReadWriter.cs) stores it.
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+
+namespace Paris.Engine.Menu.Control
+{
+    public class TextEditControl : Paris.Engine.Menu.MenuObject
+    {
+        public Paris.Engine.Audio.SoundID AddSound { get; set; }
+
+        public bool AllowCancelToRemoveCharacter { get; set; }
+
+        public bool AllowNumbers { get; set; }
+
+        public bool AllowSpaces { get; set; }
+
+        public Vector2 CursorOffset { get; set; }
+
+        public Vector2 CursorSize { get; set; }
+
+        public Paris.Engine.Audio.SoundID DeleteSound { get; set; }
+
+        public int MaxCharacters { get; set; }
+
+        public int MinCharacters { get; set; }
+
+        public Paris.Engine.Audio.SoundID MoveSound { get; set; }
+
+        public bool OnlyUppercase { get; set; }
+
+        public Paris.Engine.Types.OptionalColorID TextColor { get; set; }
+
+        public Paris.Engine.Graphics.Font.FontID TextFont { get; set; }
+
+        public Paris.Engine.Localisation.LocID Watermark { get; set; }
+
+        public Color WatermarkColor { get; set; }
+    }
+}
