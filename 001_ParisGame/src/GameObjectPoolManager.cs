@@ -96,9 +96,9 @@ namespace Paris.Game
                 gameObject.Id = id;
             gameObject.Position = position;
             gameObject.InitialPosition = position;
+            Scene2d.Active?.AddGameObject(gameObject);
             gameObject.Reset();
             gameObject.Active = true;
-            Scene2d.Active?.AddGameObject(gameObject);
             gameObject.JustSpawned();
             return gameObject;
         }
@@ -119,9 +119,9 @@ namespace Paris.Game
 
             instance.Position = sceneObject.InitialPosition;
             instance.InitialPosition = sceneObject.InitialPosition;
+            Scene2d.Active?.AddGameObject(instance);
             instance.Reset();
             instance.Active = true;
-            Scene2d.Active?.AddGameObject(instance);
             instance.JustSpawned();
             return instance;
         }

@@ -1,8 +1,4 @@
-// Stand-in for the game engine: action id property, as its read-writer (ActionIDPropertyReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: names an input action by its ID (only the fields its read-writer stores).
 namespace Paris.Engine
 {
     public class ActionIDProperty

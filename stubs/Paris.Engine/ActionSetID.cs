@@ -1,7 +1,7 @@
-// Stand-in for the game engine: action set id, as its read-writer (ActionSetIDReadWriter.cs) stores it.
+// Stand-in for the game engine: names a set of input actions (only the fields its read-writer stores).
 namespace Paris.Engine
 {
-    public class ActionSetID : Paris.Engine.CollectionIDStringIndexed
+    public class ActionSetID : CollectionIDStringIndexed
     {
     }
 }

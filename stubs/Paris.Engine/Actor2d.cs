@@ -70,6 +70,8 @@ namespace Paris.Engine
         {
             base.Init();
             AddStates();
+            // The actor starts in its first state (the game's state enums put the start state first).
+            _fsm.ChangeState(0);
         }
 
         protected virtual void AddStates()

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: player spawn point, as its read-writer (PlayerSpawnPointReadWriter.cs) stores it.
+// Stand-in for the game engine: where a player appears in a scene (only the fields its read-writer stores).
 namespace Paris.Engine
 {
-    public class PlayerSpawnPoint : Paris.Engine.GameObject2d
+    public class PlayerSpawnPoint : GameObject2d
     {
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: reloadable texture, as its read-writer (ReloadableTextureReadWriter.cs) stores it.
+// Stand-in for the game engine: a texture that can be reloaded (only the fields its read-writer stores).
 namespace Paris.Engine
 {
-    public class ReloadableTexture : Paris.Engine.ParisObject
+    public class ReloadableTexture : ParisObject
     {
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: room entrance, as its read-writer (RoomEntranceReadWriter.cs) stores it.
+// Stand-in for the game engine: where players enter a scene (only the fields its read-writer stores).
 namespace Paris.Engine
 {
-    public class RoomEntrance : Paris.Engine.GameObject2d
+    public class RoomEntrance : GameObject2d
     {
     }
 }

@@ -1,13 +1,9 @@
-// Stand-in for the game engine: sound trigger, as its read-writer (SoundTriggerReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a trigger zone that plays a sound (only the fields its read-writer stores).
 namespace Paris.Engine
 {
-    public class SoundTrigger : Paris.Engine.Trigger
+    public class SoundTrigger : Trigger
     {
-        public Paris.Engine.Audio.SoundID PlaySound { get; set; }
+        public Audio.SoundID PlaySound { get; set; }
 
         public string TriggeredBy { get; set; } = "";
     }

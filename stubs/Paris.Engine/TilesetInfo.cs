@@ -1,13 +1,11 @@
-// Stand-in for the game engine: tileset info, as its read-writer (TilesetInfoReadWriter.cs) stores it.
-using System;
+// Stand-in for the game engine: a tileset: image, tile size, collisions and animated tiles (only the fields its read-writer stores).
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine
 {
     public class TilesetInfo
     {
-        public int[] Collisions { get; set; }
+        public int[] Collisions { get; set; } = new int[0];
 
         public int ImageHeight { get; set; }
 
@@ -15,7 +13,7 @@ namespace Paris.Engine
 
         public int ImageWidth { get; set; }
 
-        public List<Paris.Engine.TileAnimationInfo> TileAnimations { get; set; } = new List<Paris.Engine.TileAnimationInfo>();
+        public List<TileAnimationInfo> TileAnimations { get; set; } = new List<TileAnimationInfo>();
 
         public int TileSize { get; set; }
     }

@@ -1,14 +1,12 @@
-// Stand-in for the game engine: waypoint container, as its read-writer (WaypointContainerReadWriter.cs) stores it.
-using System;
+// Stand-in for the game engine: a scene object holding waypoints (only the fields its read-writer stores).
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine
 {
-    public class WaypointContainer : Paris.Engine.GameObject2d
+    public class WaypointContainer : GameObject2d
     {
         public bool AllowGoIndicator { get; set; }
 
-        public List<Paris.Engine.WaypointInfo> Waypoints { get; set; } = new List<Paris.Engine.WaypointInfo>();
+        public List<WaypointInfo> Waypoints { get; set; } = new List<WaypointInfo>();
     }
 }

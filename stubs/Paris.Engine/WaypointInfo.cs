@@ -1,6 +1,4 @@
-// Stand-in for the game engine: waypoint info, as its read-writer (WaypointInfoReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: one waypoint (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine

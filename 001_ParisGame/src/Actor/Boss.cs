@@ -314,14 +314,6 @@ namespace Paris.Game.Actor
         /// <summary>Whether the boss is in its stagger reaction.</summary>
         protected bool IsStaggered => _fsm.IsInState((byte)EnemyState.Stagger);
 
-        /// <summary>Jumps with the given vertical impulse; gravity brings the boss back down.</summary>
-        protected void StartJump(float impulse)
-        {
-            BodyComponent.Displacement.Speed = BodyComponent.Displacement.Speed.WithZ(impulse);
-            BodyComponent.Displacement.Acceleration = BodyComponent.Displacement.Acceleration.WithZ(GravityAcceleration);
-            BodyComponent.Displacement.MaxSpeed = BodyComponent.Displacement.MaxSpeed.WithZ(GravityMaxSpeed);
-        }
-
         /// <summary>Plays the equipment overlay's animation of this name (the held shield...), when the overlay has it.</summary>
         protected void PlayEquipmentAnimation(string animation, bool keepFrame)
         {

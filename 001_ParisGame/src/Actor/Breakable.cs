@@ -146,19 +146,19 @@ namespace Paris.Game.Actor
         public Vector3 ManualAnimationOffset { get; set; }
         public float DeathVerticalSpeed { get; set; }
         public Impulse DeathHorizontalImpulse { get; set; }
-        public GameObjectHandle SpawnerHandle { get; set; }
+        public GameObjectHandle SpawnerHandle { get; set; } = new GameObjectHandle();
 
         public bool BumpEnabled { get; set; }
         public Rectangle BumpZone { get; set; }
-        public Range BumpBlinkAwayDelay { get; set; }
-        public Range BumpBounceAngleRandomness { get; set; }
-        public Range BumpBounceCount { get; set; }
+        public Range BumpBlinkAwayDelay { get; set; } = new Range();
+        public Range BumpBounceAngleRandomness { get; set; } = new Range();
+        public Range BumpBounceCount { get; set; } = new Range();
         public float BumpBounceDecelXY { get; set; }
         public Vector3 BumpBounceHorizontalReboundMultiplier { get; set; }
         public float BumpBounceVerticalReboundExtraFactor { get; set; }
         public float BumpBounceVerticalReboundMinSpeedX { get; set; }
         public float BumpBounceVerticalReboundMultiplierXY { get; set; }
-        public Range BumpBounceVerticalReboundZ { get; set; }
+        public Range BumpBounceVerticalReboundZ { get; set; } = new Range();
         public float BumpDisappearDuration { get; set; }
         public float BumpLaunchImpulseXY { get; set; }
         public float BumpLaunchImpulseZ { get; set; }

@@ -1147,6 +1147,14 @@ public abstract partial class Character
         return attackAnimator.GetAttackBoxReach(animIndex, "");
     }
 
+    /// <summary>Jumps with the given vertical impulse; gravity brings the character back down.</summary>
+    protected void StartJump(float impulse)
+    {
+        BodyComponent.Displacement.Speed = BodyComponent.Displacement.Speed.WithZ(impulse);
+        BodyComponent.Displacement.Acceleration = BodyComponent.Displacement.Acceleration.WithZ(GravityAcceleration);
+        BodyComponent.Displacement.MaxSpeed = BodyComponent.Displacement.MaxSpeed.WithZ(GravityMaxSpeed);
+    }
+
     /// <summary>How far in front of the character the attack reaches.</summary>
     public float GetAttackReach(MeleeAttackStats attack)
     {

@@ -270,12 +270,19 @@ namespace Paris.Game.Actor
         {
             base.Init();
             AddSpawnSequenceStates();
+            _spawnSequencePlayer = SpawnSequencePlayer.Create(this);
             _attackMeleeInstances = new EnemyAttackInstance[MeleeAttacks.Count];
             for (int i = 0; i < _attackMeleeInstances.Length; ++i)
+            {
                 _attackMeleeInstances[i] = new EnemyAttackInstance();
+                MeleeAttacks[i].Setup(this, i, false);
+            }
             _attackRangedInstances = new EnemyAttackInstance[RangedAttacks.Count];
             for (int i = 0; i < _attackRangedInstances.Length; ++i)
+            {
                 _attackRangedInstances[i] = new EnemyAttackInstance();
+                RangedAttacks[i].Setup(this, i, true);
+            }
         }
 
         /// <summary>A fresh enemy: its reinforced armor as set up, no target, slot, attack or pending reaction.</summary>

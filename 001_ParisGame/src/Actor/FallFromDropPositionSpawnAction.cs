@@ -11,17 +11,14 @@ namespace Paris.Game.Actor
     {
         public override string UIDisplay { get { return "Fall from the drop position"; } }
 
-        private Enemy _owner;
-
         public override void Start(Enemy owner)
         {
-            _owner = owner;
             owner.BodyComponent.Enabled = true;
         }
 
         public override bool IsDone(SpawnSequencePlayer player)
         {
-            return _owner == null || _owner.IsOnGround;
+            return player.Owner.IsOnGround;
         }
     }
 }

@@ -84,7 +84,7 @@ namespace Paris.Game.Actor
 		[GameObjectAttributes]
 		[Category("Reward")]
 		[Description("Pickup dropped on death.")]
-		public GameObjectHandle PickupToDropHandle { get; set; }
+		public GameObjectHandle PickupToDropHandle { get; set; } = new GameObjectHandle();
 
 		[GameObjectAttributes]
 		[Category("Reward")]
@@ -104,7 +104,7 @@ namespace Paris.Game.Actor
 		[GameObjectAttributes]
 		[Category("Trigger")]
 		[Description("Object triggered on TriggerEventSupport.")]
-		public GameObjectHandle TriggerHandle { get; set; }
+		public GameObjectHandle TriggerHandle { get; set; } = new GameObjectHandle();
 
 		[GameObjectAttributes]
 		[Category(CATEGORY_ATTACKS)]

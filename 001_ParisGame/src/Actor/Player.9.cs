@@ -169,12 +169,12 @@ namespace Paris.Game.Actor
             [Browsable(false)] Stunned = Stagger,
             [Browsable(false)] Knockdown = KnockdownFall,
             [Browsable(false)] AirKnockdown = KnockdownFall,
-            [Browsable(false)] BlockKnockdown = KnockdownFall,
             [Browsable(false)] Breakfall = GetUp,
             [Browsable(false)] WakeUpAttack = GetUp,
             [Browsable(false)] StartDodging = Dodge,
             [Browsable(false)] Defend = Block,
             [Browsable(false)] BlockHold = Block,
+            [Browsable(false)] BlockKnockdown = Block,
             [Browsable(false)] MovementStand = Idle,
             [Browsable(false)] MovementFall = Fall,
             [Browsable(false)] MovementLanding = Land,
@@ -333,6 +333,7 @@ namespace Paris.Game.Actor
         protected virtual void SetPlayerInfo(GamePlayerInfo playerInfo)
         {
             _playerInfo = playerInfo;
+            SetupAttacks();
         }
 
         public GamePlayerHeroInfo CurrentHeroInfo => _playerInfo?.Heroes.ValueOrDefault(PlayerIndex);
@@ -584,8 +585,8 @@ namespace Paris.Game.Actor
         /// <summary>Damage added to the attacks of the partner this hero calls in for a team assist.</summary>
         public float TeamAssistInitiatorAdditionalDamage { get; set; }
 
-        /// <summary>The hero's passive ability. The project holds no unlock for it, so it stays locked.</summary>
-        protected bool IsPassiveUnlocked => false;
+        /// <summary>The hero's passive ability: unlocked by a PassiveSkill rank reward in the hero's save record.</summary>
+        protected bool IsPassiveUnlocked => _playerInfo?.GetHeroSaveInfo(PlayerIndex)?.GetRankRewardCount(HeroRank.RankReward.PassiveSkill) > 0;
 
         protected virtual bool IsPassiveAbilityReady => false;
 
@@ -632,16 +633,6 @@ namespace Paris.Game.Actor
                 _fsm.ChangeState((byte)PlayerState.DelayActivation);
             else
                 _fsm.ChangeState((byte)PlayerState.Idle);
-        }
-
-        /// <summary>Jumps with the given vertical impulse.</summary>
-        protected void StartJump(float impulse)
-        {
-            if (BodyComponent == null)
-                return;
-            BodyComponent.Displacement.Speed = BodyComponent.Displacement.Speed.WithZ(impulse);
-            BodyComponent.Displacement.Acceleration = BodyComponent.Displacement.Acceleration.WithZ(GravityAcceleration);
-            BodyComponent.Displacement.MaxSpeed = BodyComponent.Displacement.MaxSpeed.WithZ(GravityMaxSpeed);
         }
 
         /// <summary>State ids under the names the team code uses.</summary>
@@ -997,17 +988,15 @@ namespace Paris.Game.Actor
         protected float _grabReactionAlternateAnimTimer = 9999;
         protected float _grabReactionButtonTimer;
 
-        /// <summary>HUD layout of the button prompt drawn over a hero held in a grab it may break (its first object is the button).</summary>
-        private const string GRAB_REACTION_HUD_PATH = "Menu\\Project\\GrabReactionHUD";
-        private readonly global::Paris.Engine.Menu.GameMenu _grabReactionHUD = LoadGrabReactionHUD();
+        /// <summary>The button prompt drawn over a hero held in a grab it may break: its first object
+        /// is the button. Its layout is editor content that is not here, so it is a blank menu with a
+        /// blank button.</summary>
+        private readonly global::Paris.Engine.Menu.GameMenu _grabReactionHUD = CreateGrabReactionHUD();
 
-        private static global::Paris.Engine.Menu.GameMenu LoadGrabReactionHUD()
+        private static global::Paris.Engine.Menu.GameMenu CreateGrabReactionHUD()
         {
-            var menu = global::Paris.Engine.Context.ContextManager.Singleton?.LoadContent<global::Paris.Engine.Menu.GameMenu>(GRAB_REACTION_HUD_PATH)
-                ?? global::Paris.Engine.Menu.GameMenu.CreateBlank();
-            // A layout that is not here gets a blank button.
-            if (menu.ObjectList.Count == 0)
-                menu.GetMenuObjectByName("Button");
+            var menu = global::Paris.Engine.Menu.GameMenu.CreateBlank();
+            menu.GetMenuObjectByName("Button");
             return menu;
         }
         protected float _grabRecoveryTimer;
@@ -1064,7 +1053,10 @@ namespace Paris.Game.Actor
         public CombatRing CombatRing => _combatRing ??= new CombatRing(this);
 
         /// <summary>The input of this player (the actions its buttons are mapped to).</summary>
-        public GamePlayerController Controller { get; } = new GamePlayerController();
+        private readonly GamePlayerController _noController = new GamePlayerController();
+
+        /// <summary>The player's controller (its player info's); one with nothing held while the hero has no player.</summary>
+        public GamePlayerController Controller => _playerInfo?.Controller as GamePlayerController ?? _noController;
 
         public bool IsFlying
         {

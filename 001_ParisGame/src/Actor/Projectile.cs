@@ -254,6 +254,8 @@ namespace Paris.Game.Actor
         {
             Owner = owner;
             _currentAttack = attack;
+            // The damage the projectile's attack boxes deal, made once per throw.
+            _currentDamageInfo = attack?.GenerateDamageInfo(this);
             ObjectsToIgnore = objectsToIgnore;
             _spawnPosition = Position;
             _localTimer = 0f;
@@ -395,6 +397,11 @@ namespace Paris.Game.Actor
             {
                 Kill();
             }
+        }
+
+        public override DamageInfo GetAttackBoxDamageInfo(int index)
+        {
+            return _currentDamageInfo;
         }
 
         public override void OnAttackOutcome(AttackResult attackResult, int attackBoxIndex, int vulnerabilityBoxIndex)

@@ -18,10 +18,5 @@ namespace Paris.Game.Actor
         {
             owner.Position += Offset;
         }
-
-        public override Vector3 RenderEditor(Enemy owner, Vector3 currentPosition)
-        {
-            return currentPosition + Offset;
-        }
     }
 }

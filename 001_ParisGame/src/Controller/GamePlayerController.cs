@@ -2,15 +2,17 @@ using System.IO;
 using Microsoft.Xna.Framework;
 using NLog;
 using Paris.Engine.Input;
+using Paris.Engine.Menu.Control;
 
 namespace Paris.Game.Controller
 {
     /// <summary>
     /// The game's actions for one player (attack, jump, special...) and its two movement inputs,
-    /// with their state this frame and the last: triggered, just triggered, released. The state
-    /// is set by the input of the local player, or read from the network for a remote one.
+    /// with their state this frame and the last: triggered, just triggered, released. It is the
+    /// player's controller (PlayerInfo.Controller): its actions are held by the input of the local
+    /// player, or read from the network for a remote one; Update ends each frame.
     /// </summary>
-    public class GamePlayerController
+    public class GamePlayerController : BaseController
     {
         // Action ids.
         public int AttackAction => 0;
@@ -30,23 +32,12 @@ namespace Paris.Game.Controller
 
         private static readonly Logger _log = LogManager.GetCurrentClassLogger();
 
-        private readonly bool[] _triggered = new bool[ActionCount];
         private readonly bool[] _previousTriggered = new bool[ActionCount];
         private readonly Vector2[] _directions = new Vector2[DirectionCount];
 
-        public bool IsTriggered(int action)
-        {
-            return _triggered[action];
-        }
-
-        public bool IsJustTriggered(int action)
-        {
-            return _triggered[action] && !_previousTriggered[action];
-        }
-
         public bool IsReleased(int action)
         {
-            return !_triggered[action] && _previousTriggered[action];
+            return !IsTriggered(action) && _previousTriggered[action];
         }
 
         /// <summary>The direction of one movement input.</summary>
@@ -63,15 +54,12 @@ namespace Paris.Game.Controller
             return _directions[MovementAnalog];
         }
 
-        /// <summary>Starts a frame: what was pressed becomes the previous state.</summary>
-        public void BeginFrame()
+        /// <summary>Ends a frame: what is pressed becomes the previous state.</summary>
+        public override void Update()
         {
-            _triggered.CopyTo(_previousTriggered, 0);
-        }
-
-        public void SetAction(int action, bool triggered)
-        {
-            _triggered[action] = triggered;
+            for (int i = 0; i < ActionCount; ++i)
+                _previousTriggered[i] = IsTriggered(i);
+            base.Update();
         }
 
         public void SetDirection(int movement, Vector2 direction)
@@ -79,20 +67,9 @@ namespace Paris.Game.Controller
             _directions[movement] = direction;
         }
 
-        /// <summary>The rumble last asked of this player's pad and for how long (seconds).</summary>
-        public RumbleLevel Rumble { get; private set; }
-
-        public float RumbleDuration { get; private set; }
-
-        public void SetRumble(RumbleLevel level, float duration)
+        public override void LogDump()
         {
-            Rumble = level;
-            RumbleDuration = duration;
-        }
-
-        public void LogDump()
-        {
-            _log.Info($"Controller: actions {string.Join(",", _triggered)} digital {_directions[MovementDigital]} analog {_directions[MovementAnalog]}");
+            _log.Info($"Controller: actions {string.Join(",", _previousTriggered)} (last frame) digital {_directions[MovementDigital]} analog {_directions[MovementAnalog]}");
         }
 
         /// <summary>Writes the state of the actions and directions; neutral writes nothing pressed.</summary>
@@ -101,7 +78,7 @@ namespace Paris.Game.Controller
             int bits = 0;
             for (int i = 0; i < ActionCount; ++i)
             {
-                if (!neutral && _triggered[i])
+                if (!neutral && IsTriggered(i))
                     bits |= 1 << i;
             }
             packetWriter.Write((byte)bits);
@@ -115,10 +92,10 @@ namespace Paris.Game.Controller
 
         public void ReadPacket(BinaryReader packetReader)
         {
-            BeginFrame();
+            Update();
             int bits = packetReader.ReadByte();
             for (int i = 0; i < ActionCount; ++i)
-                _triggered[i] = (bits & (1 << i)) != 0;
+                SetHeld(i, (bits & (1 << i)) != 0);
             for (int i = 0; i < DirectionCount; ++i)
                 _directions[i] = new Vector2(packetReader.ReadSingle(), packetReader.ReadSingle());
         }

@@ -13,14 +13,18 @@ namespace Paris.Game.Damage
     /// </summary>
     public class DamageInfoEx : DamageInfo
     {
-        /// <summary>Messages about thrown shields, after the game's own message types.</summary>
+        /// <summary>
+        /// Messages about a thrown shield, under the numbers the shield sends (TaskmasterShield):
+        /// caught back in flight (deflected back to its owner), picked up from the ground, knocked
+        /// away to drop, and the recall's angle offset.
+        /// </summary>
         public enum MessageTypes
         {
-            ProjectileShieldDeflect = GameMessageType.Custom,
-            ProjectileShieldRecovery,
-            ProjectileShieldDropped,
-            ProjectileSetRecallOffset,
-            Custom
+            ProjectileShieldDeflect = GameNetworkMessageType.TaskmasterShieldCatch,
+            ProjectileShieldRecovery = GameNetworkMessageType.TaskmasterShieldPickup,
+            ProjectileShieldDropped = GameNetworkMessageType.TaskmasterShieldDeflect,
+            ProjectileSetRecallOffset = GameNetworkMessageType.TaskMasterShieldRedirect,
+            Custom = GameMessageType.Custom
         }
 
         private static int _lastDamageID;

@@ -14,6 +14,7 @@ namespace Paris.Game.Data
     {
         public GamePlayerInfo()
         {
+            Controller = new Paris.Game.Controller.GamePlayerController();
             int heroCount = GameSettings.Singleton?.MaxHeroLimitPerPlayer ?? 0;
             for (int i = 0; i < heroCount; i++)
                 Heroes.Add(new GamePlayerHeroInfo(this));

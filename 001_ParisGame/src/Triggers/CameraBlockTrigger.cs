@@ -40,7 +40,7 @@ namespace Paris.Game.Triggers
         public float WanderScreenOffsetPositionTop { get; set; }
         public float WanderScreenOffsetPositionMiddle { get; set; }
         public float WanderScreenOffsetPositionBottom { get; set; }
-        public GameObjectHandle CameoToFreeHandle { get; set; }
+        public GameObjectHandle CameoToFreeHandle { get; set; } = new GameObjectHandle();
         public List<EndBlockInfo> EndOfBlockActivation { get; set; } = new List<EndBlockInfo>();
         public List<WaveInfo> Waves { get; set; } = new List<WaveInfo>();
 

@@ -1,8 +1,4 @@
-// Stand-in for the game engine: asset pack item, as its read-writer (AssetPackItemReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: one asset of a pack and the asset it replaces (only the fields its read-writer stores).
 namespace Paris.Engine.AssetPacks
 {
     public class AssetPackItem

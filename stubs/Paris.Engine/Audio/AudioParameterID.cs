@@ -1,7 +1,7 @@
-// Stand-in for the game engine: audio parameter id, as its read-writer (AudioParameterIDReadWriter.cs) stores it.
+// Stand-in for the game engine: names an audio parameter (only the fields its read-writer stores).
 namespace Paris.Engine.Audio
 {
-    public class AudioParameterID : Paris.Engine.CollectionIDStringIndexed
+    public class AudioParameterID : CollectionIDStringIndexed
     {
     }
 }

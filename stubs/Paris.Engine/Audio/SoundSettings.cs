@@ -1,15 +1,13 @@
-// Stand-in for the game engine: sound settings, as its read-writer (Serializers.cs) stores it.
-using System;
+// Stand-in for the game engine: the sound channels and how each sound plays (only the fields its read-writer stores).
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Audio
 {
     public class SoundSettings
     {
-        public List<Paris.Engine.Audio.SoundSettings.SoundChannel> Channels { get; set; } = new List<Paris.Engine.Audio.SoundSettings.SoundChannel>();
+        public List<SoundSettings.SoundChannel> Channels { get; set; } = new List<SoundSettings.SoundChannel>();
 
-        public List<Paris.Engine.Audio.SoundSettings.SoundInfo> Sounds { get; set; } = new List<Paris.Engine.Audio.SoundSettings.SoundInfo>();
+        public List<SoundSettings.SoundInfo> Sounds { get; set; } = new List<SoundSettings.SoundInfo>();
 
         /// <summary>A channel sounds play on, and how many at once.</summary>
         public class SoundChannel

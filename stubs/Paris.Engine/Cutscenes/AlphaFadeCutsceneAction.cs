@@ -1,13 +1,9 @@
-// Stand-in for the game engine: a cutscene action (alpha fade cutscene action), as its read-writer (AlphaFadeCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: alpha fade (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class AlphaFadeCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class AlphaFadeCutsceneAction : CutsceneAction
     {
-        public Paris.Engine.Cutscenes.FadeType AlphaFadeType { get; set; }
+        public FadeType AlphaFadeType { get; set; }
 
         public float Duration { get; set; }
     }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene cast member (animation cutscene cast), as its read-writer (AnimationCutsceneCastReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene cast member: animation (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class AnimationCutsceneCast : Paris.Engine.Cutscenes.CutsceneCast
+    public class AnimationCutsceneCast : CutsceneCast
     {
         public string AnimationSet { get; set; } = "";
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene cast member (basic game object cutscene cast), as its read-writer (BasicGameObjectCutsceneCastReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene cast member: basic game object (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class BasicGameObjectCutsceneCast : Paris.Engine.Cutscenes.CutsceneCast
+    public class BasicGameObjectCutsceneCast : CutsceneCast
     {
         public string AnimationSetPath { get; set; } = "";
 

@@ -1,11 +1,10 @@
-// Stand-in for the game engine: a cutscene action (basic spawn game object cutscene action), as its read-writer (BasicSpawnGameObjectCutsceneActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: basic spawn game object (only the fields its read-writer stores).
 using System;
-using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class BasicSpawnGameObjectCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class BasicSpawnGameObjectCutsceneAction : CutsceneAction
     {
         public Guid SpawnTargetCastID { get; set; }
 

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: a cutscene action (block forever cutscene action), as its read-writer (BlockForeverCutsceneActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: block forever (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class BlockForeverCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class BlockForeverCutsceneAction : CutsceneAction
     {
     }
 }

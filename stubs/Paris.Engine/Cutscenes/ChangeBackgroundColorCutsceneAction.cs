@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene action (change background color cutscene action), as its read-writer (ChangeBackgroundColorCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene action: change background color (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class ChangeBackgroundColorCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class ChangeBackgroundColorCutsceneAction : CutsceneAction
     {
         public Color BackgroundColor { get; set; }
     }

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene action (color fade cutscene action), as its read-writer (ColorFadeCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene action: color fade (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class ColorFadeCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class ColorFadeCutsceneAction : CutsceneAction
     {
         public float Duration { get; set; }
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene cast member (credits cutscene cast), as its read-writer (CreditsCutsceneCastReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene cast member: credits (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class CreditsCutsceneCast : Paris.Engine.Cutscenes.CutsceneCast
+    public class CreditsCutsceneCast : CutsceneCast
     {
         public Paris.Engine.Graphics.Font.FontID Font { get; set; }
 

@@ -1,15 +1,13 @@
-// Stand-in for the game engine: a cutscene action (cutscene), as its read-writer (Serializers.cs) stores it.
-using System;
+// Stand-in for the game engine: a cutscene: its cast and its chapters of actions (only the fields its read-writer stores).
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
     public class Cutscene
     {
-        public List<Paris.Engine.Cutscenes.CutsceneCast> Casting { get; set; } = new List<Paris.Engine.Cutscenes.CutsceneCast>();
+        public List<CutsceneCast> Casting { get; set; } = new List<CutsceneCast>();
 
-        public List<Paris.Engine.Cutscenes.CutsceneChapter> Chapters { get; set; } = new List<Paris.Engine.Cutscenes.CutsceneChapter>();
+        public List<CutsceneChapter> Chapters { get; set; } = new List<CutsceneChapter>();
 
         public bool WaitUntilPlayersReady { get; set; }
     }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: a cutscene action (cutscene node), as its read-writer (CutsceneNodeReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene node placed in a scene (it stores no fields of its own).
 namespace Paris.Engine.Cutscenes
 {
-    public class CutsceneNode : Paris.Engine.GameObject2d
+    public class CutsceneNode : GameObject2d
     {
     }
 }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (cutscene player), as its read-writer (CutscenePlayerReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a scene object that plays a cutscene (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class CutscenePlayer : Paris.Engine.GameObject2d
+    public class CutscenePlayer : GameObject2d
     {
         public bool BlockWaveCompletion { get; set; }
 

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: a cutscene action (despawn cutscene action), as its read-writer (Serializers.cs) stores it.
+// Stand-in for the game engine: a cutscene action: despawn (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class DespawnCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class DespawnCutsceneAction : CutsceneAction
     {
     }
 }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (dialog action), as its read-writer (DialogActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: dialog (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class DialogAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class DialogAction : CutsceneAction
     {
         public bool DialogSoundEnabled { get; set; }
 
@@ -13,6 +9,6 @@ namespace Paris.Engine.Cutscenes
 
         public float Duration { get; set; }
 
-        public Paris.Engine.Localisation.LocID TextID { get; set; }
+        public Paris.Engine.Localisation.LocID TextID { get; set; } = new Paris.Engine.Localisation.LocID();
     }
 }

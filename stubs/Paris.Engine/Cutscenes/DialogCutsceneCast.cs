@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene cast member (dialog cutscene cast), as its read-writer (DialogCutsceneCastReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene cast member: dialog (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class DialogCutsceneCast : Paris.Engine.Cutscenes.CutsceneCast
+    public class DialogCutsceneCast : CutsceneCast
     {
         public Vector2 BoxSize { get; set; }
 

@@ -1,11 +1,10 @@
-// Stand-in for the game engine: a cutscene action (easing translation action), as its read-writer (EasingTranslationActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: easing translation (only the fields its read-writer stores).
 using System;
-using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class EasingTranslationAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class EasingTranslationAction : CutsceneAction
     {
         public float Duration { get; set; }
 

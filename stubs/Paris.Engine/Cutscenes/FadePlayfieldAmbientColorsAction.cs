@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene action (fade playfield ambient colors action), as its read-writer (FadePlayfieldAmbientColorsActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene action: fade playfield ambient colors (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class FadePlayfieldAmbientColorsAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class FadePlayfieldAmbientColorsAction : CutsceneAction
     {
         public Color BackgroundColorEnd { get; set; }
 

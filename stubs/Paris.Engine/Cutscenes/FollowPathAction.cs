@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene action (follow path action), as its read-writer (FollowPathActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: follow path (only the fields its read-writer stores).
 using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class FollowPathAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class FollowPathAction : CutsceneAction
     {
         public float Duration { get; set; }
 

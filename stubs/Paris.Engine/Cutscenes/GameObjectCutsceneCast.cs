@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene cast member (game object cutscene cast), as its read-writer (GameObjectCutsceneCastReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene cast member: game object (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class GameObjectCutsceneCast : Paris.Engine.Cutscenes.BasicGameObjectCutsceneCast
+    public class GameObjectCutsceneCast : BasicGameObjectCutsceneCast
     {
         public string GameObjectName { get; set; } = "";
     }

@@ -1,11 +1,10 @@
-// Stand-in for the game engine: a cutscene action (hop cutscene action), as its read-writer (HopCutsceneActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: hop (only the fields its read-writer stores).
 using System;
-using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class HopCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class HopCutsceneAction : CutsceneAction
     {
         public string AnticAnim { get; set; } = "";
 

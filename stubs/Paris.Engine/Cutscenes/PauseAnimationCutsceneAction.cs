@@ -1,7 +1,7 @@
-// Stand-in for the game engine: a cutscene action (pause animation cutscene action), as its read-writer (PauseAnimationCutsceneActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: pause animation (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class PauseAnimationCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class PauseAnimationCutsceneAction : CutsceneAction
     {
     }
 }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (play animation cutscene action), as its read-writer (Serializers.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: play animation (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class PlayAnimationCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class PlayAnimationCutsceneAction : CutsceneAction
     {
         public Paris.Engine.Graphics.Animations.AnimationID Animation { get; set; }
 

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (play music cutscene action), as its read-writer (PlayMusicCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: play music (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class PlayMusicCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class PlayMusicCutsceneAction : CutsceneAction
     {
         public bool Loop { get; set; }
 

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene cast member (player cast), as its read-writer (PlayerCastReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene cast member: player (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class PlayerCast : Paris.Engine.Cutscenes.BasicGameObjectCutsceneCast
+    public class PlayerCast : BasicGameObjectCutsceneCast
     {
         public byte PlayerID { get; set; }
     }

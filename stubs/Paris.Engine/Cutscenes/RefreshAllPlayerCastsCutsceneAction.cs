@@ -1,7 +1,7 @@
-// Stand-in for the game engine: a cutscene action (refresh all player casts cutscene action), as its read-writer (RefreshAllPlayerCastsCutsceneActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: refresh all player casts (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class RefreshAllPlayerCastsCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class RefreshAllPlayerCastsCutsceneAction : CutsceneAction
     {
     }
 }

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene action (scroll texture cutscene action), as its read-writer (ScrollTextureCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene action: scroll texture (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class ScrollTextureCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class ScrollTextureCutsceneAction : CutsceneAction
     {
         public float Duration { get; set; }
 

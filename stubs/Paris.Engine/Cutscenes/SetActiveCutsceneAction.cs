@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (set active cutscene action), as its read-writer (Serializers.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: set active (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SetActiveCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetActiveCutsceneAction : CutsceneAction
     {
         public bool Active { get; set; }
     }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (set audio param cutscene action), as its read-writer (Serializers.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: set audio param (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SetAudioParamCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetAudioParamCutsceneAction : CutsceneAction
     {
         public Paris.Engine.Audio.AudioParameterID AudioParam { get; set; }
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene action (set follow cast action), as its read-writer (SetFollowCastActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: set follow cast (only the fields its read-writer stores).
 using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class SetFollowCastAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetFollowCastAction : CutsceneAction
     {
         public Guid FollowCast { get; set; }
     }

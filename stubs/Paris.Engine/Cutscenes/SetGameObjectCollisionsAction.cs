@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (set game object collisions action), as its read-writer (Serializers.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: set game object collisions (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SetGameObjectCollisionsAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetGameObjectCollisionsAction : CutsceneAction
     {
         public bool EnableCollisions { get; set; }
     }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (set game object priority cutscene action), as its read-writer (Serializers.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: set game object priority (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SetGameObjectPriorityCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetGameObjectPriorityCutsceneAction : CutsceneAction
     {
         public Paris.Engine.Data.RenderPriorityID Priority { get; set; }
     }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (set horizontal flip cutscene action), as its read-writer (SetHorizontalFlipCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: set horizontal flip (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SetHorizontalFlipCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetHorizontalFlipCutsceneAction : CutsceneAction
     {
         public bool IsFlipped { get; set; }
     }

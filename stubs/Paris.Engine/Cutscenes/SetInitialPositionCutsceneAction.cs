@@ -1,11 +1,10 @@
-// Stand-in for the game engine: a cutscene action (set initial position cutscene action), as its read-writer (Serializers.cs) stores it.
+// Stand-in for the game engine: a cutscene action: set initial position (only the fields its read-writer stores).
 using System;
-using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class SetInitialPositionCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetInitialPositionCutsceneAction : CutsceneAction
     {
         public Vector3 Position { get; set; }
 

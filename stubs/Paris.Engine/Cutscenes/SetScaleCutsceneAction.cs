@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (set scale cutscene action), as its read-writer (SetScaleCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: set scale (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SetScaleCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetScaleCutsceneAction : CutsceneAction
     {
         public float Scale { get; set; }
     }

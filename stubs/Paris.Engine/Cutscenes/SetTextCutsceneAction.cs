@@ -1,14 +1,10 @@
-// Stand-in for the game engine: a cutscene action (set text cutscene action), as its read-writer (SetTextCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: set text (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SetTextCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetTextCutsceneAction : CutsceneAction
     {
         public float Duration { get; set; }
 
-        public Paris.Engine.Localisation.LocID TextID { get; set; }
+        public Paris.Engine.Localisation.LocID TextID { get; set; } = new Paris.Engine.Localisation.LocID();
     }
 }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (set visibility cutscene action), as its read-writer (Serializers.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: set visibility (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SetVisibilityCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class SetVisibilityCutsceneAction : CutsceneAction
     {
         public bool IsVisible { get; set; }
     }

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene action (shake camera cutscene action), as its read-writer (ShakeCameraCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene action: shake camera (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class ShakeCameraCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class ShakeCameraCutsceneAction : CutsceneAction
     {
         public float Duration { get; set; }
 

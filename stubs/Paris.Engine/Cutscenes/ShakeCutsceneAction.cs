@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene action (shake cutscene action), as its read-writer (ShakeCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene action: shake (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class ShakeCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class ShakeCutsceneAction : CutsceneAction
     {
         public float Duration { get; set; }
 

@@ -1,11 +1,10 @@
-// Stand-in for the game engine: a cutscene action (shake stuff cutscene action), as its read-writer (ShakeStuffCutsceneActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: shake stuff (only the fields its read-writer stores).
 using System;
-using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class ShakeStuffCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class ShakeStuffCutsceneAction : CutsceneAction
     {
         public float Duration { get; set; }
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene cast member (simple particle fx cast), as its read-writer (SimpleParticleFXCastReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene cast member: simple particle fx (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class SimpleParticleFXCast : Paris.Engine.Cutscenes.CutsceneCast
+    public class SimpleParticleFXCast : CutsceneCast
     {
         public string AnimationSet { get; set; } = "";
 

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (spawn game object cutscene action), as its read-writer (SpawnGameObjectCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: spawn game object (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SpawnGameObjectCutsceneAction : Paris.Engine.Cutscenes.BasicSpawnGameObjectCutsceneAction
+    public class SpawnGameObjectCutsceneAction : BasicSpawnGameObjectCutsceneAction
     {
         public string GameObjectPath { get; set; } = "";
 

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: a cutscene action (spawn player cutscene action), as its read-writer (SpawnPlayerCutsceneActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: spawn player (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class SpawnPlayerCutsceneAction : Paris.Engine.Cutscenes.BasicSpawnGameObjectCutsceneAction
+    public class SpawnPlayerCutsceneAction : BasicSpawnGameObjectCutsceneAction
     {
     }
 }

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene action (stop multiple sfx cutscene action), as its read-writer (StopMultipleSFXCutsceneActionReadWriter.cs) stores it.
-using System;
+// Stand-in for the game engine: a cutscene action: stop multiple sfx (only the fields its read-writer stores).
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class StopMultipleSFXCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class StopMultipleSFXCutsceneAction : CutsceneAction
     {
         public bool Immediate { get; set; }
 

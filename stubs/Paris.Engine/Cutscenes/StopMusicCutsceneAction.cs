@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (stop music cutscene action), as its read-writer (StopMusicCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: stop music (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class StopMusicCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class StopMusicCutsceneAction : CutsceneAction
     {
         public float Duration { get; set; }
     }

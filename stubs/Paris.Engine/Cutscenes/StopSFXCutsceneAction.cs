@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (stop sfx cutscene action), as its read-writer (StopSFXCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: stop sfx (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class StopSFXCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class StopSFXCutsceneAction : CutsceneAction
     {
         public bool Immediate { get; set; }
 

@@ -1,11 +1,10 @@
-// Stand-in for the game engine: a cutscene action (teleport cutscene action), as its read-writer (Serializers.cs) stores it.
+// Stand-in for the game engine: a cutscene action: teleport (only the fields its read-writer stores).
 using System;
-using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class TeleportCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class TeleportCutsceneAction : CutsceneAction
     {
         public Vector3 Position { get; set; }
 

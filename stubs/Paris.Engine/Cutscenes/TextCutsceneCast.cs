@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a cutscene cast member (text cutscene cast), as its read-writer (TextCutsceneCastReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a cutscene cast member: text (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Cutscenes
 {
-    public class TextCutsceneCast : Paris.Engine.Cutscenes.CutsceneCast
+    public class TextCutsceneCast : CutsceneCast
     {
         public Paris.Engine.Graphics.Renderer.Alignment Alignment { get; set; }
 
@@ -19,6 +17,6 @@ namespace Paris.Engine.Cutscenes
 
         public Color TextColor { get; set; }
 
-        public Paris.Engine.Localisation.LocID TextID { get; set; }
+        public Paris.Engine.Localisation.LocID TextID { get; set; } = new Paris.Engine.Localisation.LocID();
     }
 }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene cast member (texture cutscene cast), as its read-writer (TextureCutsceneCastReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene cast member: texture (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class TextureCutsceneCast : Paris.Engine.Cutscenes.CutsceneCast
+    public class TextureCutsceneCast : CutsceneCast
     {
         public bool IsWrapped { get; set; }
 

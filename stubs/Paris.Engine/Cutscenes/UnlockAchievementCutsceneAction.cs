@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (unlock achievement cutscene action), as its read-writer (UnlockAchievementCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: unlock achievement (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class UnlockAchievementCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class UnlockAchievementCutsceneAction : CutsceneAction
     {
         public int AchievementID { get; set; }
     }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: a cutscene action (unpause animation cutscene action), as its read-writer (UnpauseAnimationCutsceneActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: unpause animation (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class UnpauseAnimationCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class UnpauseAnimationCutsceneAction : CutsceneAction
     {
     }
 }

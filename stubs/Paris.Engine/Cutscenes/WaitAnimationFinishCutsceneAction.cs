@@ -1,7 +1,7 @@
-// Stand-in for the game engine: a cutscene action (wait animation finish cutscene action), as its read-writer (WaitAnimationFinishCutsceneActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: wait animation finish (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class WaitAnimationFinishCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class WaitAnimationFinishCutsceneAction : CutsceneAction
     {
     }
 }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (wait cutscene action), as its read-writer (Serializers.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: wait (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class WaitCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class WaitCutsceneAction : CutsceneAction
     {
         public float Duration { get; set; }
     }

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (wait cutscene time cutscene action), as its read-writer (WaitCutsceneTimeCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: wait cutscene time (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class WaitCutsceneTimeCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class WaitCutsceneTimeCutsceneAction : CutsceneAction
     {
         public float CutsceneTime { get; set; }
     }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: a cutscene action (wait for context load action), as its read-writer (WaitForContextLoadActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a cutscene action: wait for context load (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class WaitForContextLoadAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class WaitForContextLoadAction : CutsceneAction
     {
     }
 }

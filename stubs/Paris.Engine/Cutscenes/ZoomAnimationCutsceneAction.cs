@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a cutscene action (zoom animation cutscene action), as its read-writer (ZoomAnimationCutsceneActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a cutscene action: zoom animation (only the fields its read-writer stores).
 namespace Paris.Engine.Cutscenes
 {
-    public class ZoomAnimationCutsceneAction : Paris.Engine.Cutscenes.CutsceneAction
+    public class ZoomAnimationCutsceneAction : CutsceneAction
     {
         public float Duration { get; set; }
 

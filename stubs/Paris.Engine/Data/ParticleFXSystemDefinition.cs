@@ -1,8 +1,4 @@
-// Stand-in for the game engine: particle fx system definition, as its read-writer (ParticleFXSystemDefinitionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: one particle system of a particle effect (only the fields its read-writer stores).
 namespace Paris.Engine.Data
 {
     public class ParticleFXSystemDefinition

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: render priority id, as its read-writer (RenderPriorityIDReadWriter.cs) stores it.
+// Stand-in for the game engine: names a render priority (only the fields its read-writer stores).
 namespace Paris.Engine.Data
 {
-    public class RenderPriorityID : Paris.Engine.CollectionIDString
+    public class RenderPriorityID : CollectionIDString
     {
     }
 }

@@ -1,8 +1,4 @@
-// Stand-in for the game engine: render priority info, as its read-writer (RenderPriorityInfoReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: one render priority (layer) of the render priority list (only the fields its read-writer stores).
 namespace Paris.Engine.Data
 {
     public class RenderPriorityInfo

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: add tile object, as its read-writer (AddTileObjectReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a scene object that adds collision tiles over a zone (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.GameObject
 {
-    public class AddTileObject : Paris.Engine.GameObject2d
+    public class AddTileObject : GameObject2d
     {
         public Paris.Engine.Physic.TileIds TileType { get; set; }
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: color overlay game object, as its read-writer (ColorOverlayGameObjectReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a scene object that sets the ambient colour (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.GameObject
 {
-    public class ColorOverlayGameObject : Paris.Engine.GameObject2d
+    public class ColorOverlayGameObject : GameObject2d
     {
         public Color InitialAmbientColor { get; set; }
     }

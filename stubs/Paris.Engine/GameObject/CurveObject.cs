@@ -1,11 +1,7 @@
-// Stand-in for the game engine: curve object, as its read-writer (CurveObjectReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a scene object that follows a curve (only the fields its read-writer stores).
 namespace Paris.Engine.GameObject
 {
-    public class CurveObject : Paris.Engine.GameObject2d
+    public class CurveObject : GameObject2d
     {
         public Paris.Engine.Types.ParisCurve Curve { get; set; }
 

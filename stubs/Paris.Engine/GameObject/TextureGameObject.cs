@@ -1,11 +1,9 @@
-// Stand-in for the game engine: texture game object, as its read-writer (TextureGameObjectReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a scene object that shows a texture (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.GameObject
 {
-    public class TextureGameObject : Paris.Engine.GameObject2d
+    public class TextureGameObject : GameObject2d
     {
         public Vector2 CropPos { get; set; }
 

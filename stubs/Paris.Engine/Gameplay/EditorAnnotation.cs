@@ -1,11 +1,10 @@
-// Stand-in for the game engine: editor annotation, as its read-writer (EditorAnnotationReadWriter.cs) stores it.
-using System;
+// Stand-in for the game engine: a note placed in a scene in the editor (only the fields its read-writer stores).
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Gameplay
 {
-    public class EditorAnnotation : Paris.Engine.GameObject2d
+    public class EditorAnnotation : GameObject2d
     {
         public Color Color { get; set; }
 

@@ -14,6 +14,6 @@ namespace Paris.Engine.Gameplay
 
         public Rectangle TriggerZone { get; set; }
 
-        public Paris.Engine.Types.Range TriggerZoneDepth { get; set; }
+        public Paris.Engine.Types.Range TriggerZoneDepth { get; set; } = new Paris.Engine.Types.Range();
     }
 }

@@ -1,13 +1,9 @@
-// Stand-in for the game engine: input settings data (base input action), as its read-writer (BaseInputActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: the base of an input action (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
     public class BaseInputAction
     {
-        public Paris.Engine.Input.ActionType ActionType { get; set; }
+        public ActionType ActionType { get; set; }
 
         public string AlternateActionName { get; set; } = "";
 

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: input settings data (held input action), as its read-writer (HeldInputActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: an input action that repeats while held (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
-    public class HeldInputAction : Paris.Engine.Input.InputAction
+    public class HeldInputAction : InputAction
     {
         public float InitialDelay { get; set; }
 

@@ -1,12 +1,10 @@
-// Stand-in for the game engine: input settings data (input action), as its read-writer (InputActionReadWriter.cs) stores it.
-using System;
+// Stand-in for the game engine: an input action and its default inputs (only the fields its read-writer stores).
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Input
 {
-    public class InputAction : Paris.Engine.Input.BaseInputAction
+    public class InputAction : BaseInputAction
     {
-        public List<Paris.Engine.Input.InputData> JsonInputs { get; set; } = new List<Paris.Engine.Input.InputData>();
+        public List<InputData> JsonInputs { get; set; } = new List<InputData>();
     }
 }

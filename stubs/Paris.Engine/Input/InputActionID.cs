@@ -1,7 +1,7 @@
-// Stand-in for the game engine: input settings data (input action id), as its read-writer (InputActionIDReadWriter.cs) stores it.
+// Stand-in for the game engine: names an input action (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
-    public class InputActionID : Paris.Engine.Input.InputActionIDBase
+    public class InputActionID : InputActionIDBase
     {
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: input settings data (input action id base), as its read-writer (InputActionIDBaseReadWriter.cs) stores it.
+// Stand-in for the game engine: the base of the IDs of input actions (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
-    public class InputActionIDBase : Paris.Engine.CollectionIDString
+    public class InputActionIDBase : CollectionIDString
     {
     }
 }

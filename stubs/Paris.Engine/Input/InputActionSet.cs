@@ -1,15 +1,13 @@
-// Stand-in for the game engine: input settings data (input action set), as its read-writer (InputActionSetReadWriter.cs) stores it.
-using System;
+// Stand-in for the game engine: a named set of input actions (only the fields its read-writer stores).
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Input
 {
     public class InputActionSet
     {
-        public List<Paris.Engine.Input.InputAction> JsonActions { get; set; } = new List<Paris.Engine.Input.InputAction>();
+        public List<InputAction> JsonActions { get; set; } = new List<InputAction>();
 
-        public List<Paris.Engine.Input.InputDirectionAction> JsonDirectionActions { get; set; } = new List<Paris.Engine.Input.InputDirectionAction>();
+        public List<InputDirectionAction> JsonDirectionActions { get; set; } = new List<InputDirectionAction>();
 
         public string Name { get; set; } = "";
     }

@@ -1,8 +1,4 @@
-// Stand-in for the game engine: input settings data (input action set list item), as its read-writer (InputActionSetListItemReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: one entry of the input action set list (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
     public class InputActionSetListItem

@@ -1,29 +1,25 @@
-// Stand-in for the game engine: input settings data (input data), as its read-writer (InputDataReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: one default input (button or axis) of an input action (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
     public class InputData
     {
-        public Paris.Engine.Input.InputData.ComboGroup ComboGroupIndex { get; set; }
+        public InputData.ComboGroup ComboGroupIndex { get; set; }
 
         public float Deadzone { get; set; }
 
-        public Paris.Engine.Input.InputData.GamepadAxis DefaultAxisLeftJoycon { get; set; }
+        public InputData.GamepadAxis DefaultAxisLeftJoycon { get; set; }
 
-        public Paris.Engine.Input.InputData.GamepadAxis DefaultAxisRightJoycon { get; set; }
+        public InputData.GamepadAxis DefaultAxisRightJoycon { get; set; }
 
-        public Paris.Engine.Input.InputData.GamepadButton DefaultButtonLeftJoycon { get; set; }
+        public InputData.GamepadButton DefaultButtonLeftJoycon { get; set; }
 
-        public Paris.Engine.Input.InputData.GamepadButton DefaultButtonRightJoycon { get; set; }
+        public InputData.GamepadButton DefaultButtonRightJoycon { get; set; }
 
         public int InputID { get; set; }
 
         public bool Smooth { get; set; }
 
-        public Paris.Engine.Input.InputSource Source { get; set; }
+        public InputSource Source { get; set; }
 
         public bool SwapAandB { get; set; }
 

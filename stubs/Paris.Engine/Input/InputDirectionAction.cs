@@ -1,12 +1,8 @@
-// Stand-in for the game engine: input settings data (input direction action), as its read-writer (InputDirectionActionReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: an input action made of directions (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
-    public class InputDirectionAction : Paris.Engine.Input.BaseInputAction
+    public class InputDirectionAction : BaseInputAction
     {
-        public string[] Actions { get; set; }
+        public string[] Actions { get; set; } = new string[0];
     }
 }

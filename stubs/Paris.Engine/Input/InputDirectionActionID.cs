@@ -1,7 +1,7 @@
-// Stand-in for the game engine: input settings data (input direction action id), as its read-writer (InputDirectionActionIDReadWriter.cs) stores it.
+// Stand-in for the game engine: names a direction input action (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
-    public class InputDirectionActionID : Paris.Engine.Input.InputDirectionActionIDBase
+    public class InputDirectionActionID : InputDirectionActionIDBase
     {
     }
 }

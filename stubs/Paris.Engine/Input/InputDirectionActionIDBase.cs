@@ -1,7 +1,7 @@
-// Stand-in for the game engine: input settings data (input direction action id base), as its read-writer (InputDirectionActionIDBaseReadWriter.cs) stores it.
+// Stand-in for the game engine: the base of the IDs of direction input actions (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
-    public class InputDirectionActionIDBase : Paris.Engine.CollectionIDString
+    public class InputDirectionActionIDBase : CollectionIDString
     {
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: input settings data (recordable held input action), as its read-writer (RecordableHeldInputActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a held input action that can be recorded (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
-    public class RecordableHeldInputAction : Paris.Engine.Input.HeldInputAction
+    public class RecordableHeldInputAction : HeldInputAction
     {
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: input settings data (recordable input action), as its read-writer (RecordableInputActionReadWriter.cs) stores it.
+// Stand-in for the game engine: an input action that can be recorded (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
-    public class RecordableInputAction : Paris.Engine.Input.InputAction
+    public class RecordableInputAction : InputAction
     {
     }
 }

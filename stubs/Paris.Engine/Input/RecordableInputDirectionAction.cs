@@ -1,7 +1,7 @@
-// Stand-in for the game engine: input settings data (recordable input direction action), as its read-writer (RecordableInputDirectionActionReadWriter.cs) stores it.
+// Stand-in for the game engine: a direction input action that can be recorded (only the fields its read-writer stores).
 namespace Paris.Engine.Input
 {
-    public class RecordableInputDirectionAction : Paris.Engine.Input.InputDirectionAction
+    public class RecordableInputDirectionAction : InputDirectionAction
     {
     }
 }

@@ -1,7 +1,5 @@
-// Stand-in for the game engine: input settings data (switch vibration settings), as its read-writer (SwitchVibrationSettingsReadWriter.cs) stores it.
-using System;
+// Stand-in for the game engine: the vibration patterns of the console controllers (only the fields its read-writer stores).
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Input
 {

@@ -7,7 +7,7 @@ using Paris.Engine.Messaging;
 
 namespace Paris.Engine.Menu
 {
-    public class CheatManager : ParisObject
+    public class CheatManager : GameMenu
     {
         private readonly Dictionary<int, int> _values = new Dictionary<int, int>();
 

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a menu control (debug multiplayer menu), as its read-writer (DebugMultiplayerMenuReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a debug menu for multiplayer (only the fields its read-writer stores).
 namespace Paris.Engine.Menu
 {
-    public class DebugMultiplayerMenu : Paris.Engine.Menu.GameMenu
+    public class DebugMultiplayerMenu : GameMenu
     {
         public int HeadingFont { get; set; }
 

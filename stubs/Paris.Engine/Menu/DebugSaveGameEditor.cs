@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a menu control (debug save game editor), as its read-writer (DebugSaveGameEditorReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a debug menu to edit the save game (only the fields its read-writer stores).
 namespace Paris.Engine.Menu
 {
-    public class DebugSaveGameEditor : Paris.Engine.Menu.GameMenu
+    public class DebugSaveGameEditor : GameMenu
     {
         public int HeadingFont { get; set; }
 

@@ -1,7 +1,7 @@
-// Stand-in for the game engine: network channel id, as its read-writer (NetworkChannelIDReadWriter.cs) stores it.
+// Stand-in for the game engine: names a network channel (only the fields its read-writer stores).
 namespace Paris.Engine.Networking
 {
-    public class NetworkChannelID : Paris.Engine.CollectionIDStringIndexed
+    public class NetworkChannelID : CollectionIDStringIndexed
     {
     }
 }

@@ -27,7 +27,7 @@ namespace Paris.Engine.Scene
 
         public string HUDType { get; set; } = "";
 
-        /// <summary>The scene's HUD, made from HUDType.</summary>
+        /// <summary>The scene's HUD, made from HUDType (a type name) when the scene starts; it ticks, draws and ends with the scene.</summary>
         public global::Paris.Engine.Scene.HUD.GameHUD HUD { get; set; }
 
         public string Music { get; set; } = "";
@@ -147,6 +147,9 @@ namespace Paris.Engine.Scene
                 gameObject.Scene = this;
                 gameObject.Init();
             }
+            if (HUD == null && !string.IsNullOrEmpty(HUDType))
+                HUD = (global::Paris.Engine.Scene.HUD.GameHUD)Activator.CreateInstance(Helper.Helpers.GetType(HUDType));
+            HUD?.Init();
         }
 
         public virtual void Tick(float deltaTime)
@@ -163,7 +166,9 @@ namespace Paris.Engine.Scene
                 if (gameObject.Active && !_toRemove.Contains(gameObject))
                     gameObject.PostTick(deltaTime);
             }
+            ProcessHits(gameObjects);
             FlushRemoved();
+            HUD?.Tick(deltaTime);
         }
 
         public virtual void Render()
@@ -173,6 +178,7 @@ namespace Paris.Engine.Scene
                 if (gameObject.Active && gameObject.Visible)
                     gameObject.Render();
             }
+            HUD?.Render();
         }
 
         public virtual void Uninit()
@@ -181,8 +187,51 @@ namespace Paris.Engine.Scene
                 gameObject.Uninit();
             GameObject2dList.Clear();
             _toRemove.Clear();
+            HUD?.Uninit();
             if (Active == this)
                 Active = null;
+        }
+
+        /// <summary>
+        /// The hits of the tick: each attack box of an object that deals damage against the
+        /// vulnerability boxes of the other objects. Where boxes (and, in 3D, their depths) meet,
+        /// the attacker then the victim may drop boxes from the list (index -1) or the victim dodge;
+        /// else the victim takes the attack on the first box left, and the attacker hears of a hit.
+        /// </summary>
+        private void ProcessHits(List<GameObject2d> gameObjects)
+        {
+            foreach (GameObject2d attacker in gameObjects)
+            {
+                for (int a = 0; a < attacker.GetAttackBoxCount(); a++)
+                {
+                    Damage.DamageInfo dmg = attacker.GetAttackBoxDamageInfo(a);
+                    foreach (GameObject2d victim in gameObjects)
+                    {
+                        if (dmg == null || dmg.IsNullified || !attacker.Active || victim == attacker || !victim.Active || _toRemove.Contains(victim))
+                            continue;
+                        List<int> boxes = new List<int>();
+                        for (int v = 0; v < victim.GetVulnerabilityBoxCount(); v++)
+                        {
+                            if (attacker.GetAttackBox(a).Intersects(victim.GetVulnerabilityBox(v)) && (!Is3D || attacker.Get3DAttackBoxDepth(a).Intersects(victim.Get3DVulnerabilityBoxDepth(v))))
+                                boxes.Add(v);
+                        }
+                        if (boxes.Count == 0)
+                            continue;
+                        attacker.ProcessAttackBoxCollisionsDetected(victim, boxes);
+                        bool dodged;
+                        victim.ProcessVulnerabilityBoxCollisionsDetected(dmg, boxes, out dodged);
+                        int box = boxes.Find(index => index >= 0);
+                        if (dodged)
+                            victim.DodgeAttack(attacker, a, dmg, box);
+                        else if (boxes.Exists(index => index >= 0))
+                        {
+                            Damage.AttackResult result = victim.ApplyAttack(attacker, a, dmg, box);
+                            if (result != null && result.Result != Damage.AttackResult.NoHitValue)
+                                attacker.OnAttackOutcome(result, a, box);
+                        }
+                    }
+                }
+            }
         }
 
         private void FlushRemoved()

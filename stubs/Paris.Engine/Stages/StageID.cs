@@ -1,7 +1,7 @@
-// Stand-in for the game engine: stage id, as its read-writer (StageIDReadWriter.cs) stores it.
+// Stand-in for the game engine: names a stage (only the fields its read-writer stores).
 namespace Paris.Engine.Stages
 {
-    public class StageID : Paris.Engine.CollectionIDStringIndexed
+    public class StageID : CollectionIDStringIndexed
     {
     }
 }

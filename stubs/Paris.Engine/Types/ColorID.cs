@@ -1,7 +1,7 @@
-// Stand-in for the game engine: color id, as its read-writer (ColorIDReadWriter.cs) stores it.
+// Stand-in for the game engine: names a colour of the engine settings (only the fields its read-writer stores).
 namespace Paris.Engine.Types
 {
-    public class ColorID : Paris.Engine.CollectionIDStringIndexed
+    public class ColorID : CollectionIDStringIndexed
     {
     }
 }

@@ -1,13 +1,11 @@
-// Stand-in for the game engine: paris curve, as its read-writer (ParisCurveReadWriter.cs) stores it.
-using System;
+// Stand-in for the game engine: a curve made of keys (only the fields its read-writer stores).
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Types
 {
     public class ParisCurve
     {
-        public List<Paris.Engine.Types.ParisCurveKey> KeyCollection { get; set; } = new List<Paris.Engine.Types.ParisCurveKey>();
+        public List<ParisCurveKey> KeyCollection { get; set; } = new List<ParisCurveKey>();
 
         public float MaxY { get; set; }
 

@@ -1,6 +1,4 @@
-// Stand-in for the game engine: template colors, as its read-writer (TemplateColorsReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a named colour of the engine settings (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Types

@@ -9,23 +9,12 @@ namespace Paris.Game.System.Components
     /// </summary>
     public class DistortionOverlayComponent : OverlayComponent
     {
-        public DistortionRenderer DistortionRenderer { get; private set; }
+        /// <summary>Made with the component: its owners set it up before they add and Init the component.</summary>
+        public DistortionRenderer DistortionRenderer { get; } = new DistortionRenderer();
 
         public Vector3 Offset { get; set; }
 
         public float PriorityOffset { get; set; }
-
-        public override void Init()
-        {
-            base.Init();
-            DistortionRenderer = new DistortionRenderer();
-        }
-
-        public override void Uninit()
-        {
-            DistortionRenderer = null;
-            base.Uninit();
-        }
 
         public override void Tick(float deltaTime)
         {

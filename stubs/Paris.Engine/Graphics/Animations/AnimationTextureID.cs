@@ -1,7 +1,7 @@
-// Stand-in for the game engine: animation texture id, as its read-writer (AnimationTextureIDReadWriter.cs) stores it.
+// Stand-in for the game engine: names a texture of an animation set (only the fields its read-writer stores).
 namespace Paris.Engine.Graphics.Animations
 {
-    public class AnimationTextureID : Paris.Engine.Graphics.Animations.BaseAnimationCollectionID
+    public class AnimationTextureID : BaseAnimationCollectionID
     {
     }
 }

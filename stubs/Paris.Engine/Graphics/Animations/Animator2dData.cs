@@ -1,6 +1,6 @@
 // Stand-in for the game engine: an animation set (its animations, their frames, boxes, anchors and
-// messages, and its palettes). The animation sets are content that is not here: Load answers null,
-// and an animator whose set is missing holds an empty set.
+// messages, and its palettes). The animation sets are content that is not here: Load answers a blank
+// set (no animations, no palettes), and an animator whose set is missing holds one.
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
@@ -97,10 +97,10 @@ namespace Paris.Engine.Graphics.Animations
 
         public bool HasIndexedShader { get; set; }
 
-        /// <summary>The set at a content path; the sets are not here, so none is found (null).</summary>
+        /// <summary>The set at a content path; the sets are not here, so it is blank.</summary>
         public static Animator2dData Load(string path)
         {
-            return null;
+            return new Animator2dData(path);
         }
 
         /// <summary>Indexes the animations by name.</summary>

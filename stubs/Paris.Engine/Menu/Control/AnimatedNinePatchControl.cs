@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (animated nine patch control), as its read-writer (AnimatedNinePatchControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: animated nine patch (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class AnimatedNinePatchControl : Paris.Engine.Menu.MenuObject
+    public class AnimatedNinePatchControl : MenuObject
     {
         public string AnimationSetPath { get; set; } = "";
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (bordered group control), as its read-writer (BorderedGroupControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: bordered group (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class BorderedGroupControl : Paris.Engine.Menu.Control.GroupControl
+    public class BorderedGroupControl : GroupControl
     {
         public int BorderBottom { get; set; }
 

@@ -22,7 +22,7 @@ namespace Paris.Engine.Menu.Control
 
         public string OverrideString { get; set; } = "";
 
-        public Paris.Engine.Localisation.LocID Text { get; set; }
+        public Paris.Engine.Localisation.LocID Text { get; set; } = new Paris.Engine.Localisation.LocID();
 
         public Paris.Engine.Types.OptionalColorID TextColor { get; set; }
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (colored box control), as its read-writer (ColoredBoxControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: colored box (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class ColoredBoxControl : Paris.Engine.Menu.MenuObject
+    public class ColoredBoxControl : MenuObject
     {
         public Color Color { get; set; }
 

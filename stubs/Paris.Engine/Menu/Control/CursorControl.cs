@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (cursor control), as its read-writer (CursorControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: cursor (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class CursorControl : Paris.Engine.Menu.Control.ColoredBoxControl
+    public class CursorControl : ColoredBoxControl
     {
         public float BlinkTimeOff { get; set; }
 

@@ -34,7 +34,7 @@ namespace Paris.Engine.Menu.Control
 
         public Vector2 DropShadowOffset { get; set; }
 
-        public Paris.Engine.Localisation.LocID FormatLocID { get; set; }
+        public Paris.Engine.Localisation.LocID FormatLocID { get; set; } = new Paris.Engine.Localisation.LocID();
 
         public Paris.Engine.Types.OptionalColorID OutlineColor { get; set; }
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (gauge bar with fx), as its read-writer (GaugeBarWithFXReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: gauge bar with fx (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class GaugeBarWithFX : Paris.Engine.Menu.Control.GaugeBar
+    public class GaugeBarWithFX : GaugeBar
     {
         public Color FlashOnFill { get; set; }
 

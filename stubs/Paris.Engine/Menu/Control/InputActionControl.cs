@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (input action control), as its read-writer (InputActionControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: input action (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class InputActionControl : Paris.Engine.Menu.MenuObject
+    public class InputActionControl : MenuObject
     {
         public Paris.Engine.ActionIDProperty Action { get; set; }
 
@@ -25,7 +23,7 @@ namespace Paris.Engine.Menu.Control
 
         public string OverrideString { get; set; } = "";
 
-        public Paris.Engine.Localisation.LocID Text { get; set; }
+        public Paris.Engine.Localisation.LocID Text { get; set; } = new Paris.Engine.Localisation.LocID();
 
         public Paris.Engine.Types.OptionalColorID TextColor { get; set; }
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (menu texture control), as its read-writer (MenuTextureControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: menu texture (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class MenuTextureControl : Paris.Engine.Menu.MenuObject
+    public class MenuTextureControl : MenuObject
     {
         public Color Color { get; set; }
 

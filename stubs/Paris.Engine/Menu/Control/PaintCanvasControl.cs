@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (paint canvas control), as its read-writer (PaintCanvasControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: paint canvas (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class PaintCanvasControl : Paris.Engine.Menu.MenuObject
+    public class PaintCanvasControl : MenuObject
     {
         public int CanvasHeight { get; set; }
 

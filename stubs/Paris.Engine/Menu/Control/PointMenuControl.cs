@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a menu control (point menu control), as its read-writer (PointMenuControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a menu control: point menu (only the fields its read-writer stores).
 namespace Paris.Engine.Menu.Control
 {
-    public class PointMenuControl : Paris.Engine.Menu.MenuObject
+    public class PointMenuControl : MenuObject
     {
         public Paris.Engine.Graphics.Animations.AnimationID ActiveAnimation { get; set; }
 

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (selection text arrows control), as its read-writer (SelectionTextArrowsControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: selection text arrows (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class SelectionTextArrowsControl : Paris.Engine.Menu.Control.MenuTextControl
+    public class SelectionTextArrowsControl : MenuTextControl
     {
         public Paris.Engine.Graphics.Animations.AnimationID ArrowLeftUpAnim { get; set; }
 

@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a menu control (sub menu control), as its read-writer (SubMenuControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a menu control: sub menu (only the fields its read-writer stores).
 namespace Paris.Engine.Menu.Control
 {
-    public class SubMenuControl : Paris.Engine.Menu.MenuObject
+    public class SubMenuControl : MenuObject
     {
         public string MenuPath { get; set; } = "";
     }

@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (text edit control), as its read-writer (TextEditControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: text edit (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class TextEditControl : Paris.Engine.Menu.MenuObject
+    public class TextEditControl : MenuObject
     {
         public Paris.Engine.Audio.SoundID AddSound { get; set; }
 
@@ -33,7 +31,7 @@ namespace Paris.Engine.Menu.Control
 
         public Paris.Engine.Graphics.Font.FontID TextFont { get; set; }
 
-        public Paris.Engine.Localisation.LocID Watermark { get; set; }
+        public Paris.Engine.Localisation.LocID Watermark { get; set; } = new Paris.Engine.Localisation.LocID();
 
         public Color WatermarkColor { get; set; }
     }

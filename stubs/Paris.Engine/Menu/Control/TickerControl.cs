@@ -1,11 +1,7 @@
-// Stand-in for the game engine: a menu control (ticker control), as its read-writer (TickerControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
-using Microsoft.Xna.Framework;
-
+// Stand-in for the game engine: a menu control: ticker (only the fields its read-writer stores).
 namespace Paris.Engine.Menu.Control
 {
-    public class TickerControl : Paris.Engine.Menu.MenuObject
+    public class TickerControl : MenuObject
     {
         public float OffsetBetweenMessages { get; set; }
 

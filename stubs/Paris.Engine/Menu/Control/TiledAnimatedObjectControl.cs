@@ -1,11 +1,9 @@
-// Stand-in for the game engine: a menu control (tiled animated object control), as its read-writer (TiledAnimatedObjectControlReadWriter.cs) stores it.
-using System;
-using System.Collections.Generic;
+// Stand-in for the game engine: a menu control: tiled animated object (only the fields its read-writer stores).
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Menu.Control
 {
-    public class TiledAnimatedObjectControl : Paris.Engine.Menu.Control.AnimatedObjectControl
+    public class TiledAnimatedObjectControl : AnimatedObjectControl
     {
         public Vector2 Repeat { get; set; }
 
