@@ -61,11 +61,12 @@ namespace Paris.Engine
 
         public Vector3 InitialPosition { get; set; }
 
-        /// <summary>The position on the screen plane: X, and Y less the height (Z).</summary>
+        /// <summary>The position on the ground plane (X, Y), the height (Z) left out: the game compares it
+        /// with ground positions (combat ring slots, heightmap look-ups, a hammer's catch distance).</summary>
         public virtual Vector2 Position2D
         {
-            get { return new Vector2(Position.X, Position.Y - Position.Z); }
-            set { Position = new Vector3(value.X, value.Y + Position.Z, Position.Z); }
+            get { return new Vector2(Position.X, Position.Y); }
+            set { Position = new Vector3(value.X, value.Y, Position.Z); }
         }
 
         public bool StartActive { get; set; } = true;
@@ -104,6 +105,8 @@ namespace Paris.Engine
             _hitsProcessed.Clear();
             Position = InitialPosition;
             Active = StartActive;
+            // A reset object is shown again (a despawned or hidden one comes back visible).
+            Visible = true;
             foreach (GameObject2d child in Children)
                 child.Reset();
         }
@@ -274,7 +277,7 @@ namespace Paris.Engine
         /// <summary>The area the object covers on screen.</summary>
         public virtual Rectangle GetVisibilityZone()
         {
-            return new Rectangle((int)Position2D.X, (int)Position2D.Y, 0, 0);
+            return new Rectangle((int)Position.X, (int)(Position.Y - Position.Z), 0, 0);
         }
 
         /// <summary>True when the object's visibility zone is in its scene's camera view.</summary>
@@ -293,7 +296,7 @@ namespace Paris.Engine
         public Vector2 GetScreenPosition()
         {
             Vector2 camera = Scene?.CurrentCamera != null ? new Vector2(Scene.CurrentCamera.Position.X, Scene.CurrentCamera.Position.Y) : Vector2.Zero;
-            return Position2D - camera;
+            return new Vector2(Position.X, Position.Y - Position.Z) - camera;
         }
 
         /// <summary>The area that selects the object in the editor.</summary>

@@ -386,6 +386,20 @@ namespace Paris.Game.Actor
         }
 
         /// <summary>
+        /// Once the boss is enraged, its next attack is the attack state of its enraged trigger
+        /// attack; that state clears the trigger when it ends.
+        /// </summary>
+        public override bool SelectAttackState()
+        {
+            if (_shouldTriggerEnragedAttack && HasAuthority && StartEnemyAttackState((byte)EnragedTriggerAttack.EnemyAttackState.Index))
+            {
+                return true;
+            }
+
+            return base.SelectAttackState();
+        }
+
+        /// <summary>
         /// Plays what the boss says or makes heard when it becomes enraged.
         /// </summary>
         protected virtual void OnAudioJustEnraged()

@@ -848,7 +848,9 @@ public abstract partial class Character
 
     public bool HasArmorNoKO { get; set; }
 
-    public virtual bool IsCurrentlyArmored => HasArmor || HasPermanentArmor || _isAttackArmorActive || ReinforcedArmorHP > 0;
+    /// <summary>Armored now: by state, permanently, by reinforced armor, or by the armor of the attack being made (until its animation disables it).</summary>
+    public virtual bool IsCurrentlyArmored => HasArmor || HasPermanentArmor || ReinforcedArmorHP > 0 ||
+        (_isAttackArmorActive && CurrentAttack != null && CurrentAttack.AttackerEffect >= AttackerEffectType.IsArmor && CurrentAttack.AttackerEffect <= AttackerEffectType.IsArmorNoKO);
 
     protected virtual bool HasBodyShield => false;
 
@@ -1001,6 +1003,24 @@ public abstract partial class Character
     protected GameObject2d[] DefaultProjectileObjectsToIgnore => new GameObject2d[] { this };
 
     public ITintedFlashFX TintedFlashEffect => _tintedFlashFX;
+
+    /// <summary>Starts the character: its sprite's flash effect is made as the other flashing objects make it (SpinAndShootProjectile).</summary>
+    public override void Init()
+    {
+        base.Init();
+        if (Animator.AnimationData != null && Animator.AnimationData.HasIndexedShader)
+            _tintedFlashFX = new IndexedTintedFlashFX(GameContextManager.Singleton?.IndexedTintedFlashShader);
+        else
+            _tintedFlashFX = new StandardTintedFlashFX(GameContextManager.Singleton?.StandardTintedFlashShader);
+        _tintedFlashFX.Init();
+        _tintedFlashFX.Interruptible = true;
+    }
+
+    public override void Tick(float deltaTime)
+    {
+        base.Tick(deltaTime);
+        _tintedFlashFX?.Tick(deltaTime);
+    }
 
     /// <summary>Plays a flash animation on the sprite unless a flash that can't be interrupted runs.</summary>
     public void StartTintedFlashEffect(TintedFlashAnimation animation, TintedFlashLoopType loopType = TintedFlashLoopType.Once)
@@ -1380,6 +1400,7 @@ public abstract partial class Character
             HurtDirect(HP);
         else
             Hurt(dmgEx);
+        attackResult.Result = AttackResult.Hit;
         attackResult.DamageDone = hpBefore - HP;
         attackResult.VictimHasJustDied = hpBefore > 0 && IsDead;
         ApplyDamageStatusEffects(dmgEx);

@@ -319,6 +319,22 @@ namespace Paris.Game.Actor
                 instance.Tick(deltaTime);
         }
 
+        /// <summary>
+        /// The reaction to a hit that landed on the enemy: a knockdown hit, or one that leaves it
+        /// KO, knocks it down (it is KO'd once it lands); any other hit hurts it unless it is armored.
+        /// </summary>
+        protected override void ProcessAttackResult(Paris.Engine.Damage.AttackResult attackResult, AttackResultProcessType processType = AttackResultProcessType.Victim)
+        {
+            base.ProcessAttackResult(attackResult, processType);
+            if (processType != AttackResultProcessType.Victim || attackResult.Result != Paris.Engine.Damage.AttackResult.Hit || !HasAuthority)
+                return;
+
+            if (IsKO || (attackResult.DamageInfo != null && (attackResult.DamageInfo.Reaction & Paris.Engine.Damage.DamageReaction.Knockdown) != 0))
+                StartKnockdownFall(attackResult as Paris.Game.Combat.AttackResultEx);
+            else if (!IsCurrentlyArmored)
+                _fsm.ChangeState((byte)EnemyState.Hurt);
+        }
+
         public override bool StartStagger(Character staggerInstigator = null)
         {
             // Without a stagger animation the enemy can't be staggered, and false tells the caller.

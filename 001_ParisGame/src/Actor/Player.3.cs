@@ -551,7 +551,7 @@ namespace Paris.Game.Actor
             if (!IsActivePlayerObject)
                 return false;
 
-            if (IsBackBufferActive(ActionBackBuffers.TeamSwap)) return false;
+            if (IsBackBufferActive(ActionBackBuffers.TeamSwap, false)) return false;
 
             if (CheckAttackInput(ActionBackBuffers.PowerAttack, inRecoveryOnly))
             {
@@ -595,7 +595,7 @@ namespace Paris.Game.Actor
 
         protected virtual bool CheckSpecialAttack(bool inRecoveryOnly = false)
         {
-            if (IsBackBufferActive(ActionBackBuffers.TeamSwap)) return false;
+            if (IsBackBufferActive(ActionBackBuffers.TeamSwap, false)) return false;
 
             if (false == WasSpecialAlreadyReleased && CheckAttackInput(ActionBackBuffers.SpecialAttack, inRecoveryOnly))
             {

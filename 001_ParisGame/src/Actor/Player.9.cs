@@ -152,9 +152,9 @@ namespace Paris.Game.Actor
             [Browsable(false)] HeroSwapAttack = Attack,
             [Browsable(false)] AttackHeavy = HeavySwingAttack,
             [Browsable(false)] AttackingHeavy = HeavySwingAttack,
-            [Browsable(false)] Launch = Launcher,
+            [Browsable(false)] Launch = AttackRising,
             [Browsable(false)] LaunchAttack = Launcher,
-            [Browsable(false)] Stomp = AirAttack,
+            [Browsable(false)] Stomp = Launcher,
             [Browsable(false)] Grabbing = Grab,
             [Browsable(false)] GrabGrab = Grab,
             [Browsable(false)] GrabMiss = GrabAbort,
@@ -170,7 +170,7 @@ namespace Paris.Game.Actor
             [Browsable(false)] Knockdown = KnockdownFall,
             [Browsable(false)] AirKnockdown = KnockdownFall,
             [Browsable(false)] Breakfall = GetUp,
-            [Browsable(false)] WakeUpAttack = GetUp,
+            [Browsable(false)] WakeUpAttack = AttackRising,
             [Browsable(false)] StartDodging = Dodge,
             [Browsable(false)] Defend = Block,
             [Browsable(false)] BlockHold = Block,
@@ -333,6 +333,7 @@ namespace Paris.Game.Actor
         protected virtual void SetPlayerInfo(GamePlayerInfo playerInfo)
         {
             _playerInfo = playerInfo;
+            _damageTaker.HealthStat = new PlayerHealthStat(CurrentHeroInfo);
             SetupAttacks();
         }
 
@@ -535,7 +536,11 @@ namespace Paris.Game.Actor
         public virtual bool ShouldStopGrabInDestructor => true;
         public virtual bool ShouldStopAirGrabInDestructor => true;
 
-        protected override bool IsSuccessfulParry => _fsm.IsInState(ParryState);
+        /// <summary>Time since the hero took the block pose (the block states count it).</summary>
+        protected float _blockStartTimer;
+
+        /// <summary>A hit taken in the block pose within the block-parry window of its start is parried.</summary>
+        protected override bool IsSuccessfulParry => _fsm.IsInState((byte)PlayerState.Block) && _blockStartTimer <= GameSettings.Singleton.BlockParryWindowDuration.Get(GameInfo.Singleton.DifficultySetting);
         protected override bool IsSuccessfulBlock => _fsm.IsInState((byte)PlayerState.Block);
 
         /// <summary>The player's state ids under the names the attack code uses.</summary>
@@ -798,8 +803,10 @@ namespace Paris.Game.Actor
                 case StateStep.Enter:
                     FlyingHelper.StopHorizontalMovement(this, CurrentWalkAcceleration);
                     PlayAnimation(CurrentCharacterInfo.BlockStartAnim.IsEmpty ? CurrentCharacterInfo.BlockLoopAnim.ID : CurrentCharacterInfo.BlockStartAnim.ID);
+                    _blockStartTimer = 0f;
                     break;
                 case StateStep.Update:
+                    _blockStartTimer += deltaTime;
                     if (Animator.Finished && Animator.CurrentAnimationName == CurrentCharacterInfo.BlockStartAnim.ID)
                         PlayAnimation(CurrentCharacterInfo.BlockLoopAnim.ID);
                     if (HasAuthority && !IsTriggered(Controller.DodgeBlockParryAction))
@@ -832,7 +839,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 case StateStep.Enter:
-                    StartAttack(_airAttack, false, HomingDataType.Normal);
+                    StartAttack(GetAirAttack(), false, HomingDataType.Normal);
                     break;
                 case StateStep.Update:
                     if (UpdateAttack(deltaTime) && HasAuthority)

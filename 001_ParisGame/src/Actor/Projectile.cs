@@ -362,12 +362,13 @@ namespace Paris.Game.Actor
         }
 
         /// <summary>
-        /// Takes the projectile out of the scene at once.
+        /// Takes the projectile out of play at once; it leaves its scene at the end of the tick,
+        /// free again in its pool.
         /// </summary>
-        public void Despawn()
+        public override void Despawn()
         {
             BodyComponent.Displacement.ResetSpeed();
-            Active = false;
+            base.Despawn();
         }
 
         protected virtual void OnHitWall(bool hasHitGround)

@@ -36,7 +36,6 @@ namespace Paris.Game.Actor
 
         private int _mashCount;
         private bool _doneMash;
-        private float _blockStartTimer;
 
         private AttackID _powerMashAttack = new AttackID("PhoenixMashAttack");
         private AttackID _blockChargeAttack = new AttackID("PlayerBlockChargedAttack");

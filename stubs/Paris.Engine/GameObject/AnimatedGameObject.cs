@@ -89,7 +89,7 @@ namespace Paris.Engine.GameObject
         {
             base.Init();
             HorizontalFlipped = !FaceRightOnStart;
-            Animator.SetPosition(Position2D);
+            Animator.SetPosition(Position);
         }
 
         public virtual void PlayAnimation(string animation, bool keepFrame = false, float speed = 1f)
@@ -114,7 +114,7 @@ namespace Paris.Engine.GameObject
             if (camera == null)
                 return false;
             Rectangle zone = AudibilityZone;
-            zone.Offset((int)Position2D.X, (int)Position2D.Y);
+            zone.Offset((int)Position.X, (int)(Position.Y - Position.Z));
             return camera.GetScreenZone().Intersects(zone);
         }
 
@@ -242,7 +242,7 @@ namespace Paris.Engine.GameObject
 
         public override void Tick(float deltaTime)
         {
-            Animator.SetPosition(Position2D);
+            Animator.SetPosition(Position);
             Animator.Tick(deltaTime);
             base.Tick(deltaTime);
         }

@@ -40,6 +40,15 @@ namespace Paris.Engine.Menu
             return child;
         }
 
+        /// <summary>Starts the object again. A menu's code shows and hides its controls (often in Init, before
+        /// the context's Reset), so a reset control keeps its visibility.</summary>
+        public override void Reset()
+        {
+            bool visible = Visible;
+            base.Reset();
+            Visible = visible;
+        }
+
         /// <summary>The named object among this one and all its descendants, or null.</summary>
         public MenuObject FindByName(string name)
         {

@@ -29,6 +29,9 @@ namespace Paris.Game.System.Components
         private const float STUCK_MOVE_EPSILON_SQR = 0.01f;
 
         private readonly NonPlayerCharacter _owner;
+
+        /// <summary>Set while the seek is a roaming walk to a buzz position around the slot.</summary>
+        private bool _isSeekingBuzzPosition;
         private bool _isSeeking;
         private float _stuckTimer;
         private Vector2 _lastPosition;
@@ -83,6 +86,10 @@ namespace Paris.Game.System.Components
             if (HasReachedSeekDestination)
             {
                 (_owner as Enemy)?.SeekInDirection(Vector2.Zero);
+                // On arrival the enemy tries its attack (not at a roaming buzz position); a
+                // started attack ends the seek.
+                if ((_owner as Enemy)?.CheckSeekingAtDestination(_isSeekingBuzzPosition) == true)
+                    return SeekingResult.WasInterrupted;
                 return SeekingResult.ReachedDestination;
             }
 
@@ -132,7 +139,9 @@ namespace Paris.Game.System.Components
                 SetSeekDestination(destination, true);
             }
 
+            _isSeekingBuzzPosition = true;
             SeekingResult result = UpdateSeeking(deltaTime);
+            _isSeekingBuzzPosition = false;
             if (result == SeekingResult.ReachedDestination || result == SeekingResult.GotStuck)
                 SeekDestination = null;
             return result;

@@ -7,11 +7,13 @@ namespace Paris.Engine.Graphics.Animations
         ActivateSpawner,
         AnimationEvent,
         Attack,
+        // One kind of message (its data is a CombatReactionAnimationMessageData) under the names the game reads it by.
         CombatReaction,
-        CombatReactionAnimationMessage,
-        Reaction,
+        CombatReactionAnimationMessage = CombatReaction,
+        Reaction = CombatReaction,
+        // One kind (a ShakeObjectAnimationMessageData) under two names.
         ShakeObject,
-        ShakeObjectAnimationMessage,
+        ShakeObjectAnimationMessage = ShakeObject,
         Spawn,
         ThrowReactionAnimationMessage
     }

@@ -1,0 +1,491 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Paris.Engine.Data;
+using Paris.Engine.Helper;
+using Paris.Engine.Menu;
+using Paris.Engine.Menu.Control;
+using Paris.Engine.Messaging;
+using Paris.Engine.Player;
+using Paris.Engine.Stages;
+using Paris.Game;
+using Paris.Game.Data;
+using Paris.Game.HUD;
+using Paris.Game.Menu;
+using Paris.Host;
+using Xunit;
+
+namespace Paris.Tests
+{
+    /// <summary>The menus and the end-of-stage results, opened by name the way the engine opens them,
+    /// with a local host player whose pad the tests press.</summary>
+    public class MenuTests : IDisposable
+    {
+        private readonly BaseController _pad = new BaseController();
+        private readonly SaveGame _save = new SaveGame();
+        private readonly PlayerInfo _host;
+        private GameContextManager _manager;
+
+        public MenuTests()
+        {
+            _host = new PlayerInfo { IsLocalPlayer = true, Save = _save, Controller = _pad };
+            PlayerManager.Singleton.Players.Add(_host);
+        }
+
+        public void Dispose()
+        {
+            PlayerManager.Singleton.Players.Remove(_host);
+            CharacterManager.Singleton.Characters.Clear();
+            StageList.Singleton.Items.Clear();
+            GameInfo game = GameInfo.Singleton;
+            game.GameMode = GameMode.Story;
+            game.CurrentStageData = null;
+            game.LevelCompletionInfo = null;
+            game.ArcadeContinuesLeft = 0;
+            game.MainMenuSaveState = 0;
+            HowToPlay.HowToPlayDuration = 0;
+            CreditsMenu.InGame = false;
+            GlobalSettings.LoadAll();
+        }
+
+        /// <summary>Starts the game on the named context; the settings (content) are laid out before its first frame.</summary>
+        private T Open<T>(Action content = null)
+        {
+            _manager = Program.Start(typeof(T).FullName);
+            EngineSettings.Singleton.MaxPlayers = 2;
+            GameSettings.Singleton.HeroRanks = new List<HeroRank>
+            {
+                new HeroRank { XPRequirement = 100, Reward = HeroRank.RankReward.ExtraHP },
+                new HeroRank { XPRequirement = 300, Reward = HeroRank.RankReward.Palette },
+                new HeroRank { XPRequirement = 600, Reward = HeroRank.RankReward.ExtraHP },
+            };
+            content?.Invoke();
+            Program.Frame(_manager);
+            return (T)(object)_manager.CurrentContext;
+        }
+
+        private void Run(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+                Program.Frame(_manager);
+        }
+
+        /// <summary>Holds the action for the given frames, then lets it go for one.</summary>
+        private void Press(int action, int frames = 1)
+        {
+            _pad.SetHeld(action, true);
+            Run(frames);
+            _pad.SetHeld(action, false);
+            Run(1);
+        }
+
+        private int Accept { get { return _pad.MenuAccept; } }
+
+        private int Back { get { return _pad.MenuCancel; } }
+
+        private static void AddStages(int count)
+        {
+            for (int i = 0; i < count; i++)
+                StageList.Singleton.Items.Add(new StageData { Name = "Stage" + i, Index = i });
+        }
+
+        [Fact]
+        public void MissionSelectLocksNodesFromTheSaveAndPlaysOnlyAnUnlockedStage()
+        {
+            MissionSelect map = Open<MissionSelect>(() =>
+            {
+                AddStages(4);
+                _save.StageProgress["Stage1"] = new StageCompletionInfo { CompletionCount = 1 };
+            });
+            Assert.Equal(new[] { false, false, false, true }, map.Items.Select(item => item.Locked));
+            Func<string> nodeLooks = () => string.Join(",", StageList.Singleton.Items.Select(stage => ((AnimatedObjectControl)map.Menu.GetMenuObjectByName(stage.ID)).Animator.CurrentAnimationName));
+            Assert.Equal("Nodeactive,Nodeunlocked,Nodeunlocked,Nodelocked", nodeLooks());
+
+            var nodes = (MultiDirectionSelectionMenuControl)map.Menu.GetMenuObjectByName("StageSelection");
+            nodes.Selection = 3;
+            Run(1);
+            Assert.Equal("Nodeunlocked,Nodeunlocked,Nodeunlocked,Nodeactive", nodeLooks());
+            Press(Accept);
+            Run(90);
+            Assert.Same(map, _manager.CurrentContext);
+
+            nodes.Selection = 2;
+            Press(Accept);
+            Run(90);
+            Assert.IsType<Stage>(_manager.CurrentContext);
+            Assert.Same(StageList.Singleton.Items[2], GameInfo.Singleton.CurrentStageData);
+        }
+
+        [Fact]
+        public void WithoutASaveOnlyTheFirstStageIsOpenAndBackReturnsToTheMainMenu()
+        {
+            PlayerManager.Singleton.Players.Remove(_host);
+            MissionSelect map = Open<MissionSelect>(() => AddStages(3));
+
+            Assert.Equal(new[] { false, true, true }, map.Items.Select(item => item.Locked));
+            Assert.True(map.Items[0].IsCompleted);
+
+            map.Cancel();
+            Run(90);
+            Assert.IsType<MainMenu>(_manager.CurrentContext);
+        }
+
+        [Fact]
+        public void ArcadeVotePanelsShowEachPlayersVoteAndEndReadyOnceWonOrLost()
+        {
+            GlobalSettings.LoadAll();
+            EngineSettings.Singleton.MaxPlayers = 2;
+            GameMenu layout = GameMenu.CreateBlank();
+            var panels = new[]
+            {
+                new ArcadeVotePanel(0, (AnimatedObjectControl)layout.GetMenuObjectByName("Panel0")),
+                new ArcadeVotePanel(1, (AnimatedObjectControl)layout.GetMenuObjectByName("Panel1")),
+            };
+            foreach (ArcadeVotePanel panel in panels)
+            {
+                panel.Reset();
+                panel.SetStage(new StageData { Index = 7 });
+                panel.SetState(0, 0); // player 1 hovers panel 0
+                panel.SetState(1, 3); // player 2 picked panel 1
+            }
+            Func<int, string, bool> shown = (panel, marker) => ((MenuObject)panels[panel].BasePanel.GetChildObject(marker)).Visible;
+
+            Assert.Equal(new[] { true, false, false, false }, new[] { shown(0, "P1Selecting"), shown(1, "P1Selecting"), shown(0, "P2Selection"), shown(0, "P1Selection") });
+            Assert.Equal(new[] { false, true }, new[] { shown(1, "P2Selecting"), shown(1, "P2Selection") });
+            Assert.Equal("Level07", ((AnimatedObjectControl)panels[0].BasePanel.GetChildObject("LocationIcon")).Animator.CurrentAnimationName);
+
+            panels[0].Lost();
+            panels[1].Won();
+            for (int i = 0; i < 15; i++)
+                Array.ForEach(panels, panel => panel.Tick(Program.FrameTime));
+            Assert.False(panels[1].Ready);
+            for (int i = 0; i < 10; i++)
+                Array.ForEach(panels, panel => panel.Tick(Program.FrameTime));
+
+            Assert.True(panels[0].Ready && panels[1].Ready);
+            Assert.Equal(124f, panels[1].BasePanel.Position.Y);
+            Assert.False(shown(0, "Selection") || shown(1, "Selection"));
+
+            panels[1].SetState(1, byte.MaxValue); // no vote
+            Assert.False(shown(1, "P2Selecting") || shown(1, "P2Selection"));
+        }
+
+        private void AddHero()
+        {
+            var hero = new CharacterInfo { InternalName = "Hero", AnimationSetPath = "Animations\\Players\\Hero" };
+            hero.Init();
+            CharacterManager.Singleton.Characters.Add(hero);
+        }
+
+        [Fact]
+        public void HeroLabShowsTheHerosRankConfirmOpensTheMoveListAndBackReturnsToTheMainMenu()
+        {
+            HeroLab lab = Open<HeroLab>(() =>
+            {
+                AddHero();
+                _save.Heroes[0].TotalXP = 350;
+            });
+            Assert.Equal(2f, ((FloatTextControl)lab.Menu.GetMenuObjectByName("HeroLevel")).Value);
+            var toNextRank = (FloatTextControl)lab.Menu.GetMenuObjectByName("HeroNextReward").Children[0];
+            Assert.Equal(50f, toNextRank.Value);
+            Assert.Equal("{0}/300", toNextRank.FormatString);
+
+            Press(Accept);
+            Assert.Equal(1, lab.StateMachine.CurrentState);
+            Assert.False(lab.Menu.GetMenuObjectByName("HeroFrame").Visible);
+            Press(Back);
+            Assert.Equal(0, lab.StateMachine.CurrentState);
+            Assert.True(lab.Menu.GetMenuObjectByName("HeroFrame").Visible);
+
+            Press(Back);
+            Run(90);
+            Assert.IsType<MainMenu>(_manager.CurrentContext);
+            Assert.Equal(MainMenu.SaveState.MainPanelHeroListOpen, GameInfo.Singleton.MainMenuSaveState);
+        }
+
+        [Fact]
+        public void TheLabsTeamPanelShowsTheTeamRankAndTheNextRewardsIconUntilTheTopRank()
+        {
+            Action content = () =>
+            {
+                AddHero();
+                GameSettings.Singleton.TeamRanks = new List<TeamRank>
+                {
+                    new TeamRank { XPRequirement = 100, Reward = TeamRank.TeamRankReward.Palette },
+                    new TeamRank { XPRequirement = 250, Reward = TeamRank.TeamRankReward.CosmicCube },
+                };
+            };
+            _save.TeamXP = 180;
+            HeroLab lab = Open<HeroLab>(content);
+            var icon = (AnimatedObjectControl)lab.Menu.GetMenuObjectByName("TeamNextRewardIcon");
+            Assert.Equal(1f, ((FloatTextControl)lab.Menu.GetMenuObjectByName("TeamLevel")).Value);
+            Assert.Equal(80f, ((FloatTextControl)lab.Menu.GetMenuObjectByName("TeamNextReward").Children[0]).Value);
+            Assert.True(icon.Visible);
+            Assert.Equal("Cubefile", icon.Animator.CurrentAnimationName);
+
+            CharacterManager.Singleton.Characters.Clear();
+            _save.TeamXP = 300;
+            lab = Open<HeroLab>(content);
+            Assert.False(lab.Menu.GetMenuObjectByName("TeamNextRewardIcon").Visible || lab.Menu.GetMenuObjectByName("TeamNextReward").Visible);
+        }
+
+        /// <summary>A stage whose scene's HUD is the game's (HUDType, as the scene's content names it).</summary>
+        private MainHUD OpenStageWithHUD(GameMode mode, bool missionClear, params LevelCompletedPlayerExtraInfo[] players)
+        {
+            Open<Stage>(() =>
+            {
+                AddHero();
+                AddStages(3);
+                GameInfo.Singleton.GameMode = mode;
+                GameInfo.Singleton.CurrentStageData = StageList.Singleton.Items[1];
+            });
+            var stage = (Stage)_manager.CurrentContext;
+            stage.Scene.HUDType = typeof(MainHUD).FullName;
+            stage.Scene.Init();
+            var info = new LevelCompletedExtraInfo { MissionClear = missionClear, EnemiesDefeated = 12, TimeInStage = 90 };
+            info.PlayerExtraInfo.AddRange(players);
+            MessageSystem.Singleton.SendMessage(null, MessageType.StageGameVictory, info);
+            return (MainHUD)stage.Scene.HUD;
+        }
+
+        private static MenuObject Panel(MainHUD hud, int index, string child)
+        {
+            return (MenuObject)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("EndResultPanel" + index).GetChildObject(child);
+        }
+
+        [Fact]
+        public void StageResultsTallyEachPlayersXPUpToTheirNewRankThenLeaveOnConfirm()
+        {
+            MainHUD hud = OpenStageWithHUD(GameMode.Story, true,
+                new LevelCompletedPlayerExtraInfo { MainHeroID = 0, MainStartXP = 350, SecondaryStartXP = 350, Score = 290, BestCombo = 10 },
+                new LevelCompletedPlayerExtraInfo { MainHeroID = 0, MainStartXP = 300, SecondaryStartXP = 300, Score = 100 });
+            Assert.True(hud.EndResult.OnScreen);
+            Func<int, int> rankFrame = index => ((AnimatedObjectControl)Panel(hud, index, "MainLevel")).Animator.CurrentFrameID;
+            Run(200);
+            Assert.False(hud.EndResult.IsDone);
+            Assert.Equal(new[] { 1, 1 }, new[] { rankFrame(0), rankFrame(1) });
+
+            Press(Accept); // speeds the tally up
+            Run(30);
+            Assert.True(hud.EndResult.IsDone);
+            Assert.Equal(new[] { 2, 1 }, new[] { rankFrame(0), rankFrame(1) });
+
+            Press(Accept);
+            Run(100);
+            Assert.False(hud.EndResult.OnScreen);
+        }
+
+        [Fact]
+        public void ARankUpBelowTheTopShowsABannerWithTheRewardOfTheRankReached()
+        {
+            Open<Stage>(AddHero);
+            GameMenu layout = GameMenu.CreateBlank();
+            MenuObject results = layout.GetMenuObjectByName("EndResults");
+            var banner = (AnimatedObjectControl)results.GetChildObject("EndResultPanel0").GetChildObject("LevelUpBanners").GetChildObject("Banner0");
+            var endResult = new EndResultHUD(layout);
+            var info = new LevelCompletedExtraInfo { MissionClear = true };
+            info.PlayerExtraInfo.Add(new LevelCompletedPlayerExtraInfo { MainHeroID = 0, MainStartXP = 250, Score = 60 });
+            GameInfo.Singleton.LevelCompletionInfo = info;
+
+            endResult.Start();
+            endResult.Skip();
+            for (int i = 0; i < 150 && !endResult.IsDone; i++)
+                endResult.Tick(Program.FrameTime);
+
+            Assert.True(endResult.IsDone && banner.Visible);
+            Assert.Equal("mnuRankRewardPalette", ((MenuTextControl)banner.GetChildObject("RankUpText")).Text.ID);
+            Assert.Equal(1, ((AnimatedObjectControl)banner.GetChildObject("Rank")).Animator.CurrentFrameID);
+        }
+
+        [Fact]
+        public void ArcadeResultsGiveEachPlayerTheirAward()
+        {
+            MainHUD hud = OpenStageWithHUD(GameMode.Arcade, true,
+                new LevelCompletedPlayerExtraInfo { MainHeroID = 0, LevelAward = LevelAwards.Berzerker },
+                new LevelCompletedPlayerExtraInfo { MainHeroID = 0, LevelAward = LevelAwards.HighScore });
+            Run(200);
+
+            Assert.True(hud.EndResult.IsDone);
+            Assert.Equal(new[] { "mnuAwardNameBerzerker", "mnuAwardNameHighScore" },
+                new[] { 0, 1 }.Select(i => ((DialogControl)Panel(hud, i, "AwardName")).Text.ID));
+            Assert.True(Panel(hud, 0, "AwardGroup").Visible && Panel(hud, 1, "AwardGroup").Visible);
+            Assert.False(Panel(hud, 0, "XPGroup").Visible);
+        }
+
+        [Fact]
+        public void AFailedStoryStageOffersMissionSelectAndMainMenu()
+        {
+            MainHUD hud = OpenStageWithHUD(GameMode.Story, false, new LevelCompletedPlayerExtraInfo { MainHeroID = 0 });
+            Run(200);
+            var menu = (SelectionMenuControl)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("GameOverSelection");
+            Assert.Equal(new[] { true, true, false, false }, menu.Items.Select(item => item.Hidden));
+
+            Press(Accept);
+            Assert.Equal(2, menu.Selection);
+            Press(_pad.GetActionIDFromMenuAction(MenuAction.Down));
+            Assert.Equal(3, menu.Selection);
+            Press(_pad.GetActionIDFromMenuAction(MenuAction.Up));
+            Press(Accept);
+            Run(90);
+            Assert.IsType<MissionSelect>(_manager.CurrentContext);
+        }
+
+        [Fact]
+        public void AFailedArcadeStageContinuesWhileContinuesAreLeftElseGoesBackToCharacterSelect()
+        {
+            MainHUD hud = OpenStageWithHUD(GameMode.Arcade, false, new LevelCompletedPlayerExtraInfo { MainHeroID = 0 });
+            // no continues left: the results, then character select or main menu
+            Run(200);
+            var menu = (SelectionMenuControl)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("GameOverSelection");
+            Assert.Equal(new[] { true, false, true, false }, menu.Items.Select(item => item.Hidden));
+            Press(Accept);
+            Press(Accept);
+            Run(90);
+            Assert.IsType<CharacterSelect>(_manager.CurrentContext);
+
+            GameInfo.Singleton.ArcadeContinuesLeft = 2;
+            hud = OpenStageWithHUD(GameMode.Arcade, false, new LevelCompletedPlayerExtraInfo { MainHeroID = 0 });
+            var continueMenu = (SelectionMenuControl)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("ContinueSelection");
+            Assert.True(continueMenu.Visible);
+            object failedStage = _manager.CurrentContext;
+            Press(Accept);
+            Run(90);
+            Assert.Equal(1, GameInfo.Singleton.ArcadeContinuesLeft);
+            Assert.IsType<Stage>(_manager.CurrentContext);
+            Assert.NotSame(failedStage, _manager.CurrentContext);
+        }
+
+        [Fact]
+        public void AbandoningAnArcadeContinueShowsTheResultsThenTheMainMenuOption()
+        {
+            GameInfo.Singleton.ArcadeContinuesLeft = 1;
+            MainHUD hud = OpenStageWithHUD(GameMode.Arcade, false, new LevelCompletedPlayerExtraInfo { MainHeroID = 0 });
+            Press(_pad.GetActionIDFromMenuAction(MenuAction.Down));
+            Press(Accept);
+            Assert.True(hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("TotalTime").Visible);
+            Run(200);
+            Press(Accept);
+            Press(_pad.GetActionIDFromMenuAction(MenuAction.Down));
+            Press(Accept);
+            Run(90);
+            Assert.IsType<MainMenu>(_manager.CurrentContext);
+            Assert.Equal(1, GameInfo.Singleton.ArcadeContinuesLeft);
+        }
+
+        private static CosmicVaultItem VaultItem(CosmicVaultItem.CosmicVaultItemType type)
+        {
+            return new CosmicVaultItem { ItemType = type };
+        }
+
+        [Fact]
+        public void HoldingConfirmOverASecondOnALockedCubeSpendsAnOwnedCube()
+        {
+            CosmicVault vault = Open<CosmicVault>(() =>
+            {
+                GameSettings.Singleton.CosmicVaultItems = new List<CosmicVaultItem>
+                {
+                    VaultItem(CosmicVaultItem.CosmicVaultItemType.MusicTrack),
+                    VaultItem(CosmicVaultItem.CosmicVaultItemType.MusicTrack),
+                };
+                _save.CosmicCubes.AddRange(new[] { "Cube0", "Cube1", "Cube2" });
+                _save.CubesSpent = 1;
+            });
+            var owned = (FloatTextControl)vault.Menu.GetMenuObjectByName("CubeCollectionValue");
+            var music = (FloatTextControl)vault.Menu.GetMenuObjectByName("Collection").GetChildObject("MusicTrack").GetChildObject("Value");
+            Assert.Equal(2f, owned.Value);
+
+            ((MultiDirectionSelectionMenuControl)vault.Menu.GetMenuObjectByName("CubeSelectionMenu")).Selection = 2;
+            Run(1);
+            Press(Accept, 55);
+            Assert.Equal(1, _save.CubesSpent);
+
+            Press(Accept, 65);
+            Assert.Equal(2, _save.CubesSpent);
+            Assert.Equal(new[] { GameSettings.Singleton.CosmicVaultItems[1].ID }, _save.VaultItemsUnlocked);
+            Assert.Equal(1f, owned.Value);
+            Assert.Equal("{0}/2", music.FormatString);
+            Assert.Equal(1f, music.Value);
+
+            Press(Accept, 65);
+            Assert.Equal(2, _save.CubesSpent);
+        }
+
+        [Fact]
+        public void OwnedCubesNeverGoBelowZeroAndWithoutOneNoCubeUnlocks()
+        {
+            CosmicVault vault = Open<CosmicVault>(() =>
+            {
+                GameSettings.Singleton.CosmicVaultItems = new List<CosmicVaultItem> { VaultItem(CosmicVaultItem.CosmicVaultItemType.CharacterData) };
+                _save.CosmicCubes.Add("Cube0");
+                _save.CubesSpent = 3;
+            });
+            Assert.Equal(0f, ((FloatTextControl)vault.Menu.GetMenuObjectByName("CubeCollectionValue")).Value);
+
+            ((MultiDirectionSelectionMenuControl)vault.Menu.GetMenuObjectByName("CubeSelectionMenu")).Selection = 1;
+            Run(1);
+            Press(Accept, 70);
+            Assert.Empty(_save.VaultItemsUnlocked);
+            Assert.Equal(3, _save.CubesSpent);
+        }
+
+        [Fact]
+        public void CorpsFilesShowAnUnlockedFileAndOnlyTheLockForALockedOne()
+        {
+            CosmicVaultItem earned = VaultItem(CosmicVaultItem.CosmicVaultItemType.CharacterData);
+            CosmicVaultItem notEarned = VaultItem(CosmicVaultItem.CosmicVaultItemType.CharacterData);
+            CorpsFiles files = Open<CorpsFiles>(() =>
+            {
+                GameSettings.Singleton.CorpsFiles = new List<CorpsFileInfo>
+                {
+                    new CharacterCorpsFileInfo { UnlockedByCube = new CosmicVaultItemID { ID = earned.ID } },
+                    new CharacterCorpsFileInfo { UnlockedByCube = new CosmicVaultItemID { ID = notEarned.ID } },
+                };
+                _save.VaultItemsUnlocked.Add(earned.ID);
+            });
+            Func<string, bool> shown = name => files.Menu.GetMenuObjectByName(name).Visible;
+            Assert.Equal(new[] { true, false }, new[] { shown("CharacterAnimation"), shown("FileLocked") });
+
+            Press(_pad.GetActionIDFromMenuAction(MenuAction.Down));
+            Assert.Equal(new[] { false, true }, new[] { shown("CharacterAnimation"), shown("FileLocked") });
+
+            Press(Back);
+            Run(2);
+            Assert.IsType<MainMenu>(_manager.CurrentContext);
+            Assert.Equal(5, GameInfo.Singleton.MainMenuSaveState);
+        }
+
+        [Fact]
+        public void HoldingConfirmSkipsTheCreditsToTheNextContext()
+        {
+            Open<CreditsMenu>();
+            Press(Accept, 50);
+            Run(90);
+            Assert.IsType<CreditsMenu>(_manager.CurrentContext);
+
+            Press(Accept, 62);
+            Run(90);
+            Assert.IsType<MainMenu>(_manager.CurrentContext);
+            Assert.Equal(MenuSaveState.Credits, GameInfo.Singleton.MainMenuSaveState);
+
+            CreditsMenu.InGame = true;
+            GameInfo.Singleton.GameMode = GameMode.Arcade;
+            Open<CreditsMenu>();
+            Press(Accept, 62);
+            Run(90);
+            Assert.IsType<CharacterSelect>(_manager.CurrentContext);
+        }
+
+        [Fact]
+        public void HowToPlayReturnsToTheMainMenuWhenItsTimeIsUp()
+        {
+            GameInfo.Singleton.MainMenuSaveState = 3;
+            HowToPlay.HowToPlayDuration = 1f;
+            Open<HowToPlay>();
+            Run(50);
+            Assert.IsType<HowToPlay>(_manager.CurrentContext);
+            Run(15);
+            Assert.IsType<MainMenu>(_manager.CurrentContext);
+            Assert.Equal(3, GameInfo.Singleton.MainMenuSaveState);
+        }
+    }
+}
