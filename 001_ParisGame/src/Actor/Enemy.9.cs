@@ -215,13 +215,20 @@ namespace Paris.Game.Actor
             return TryStartAttack(false);
         }
 
-        /// <summary>A grabber's wakeup ends the grab reaction's wait: the enemy breaks free on its next update.</summary>
+        /// <summary>A grabber's wakeup ends the grab reaction's wait: the enemy breaks free on its next update; a kill KOs the enemy.</summary>
         public override void ProcessMessage(ParisObject sender, int messageType, Paris.Engine.Messaging.MessageExtraInfo param)
         {
             base.ProcessMessage(sender, messageType, param);
 
             if (messageType == (int)ControllableMessageType.GrabWakeup && _fsm.IsInState((byte)EnemyState.GrabReaction))
                 _localTimer = 0f;
+
+            // Kill sends the kill to the enemy itself (and to the peers): no HP is left and it is KO.
+            if (messageType == (int)GameNetworkMessageType.CharacterKill && (param as CharacterKillExtraInfo)?.Character == this)
+            {
+                HP = 0;
+                _fsm.ChangeState(KOState);
+            }
         }
         public override bool IsJumping => _fsm.IsInState((byte)EnemyState.JumpAttack) && !IsOnGround;
 

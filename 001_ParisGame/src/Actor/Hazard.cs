@@ -227,10 +227,10 @@ namespace Paris.Game.Actor
         /// <summary>
         /// Takes the hazard out of the scene.
         /// </summary>
-        public virtual void Despawn()
+        public override void Despawn()
         {
             _currentDamageInfo = null;
-            Active = false;
+            base.Despawn();
         }
 
         #region States

@@ -278,8 +278,12 @@ namespace Paris.Game.Actor
 		/// <summary>Pulled by a web toward puller: held by it and moving at the given speed and acceleration.</summary>
 		public void StartWebPulled(Character puller, Vector3 position, float speed, float accel)
 		{
-			StartGrabReaction(puller);
+			// The puller holds this character already (SetGrabTarget); a grab reaction state would
+			// let go of it when the pulled state replaces it.
+			StopAttack();
 			Position = position;
+			// The state first: leaving the one it was in (seeking...) resets its movement.
+			_fsm.ChangeState(WebPulledState);
 			if (BodyComponent != null && puller != null)
 			{
 				float direction = Math.Sign(puller.Position.X - Position.X);
@@ -287,7 +291,6 @@ namespace Paris.Game.Actor
 				BodyComponent.Displacement.MaxSpeed = new Vector3(direction * speed, 0f, BodyComponent.Displacement.MaxSpeed.Z);
 				BodyComponent.Displacement.Acceleration = new Vector3(accel, 0f, BodyComponent.Displacement.Acceleration.Z);
 			}
-			_fsm.ChangeState(WebPulledState);
 		}
 
 		protected void StopWebPulled()

@@ -237,12 +237,5 @@ namespace Paris.Game.Actor
 
         #endregion
 
-        /// <summary>
-        /// Takes the pickup out of the scene.
-        /// </summary>
-        public void Despawn()
-        {
-            Active = false;
-        }
     }
 }

@@ -150,8 +150,8 @@ namespace Paris.Game.Actor
             [Browsable(false)] AttackStep1 = Attack,
             [Browsable(false)] AttackingGround = Attack,
             [Browsable(false)] HeroSwapAttack = Attack,
-            [Browsable(false)] AttackHeavy = HeavySwingAttack,
-            [Browsable(false)] AttackingHeavy = HeavySwingAttack,
+            [Browsable(false)] AttackHeavy = HeavySwingCharging,
+            [Browsable(false)] AttackingHeavy = HeavySwingCharging,
             [Browsable(false)] Launch = AttackRising,
             [Browsable(false)] LaunchAttack = Launcher,
             [Browsable(false)] Stomp = Launcher,
@@ -329,6 +329,26 @@ namespace Paris.Game.Actor
 
         /// <summary>Index of this hero among its player's heroes.</summary>
         public int PlayerIndex { get; set; }
+
+        /// <summary>The messages ProcessMessage handles (Player.4): linked, so that those sent to all reach the hero.</summary>
+        private static readonly int[] HandledMessages =
+        {
+            MessageType.CutsceneStarted, MessageType.GameVictory, MessageType.LevelIntro, MessageType.CharacterSound,
+            MessageType.UIHideDamageCounter, MessageType.UIHideHealthBar, MessageType.CheatManagerActivated,
+            MessageType.KOCountIncreased, MessageType.NetPacketLeaveGame, MessageType.PlayerLeave, MessageType.PlayerSwap,
+            MessageType.PlayerDoubleJump, MessageType.PlayerHelp, MessageType.PlayerSpecialActivated,
+            MessageType.PlayerSpecialRefreshPool, MessageType.PlayerSpecialDeactivated, MessageType.PlayerSpecialExecute,
+            MessageType.PlayerSpecialTeamUp, MessageType.StageRoomExit, MessageType.StageGameVictory,
+            MessageType.PlayerProjectileSpawned, MessageType.PlayerProjectileSpawnedEx, MessageType.PlayerAirAttackBounce,
+            MessageType.VampireHeal, MessageType.PassiveAbilityStart, MessageType.PassiveAbilityStop, MessageType.PassiveAbilityInstant
+        };
+
+        protected override void AddMessageLinks()
+        {
+            base.AddMessageLinks();
+            foreach (int messageType in HandledMessages)
+                LinkMessage(messageType);
+        }
 
         protected virtual void SetPlayerInfo(GamePlayerInfo playerInfo)
         {
@@ -933,7 +953,9 @@ namespace Paris.Game.Actor
 
         #region Input and state fields
 
-        protected float[] _actionBackBuffers = new float[(int)ActionBackBuffers.Count];
+        private float[] _actionBackBuffersStore;
+        /// <summary>Sized by ActionBackBufferCount, which heroes with buffers of their own raise (made on first use: a field initializer can't ask the override).</summary>
+        protected float[] _actionBackBuffers => _actionBackBuffersStore ??= new float[ActionBackBufferCount];
         protected readonly PlayerSprint _sprint = new PlayerSprint();
         protected ICutsceneController _currentCutscene;
         protected RoomExit _currentRoomExit;

@@ -16,6 +16,11 @@ namespace Paris.Game.Actor
         public const int Death = (int)Player.PlayerState.KO;
         public const int RiseKick = (int)Player.PlayerState.AttackRising;
         public const int FallingAttack = (int)Player.PlayerState.AirAttack;
-        public const int Count = (int)Player.PlayerState.Count;
+        /// <summary>
+        /// The first id after the states every web user registers (Player's, then WebUsingPlayer's
+        /// WebPull, PreWebSwing, WebSwing, SwingingKick): Spider-Man and Venom, its only users,
+        /// number their own states from here.
+        /// </summary>
+        public const int Count = (int)Player.PlayerState.Count + 4;
     }
 }

@@ -200,6 +200,15 @@ namespace Paris.Game.Actor
             _comboTargetHistory.Clear();
         }
 
+        public override void OnAttackOutcome(Paris.Engine.Damage.AttackResult attackResult, int attackBoxIndex, int vulnerabilityBoxIndex)
+        {
+            base.OnAttackOutcome(attackResult, attackBoxIndex, vulnerabilityBoxIndex);
+
+            // Each enemy in a cosmic hold that a tackle hurts counts toward the achievement.
+            if (attackResult.DidDamage && attackResult.Victim is Enemy enemy && _fsm.IsInState((byte)PlayerState.Tackle) && enemy.StatusEffectList.HasStatusEffect(StatusEffectType.CosmicHold))
+                IncreaseAchievementCombo(enemy);
+        }
+
         public override void StateTackleAttack(StateStep stateStep, float deltaTime)
         {
             base.StateTackleAttack(stateStep, deltaTime);

@@ -180,6 +180,15 @@ namespace Paris.Game.Actor
 
 			_comboTargetHistory.Clear( );
 		}
+
+		public override void OnAttackOutcome( AttackResult attackResult, int attackBoxIndex, int vulnerabilityBoxIndex )
+		{
+			base.OnAttackOutcome( attackResult, attackBoxIndex, vulnerabilityBoxIndex );
+
+			// Each enemy a swinging kick hurts counts toward the achievement.
+			if( attackResult.DidDamage && attackResult.Victim is Enemy enemy && _fsm.IsInState( (byte)WebUsingPlayerState.SwingingKick ) )
+				IncreaseAchievementCombo( enemy );
+		}
 		#endregion
 
 		#region States

@@ -1,0 +1,417 @@
+using System.Collections.Generic;
+using System.IO;
+using Microsoft.Xna.Framework;
+using Paris.Engine;
+using Paris.Engine.Damage;
+using Paris.Engine.Menu;
+using Paris.Engine.Data;
+using Paris.Engine.GameObject;
+using Paris.Engine.Scene;
+using Paris.Game;
+using Paris.Game.Actor;
+using Paris.Game.Attacks;
+using Paris.Game.Controller;
+using Paris.Game.Damage;
+using Paris.Game.Data;
+using Paris.Game.System;
+using Xunit;
+
+namespace Paris.Tests
+{
+    public class CharacterTests
+    {
+        private const float Dt = 1f / 60f;
+
+        /// <summary>A hero object handed its player the way the engine's spawn does (SetPlayerInfo).</summary>
+        private class Hero : Player
+        {
+            public Hero(GamePlayerInfo playerInfo, int index)
+            {
+                PlayerIndex = index;
+                SetPlayerInfo(playerInfo);
+            }
+
+            public PlayerState State => (PlayerState)_fsm.CurrentState;
+        }
+
+        private class Foe : Enemy
+        {
+            public int State => _fsm.CurrentState;
+        }
+
+        private static Scene2d NewScene()
+        {
+            GlobalSettings.LoadAll();
+            GameSettings s = GameSettings.Singleton;
+            s.MaxHeroLimitPerPlayer = 2;
+            s.StartingMaxHP = 100;
+            s.EnergyPerBar = 100;
+            s.InputBackBufferDuration = s.SpecialReleaseBufferDuration = 0.2f;
+            s.GravityAcceleration = -800f;
+            s.GravityMaxSpeed = -1800f;
+            s.JumpImpulse = 300f;
+            CharacterManager.Singleton.Characters.Clear();
+            Scene2d.Active = new Scene2d();
+            return Scene2d.Active;
+        }
+
+        /// <summary>Spawns the object through a pool, as the engine spawns its templates.</summary>
+        private static T Spawn<T>(T gameObject, Vector3 position) where T : GameObject2d
+        {
+            string path = "Test/" + gameObject.Id;
+            GameObjectPoolManager.Singleton.AddPool(path, 1);
+            GameObjectPoolManager.Singleton.Pools[path].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = gameObject });
+            var spawned = (T)GameObjectPoolManager.Singleton.SpawnObject(path, position);
+            GameObjectPoolManager.Singleton.Pools.Remove(path);
+            return spawned;
+        }
+
+        private static PlayerAttackStats AddAttack(string name, float damage)
+        {
+            var attack = new PlayerAttackStats { Name = name, Damage = damage, DamagePlayer = damage };
+            AttackList.Singleton.Items.Add(attack);
+            return attack;
+        }
+
+        /// <summary>A local player with two heroes of one character that has a one-hit combo, started as a new game.</summary>
+        private static GamePlayerInfo NewPlayer()
+        {
+            var character = new CharacterInfo { InternalName = "TestHero" };
+            character.Attack.Add(new CharacterAttackInfo { AttackID = new AttackID(AddAttack("Punch", 10).ID) });
+            AddAttack("PlayerSpecialAttack", 30).EnergyCost = 100;
+            CharacterManager.Singleton.Characters.Add(character);
+            var player = new GamePlayerInfo { IsLocalPlayer = true };
+            foreach (GamePlayerHeroInfo hero in player.Heroes)
+                hero.CharacterIndex = 0;
+            player.StartGame();
+            return player;
+        }
+
+        /// <summary>Engine frames: the scene ticks, then the player's controller ends the frame.</summary>
+        private static void Frame(Scene2d scene, GamePlayerInfo player, int count = 1)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                scene.Tick(Dt);
+                player.Controller.Update();
+            }
+        }
+
+        [Fact]
+        public void APlayerGivenInputWalksJumpsAndAttacks()
+        {
+            Scene2d scene = NewScene();
+            GamePlayerInfo player = NewPlayer();
+            Hero hero = Spawn(new Hero(player, 0), new Vector3(100, 100, 0));
+            Spawn(new Hero(player, 1), new Vector3(100, 100, 0));
+            var controller = (GamePlayerController)player.Controller;
+
+            Frame(scene, player);
+            Assert.Equal(Player.PlayerState.Idle, hero.State);
+
+            controller.SetDirection(controller.MovementDigital, new Vector2(1, 0));
+            Frame(scene, player, 10);
+            Assert.Equal(Player.PlayerState.Walk, hero.State);
+            Assert.True(hero.Position.X > 100);
+
+            controller.SetDirection(controller.MovementDigital, Vector2.Zero);
+            controller.SetHeld(controller.JumpAction, true);
+            Frame(scene, player);
+            controller.SetHeld(controller.JumpAction, false);
+            Frame(scene, player);
+            Assert.Equal(Player.PlayerState.Jump, hero.State);
+            Assert.True(hero.Position.Z > 0);
+            for (int i = 0; i < 120 && hero.State != Player.PlayerState.Idle; i++)
+                Frame(scene, player);
+            Assert.Equal(Player.PlayerState.Idle, hero.State);
+
+            controller.SetHeld(controller.AttackAction, true);
+            Frame(scene, player);
+            Assert.Equal(Player.PlayerState.Attack, hero.State);
+
+            // The engine's collision pass hands the attack box's damage to the victim it overlaps.
+            Enemy enemy = Spawn(new Enemy { MaxHP = 50 }, hero.Position + new Vector3(20, 0, 0));
+            AttackResult result = enemy.ApplyAttack(hero, 0, hero.CurrentAttackDamageInfo, 0);
+            Assert.Equal(AttackResult.Hit, result.Result);
+            Assert.Equal(40, enemy.HP);
+        }
+
+        [Fact]
+        public void AHeroSwapToAKnockedOutPartnerIsRefusedAndWithEnergyItSwapsAndSpendsIt()
+        {
+            Scene2d scene = NewScene();
+            GameSettings.Singleton.HeroSwapEnergyCost = 30;
+            GamePlayerInfo player = NewPlayer();
+            Hero hero = Spawn(new Hero(player, 0), Vector3.Zero);
+            Hero partner = Spawn(new Hero(player, 1), Vector3.Zero);
+            var controller = (GamePlayerController)player.Controller;
+            Frame(scene, player, 2);
+
+            void PressAndReleaseSwap()
+            {
+                controller.SetHeld(controller.TeamSwapAction, true);
+                Frame(scene, player, 2);
+                controller.SetHeld(controller.TeamSwapAction, false);
+                Frame(scene, player, 2);
+            }
+
+            player.Heroes[1].HP = 0;
+            PressAndReleaseSwap();
+            Assert.Equal(0, player.CurrentHeroIndex);
+            Assert.Equal(100, hero.Energy);
+            Assert.True(hero.Active);
+
+            player.Heroes[1].HP = 50;
+            player.Heroes[0].Energy = 20; // less than the swap costs
+            PressAndReleaseSwap();
+            Assert.Equal(0, player.CurrentHeroIndex);
+            Assert.Equal(20, hero.Energy);
+
+            player.Heroes[0].Energy = 100;
+            PressAndReleaseSwap();
+            Assert.Equal(1, player.CurrentHeroIndex);
+            Assert.Equal(70, player.Heroes[0].Energy);
+            Assert.True(partner.Active);
+            Assert.Equal(Player.PlayerState.Inactive, hero.State);
+
+            // The special costs its energy: refused without it, spent with it.
+            void PressSpecial()
+            {
+                controller.SetHeld(controller.SpecialAttackAction, true);
+                Frame(scene, player);
+                controller.SetHeld(controller.SpecialAttackAction, false);
+                Frame(scene, player);
+            }
+            player.Heroes[1].Energy = 50;
+            PressSpecial();
+            Assert.Equal(Player.PlayerState.Idle, partner.State);
+            player.Heroes[1].Energy = 100;
+            PressSpecial();
+            Assert.Equal(Player.PlayerState.SpecialAttack, partner.State);
+            Assert.Equal(0, partner.Energy);
+        }
+
+        [Fact]
+        public void TeamHelpCallsInThePartnerForItsActionAtTheHelpedHerosEnergyCost()
+        {
+            Scene2d scene = NewScene();
+            GamePlayerInfo player = NewPlayer();
+            CharacterManager.Singleton.Characters[0].TeamHelpAttackAction = new SwapActionSettings { State = Player.PlayerState.Attack, EnergyCost = 40 };
+            Hero hero = Spawn(new Hero(player, 0), Vector3.Zero);
+            Hero partner = Spawn(new Hero(player, 1), Vector3.Zero);
+            var controller = (GamePlayerController)player.Controller;
+            Frame(scene, player, 2);
+
+            controller.SetHeld(controller.TeamSwapAction, true);
+            Frame(scene, player);
+            controller.SetHeld(controller.AttackAction, true);
+            Frame(scene, player, 2);
+            Assert.True(partner.Active); // called in for its attack...
+            Assert.Equal(60, hero.Energy);
+            Assert.Equal(0, player.CurrentHeroIndex);
+            Frame(scene, player, 3);
+            Assert.Equal(Player.PlayerState.Inactive, partner.State); // ...and gone once it is done
+            Assert.True(hero.Active);
+        }
+
+        [Fact]
+        public void HPRefillsInCombatUpToTheHPToRecoverUnlessNoRefillAndVampireDrainsToOneHP()
+        {
+            Scene2d scene = NewScene();
+            GameSettings s = GameSettings.Singleton;
+            s.HPRefillTickTime = new DifficultyFloat(0.5f, 0.5f, 0.5f);
+            s.InCombatTimer = 100f;
+            s.VampireHPLoss = 5;
+            s.VampireHPLossTickTime = 0.5f;
+            GamePlayerInfo player = NewPlayer();
+            Hero hero = Spawn(new Hero(player, 0), Vector3.Zero);
+            Spawn(new Hero(player, 1), Vector3.Zero);
+            GamePlayerHeroInfo info = player.Heroes[0];
+            Frame(scene, player, 2);
+            GamePlayerHeroInfo benched = player.Heroes[1];
+            info.HP = benched.HP = 50;
+            info.HPToRecover = benched.HPToRecover = 52;
+            Frame(scene, player, 70);
+            Assert.Equal(50, info.HP); // out of combat: no refill
+            Assert.Equal(52, benched.HP); // the benched hero refills all the time
+
+            hero.OnAttackOutcome(new AttackResult { Result = AttackResult.Hit }, 0, 0);
+            Frame(scene, player, 40);
+            Assert.Equal(51, info.HP);
+            Frame(scene, player, 120);
+            Assert.Equal(52, info.HP);
+
+            try
+            {
+                info.HPToRecover = 60;
+                CustomGameConfig.Singleton.ActiveSettings.Add((int)CustomGameSetting.NoRefill);
+                Frame(scene, player, 120);
+                Assert.Equal(52, info.HP);
+
+                CustomGameConfig.Singleton.ActiveSettings.Add((int)CustomGameSetting.Vampire);
+                info.HP = 7;
+                Frame(scene, player, 35);
+                Assert.Equal(2, info.HP);
+                Frame(scene, player, 120);
+                Assert.Equal(1, info.HP);
+            }
+            finally
+            {
+                CustomGameConfig.Singleton.ActiveSettings.Clear();
+            }
+        }
+
+        [Fact]
+        public void AnEnemyTargetsTheClosestHeroTakesARingSlotAndIsKnockedOut()
+        {
+            Scene2d scene = NewScene();
+            GamePlayerInfo player = NewPlayer();
+            Hero hero = Spawn(new Hero(player, 0), new Vector3(100, 100, 0));
+            Spawn(new Hero(player, 1), new Vector3(100, 100, 0));
+            Foe enemy = Spawn(new Foe { MaxHP = 20 }, new Vector3(200, 100, 0));
+            Frame(scene, player, 30);
+            Assert.Same(hero, enemy.Target);
+            Assert.NotNull(enemy.CombatRingSlot);
+
+            try
+            {
+                CheatManager.Singleton.Activate(31);
+                Frame(scene, player, 30);
+                Assert.Null(enemy.Target);
+                Assert.Null(enemy.CombatRingSlot);
+            }
+            finally
+            {
+                CheatManager.Singleton.Activate(31, 0);
+            }
+
+            void Hit(float damage)
+            {
+                var dmg = new DamageInfoEx(hero);
+                dmg.Setup(AddAttack("Hit" + damage, damage));
+                enemy.ApplyAttack(hero, 0, dmg, 0);
+            }
+
+            enemy.HasArmor = true;
+            int state = enemy.State;
+            Hit(1);
+            Assert.Equal(state, enemy.State); // armored: no hurt reaction
+            enemy.HasArmor = false;
+            Hit(4);
+            Assert.Equal(11, enemy.State); // Hurt
+            Hit(25);
+            Assert.Equal(13, enemy.State); // KnockdownFall
+            for (int i = 0; i < 120 && enemy.State == 13; i++)
+                Frame(scene, player);
+            Assert.Equal(15, enemy.State); // KO once landed
+            for (int i = 0; i < 120 && enemy.Scene != null; i++)
+                Frame(scene, player);
+            Assert.Null(enemy.Scene);
+        }
+
+        [Fact]
+        public void CheatsReachTheHeroInTheActiveSceneAndActOnItAndTheNearestEnemy()
+        {
+            NewScene();
+            GamePlayerInfo player = NewPlayer();
+            Hero hero = Spawn(new Hero(player, 0), new Vector3(100, 100, 0));
+            Enemy near = Spawn(new Enemy { MaxHP = 20 }, new Vector3(150, 100, 0));
+            Enemy far = Spawn(new Enemy { MaxHP = 20 }, new Vector3(300, 100, 0));
+            try
+            {
+                CheatManager.Singleton.Activate(AppSettings.CheatIDs.PlayerLoseHP);
+                Assert.Equal(99, hero.HP);
+                CheatManager.Singleton.Activate(AppSettings.CheatIDs.RemoveAllEnergy);
+                Assert.Equal(0, hero.Energy);
+                CheatManager.Singleton.Activate(AppSettings.CheatIDs.AddFullEnergy);
+                Assert.Equal(100, hero.Energy);
+                CheatManager.Singleton.Activate(AppSettings.CheatIDs.MinHPPlayer);
+                Assert.Equal(1, hero.MinHP);
+                CheatManager.Singleton.Activate(AppSettings.CheatIDs.MinHPPlayer, 0);
+                Assert.Equal(0, hero.MinHP);
+                CheatManager.Singleton.Activate(AppSettings.CheatIDs.KillEnemy);
+                Assert.True(near.IsDead);
+                Assert.False(far.IsDead);
+
+                Scene2d.Active = new Scene2d(); // a hero out of the active scene ignores cheats
+                CheatManager.Singleton.Activate(AppSettings.CheatIDs.PlayerLoseHP);
+                Assert.Equal(99, hero.HP);
+            }
+            finally
+            {
+                Scene2d.Active = null;
+                foreach (int id in new[] { 3, 15, 14, 9 })
+                    CheatManager.Singleton.Activate(id, 0);
+            }
+        }
+
+        [Fact]
+        public void AnEnemyPicksItsAttackByTheCumulativeWeightsOfTheValidOnes()
+        {
+            NewScene();
+            var a = new EnemyAttackSettings { Chance = 30, RequireCombatSlot = false };
+            var zero = new EnemyAttackSettings { Chance = 0, RequireCombatSlot = false };
+            var c = new EnemyAttackSettings { Chance = 70, RequireCombatSlot = false, ChanceGrudgeReaction = 5 };
+            var enemy = new Enemy { MaxHP = 20 };
+            enemy.MeleeAttacks.AddRange(new[] { a, zero, c });
+            Spawn(enemy, Vector3.Zero);
+
+            var choices = new List<Enemy.EnemyAttackChoice>();
+            enemy.RecomputeAttackChoices(EnemyAttackSettings.AttackRangeCategory.Melee, EnemyAttackSettings.AttackReaction.None, false, choices, out int total);
+            Assert.Equal(100, total);
+            Assert.Equal(2, choices.Count);
+            Assert.Same(a, enemy.GetAttackByChance(choices, 0));
+            Assert.Same(a, enemy.GetAttackByChance(choices, 30));
+            Assert.Same(c, enemy.GetAttackByChance(choices, 31));
+            Assert.Same(c, enemy.GetAttackByChance(choices, 500));
+
+            enemy.RecomputeAttackChoices(EnemyAttackSettings.AttackRangeCategory.Melee, EnemyAttackSettings.AttackReaction.Grudge, false, choices, out total);
+            Assert.Equal(5, total);
+            Assert.Same(c, Assert.Single(choices).Attack);
+            enemy.RecomputeAttackChoices(EnemyAttackSettings.AttackRangeCategory.Ranged, EnemyAttackSettings.AttackReaction.None, false, choices, out total);
+            Assert.Empty(choices);
+        }
+
+        /// <summary>Writes the object's packet and reads it into its copy; the copy reads the whole packet.</summary>
+        private static void RoundTrip(GameObject2d from, GameObject2d to, bool forGameSync)
+        {
+            var stream = new MemoryStream();
+            from.WritePacket(new BinaryWriter(stream), forGameSync);
+            stream.Position = 0;
+            to.ReadPacket(new BinaryReader(stream), forGameSync);
+            Assert.Equal(stream.Length, stream.Position);
+        }
+
+        [Fact]
+        public void PlayerAndEnemyStateRoundTripsThroughTheirPackets()
+        {
+            Scene2d scene = NewScene();
+            GamePlayerInfo player = NewPlayer();
+            Hero hero = Spawn(new Hero(player, 0), new Vector3(100, 100, 0));
+            Spawn(new Hero(player, 1), new Vector3(100, 100, 0));
+            Foe enemy = Spawn(new Foe { MaxHP = 20 }, new Vector3(200, 100, 0));
+            GamePlayerInfo peer = NewPlayer();
+            Hero heroCopy = Spawn(new Hero(peer, 0), new Vector3(100, 100, 0));
+            Spawn(new Hero(peer, 1), new Vector3(100, 100, 0));
+            Foe enemyCopy = Spawn(new Foe { MaxHP = 20 }, new Vector3(900, 900, 0));
+            Frame(scene, player, 30);
+
+            hero.HP = 70;
+            hero.Energy = 40;
+            hero.HorizontalFlipped = true;
+            ((GamePlayerController)player.Controller).SetHeld(2, true);
+            enemy.HP = 15;
+            foreach (bool forGameSync in new[] { false, true })
+            {
+                RoundTrip(hero, heroCopy, forGameSync);
+                Assert.Equal(70, heroCopy.HP);
+                Assert.Equal(40, heroCopy.Energy);
+                Assert.True(heroCopy.HorizontalFlipped);
+                RoundTrip(enemy, enemyCopy, forGameSync);
+                Assert.Same(hero, enemyCopy.Target);
+                Assert.Equal(15, enemyCopy.HP);
+            }
+            Assert.True(heroCopy.Controller.IsTriggered(2));
+        }
+    }
+}

@@ -1,0 +1,487 @@
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Paris.Engine;
+using Paris.Engine.Data;
+using Paris.Engine.FSM;
+using Paris.Engine.Graphics.Animations;
+using Paris.Engine.Scene;
+using Paris.Game;
+using Paris.Game.Actor;
+using Paris.Game.Attacks;
+using Paris.Game.Controller;
+using Paris.Game.Data;
+using Paris.Game.System.Attacks;
+using Xunit;
+
+namespace Paris.Tests
+{
+    public class HeroTests
+    {
+        private const float Dt = 1f / 60f;
+        private const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        private static CharacterInfo _character;
+        private static GamePlayerInfo _player;
+
+        private static GamePlayerController Pad => (GamePlayerController)_player.Controller;
+
+        private static byte State(Player hero) => ((FSM)typeof(Actor2d).GetField("_fsm", Hidden).GetValue(hero)).CurrentState;
+
+        private static PlayerAttackStats AddAttack(string name)
+        {
+            var attack = new PlayerAttackStats { Name = name, Damage = 10, DamagePlayer = 10, DamageType = new DamageTypeID("Normal") };
+            AttackList.Singleton.Items.Add(attack);
+            return attack;
+        }
+
+        /// <summary>A new game with one character, its attacks named as the hero code names them.</summary>
+        private static CharacterInfo NewGame(params string[] attacks)
+        {
+            Paris.Host.Program.Start(Paris.Host.Program.FirstContext);
+            GlobalSettings.LoadAll();
+            GameObjectPoolManager.Singleton.Pools.Clear();
+            GameSettings s = GameSettings.Singleton;
+            s.MaxHeroLimitPerPlayer = 2;
+            s.StartingMaxHP = 100;
+            s.EnergyPerBar = 100;
+            s.InputBackBufferDuration = 0.2f;
+            s.GravityAcceleration = -800f;
+            s.GravityMaxSpeed = -1800f;
+            s.JumpImpulse = 300f;
+            s.DamageTypes.Add(new DamageType { Name = "Normal" });
+            s.DamageTypes.Add(new DamageType { Name = "Electric", Elemental = DamageType.ElementalFlag.Electric });
+            // One rank, reached with the first XP point, whose reward is the hero's passive skill.
+            s.HeroRanks.Add(new HeroRank { XPRequirement = 1, Reward = HeroRank.RankReward.PassiveSkill });
+            foreach (string name in attacks)
+                AddAttack(name);
+            // The character data names the attacks of every move (the defaults name the air, special, throw and swinging kick attacks).
+            foreach (string name in new[] { "PlayerAirAttack", "PlayerSpecialAttack", "PlayerThrow", "PlayerPowerThrow", "PlayerSwingingKickAttack" })
+                AddAttack(name);
+            CharacterManager.Singleton.Characters.Clear();
+            _character = new CharacterInfo { InternalName = "Hero", HeavySwingAttack = new AttackID(AddAttack("Heavy").ID), TackleAttack = new AttackID(AddAttack("Tackle").ID) };
+            _character.Attack.Add(new CharacterAttackInfo { AttackID = new AttackID(AddAttack("Punch").ID) });
+            _character.PowerAttack.Add(new CharacterAttackInfo { AttackID = new AttackID(AddAttack("Power").ID) });
+            _character.ParryAttack.Add(new CharacterAttackInfo { AttackID = new AttackID(AddAttack("Counter").ID) });
+            CharacterManager.Singleton.Characters.Add(_character);
+            Scene2d.Active = new Scene2d();
+            return _character;
+        }
+
+        /// <summary>The player's two heroes, handed their player (SetPlayerInfo) and spawned through a pool as the engine does; the first is in play.</summary>
+        private static T Spawn<T>(int xp = 0) where T : Player => (T)Spawn(typeof(T), xp);
+
+        private static Player Spawn(global::System.Type type, int xp = 0)
+        {
+            var save = new SaveGame();
+            save.Heroes[0].TotalXP = xp;
+            _player = new GamePlayerInfo { IsLocalPlayer = true, Save = save };
+            foreach (GamePlayerHeroInfo info in _player.Heroes)
+                info.CharacterIndex = 0;
+            _player.StartGame();
+            Player first = null;
+            for (int i = 0; i < 2; i++)
+            {
+                var hero = (Player)global::System.Activator.CreateInstance(type);
+                hero.PlayerIndex = i;
+                typeof(Player).GetMethod("SetPlayerInfo", Hidden).Invoke(hero, new object[] { _player });
+                Pool(hero, new Vector3(100, 200, 0));
+                first ??= hero;
+            }
+            return first;
+        }
+
+        /// <summary>Spawns the object through a pool, as the engine spawns its templates.</summary>
+        private static void Pool(GameObject2d gameObject, Vector3 position)
+        {
+            string path = "Test/" + gameObject.Id;
+            GameObjectPoolManager.Singleton.AddPool(path, 1);
+            GameObjectPoolManager.Singleton.Pools[path].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = gameObject });
+            GameObjectPoolManager.Singleton.SpawnObject(path, position);
+        }
+
+        private static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Scene2d.Active.Tick(Dt);
+                _player.Controller.Update();
+            }
+        }
+
+        /// <summary>Ticks up to the given number of frames, until the condition holds; false if it never does.</summary>
+        private static bool FramesUntil(int count, global::System.Func<bool> condition)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Frames(1);
+                if (condition())
+                    return true;
+            }
+            return false;
+        }
+
+        [Fact]
+        public void WolverineHoldingBlockForASecondStartsTheChargedCounter()
+        {
+            NewGame("PlayerBlockChargedAttack").Defense = Player.DefenseType.BlockParry;
+            var hero = Spawn<Wolverine>();
+            Frames(1);
+            Pad.SetHeld(Pad.DodgeBlockParryAction, true);
+            Frames(5);
+            Assert.Equal(Player.PlayerState.Block, (Player.PlayerState)State(hero));
+            Assert.True(FramesUntil(60, () => hero.CurrentAttack?.Name == "PlayerBlockChargedAttack"));
+        }
+    
+        /// <summary>An enemy's attack landing on the hero, as the collision check hands it (ApplyAttack).</summary>
+        private static int Hit(Player hero, string damageType = "Normal")
+        {
+            var attack = new EnemyAttackStats { Name = "EnemyPunch", Damage = 5, DamagePlayer = 5, DamageType = new DamageTypeID(damageType) };
+            var enemy = new EnemyBrawler();
+            enemy.Position = hero.Position + new Vector3(30, 0, 0);
+            enemy.HorizontalFlipped = true;
+            return hero.ApplyAttack(enemy, 0, attack.GenerateDamageInfo(enemy), 0).Result;
+        }
+
+        /// <summary>The object's animation content (none is here): two frames of 0.1 s with a vulnerability box of that kind, the first sending the message.</summary>
+        private static void AddAnimation(Paris.Engine.GameObject.AnimatedGameObject hero, string name, Animator2dData.HitBox.HitBoxType box, CombatReactionAnimationMessageData.Reaction? message = null, bool loop = false)
+        {
+            var frame = new Animator2dData.Frame { Duration = 0.1f };
+            frame.VulnerabilityBoxes.Add(new Animator2dData.HitBox { BoxType = box, Box = new Rectangle(-20, -60, 40, 60) });
+            if (message != null)
+                frame.Messages.Add(new AnimationCustomMessage { Type = CustomMessageTypes.CombatReaction, Data = new CombatReactionAnimationMessageData { ReactionState = message.Value } });
+            hero.Animator.AnimationData.Animations.Add(new Animator2dData.Animation { Name = name, Loop = loop, Frames = { frame, new Animator2dData.Frame { Duration = 0.1f, VulnerabilityBoxes = frame.VulnerabilityBoxes } } });
+            hero.Animator.AnimationData.Init();
+        }
+
+        /// <summary>A projectile attack whose projectile (an actor template, not here) is the given object, pooled as the engine pools templates.</summary>
+        private static ProjectileAttackStats AddProjectile(string name, Vector3 speed, params Projectile[] projectiles)
+        {
+            var attack = new ProjectileAttackStats { Name = name, ProjectilePath = "Test/" + name, Speed = speed, MaxSpeed = speed, DamageType = new DamageTypeID("Normal") };
+            AttackList.Singleton.Items.Add(attack);
+            GameObjectPoolManager.Singleton.AddPool(attack.ProjectilePath, projectiles.Length);
+            foreach (Projectile projectile in projectiles)
+                GameObjectPoolManager.Singleton.Pools[attack.ProjectilePath].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = projectile });
+            return attack;
+        }
+
+        /// <summary>The power attack shoots the projectile attack when its animation (content) sends its message.</summary>
+        private static void PowerAttackShoots(Player hero, ProjectileAttackStats projectile)
+        {
+            var power = (PlayerAttackStats)AttackList.Singleton.GetAttack("Power");
+            power.ProjectileAttackSteps.Add(new ProjectileAttackStep { Direction = Vector3.UnitX, ProjectileAttackID = new DerivedAttackID<ProjectileAttackStats>(projectile.ID) });
+            power.AnimNormal.AnimStart = new AnimationID("PowerShot");
+            AddAnimation(hero, "PowerShot", Animator2dData.HitBox.HitBoxType.Body, CombatReactionAnimationMessageData.Reaction.SpawnProjectile);
+        }
+
+        private static void Press(int action)
+        {
+            Pad.SetHeld(action, true);
+            Frames(1);
+            Pad.SetHeld(action, false);
+        }
+
+        [Fact]
+        public void BlackPantherHitWithHisPassiveUnlockedMakesHisNextAttackASonicCounter()
+        {
+            NewGame();
+            var hero = Spawn<BlackPanther>(xp: 1);
+            Frames(1);
+            Hit(hero);
+            Press(Pad.AttackAction);
+            Assert.Equal("Punch", hero.CurrentAttack?.Name);
+            Assert.Equal(20, hero.CurrentAttackDamageInfo.Damage);
+            Assert.Equal(DamageType.ElementalFlag.Sonic, ((Paris.Game.Damage.DamageInfoEx)hero.CurrentAttackDamageInfo).DamageType.Elemental);
+        }
+
+        [Fact]
+        public void StormAbsorbsAnElectricHitAndChargesUpHerNextAttack()
+        {
+            NewGame("PunchChargedUp");
+            var hero = Spawn<Storm>(xp: 1);
+            Frames(1);
+            Hit(hero, "Electric");
+            Press(Pad.AttackAction);
+            Assert.Equal("PunchChargedUp", hero.CurrentAttack?.Name);
+        }
+    
+        /// <summary>A hero whose defense is a block pose (its frame a shield box), parrying within 0.2 s of taking it.</summary>
+        private static T SpawnBlocker<T>(int xp = 0) where T : Player
+        {
+            CharacterInfo character = NewGame("PlayerBlockChargedAttack");
+            character.Defense = Player.DefenseType.BlockParry;
+            character.BlockLoopAnim = new AnimationID("Block");
+            GameSettings.Singleton.BlockParryWindowDuration = new DifficultyFloat(0.2f, 0.2f, 0.2f);
+            var hero = Spawn<T>(xp);
+            AddAnimation(hero, "Block", Animator2dData.HitBox.HitBoxType.Shield, loop: true);
+            Frames(1);
+            return hero;
+        }
+
+        [Fact]
+        public void PhylaVellParryingWithHerPassiveUnlockedAbsorbsFocus()
+        {
+            var hero = SpawnBlocker<PhylaVell>(xp: 1);
+            Pad.SetHeld(Pad.DodgeBlockParryAction, true);
+            Frames(2);
+            hero.Energy = 0;
+            Hit(hero);
+            Assert.Equal(10, hero.Energy);
+            Assert.Equal(Player.PlayerState.Parry, (Player.PlayerState)State(hero));
+        }
+
+        [Fact]
+        public void PhoenixWithFullFocusAndHerPassiveUnlockedAttacksFromTheAirOnFire()
+        {
+            NewGame("PhoenixFireAirAttack");
+            var hero = Spawn<Phoenix>(xp: 1);
+            Frames(1);
+            Press(Pad.JumpAction);
+            Frames(5);
+            Press(Pad.AttackAction);
+            Assert.Equal("PhoenixFireAirAttack", hero.CurrentAttack?.Name);
+        }
+    
+        /// <summary>Beta Ray Bill throws his hammer with his power attack.</summary>
+        private static BetaRayBill ThrowHammer(out HammerProjectile hammer)
+        {
+            NewGame();
+            hammer = new HammerProjectile { MaxFlyDistance = 100 };
+            var hero = Spawn<BetaRayBill>();
+            PowerAttackShoots(hero, AddProjectile("Hammer", new Vector3(300, 0, 0), hammer));
+            Frames(1);
+            Press(Pad.PowerAttackAction);
+            return hero;
+        }
+
+        [Fact]
+        public void BetaRayBillsHammerFliesOutAndComesBackWhenCalled()
+        {
+            var hero = ThrowHammer(out HammerProjectile hammer);
+            Assert.Same(hero, hammer.Owner);
+            Assert.True(FramesUntil(60, () => hammer.Position.X - hero.Position.X >= 100));
+            Frames(5);
+            Press(Pad.PowerAttackAction);
+            Assert.True(FramesUntil(60, () => !hammer.Active));
+            Assert.True(Vector2.Distance(hammer.Position2D, hero.Position2D) <= 30);
+        }
+
+        [Fact]
+        public void BetaRayBillsHammerOutCostsAShotASecondAndComesBackWhenNoneIsLeft()
+        {
+            var hero = ThrowHammer(out HammerProjectile hammer);
+            Frames(70);
+            Assert.Equal(2, hero.Ammo);
+            Assert.True(hammer.Active);
+            Assert.True(FramesUntil(180, () => hammer.FlyingBack));
+            Assert.Equal(0, hero.Ammo);
+            Assert.True(FramesUntil(60, () => !hammer.Active));
+        }
+    
+        [Fact]
+        public void RocketsGrenadePickFollowsItsWeightsAndRepeatsNoneThreeTimesRunning()
+        {
+            NewGame();
+            var hero = Spawn<RocketRacoon>();
+            var grenades = new global::System.Collections.Generic.Dictionary<char, ShotProjectile[]>();
+            foreach ((char name, int chance) in new[] { ('F', 100), ('D', 0), ('N', 100) })
+            {
+                grenades[name] = global::System.Linq.Enumerable.Range(0, 30).Select(i => new ShotProjectile()).ToArray();
+                ProjectileAttackStats grenade = AddProjectile(name.ToString(), new Vector3(100, 0, 0), grenades[name]);
+                hero.Grenades.Add(new RocketRacoon.RocketRacoonGrenadeSettings { Projectile = new DerivedAttackID<ProjectileAttackStats>(grenade.ID), Chance = chance });
+            }
+            PowerAttackShoots(hero, AttackList.Singleton.GetAttack("F") as ProjectileAttackStats);
+            Frames(1);
+            string thrown = "";
+            for (int i = 0; i < 30; i++)
+            {
+                Press(Pad.PowerAttackAction);
+                Frames(10);
+                thrown += string.Concat(grenades.Where(g => g.Value.Count(p => p.Owner == hero) > thrown.Count(c => c == g.Key)).Select(g => g.Key));
+            }
+            // The weightless grenade never comes; the history lets no grenade come three times running.
+            Assert.Matches("^[FN]{10,}$", thrown);
+            Assert.DoesNotContain("FFF", thrown);
+            Assert.DoesNotContain("NNN", thrown);
+        }
+    
+        [Fact]
+        public void CosmicGhostRiderSpendsAShotOfAmmoPerHeldShotUntilEmptyThenRefills()
+        {
+            NewGame("CosmicGhostRiderPowerHoldAttack");
+            _character.FullAmmoCooldown = 1f;
+            var hero = Spawn<CosmicGhostRider>();
+            var shots = global::System.Linq.Enumerable.Range(0, 10).Select(i => new ShotProjectile()).ToArray();
+            var hold = (PlayerAttackStats)AttackList.Singleton.GetAttack("CosmicGhostRiderPowerHoldAttack");
+            hold.AmmoCost = 1;
+            hold.ProjectileAttackSteps.Add(new ProjectileAttackStep { Direction = Vector3.UnitX, ProjectileAttackID = new DerivedAttackID<ProjectileAttackStats>(AddProjectile("Chain", new Vector3(300, 0, 0), shots).ID) });
+            (hold.AnimNormal.AnimLoop, hold.AnimNormal.LoopDuration, hold.AnimNormal.AnimRecovery) = (new AnimationID("HoldShot"), 10f, new AnimationID("PowerEnd"));
+            var power = ((PlayerAttackStats)AttackList.Singleton.GetAttack("Power")).AnimNormal;
+            (power.AnimStart, power.AnimLoop, power.AnimRecovery) = (new AnimationID("PowerStart"), new AnimationID("PowerLoop"), new AnimationID("PowerEnd"));
+            foreach (string name in new[] { "PowerStart", "PowerLoop", "PowerEnd" })
+                AddAnimation(hero, name, Animator2dData.HitBox.HitBoxType.Body);
+            AddAnimation(hero, "HoldShot", Animator2dData.HitBox.HitBoxType.Body, CombatReactionAnimationMessageData.Reaction.SpawnProjectile, loop: true);
+            Frames(1);
+            Assert.Equal(3, hero.Ammo);
+            Pad.SetHeld(Pad.PowerAttackAction, true);
+            Frames(90);
+            Assert.Equal(0, hero.Ammo);
+            Assert.Equal(3, shots.Count(shot => shot.Owner == hero));
+            Pad.SetHeld(Pad.PowerAttackAction, false);
+            Assert.True(FramesUntil(120, () => hero.Ammo == 3));
+        }
+    
+        [Fact]
+        public void SilverSurferRisesOnHisBoardThenCoastsForward()
+        {
+            NewGame();
+            PlayerAttackStats rise = AddAttack("Rise");
+            (rise.AttackerVerticalMovementEnabledAntic, rise.AttackerVerticalSpeedZ) = (true, 400f);
+            (rise.AnimNormal.AnimStart, rise.AnimNormal.AnimLoop, rise.AnimNormal.AnimRecovery, rise.AnimNormal.LoopDuration) = (new AnimationID("RiseStart"), new AnimationID("RiseLoop"), new AnimationID("RiseEnd"), 1f);
+            _character.AttackRising = new AttackID(rise.ID);
+            var hero = Spawn<SilverSurfer>();
+            foreach (string name in new[] { "RiseStart", "RiseLoop", "RiseEnd" })
+                AddAnimation(hero, name, Animator2dData.HitBox.HitBoxType.Body);
+            Frames(1);
+            Pad.SetHeld(Pad.JumpAction, true);
+            Pad.SetHeld(Pad.AttackAction, true);
+            // The rising attack lifts him past the push-up height; then the board coasts forward.
+            Assert.True(FramesUntil(30, () => State(hero) == 41));
+            Assert.True(hero.Position.Z >= 60);
+            float x = hero.Position.X;
+            Frames(10);
+            Assert.True(hero.Position.X > x + 20);
+        }
+    
+        /// <summary>A web hero: the character swings, and the game settings give the swing's reach.</summary>
+        private static Player SpawnWebHero(global::System.Type type)
+        {
+            NewGame("PlayerWebPullCapturedAttack", "PlayerWebPullGrazedAttack", "PlayerWebPullDeliveredAttack", "VenomPassiveSwingingKickAttack").WebSwinging = true;
+            GameSettings s = GameSettings.Singleton;
+            (s.WebSwingMaxHeightFromGroundToStart, s.WebSwingMinimumDistanceFromTopToStart, s.WebSwingInputBackInputBackBufferDuration) = (200f, 50f, 0.2f);
+            (s.WebSwingStartHeightFromGround, s.WebSwingKickAmountLimit, s.WebSwingSpeedFactor, s.WebSwingSpeedRatioMax) = (60, 3, 300f, 1f);
+            (s.WebSwingAnchorOffset, s.WebSwingEndDistanceFromAnchor, s.WebSwingKickEndDistanceFromAnchor) = (new Vector3(80, 0, 120), 100f, 100f);
+            (s.WebSwingAngleStartSpeedDegrees, s.WebSwingAngleMaxSpeedDegrees, s.WebSwingAngleAccelDegrees) = (90f, 180f, 90f);
+            return Spawn(type);
+        }
+
+        [Theory]
+        [InlineData(typeof(Spiderman))]
+        [InlineData(typeof(Venom))]
+        public void AWebHeroJumpingAgainInTheAirSwingsOnHisWeb(global::System.Type type)
+        {
+            Player hero = SpawnWebHero(type);
+            Frames(1);
+            Press(Pad.JumpAction);
+            Frames(10);
+            Press(Pad.JumpAction);
+            Assert.True(FramesUntil(30, () => State(hero) == 43));
+            // The swing carries him round the anchor and lets him go.
+            Assert.True(FramesUntil(300, () => State(hero) == (byte)Player.PlayerState.Fall));
+        }
+    
+        /// <summary>The hero's current attack reaching the enemy, reported back to the hero, as the scene's hit pass does.</summary>
+        private static void Strike(Player hero, Enemy enemy)
+        {
+            hero.OnAttackOutcome(enemy.ApplyAttack(hero, 0, hero.CurrentAttackDamageInfo, 0), 0, 0);
+        }
+
+        [Fact]
+        public void SpiderMansSwingingKickCountsEachEnemyItHurtsOnce()
+        {
+            var hero = (Spiderman)SpawnWebHero(typeof(Spiderman));
+            var enemies = new[] { new EnemyBrawler(), new EnemyBrawler() };
+            foreach (Enemy enemy in enemies)
+                Pool(enemy, new Vector3(140, 200, 0));
+            Frames(1);
+            Press(Pad.JumpAction);
+            Frames(10);
+            Press(Pad.AttackAction);
+            Assert.True(FramesUntil(30, () => State(hero) == 44));
+            Strike(hero, enemies[0]);
+            Strike(hero, enemies[0]);
+            Strike(hero, enemies[1]);
+            Assert.Equal(new[] { enemies[0].Id, enemies[1].Id }, ((IComboAchievementPlayer)hero).ComboTargetHistory);
+        }
+    
+        [Theory]
+        [InlineData(typeof(Spiderman), PlayerStates.Count)] // the delivered attack
+        [InlineData(typeof(Venom), (int)Player.PlayerState.GrabAntic)]
+        public void AWebHeroHoldingAttackPullsTheEnemyInFrontOnHisWeb(global::System.Type type, int resultState)
+        {
+            var hero = (WebUsingPlayer)SpawnWebHero(type);
+            hero.WebPullCanActivate = true;
+            GameSettings s = GameSettings.Singleton;
+            (s.WebPullWebReach, s.WebPullWebHeightFromGround, s.WebPullWebDepth, s.WebPullDeliveredAttackRange) = (150, 40, new Paris.Engine.Types.Range(-10, 10), 20);
+            (s.WebPullGrabOffsetInFrontOfTarget, s.WebPullGrabTargetMaxSpeed, s.WebPullGrabTargetAcceleration) = (16, 300f, 1000f);
+            var enemy = new EnemyBrawler();
+            Pool(enemy, new Vector3(200, 200, 0));
+            foreach (string name in new[] { "Idle", "Walk" })
+                AddAnimation(enemy, name, Animator2dData.HitBox.HitBoxType.Body, loop: true);
+            Frames(1);
+            Pad.SetHeld(Pad.AttackAction, true);
+            Assert.True(FramesUntil(60, () => State(hero) == 41 && hero.GrabTarget == enemy));
+            Assert.True(FramesUntil(60, () => State(hero) == resultState));
+            Assert.True(enemy.Position.X - hero.Position.X < 40);
+        }
+    
+        [Fact]
+        public void ABlockParriesOnlyWithinItsWindowAndWolverinesParryIsHisChargedCounter()
+        {
+            var phyla = SpawnBlocker<PhylaVell>(xp: 1);
+            Pad.SetHeld(Pad.DodgeBlockParryAction, true);
+            Frames(30);
+            phyla.Energy = 0;
+            Assert.Equal(Paris.Engine.Damage.AttackResult.Blocked, Hit(phyla));
+            Assert.Equal(0, phyla.Energy);
+            Assert.Equal(Player.PlayerState.Block, (Player.PlayerState)State(phyla));
+
+            var wolverine = SpawnBlocker<Wolverine>();
+            Pad.SetHeld(Pad.DodgeBlockParryAction, true);
+            Frames(2);
+            Assert.Equal((int)Paris.Game.Combat.AttackResultTypeEx.Parried, Hit(wolverine));
+            Assert.Equal("PlayerBlockChargedAttack", wolverine.CurrentAttack?.Name);
+        }
+
+        [Fact]
+        public void PassivesStayLockedWithoutTheirRankReward()
+        {
+            NewGame("PunchChargedUp");
+            var storm = Spawn<Storm>();
+            Frames(1);
+            Hit(storm, "Electric");
+            Press(Pad.AttackAction);
+            Assert.Equal("Punch", storm.CurrentAttack?.Name);
+
+            var panther = Spawn<BlackPanther>();
+            Frames(1);
+            Hit(panther);
+            Press(Pad.AttackAction);
+            Assert.Equal(10, panther.CurrentAttackDamageInfo.Damage);
+
+            var phyla = SpawnBlocker<PhylaVell>();
+            Pad.SetHeld(Pad.DodgeBlockParryAction, true);
+            Frames(2);
+            phyla.Energy = 0;
+            Assert.Equal((int)Paris.Game.Combat.AttackResultTypeEx.Parried, Hit(phyla));
+            Assert.Equal(0, phyla.Energy);
+        }
+
+        [Fact]
+        public void StormsChargeComesOnlyFromElectricHitsAndRunsOut()
+        {
+            NewGame("PunchChargedUp");
+            var storm = Spawn<Storm>(xp: 1);
+            storm.ChargedUpDuration = 0.5f;
+            Frames(1);
+            Hit(storm);
+            Press(Pad.AttackAction);
+            Assert.Equal("Punch", storm.CurrentAttack?.Name);
+            Frames(60);
+            Hit(storm, "Electric");
+            Frames(40);
+            Press(Pad.AttackAction);
+            Assert.Equal("Punch", storm.CurrentAttack?.Name);
+        }
+    }
+}

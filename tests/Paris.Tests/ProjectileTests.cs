@@ -1,0 +1,250 @@
+using Microsoft.Xna.Framework;
+using Paris.Engine;
+using Paris.Engine.Damage;
+using Paris.Engine.Data;
+using Paris.Engine.GameObject;
+using Paris.Engine.Graphics.Animations;
+using Paris.Engine.Player;
+using Paris.Engine.Save;
+using Paris.Engine.Scene;
+using Paris.Game;
+using Paris.Game.Actor;
+using Paris.Game.Attacks;
+using Paris.Game.Data;
+using Paris.Game.System.Attacks;
+using Paris.Host;
+using Xunit;
+
+namespace Paris.Tests
+{
+    public class ProjectileTests
+    {
+        private const float Dt = 1f / 60f;
+
+        /// <summary>A hero object handed its player the way the engine's spawn does (SetPlayerInfo).</summary>
+        private class Hero : Player
+        {
+            public Hero(GamePlayerInfo playerInfo, int index)
+            {
+                PlayerIndex = index;
+                SetPlayerInfo(playerInfo);
+            }
+        }
+
+        private class Mine : SpaceMine
+        {
+            public bool IsIdle => _fsm.IsInState((byte)TouchyState.Idle);
+        }
+
+        /// <summary>The game started (context manager, global settings), with the settings a stage needs, and a new running scene.</summary>
+        private static Scene2d NewScene()
+        {
+            Program.Start(Program.FirstContext);
+            GameSettings s = GameSettings.Singleton;
+            s.MaxHeroLimitPerPlayer = 2;
+            s.StartingMaxHP = 100;
+            s.EnergyPerBar = 100;
+            s.GravityAcceleration = -800f;
+            s.GravityMaxSpeed = -1800f;
+            CharacterManager.Singleton.Characters.Clear();
+            Scene2d.Active = new Scene2d();
+            return Scene2d.Active;
+        }
+
+        /// <summary>Puts the object in a pool of its own, as the engine loads a template.</summary>
+        private static string Pool(GameObject2d gameObject)
+        {
+            string path = "Test/" + gameObject.Id;
+            GameObjectPoolManager.Singleton.AddPool(path, 1);
+            GameObjectPoolManager.Singleton.Pools[path].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = gameObject });
+            return path;
+        }
+
+        private static T Spawn<T>(T gameObject, Vector3 position) where T : GameObject2d
+        {
+            return (T)GameObjectPoolManager.Singleton.SpawnObject(Pool(gameObject), position);
+        }
+
+        /// <summary>A local player with a save and two heroes (the first in play), started as a new game.</summary>
+        private static Hero AddHeroes(Vector3 position, out Hero partner)
+        {
+            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero" });
+            var player = new GamePlayerInfo { IsLocalPlayer = true, Save = new SaveGame() };
+            foreach (GamePlayerHeroInfo info in player.Heroes)
+                info.CharacterIndex = 0;
+            player.StartGame();
+            partner = Spawn(new Hero(player, 1), position);
+            return Spawn(new Hero(player, 0), position);
+        }
+
+        private static T AddAttack<T>(T attack) where T : AttackStats
+        {
+            AttackList.Singleton.Items.Add(attack);
+            return attack;
+        }
+
+        /// <summary>Gives the object's animation set a looping animation whose frame holds the boxes, as its content would.</summary>
+        private static void AddAnimation(AnimatedGameObject gameObject, string name, Rectangle? attackBox, Rectangle? vulnerabilityBox)
+        {
+            var frame = new Animator2dData.Frame { Duration = 1f };
+            if (attackBox.HasValue)
+                frame.AttackBoxes.Add(new Animator2dData.HitBox { Box = attackBox.Value });
+            if (vulnerabilityBox.HasValue)
+                frame.VulnerabilityBoxes.Add(new Animator2dData.HitBox { Box = vulnerabilityBox.Value });
+            gameObject.Animator.AnimationData.Animations.Add(new Animator2dData.Animation { Name = name, Loop = true, Frames = { frame } });
+            gameObject.Animator.AnimationData.Init();
+        }
+
+        private static void Tick(Scene2d scene, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+                scene.Tick(Dt);
+        }
+
+        private static DamageInfo Punch(GameObject2d attacker)
+        {
+            return new MeleeAttackStats { Name = "Punch", Damage = 5 }.GenerateDamageInfo(attacker);
+        }
+
+        [Fact]
+        public void AStruckSpaceMineCountsDownExplodesHidesAndComesBackAfterItsCooldown()
+        {
+            Scene2d scene = NewScene();
+            Hero hero = AddHeroes(new Vector3(80, 100, 0), out _);
+            var body = AddAttack(new MeleeAttackStats { Name = "MineBody", Damage = 5 });
+            Mine mine = Spawn(new Mine { BodyAttack = new DerivedAttackID<MeleeAttackStats>(body.ID) }, new Vector3(100, 100, 0));
+            Tick(scene, 2);
+
+            Assert.Equal(AttackResult.Blocked, mine.ApplyAttack(hero, 0, Punch(hero), 0).Result);
+            Assert.False(mine.IsIdle);
+            // Countdown (3 s): still shown; then it explodes and hides for its cooldown (2.5 s).
+            Tick(scene, 175);
+            Assert.True(mine.Visible);
+            Tick(scene, 10);
+            Assert.False(mine.Visible);
+            Tick(scene, 140);
+            Assert.False(mine.Visible);
+            Tick(scene, 15);
+            Assert.True(mine.Visible);
+            Assert.True(mine.IsIdle);
+        }
+
+        [Fact]
+        public void AStruckTurretFiresBackButNotAtItsOwnOrAnEnemysProjectile()
+        {
+            Scene2d scene = NewScene();
+            Hero hero = AddHeroes(new Vector3(80, 100, 0), out _);
+            var shot = AddAttack(new MeleeAttackStats { Name = "TurretShot", Damage = 5 });
+            Turret turret = Spawn(new Turret { ActiveAttack = new DerivedAttackID<MeleeAttackStats>(shot.ID), IgnoreEnemyProjectile = true }, new Vector3(100, 100, 0));
+            Tick(scene, 2);
+
+            foreach (GameObject2d owner in new GameObject2d[] { turret, new Enemy() })
+            {
+                var projectile = new Projectile();
+                projectile.Throw(owner, new ProjectileAttackStats(), Vector3.UnitX, Vector3.Zero, Vector3.Zero, Vector3.Zero);
+                Assert.Equal(AttackResult.NoHitValue, turret.ApplyAttack(projectile, 0, Punch(projectile), 0).Result);
+                Assert.Null(turret.CurrentAttack);
+            }
+
+            turret.ApplyAttack(hero, 0, Punch(hero), 0);
+            Assert.Same(shot, turret.CurrentAttack);
+        }
+
+        [Fact]
+        public void AProjectileThatHitsAppliesItsAttackToItsTargetButPassesItsOwner()
+        {
+            Scene2d scene = NewScene();
+            AddHeroes(new Vector3(20, 100, 0), out _);
+            var body = new Rectangle(-10, -40, 20, 40);
+            var shooter = Spawn(new Enemy { MaxHP = 50 }, new Vector3(100, 100, 0));
+            var target = Spawn(new Enemy { MaxHP = 50 }, new Vector3(200, 100, 0));
+            foreach (Enemy enemy in new[] { shooter, target })
+            {
+                AddAnimation(enemy, "Idle", null, body);
+                AddAnimation(enemy, "Walk", null, body);
+            }
+            var projectile = new Projectile();
+            AddAnimation(projectile, "Fly", new Rectangle(-4, -4, 8, 8), null);
+            var attack = new ProjectileAttackStats { Name = "Bolt", Damage = 7, ProjectilePath = Pool(projectile), Speed = new Vector3(300, 0, 0), MaxSpeed = new Vector3(300, 0, 0) };
+
+            Assert.Same(projectile, Projectile.Spawn(shooter, attack, shooter.Position, Vector3.UnitX));
+            projectile.Animator.Play("Fly", false, 1f, "");
+            Tick(scene, 60);
+
+            Assert.Equal(50, shooter.HP);
+            Assert.Equal(43, target.HP);
+            Assert.False(projectile.Active);
+        }
+
+        [Fact]
+        public void AHealthPickupHealsThePlayerOrRevivesAKnockedOutPartnerOnlyWhileTheHeroIsAlive()
+        {
+            Scene2d scene = NewScene();
+            Hero hero = AddHeroes(new Vector3(100, 100, 0), out Hero partner);
+            Vector3 here = hero.Position;
+
+            hero.HP = 50;
+            Spawn(new HealthPickup(), here);
+            Tick(scene, 2);
+            Assert.Equal(60, hero.HP);
+
+            partner.HP = 0;
+            Spawn(new HealthPickup { ApplyToInactivePlayer = true }, here);
+            Tick(scene, 2);
+            Assert.Equal(70, hero.HP);
+            Assert.Equal(6, partner.HP);
+
+            // With the hero in play knocked out, the pickup is left and the partner stays out.
+            partner.HP = 0;
+            hero.HP = 0;
+            HealthPickup left = Spawn(new HealthPickup { ApplyToInactivePlayer = true }, here);
+            Tick(scene, 2);
+            Assert.True(left.Active);
+            Assert.Equal(0, partner.HP);
+        }
+
+        [Fact]
+        public void AnEnergyPickupRefillsEnergyAndIsLeftWhileEnergyIsFull()
+        {
+            Scene2d scene = NewScene();
+            Hero hero = AddHeroes(new Vector3(100, 100, 0), out _);
+
+            EnergyPickup full = Spawn(new EnergyPickup(), hero.Position);
+            Tick(scene, 2);
+            Assert.True(full.Active);
+
+            hero.Energy = 0;
+            Tick(scene, 2);
+            Assert.False(full.Active);
+            Assert.Equal(10, hero.Energy);
+        }
+
+        [Fact]
+        public void ACosmicCubeIsAddedToTheSaveOnceAndCountsItsStatOnce()
+        {
+            Scene2d scene = NewScene();
+            Hero hero = AddHeroes(new Vector3(100, 100, 0), out _);
+            var save = (SaveGame)hero.PlayerInfo.Save;
+            PlayerManager.Singleton.Players.Add(hero.PlayerInfo);
+            try
+            {
+                var first = Spawn(new CosmicCubePickup { CubeID = new CosmicCubeID("Cube1") }, hero.Position);
+                var second = new CosmicCubePickup { CubeID = new CosmicCubeID("Cube1") };
+                second.Position = hero.Position;
+                scene.AddGameObject(second);
+                Tick(scene, 2);
+                Assert.False(first.Active);
+                Assert.Equal(1, save.GetCosmicCubeUnlockedCount());
+                Assert.Equal(1, save.GetStat((int)StatsAchievementsSave.Stat.CosmicCubePickedUp));
+
+                // Once every player's save holds it, the cube is gone when it is set up again.
+                second.Reset();
+                Assert.False(second.Active);
+            }
+            finally
+            {
+                PlayerManager.Singleton.Players.Remove(hero.PlayerInfo);
+            }
+        }
+    }
+}
