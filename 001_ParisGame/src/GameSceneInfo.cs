@@ -1,6 +1,7 @@
 using Paris.Engine.GameObject;
 using Paris.Engine.Player;
 using Paris.Engine.Scene;
+using Paris.Game.Data;
 
 namespace Paris.Game
 {
@@ -28,6 +29,7 @@ namespace Paris.Game
                     p.StartGame();
                 else
                     p.StartLevel();
+                (p as GamePlayerInfo)?.SpawnHeroes(Position);
                 return true;
             }
             return false;

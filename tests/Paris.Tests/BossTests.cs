@@ -23,23 +23,17 @@ namespace Paris.Tests
 {
     public class BossTests
     {
-        /// <summary>A hero handed its player as the engine's player spawn does.</summary>
-        private class Hero : Player
-        {
-            public Hero(GamePlayerInfo playerInfo) { SetPlayerInfo(playerInfo); }
-        }
-
         private static GameContextManager _manager;
 
         private static Scene2d Scene => ((Stage)_manager.CurrentContext).Scene;
 
-        /// <summary>Starts a stage context as the host does, with the game's combat settings, and places one player's hero in its scene.</summary>
-        private static Hero StartStage()
+        /// <summary>Starts a stage context as the host does, with the game's combat settings, and spawns one player's two heroes in its scene (the first in play).</summary>
+        private static Player StartStage()
         {
             _manager = Program.Start("Paris.Engine.Stages.Stage");
             Program.Frame(_manager);
             GameSettings s = GameSettings.Singleton;
-            s.MaxHeroLimitPerPlayer = 1;
+            s.MaxHeroLimitPerPlayer = 2;
             s.StartingMaxHP = 100;
             s.EnergyPerBar = 100;
             s.GravityAcceleration = -800f;
@@ -49,11 +43,11 @@ namespace Paris.Tests
             s.CombatRingSlotMediumOffset = 80f;
             s.CombatRingSlotFarOffset = 120f;
             CharacterManager.Singleton.Characters.Clear();
-            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero" });
+            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
             AttackList.Singleton.Items.Clear();
             var player = new GamePlayerInfo { IsLocalPlayer = true };
-            player.StartGame();
-            return Spawn(new Hero(player), new Vector3(100, 150, 0));
+            player.Heroes[0].CharacterIndex = player.Heroes[1].CharacterIndex = 0;
+            return StageStart.Run(player, new Vector3(100, 150, 0), "Test/Hero", new Player(), new Player())[0];
         }
 
         /// <summary>Spawns the object as the engine spawns its templates: from its pool into the running scene.</summary>
@@ -173,7 +167,7 @@ namespace Paris.Tests
         [MemberData(nameof(FightingBosses))]
         public void ABossSpawnedInAStageTargetsTheHeroAndAttacksHim(Type type)
         {
-            Hero hero = StartStage();
+            Player hero = StartStage();
             Boss boss = SpawnBoss(type);
 
             Run(boss, 300, () => boss.CurrentAttack != null);
@@ -222,7 +216,7 @@ namespace Paris.Tests
         [Fact]
         public void TaskmasterGoesToItsShieldKnockedAwayByAHeroAndPicksItUp()
         {
-            Hero hero = StartStage();
+            Player hero = StartStage();
             Taskmaster boss = SpawnTaskmaster(out TaskmasterShield shield);
             boss.RecoverShieldDelay = new Paris.Engine.Types.Range(0.1f, 0.1f);
             Run(boss, 600, () => shield.Scene != null);
@@ -270,7 +264,7 @@ namespace Paris.Tests
         [Fact]
         public void KnullIsShieldedByItsSpiresUntilTheHeroBreaksThemAll()
         {
-            Hero hero = StartStage();
+            Player hero = StartStage();
             List<KnullSpire> spires = AddInstancedGroup<KnullSpire>("Spires", 2);
             var knull = Spawn(WithData(new Knull { PlayfieldSpires = new GroupID("Spires"), SpireCountPlayer1Or2 = 2 }), new Vector3(300, 150, 0));
             Run(knull, 5);
@@ -316,7 +310,7 @@ namespace Paris.Tests
         [Fact]
         public void HittingASecondaryQueenHurtsTheHealthHolderWhoseThresholdStartsTheNextWave()
         {
-            Hero hero = StartStage();
+            Player hero = StartStage();
             var block = Spawn(new CameraBlockTrigger(), Vector3.Zero);
             Scene.CurrentCamera = new BeatEmUpCamera { CameraBlock = block };
             var eradica = Spawn(WithData(new QueenOfAnnihilation { Character = QueenOfAnnihilation.Queen.Eradica }), new Vector3(250, 130, 0));

@@ -22,15 +22,8 @@ namespace Paris.Tests
     {
         private const float Dt = 1f / 60f;
 
-        /// <summary>A hero object handed its player the way the engine's spawn does (SetPlayerInfo).</summary>
         private class Hero : Player
         {
-            public Hero(GamePlayerInfo playerInfo, int index)
-            {
-                PlayerIndex = index;
-                SetPlayerInfo(playerInfo);
-            }
-
             public PlayerState State => (PlayerState)_fsm.CurrentState;
         }
 
@@ -66,6 +59,15 @@ namespace Paris.Tests
             return spawned;
         }
 
+        /// <summary>The stage start spawns the player's heroes from the character's template, whose pool holds count heroes.</summary>
+        private static List<Hero> StartStage(GamePlayerInfo player, Vector3 position, int count = 2)
+        {
+            var heroes = new Hero[count];
+            for (int i = 0; i < count; i++)
+                heroes[i] = new Hero();
+            return StageStart.Run(player, position, "Test/Hero", heroes);
+        }
+
         private static PlayerAttackStats AddAttack(string name, float damage)
         {
             var attack = new PlayerAttackStats { Name = name, Damage = damage, DamagePlayer = damage };
@@ -73,17 +75,16 @@ namespace Paris.Tests
             return attack;
         }
 
-        /// <summary>A local player with two heroes of one character that has a one-hit combo, started as a new game.</summary>
+        /// <summary>A local player with two heroes of one character that has a one-hit combo.</summary>
         private static GamePlayerInfo NewPlayer()
         {
-            var character = new CharacterInfo { InternalName = "TestHero" };
+            var character = new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" };
             character.Attack.Add(new CharacterAttackInfo { AttackID = new AttackID(AddAttack("Punch", 10).ID) });
             AddAttack("PlayerSpecialAttack", 30).EnergyCost = 100;
             CharacterManager.Singleton.Characters.Add(character);
             var player = new GamePlayerInfo { IsLocalPlayer = true };
             foreach (GamePlayerHeroInfo hero in player.Heroes)
                 hero.CharacterIndex = 0;
-            player.StartGame();
             return player;
         }
 
@@ -102,8 +103,7 @@ namespace Paris.Tests
         {
             Scene2d scene = NewScene();
             GamePlayerInfo player = NewPlayer();
-            Hero hero = Spawn(new Hero(player, 0), new Vector3(100, 100, 0));
-            Spawn(new Hero(player, 1), new Vector3(100, 100, 0));
+            Hero hero = StartStage(player, new Vector3(100, 100, 0))[0];
             var controller = (GamePlayerController)player.Controller;
 
             Frame(scene, player);
@@ -142,8 +142,8 @@ namespace Paris.Tests
             Scene2d scene = NewScene();
             GameSettings.Singleton.HeroSwapEnergyCost = 30;
             GamePlayerInfo player = NewPlayer();
-            Hero hero = Spawn(new Hero(player, 0), Vector3.Zero);
-            Hero partner = Spawn(new Hero(player, 1), Vector3.Zero);
+            List<Hero> heroes = StartStage(player, Vector3.Zero);
+            Hero hero = heroes[0], partner = heroes[1];
             var controller = (GamePlayerController)player.Controller;
             Frame(scene, player, 2);
 
@@ -197,8 +197,8 @@ namespace Paris.Tests
             Scene2d scene = NewScene();
             GamePlayerInfo player = NewPlayer();
             CharacterManager.Singleton.Characters[0].TeamHelpAttackAction = new SwapActionSettings { State = Player.PlayerState.Attack, EnergyCost = 40 };
-            Hero hero = Spawn(new Hero(player, 0), Vector3.Zero);
-            Hero partner = Spawn(new Hero(player, 1), Vector3.Zero);
+            List<Hero> heroes = StartStage(player, Vector3.Zero);
+            Hero hero = heroes[0], partner = heroes[1];
             var controller = (GamePlayerController)player.Controller;
             Frame(scene, player, 2);
 
@@ -224,8 +224,7 @@ namespace Paris.Tests
             s.VampireHPLoss = 5;
             s.VampireHPLossTickTime = 0.5f;
             GamePlayerInfo player = NewPlayer();
-            Hero hero = Spawn(new Hero(player, 0), Vector3.Zero);
-            Spawn(new Hero(player, 1), Vector3.Zero);
+            Hero hero = StartStage(player, Vector3.Zero)[0];
             GamePlayerHeroInfo info = player.Heroes[0];
             Frame(scene, player, 2);
             GamePlayerHeroInfo benched = player.Heroes[1];
@@ -266,8 +265,7 @@ namespace Paris.Tests
         {
             Scene2d scene = NewScene();
             GamePlayerInfo player = NewPlayer();
-            Hero hero = Spawn(new Hero(player, 0), new Vector3(100, 100, 0));
-            Spawn(new Hero(player, 1), new Vector3(100, 100, 0));
+            Hero hero = StartStage(player, new Vector3(100, 100, 0))[0];
             Foe enemy = Spawn(new Foe { MaxHP = 20 }, new Vector3(200, 100, 0));
             Frame(scene, player, 30);
             Assert.Same(hero, enemy.Target);
@@ -314,7 +312,7 @@ namespace Paris.Tests
         {
             NewScene();
             GamePlayerInfo player = NewPlayer();
-            Hero hero = Spawn(new Hero(player, 0), new Vector3(100, 100, 0));
+            Hero hero = Assert.Single(StartStage(player, new Vector3(100, 100, 0), 1)); // no second object: the partner's spawn gives nothing
             Enemy near = Spawn(new Enemy { MaxHP = 20 }, new Vector3(150, 100, 0));
             Enemy far = Spawn(new Enemy { MaxHP = 20 }, new Vector3(300, 100, 0));
             try
@@ -387,12 +385,10 @@ namespace Paris.Tests
         {
             Scene2d scene = NewScene();
             GamePlayerInfo player = NewPlayer();
-            Hero hero = Spawn(new Hero(player, 0), new Vector3(100, 100, 0));
-            Spawn(new Hero(player, 1), new Vector3(100, 100, 0));
+            Hero hero = StartStage(player, new Vector3(100, 100, 0))[0];
             Foe enemy = Spawn(new Foe { MaxHP = 20 }, new Vector3(200, 100, 0));
             GamePlayerInfo peer = NewPlayer();
-            Hero heroCopy = Spawn(new Hero(peer, 0), new Vector3(100, 100, 0));
-            Spawn(new Hero(peer, 1), new Vector3(100, 100, 0));
+            Hero heroCopy = StartStage(peer, new Vector3(100, 100, 0))[0];
             Foe enemyCopy = Spawn(new Foe { MaxHP = 20 }, new Vector3(900, 900, 0));
             Frame(scene, player, 30);
 

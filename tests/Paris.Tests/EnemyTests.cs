@@ -21,16 +21,6 @@ namespace Paris.Tests
     {
         private const float Dt = 1f / 60f;
 
-        /// <summary>A hero object handed its player the way the engine's spawn does (SetPlayerInfo).</summary>
-        private class Hero : Player
-        {
-            public Hero(GamePlayerInfo playerInfo, int index)
-            {
-                PlayerIndex = index;
-                SetPlayerInfo(playerInfo);
-            }
-        }
-
         /// <summary>A drone that keeps the detection messages it sends itself.</summary>
         private class Drone : EnemyDrone
         {
@@ -84,16 +74,14 @@ namespace Paris.Tests
             return (T)GameObjectPoolManager.Singleton.SpawnObject(Pool(gameObject), position);
         }
 
-        /// <summary>A local player's two heroes, started as a new game, at the position.</summary>
-        private static Hero AddHeroes(Vector3 position)
+        /// <summary>A local player's two heroes, spawned by the stage start at the position.</summary>
+        private static Player AddHeroes(Vector3 position)
         {
-            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero" });
+            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
             var player = new GamePlayerInfo { IsLocalPlayer = true };
             foreach (GamePlayerHeroInfo hero in player.Heroes)
                 hero.CharacterIndex = 0;
-            player.StartGame();
-            Spawn(new Hero(player, 1), position);
-            return Spawn(new Hero(player, 0), position);
+            return StageStart.Run(player, position, "Test/Hero", new Player(), new Player())[0];
         }
 
         /// <summary>Gives the object's animation set the animations (one frame of the given length each), as its content would.</summary>

@@ -49,6 +49,7 @@ namespace Paris.Tests
             s.GravityAcceleration = -800f;
             s.GravityMaxSpeed = -1800f;
             s.JumpImpulse = 300f;
+            s.PlayerDefaultActorTemplate = "Test/Hero"; // the characters name no template of their own
             s.DamageTypes.Add(new DamageType { Name = "Normal" });
             s.DamageTypes.Add(new DamageType { Name = "Electric", Elemental = DamageType.ElementalFlag.Electric });
             // One rank, reached with the first XP point, whose reward is the hero's passive skill.
@@ -68,7 +69,7 @@ namespace Paris.Tests
             return _character;
         }
 
-        /// <summary>The player's two heroes, handed their player (SetPlayerInfo) and spawned through a pool as the engine does; the first is in play.</summary>
+        /// <summary>The stage start spawns the player's two heroes of the type from the default template (the program hands them their player and slot); the first is in play.</summary>
         private static T Spawn<T>(int xp = 0) where T : Player => (T)Spawn(typeof(T), xp);
 
         private static Player Spawn(global::System.Type type, int xp = 0)
@@ -78,17 +79,8 @@ namespace Paris.Tests
             _player = new GamePlayerInfo { IsLocalPlayer = true, Save = save };
             foreach (GamePlayerHeroInfo info in _player.Heroes)
                 info.CharacterIndex = 0;
-            _player.StartGame();
-            Player first = null;
-            for (int i = 0; i < 2; i++)
-            {
-                var hero = (Player)global::System.Activator.CreateInstance(type);
-                hero.PlayerIndex = i;
-                typeof(Player).GetMethod("SetPlayerInfo", Hidden).Invoke(hero, new object[] { _player });
-                Pool(hero, new Vector3(100, 200, 0));
-                first ??= hero;
-            }
-            return first;
+            var heroes = new[] { (Player)global::System.Activator.CreateInstance(type), (Player)global::System.Activator.CreateInstance(type) };
+            return StageStart.Run(_player, new Vector3(100, 200, 0), "Test/Hero", heroes)[0];
         }
 
         /// <summary>Spawns the object through a pool, as the engine spawns its templates.</summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Damage;
@@ -20,16 +21,6 @@ namespace Paris.Tests
     public class ProjectileTests
     {
         private const float Dt = 1f / 60f;
-
-        /// <summary>A hero object handed its player the way the engine's spawn does (SetPlayerInfo).</summary>
-        private class Hero : Player
-        {
-            public Hero(GamePlayerInfo playerInfo, int index)
-            {
-                PlayerIndex = index;
-                SetPlayerInfo(playerInfo);
-            }
-        }
 
         private class Mine : SpaceMine
         {
@@ -65,16 +56,16 @@ namespace Paris.Tests
             return (T)GameObjectPoolManager.Singleton.SpawnObject(Pool(gameObject), position);
         }
 
-        /// <summary>A local player with a save and two heroes (the first in play), started as a new game.</summary>
-        private static Hero AddHeroes(Vector3 position, out Hero partner)
+        /// <summary>A local player with a save and two heroes (the first in play), spawned by the stage start.</summary>
+        private static Player AddHeroes(Vector3 position, out Player partner)
         {
-            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero" });
+            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
             var player = new GamePlayerInfo { IsLocalPlayer = true, Save = new SaveGame() };
             foreach (GamePlayerHeroInfo info in player.Heroes)
                 info.CharacterIndex = 0;
-            player.StartGame();
-            partner = Spawn(new Hero(player, 1), position);
-            return Spawn(new Hero(player, 0), position);
+            List<Player> heroes = StageStart.Run(player, position, "Test/Hero", new Player(), new Player());
+            partner = heroes[1];
+            return heroes[0];
         }
 
         private static T AddAttack<T>(T attack) where T : AttackStats
@@ -110,7 +101,7 @@ namespace Paris.Tests
         public void AStruckSpaceMineCountsDownExplodesHidesAndComesBackAfterItsCooldown()
         {
             Scene2d scene = NewScene();
-            Hero hero = AddHeroes(new Vector3(80, 100, 0), out _);
+            Player hero = AddHeroes(new Vector3(80, 100, 0), out _);
             var body = AddAttack(new MeleeAttackStats { Name = "MineBody", Damage = 5 });
             Mine mine = Spawn(new Mine { BodyAttack = new DerivedAttackID<MeleeAttackStats>(body.ID) }, new Vector3(100, 100, 0));
             Tick(scene, 2);
@@ -133,7 +124,7 @@ namespace Paris.Tests
         public void AStruckTurretFiresBackButNotAtItsOwnOrAnEnemysProjectile()
         {
             Scene2d scene = NewScene();
-            Hero hero = AddHeroes(new Vector3(80, 100, 0), out _);
+            Player hero = AddHeroes(new Vector3(80, 100, 0), out _);
             var shot = AddAttack(new MeleeAttackStats { Name = "TurretShot", Damage = 5 });
             Turret turret = Spawn(new Turret { ActiveAttack = new DerivedAttackID<MeleeAttackStats>(shot.ID), IgnoreEnemyProjectile = true }, new Vector3(100, 100, 0));
             Tick(scene, 2);
@@ -180,7 +171,7 @@ namespace Paris.Tests
         public void AHealthPickupHealsThePlayerOrRevivesAKnockedOutPartnerOnlyWhileTheHeroIsAlive()
         {
             Scene2d scene = NewScene();
-            Hero hero = AddHeroes(new Vector3(100, 100, 0), out Hero partner);
+            Player hero = AddHeroes(new Vector3(100, 100, 0), out Player partner);
             Vector3 here = hero.Position;
 
             hero.HP = 50;
@@ -207,7 +198,7 @@ namespace Paris.Tests
         public void AnEnergyPickupRefillsEnergyAndIsLeftWhileEnergyIsFull()
         {
             Scene2d scene = NewScene();
-            Hero hero = AddHeroes(new Vector3(100, 100, 0), out _);
+            Player hero = AddHeroes(new Vector3(100, 100, 0), out _);
 
             EnergyPickup full = Spawn(new EnergyPickup(), hero.Position);
             Tick(scene, 2);
@@ -223,7 +214,7 @@ namespace Paris.Tests
         public void ACosmicCubeIsAddedToTheSaveOnceAndCountsItsStatOnce()
         {
             Scene2d scene = NewScene();
-            Hero hero = AddHeroes(new Vector3(100, 100, 0), out _);
+            Player hero = AddHeroes(new Vector3(100, 100, 0), out _);
             var save = (SaveGame)hero.PlayerInfo.Save;
             PlayerManager.Singleton.Players.Add(hero.PlayerInfo);
             try

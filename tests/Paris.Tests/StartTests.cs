@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics.Shaders;
+using Paris.Engine.Menu;
 using Paris.Engine.Player;
 using Paris.Engine.Save;
 using Paris.Game;
@@ -57,10 +58,11 @@ namespace Paris.Tests
             PlayerManager.Singleton.Players.Add(player);
             try
             {
-                manager.ProcessMessage(null, 8, new CheatMessageExtraInfo(53));
+                CheatManager.Singleton.Activate(53);
             }
             finally
             {
+                CheatManager.Singleton.Activate(53, 0);
                 PlayerManager.Singleton.Players.Remove(player);
             }
 

@@ -350,6 +350,13 @@ namespace Paris.Game.Actor
                 LinkMessage(messageType);
         }
 
+        /// <summary>Hands the spawned hero object its player and its hero slot (the stage start's spawn does, GamePlayerInfo.SpawnHeroes).</summary>
+        public void SetPlayerInfo(GamePlayerInfo playerInfo, int heroIndex)
+        {
+            PlayerIndex = heroIndex;
+            SetPlayerInfo(playerInfo);
+        }
+
         protected virtual void SetPlayerInfo(GamePlayerInfo playerInfo)
         {
             _playerInfo = playerInfo;

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.Xna.Framework;
 using Paris.Engine.Helper;
 using Paris.Engine.Player;
+using Paris.Game.Actor;
 
 namespace Paris.Game.Data
 {
@@ -68,6 +70,24 @@ namespace Paris.Game.Data
                 return null;
 
             return save.Heroes.ValueOrDefault(hero.CharacterIndex);
+        }
+
+        /// <summary>
+        /// Spawns the hero object of each used slot at the position through the pools, from its character's
+        /// actor template (or the game's default one), and hands it this player and its slot; the hero in play
+        /// then starts, the others wait inactive. A template whose pool holds no object spawns nothing.
+        /// </summary>
+        public void SpawnHeroes(Vector3 position)
+        {
+            for (int i = 0; i < Heroes.Count; i++)
+            {
+                if (!Heroes[i].SlotUsed)
+                    continue;
+                string template = Heroes[i].CharacterInfo.ActorTemplate;
+                if (string.IsNullOrEmpty(template))
+                    template = GameSettings.Singleton.PlayerDefaultActorTemplate;
+                (GameObjectPoolManager.Singleton.SpawnObject(template, position) as Player)?.SetPlayerInfo(this, i);
+            }
         }
 
         /// <summary>Starts a new game: the score is cleared, each hero takes its values from its save record, then the first level starts.</summary>

@@ -14,14 +14,15 @@ namespace Paris.Engine.Messaging
         public const int UIMenuChange = 5;
         public const int BreakableDeath = 6;
         public const int EnemyTossedInPit = 7;
-        public const int SyncState = 8;
+        /// <summary>A cheat was activated (CheatMessageExtraInfo); the game's context manager reads it as 8.</summary>
+        public const int CheatManagerActivated = 8;
         public const int CutsceneStarted = 9;
         public const int GameVictory = 10;
         public const int LevelIntro = 11;
         public const int CharacterSound = 12;
         public const int UIHideDamageCounter = 13;
         public const int UIHideHealthBar = 14;
-        public const int CheatManagerActivated = 15;
+        public const int SyncState = 15;
         public const int KOCountIncreased = 16;
         public const int NetPacketLeaveGame = 17;
         public const int PlayerLeave = 18;

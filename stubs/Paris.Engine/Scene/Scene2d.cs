@@ -184,7 +184,10 @@ namespace Paris.Engine.Scene
         public virtual void Uninit()
         {
             foreach (GameObject2d gameObject in GetGameObjects())
+            {
                 gameObject.Uninit();
+                gameObject.Scene = null;
+            }
             GameObject2dList.Clear();
             _toRemove.Clear();
             HUD?.Uninit();

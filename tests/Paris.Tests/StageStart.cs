@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Paris.Engine.Player;
+using Paris.Engine.Scene;
+using Paris.Game;
+using Paris.Game.Actor;
+using Paris.Game.Data;
+using Paris.Host;
+using Xunit;
+
+namespace Paris.Tests
+{
+    /// <summary>The stage start as the program runs it, for the tests that play heroes.</summary>
+    internal static class StageStart
+    {
+        /// <summary>
+        /// The hero template's pool holds the given hero objects (as its content would); the stage's scene info,
+        /// spawned at the position with the player first in PlayerManager, starts the player's game or level,
+        /// spawns its heroes and hands them their player and slot. Returns the player's heroes in the scene.
+        /// </summary>
+        public static List<T> Run<T>(GamePlayerInfo player, Vector3 position, string template, params T[] heroes) where T : Player
+        {
+            GameObjectPoolManager pools = GameObjectPoolManager.Singleton;
+            pools.AddPool(template, heroes.Length);
+            pools.AddPool("Test/SceneInfo", 1);
+            foreach (T hero in heroes)
+                pools.Pools[template].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = hero });
+            pools.Pools["Test/SceneInfo"].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = new GameSceneInfo() });
+            PlayerManager.Singleton.Players.Insert(0, player);
+            try
+            {
+                pools.SpawnObject("Test/SceneInfo", position);
+            }
+            finally
+            {
+                PlayerManager.Singleton.Players.Remove(player);
+                pools.Pools.Remove(template);
+                pools.Pools.Remove("Test/SceneInfo");
+            }
+            return Scene2d.Active.Players[player].ConvertAll(hero => (T)hero);
+        }
+    }
+
+    public class StageStartTests
+    {
+        /// <summary>Each stage's scene info spawns the first player's heroes from their pool and hands them their player and slot: at the first stage and again at the next one.</summary>
+        [Fact]
+        public void EachStageStartSpawnsThePlayersHeroesWithTheirSlots()
+        {
+            GameContextManager manager = Program.Start("Paris.Engine.Stages.Stage");
+            GameSettings.Singleton.MaxHeroLimitPerPlayer = 2;
+            GameSettings.Singleton.EnergyPerBar = 100;
+            CharacterManager.Singleton.Characters.Clear();
+            CharacterManager.Singleton.Characters.Add(new CharacterInfo { ActorTemplate = "Test/Hero" });
+            var player = new GamePlayerInfo { IsLocalPlayer = true };
+            player.Heroes[0].CharacterIndex = player.Heroes[1].CharacterIndex = 0;
+            Player first = new Player(), second = new Player();
+            GameObjectPoolManager.Singleton.AddPool("Test/Hero", 2, true);
+            foreach (Player hero in new[] { first, second })
+                GameObjectPoolManager.Singleton.Pools["Test/Hero"].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = hero });
+            PlayerManager.Singleton.Players.Insert(0, player);
+            try
+            {
+                for (int stage = 0; stage < 2; stage++)
+                {
+                    manager.SwitchToContext("Paris.Engine.Stages.Stage");
+                    Program.Frame(manager);
+                    Scene2d.Active.AddGameObject(new GameSceneInfo());
+                    Program.Frame(manager);
+                    Program.Frame(manager);
+                    Assert.Equal(new[] { first, second }, Scene2d.Active.Players[player]);
+                    Assert.Equal((0, 1), (first.PlayerIndex, second.PlayerIndex));
+                    Assert.True(first.Active && !second.Active); // the hero in play starts, its partner waits
+                }
+            }
+            finally
+            {
+                PlayerManager.Singleton.Players.Remove(player);
+                GameObjectPoolManager.Singleton.Pools.Remove("Test/Hero");
+            }
+        }
+    }
+}
