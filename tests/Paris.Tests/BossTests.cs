@@ -151,7 +151,7 @@ namespace Paris.Tests
 
         private static Boss SpawnBoss(Type type) => Spawn(WithData((Boss)Activator.CreateInstance(type)), new Vector3(300, 150, 0));
 
-        /// <summary>The bosses of both groups but Modok (it never leaves its Seeking state: see the report).</summary>
+        /// <summary>The bosses of both groups but Modok, which from some of its reposition spots starts no attack (left open).</summary>
         private static readonly Type[] Fighting =
         {
             typeof(Klaw), typeof(Taskmaster), typeof(VenomBoss), typeof(PossessedPhylaVell), typeof(Hela), typeof(Beetle),

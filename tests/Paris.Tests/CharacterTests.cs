@@ -51,9 +51,7 @@ namespace Paris.Tests
         /// <summary>Spawns the object through a pool, as the engine spawns its templates.</summary>
         private static T Spawn<T>(T gameObject, Vector3 position) where T : GameObject2d
         {
-            string path = "Test/" + gameObject.Id;
-            GameObjectPoolManager.Singleton.AddPool(path, 1);
-            GameObjectPoolManager.Singleton.Pools[path].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = gameObject });
+            string path = StageStart.Pool(gameObject);
             var spawned = (T)GameObjectPoolManager.Singleton.SpawnObject(path, position);
             GameObjectPoolManager.Singleton.Pools.Remove(path);
             return spawned;

@@ -12,15 +12,13 @@ using Paris.Game;
 using Paris.Game.Actor;
 using Paris.Game.Attacks;
 using Paris.Game.Data;
-using Paris.Host;
 using Xunit;
+using static Paris.Tests.StageStart;
 
 namespace Paris.Tests
 {
     public class EnemyTests
     {
-        private const float Dt = 1f / 60f;
-
         /// <summary>A drone that keeps the detection messages it sends itself.</summary>
         private class Drone : EnemyDrone
         {
@@ -44,44 +42,12 @@ namespace Paris.Tests
             public bool IsSpawning => _fsm.IsInState((byte)EnemyState.Spawning);
         }
 
-        /// <summary>The game started (context manager, global settings), with the settings a stage needs, and a new running scene.</summary>
+        /// <summary>A new running scene whose combat rings hand out one token.</summary>
         private static Scene2d NewScene()
         {
-            Program.Start(Program.FirstContext);
-            GameSettings s = GameSettings.Singleton;
-            s.MaxHeroLimitPerPlayer = 2;
-            s.StartingMaxHP = 100;
-            s.EnergyPerBar = 100;
-            s.GravityAcceleration = -800f;
-            s.GravityMaxSpeed = -1800f;
-            s.CombatRingTokens = new DifficultyInt(1, 1, 1);
-            CharacterManager.Singleton.Characters.Clear();
-            Scene2d.Active = new Scene2d();
-            return Scene2d.Active;
-        }
-
-        /// <summary>Puts the object in a pool of its own, as the engine loads a template.</summary>
-        private static string Pool(GameObject2d gameObject)
-        {
-            string path = "Test/" + gameObject.Id;
-            GameObjectPoolManager.Singleton.AddPool(path, 1);
-            GameObjectPoolManager.Singleton.Pools[path].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = gameObject });
-            return path;
-        }
-
-        private static T Spawn<T>(T gameObject, Vector3 position) where T : GameObject2d
-        {
-            return (T)GameObjectPoolManager.Singleton.SpawnObject(Pool(gameObject), position);
-        }
-
-        /// <summary>A local player's two heroes, spawned by the stage start at the position.</summary>
-        private static Player AddHeroes(Vector3 position)
-        {
-            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
-            var player = new GamePlayerInfo { IsLocalPlayer = true };
-            foreach (GamePlayerHeroInfo hero in player.Heroes)
-                hero.CharacterIndex = 0;
-            return StageStart.Run(player, position, "Test/Hero", new Player(), new Player())[0];
+            Scene2d scene = StageStart.NewScene();
+            GameSettings.Singleton.CombatRingTokens = new DifficultyInt(1, 1, 1);
+            return scene;
         }
 
         /// <summary>Gives the object's animation set the animations (one frame of the given length each), as its content would.</summary>
@@ -90,12 +56,6 @@ namespace Paris.Tests
             foreach (var (name, duration) in animations)
                 gameObject.Animator.AnimationData.Animations.Add(new Animator2dData.Animation { Name = name, Frames = { new Animator2dData.Frame { Duration = duration } } });
             gameObject.Animator.AnimationData.Init();
-        }
-
-        private static void Tick(Scene2d scene, int frames)
-        {
-            for (int i = 0; i < frames; i++)
-                scene.Tick(Dt);
         }
 
         /// <summary>A drone on a pattern path from (100, 100) (so facing right), with a hero at the position.</summary>

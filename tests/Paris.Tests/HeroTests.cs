@@ -84,13 +84,7 @@ namespace Paris.Tests
         }
 
         /// <summary>Spawns the object through a pool, as the engine spawns its templates.</summary>
-        private static void Pool(GameObject2d gameObject, Vector3 position)
-        {
-            string path = "Test/" + gameObject.Id;
-            GameObjectPoolManager.Singleton.AddPool(path, 1);
-            GameObjectPoolManager.Singleton.Pools[path].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = gameObject });
-            GameObjectPoolManager.Singleton.SpawnObject(path, position);
-        }
+        private static void Pool(GameObject2d gameObject, Vector3 position) => StageStart.Spawn(gameObject, position);
 
         private static void Frames(int count)
         {
@@ -343,6 +337,9 @@ namespace Paris.Tests
             float x = hero.Position.X;
             Frames(10);
             Assert.True(hero.Position.X > x + 20);
+            // Once the board stops rising the coast ends and he comes back down to the floor, off his flight.
+            Assert.True(FramesUntil(900, () => hero.Position.Z == 0 && State(hero) == (byte)Player.PlayerState.Idle));
+            Assert.False(hero.IsFlying);
         }
     
         /// <summary>A web hero: the character swings, and the game settings give the swing's reach.</summary>

@@ -13,60 +13,20 @@ using Paris.Game.Actor;
 using Paris.Game.Attacks;
 using Paris.Game.Data;
 using Paris.Game.System.Attacks;
-using Paris.Host;
 using Xunit;
+using static Paris.Tests.StageStart;
 
 namespace Paris.Tests
 {
     public class ProjectileTests
     {
-        private const float Dt = 1f / 60f;
-
         private class Mine : SpaceMine
         {
             public bool IsIdle => _fsm.IsInState((byte)TouchyState.Idle);
         }
 
-        /// <summary>The game started (context manager, global settings), with the settings a stage needs, and a new running scene.</summary>
-        private static Scene2d NewScene()
-        {
-            Program.Start(Program.FirstContext);
-            GameSettings s = GameSettings.Singleton;
-            s.MaxHeroLimitPerPlayer = 2;
-            s.StartingMaxHP = 100;
-            s.EnergyPerBar = 100;
-            s.GravityAcceleration = -800f;
-            s.GravityMaxSpeed = -1800f;
-            CharacterManager.Singleton.Characters.Clear();
-            Scene2d.Active = new Scene2d();
-            return Scene2d.Active;
-        }
-
-        /// <summary>Puts the object in a pool of its own, as the engine loads a template.</summary>
-        private static string Pool(GameObject2d gameObject)
-        {
-            string path = "Test/" + gameObject.Id;
-            GameObjectPoolManager.Singleton.AddPool(path, 1);
-            GameObjectPoolManager.Singleton.Pools[path].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = gameObject });
-            return path;
-        }
-
-        private static T Spawn<T>(T gameObject, Vector3 position) where T : GameObject2d
-        {
-            return (T)GameObjectPoolManager.Singleton.SpawnObject(Pool(gameObject), position);
-        }
-
         /// <summary>A local player with a save and two heroes (the first in play), spawned by the stage start.</summary>
-        private static Player AddHeroes(Vector3 position, out Player partner)
-        {
-            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
-            var player = new GamePlayerInfo { IsLocalPlayer = true, Save = new SaveGame() };
-            foreach (GamePlayerHeroInfo info in player.Heroes)
-                info.CharacterIndex = 0;
-            List<Player> heroes = StageStart.Run(player, position, "Test/Hero", new Player(), new Player());
-            partner = heroes[1];
-            return heroes[0];
-        }
+        private static Player AddHeroes(Vector3 position, out Player partner) => StageStart.AddHeroes(position, out partner, new SaveGame());
 
         private static T AddAttack<T>(T attack) where T : AttackStats
         {
@@ -84,12 +44,6 @@ namespace Paris.Tests
                 frame.VulnerabilityBoxes.Add(new Animator2dData.HitBox { Box = vulnerabilityBox.Value });
             gameObject.Animator.AnimationData.Animations.Add(new Animator2dData.Animation { Name = name, Loop = true, Frames = { frame } });
             gameObject.Animator.AnimationData.Init();
-        }
-
-        private static void Tick(Scene2d scene, int frames)
-        {
-            for (int i = 0; i < frames; i++)
-                scene.Tick(Dt);
         }
 
         private static DamageInfo Punch(GameObject2d attacker)

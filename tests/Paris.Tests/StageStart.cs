@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Paris.Engine;
 using Paris.Engine.Player;
 using Paris.Engine.Scene;
 using Paris.Game;
@@ -13,6 +14,8 @@ namespace Paris.Tests
     /// <summary>The stage start as the program runs it, for the tests that play heroes.</summary>
     internal static class StageStart
     {
+        public const float Dt = 1f / 60f;
+
         /// <summary>
         /// The hero template's pool holds the given hero objects (as its content would); the stage's scene info,
         /// spawned at the position with the player first in PlayerManager, starts the player's game or level,
@@ -38,6 +41,55 @@ namespace Paris.Tests
                 pools.Pools.Remove("Test/SceneInfo");
             }
             return Scene2d.Active.Players[player].ConvertAll(hero => (T)hero);
+        }
+
+        /// <summary>The game started (context manager, global settings), with the settings a stage needs, and a new running scene.</summary>
+        public static Scene2d NewScene()
+        {
+            Program.Start(Program.FirstContext);
+            GameSettings s = GameSettings.Singleton;
+            s.MaxHeroLimitPerPlayer = 2;
+            s.StartingMaxHP = 100;
+            s.EnergyPerBar = 100;
+            s.GravityAcceleration = -800f;
+            s.GravityMaxSpeed = -1800f;
+            CharacterManager.Singleton.Characters.Clear();
+            Scene2d.Active = new Scene2d();
+            return Scene2d.Active;
+        }
+
+        /// <summary>Puts the object in a pool of its own, as the engine loads a template.</summary>
+        public static string Pool(GameObject2d gameObject)
+        {
+            string path = "Test/" + gameObject.Id;
+            GameObjectPoolManager.Singleton.AddPool(path, 1);
+            GameObjectPoolManager.Singleton.Pools[path].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = gameObject });
+            return path;
+        }
+
+        public static T Spawn<T>(T gameObject, Vector3 position) where T : GameObject2d
+        {
+            return (T)GameObjectPoolManager.Singleton.SpawnObject(Pool(gameObject), position);
+        }
+
+        /// <summary>A local player (with the save, if given) and its two heroes of a test character, spawned by the stage start at the position; the first is in play.</summary>
+        public static Player AddHeroes(Vector3 position, out Player partner, SaveGame save = null)
+        {
+            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
+            var player = new GamePlayerInfo { IsLocalPlayer = true, Save = save };
+            foreach (GamePlayerHeroInfo hero in player.Heroes)
+                hero.CharacterIndex = 0;
+            List<Player> heroes = Run(player, position, "Test/Hero", new Player(), new Player());
+            partner = heroes[1];
+            return heroes[0];
+        }
+
+        public static Player AddHeroes(Vector3 position) => AddHeroes(position, out _);
+
+        public static void Tick(Scene2d scene, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+                scene.Tick(Dt);
         }
     }
 

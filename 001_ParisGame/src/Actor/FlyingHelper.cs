@@ -23,8 +23,8 @@ namespace Paris.Game.Actor
             }
             else
             {
-                displacement.Acceleration = displacement.Acceleration.WithZ(-character.GravityAcceleration);
-                displacement.MaxSpeed = displacement.MaxSpeed.WithZ(-character.GravityMaxSpeed);
+                displacement.Acceleration = displacement.Acceleration.WithZ(character.GravityAcceleration);
+                displacement.MaxSpeed = displacement.MaxSpeed.WithZ(character.GravityMaxSpeed);
             }
         }
 

@@ -669,9 +669,9 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 case StateStep.Update:
-                    // Seeking immediately forwards to the Seek state on the authority.
+                    // Seeking immediately forwards to the Idle state (where Modok picks its attacks) on the authority.
                     if (HasAuthority)
-                        _fsm.ChangeState((byte)EnemyState.Seek);
+                        _fsm.ChangeState((byte)EnemyState.Idle);
                     break;
             }
         }

@@ -125,7 +125,7 @@ namespace Paris.Game.Actor
 				return false;
 			}
 
-			if (IsBackBufferActive(ActionBackBuffers.TeamSwap))
+			if (IsBackBufferActive(ActionBackBuffers.TeamSwap, false))
 			{
 				return false;
 			}

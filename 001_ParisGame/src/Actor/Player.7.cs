@@ -532,7 +532,7 @@ namespace Paris.Game.Actor
         /// <param name="checkMove">False to start the attack as not moving, whatever the stick says.</param>
         /// <param name="gravity">True to put the hero under gravity when the attack starts.</param>
         /// <param name="checkEnd">False when the state leaves the attack itself: the end of the attack changes no state here.</param>
-        public void BaseStateAttack(StateStep stateStep, float deltaTime, bool enableInterruptWithDodge = true, bool? forceMoving = null, bool changeMaxSpeed = true, bool triggerLoopHit = true, bool doManualHover = false, bool allowMovementInput = true, bool resetHorSpeed = false, bool consumeWhenFirstFramePressed = false, bool checkMove = true, bool gravity = false, bool checkEnd = true)
+        public void BaseStateAttack(StateStep stateStep, float deltaTime, bool attackInterruptable = true, bool? forceMoving = null, bool changeMaxSpeed = true, bool triggerLoopHit = true, bool doManualHover = false, bool allowMovementInput = true, bool resetHorSpeed = false, bool consumeWhenFirstFramePressed = false, bool checkMove = true, bool gravity = false, bool checkEnd = true)
         {
             Vector2 direction = GetDirection();
             if (!allowMovementInput)
@@ -688,7 +688,7 @@ namespace Paris.Game.Actor
                             if (priorityWindowForPowerAttack && doSpecialAttack && StartSpecial(false)) break;
                         }
                         
-                        bool enableIF = enableInterruptWithDodge && HasAuthority && !IsFrozen && !IsInAerialAttack;
+                        bool enableIF = attackInterruptable && HasAuthority && !IsFrozen && !IsInAerialAttack;
 
                         if(IsFrozen && IsBackBufferActive(ActionBackBuffers.DodgeBlockParry))
                         {

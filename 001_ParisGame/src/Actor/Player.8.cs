@@ -61,7 +61,7 @@ namespace Paris.Game.Actor
             }
             // Shared attack handling runs after the state-specific branch for every step,
             // including after a state change requested above, so keep this call last.
-            BaseStateAttack(stateStep, deltaTime, enableInterruptWithDodge: true);
+            BaseStateAttack(stateStep, deltaTime, attackInterruptable: true);
         }
 
         public void StateLauncher(StateStep stateStep, float deltaTime)
@@ -84,7 +84,7 @@ namespace Paris.Game.Actor
                     }
                     break;
             }
-            BaseStateAttack(stateStep, deltaTime, enableInterruptWithDodge: true);
+            BaseStateAttack(stateStep, deltaTime, attackInterruptable: true);
         }
 
         public virtual void StatePowerAttack(StateStep stateStep, float deltaTime)
@@ -160,7 +160,7 @@ namespace Paris.Game.Actor
                     }
                     break;
             }
-            BaseStateAttack(stateStep, deltaTime, enableInterruptWithDodge: true);
+            BaseStateAttack(stateStep, deltaTime, attackInterruptable: true);
         }
 
         protected virtual void StateSpecialAttack(StateStep stateStep, float deltaTime)
@@ -314,7 +314,7 @@ namespace Paris.Game.Actor
                     }
                     break;
             }
-            BaseStateAttack(stateStep, deltaTime, enableInterruptWithDodge: false);
+            BaseStateAttack(stateStep, deltaTime, attackInterruptable: false);
             // Reversal is handled after the shared attack logic so that it acts on the movement
             // values that logic has just set.
             HandleMovementReversal();

@@ -276,6 +276,11 @@ namespace Paris.Game.Actor
                     _surfAttack.UpdateStateAttackRisingCoast(deltaTime);
 
                     break;
+
+                case StateStep.EXIT:
+                    // Switches flying back once the coast is over, so he comes down under gravity.
+                    ToggleFlying();
+                    break;
             }
         }
 

@@ -5,7 +5,7 @@ namespace Paris.Game.Attacks
 {
     /// <summary>
     /// The board moves of a cosmic surfer's rising and air attacks: the rising attack pushes the
-    /// surfer up, then it coasts forward on the board until it lands; the air attack coasts
+    /// surfer up, then it coasts forward on the board while it rises; the air attack coasts
     /// forward and down.
     /// </summary>
     public class SurfAttack
@@ -47,7 +47,11 @@ namespace Paris.Game.Attacks
             }
         }
 
-        /// <summary>Coasts forward and down; landing ends the rising attack.</summary>
+        /// <summary>
+        /// Coasts forward while the board rises (no faster than its max vertical speed), slowed by
+        /// the coast's vertical acceleration; once it stops rising, the coast ends in the air and
+        /// the surfer comes down.
+        /// </summary>
         public void UpdateStateAttackRisingCoast(float deltaTime)
         {
             Character character = Character;
@@ -55,14 +59,13 @@ namespace Paris.Game.Attacks
                 return;
             var displacement = character.BodyComponent.Displacement;
             float forward = character.HorizontalValue;
-            displacement.MaxSpeed = new Vector3(forward * _surfer.RisingAttackCoastHorizontalSpeed, 0f, _surfer.RisingAttackCoastVerticalMaxSpeed);
+            displacement.Speed = new Vector3(displacement.Speed.X, displacement.Speed.Y, MathHelper.Min(displacement.Speed.Z, _surfer.RisingAttackCoastVerticalMaxSpeed));
+            displacement.MaxSpeed = new Vector3(forward * _surfer.RisingAttackCoastHorizontalSpeed, 0f, character.GravityMaxSpeed);
             displacement.Acceleration = new Vector3(_surfer.RisingAttackCoastHorizontalAcceleration, 0f, _surfer.RisingAttackCoastVerticalAcceleration);
-            if (character.IsOnGround)
+            if (displacement.Speed.Z <= 0f)
             {
-                displacement.Speed = new Vector3(forward * _surfer.RisingAttackCoastLandingSpeed, 0f, 0f);
                 _isCoasting = false;
                 _surfer.StopRisingAttack();
-                _surfer.SurferFSM.ChangeState(_surfer.IdleState);
             }
         }
 

@@ -7,7 +7,7 @@ namespace Paris
 {
     public static class DiscordWebHook
     {
-        /// <summary>Where bug reports are posted; a run or a test points it at its own listener.</summary>
+        /// <summary>Where bug reports are posted; a setting, so a run can point it at a listener on this machine.</summary>
         public static string WebhookUrl { get; set; } = "https://discord.com/api/webhooks/<WEBHOOK_ID>/<WEBHOOK_TOKEN>";
 
         /// <summary>
