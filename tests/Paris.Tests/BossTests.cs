@@ -95,7 +95,7 @@ namespace Paris.Tests
 
         /// <summary>
         /// The boss's data as a level gives it: HP, arena, and an attack for each attack it names
-        /// (each EnemyAttackID and projectile attack, Modok's crystals, the queens' four summons).
+        /// (each EnemyAttackID and projectile attack, Modok's crystals and mind barrage, the queens' four summons).
         /// </summary>
         private static T WithData<T>(T boss) where T : Boss
         {
@@ -128,6 +128,7 @@ namespace Paris.Tests
                 var crystals = AddStats(new EnemyAttackStats { Name = "BouncingCrystals" });
                 crystals.ProjectileAttackSteps.Add(new ProjectileAttackStep { ProjectileAttackID = new DerivedAttackID<ProjectileAttackStats>(crystal.ID) });
                 AddAttack(boss.RangedAttacks, "BouncingCrystals (Modok)", crystals);
+                AddAttack(boss.RangedAttacks, "AttackRanged", AddStats(new EnemyAttackStats { Name = "MindBarrage" }));
             }
             return boss;
         }
@@ -151,17 +152,15 @@ namespace Paris.Tests
 
         private static Boss SpawnBoss(Type type) => Spawn(WithData((Boss)Activator.CreateInstance(type)), new Vector3(300, 150, 0));
 
-        /// <summary>The bosses of both groups but Modok, which from some of its reposition spots starts no attack (left open).</summary>
+        /// <summary>The bosses of both groups.</summary>
         private static readonly Type[] Fighting =
         {
             typeof(Klaw), typeof(Taskmaster), typeof(VenomBoss), typeof(PossessedPhylaVell), typeof(Hela), typeof(Beetle),
             typeof(Thanos), typeof(Annihilus), typeof(QueenOfAnnihilation), typeof(Knull), typeof(PossessedSilverSurfer),
-            typeof(DarkPhoenix), typeof(Sauron)
+            typeof(DarkPhoenix), typeof(Sauron), typeof(Modok)
         };
 
         public static TheoryData<Type> FightingBosses => new TheoryData<Type>(Fighting);
-
-        public static TheoryData<Type> AllBosses => new TheoryData<Type>(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Append(Fighting, typeof(Modok))));
 
         [Theory]
         [MemberData(nameof(FightingBosses))]
@@ -327,7 +326,7 @@ namespace Paris.Tests
         }
 
         [Theory]
-        [MemberData(nameof(AllBosses))]
+        [MemberData(nameof(FightingBosses))]
         public void ABossReplicationRoundTripsForGameSyncAndUpdates(Type type)
         {
             StartStage();
