@@ -6,6 +6,7 @@ using Paris.Engine.Menu;
 using Paris.Engine.Player;
 using Paris.Engine.Save;
 using Paris.Game;
+using Paris.Game.Data;
 using Paris.Game.Menu;
 using Paris.Host;
 using Xunit;
@@ -28,6 +29,29 @@ namespace Paris.Tests
             }
 
             Assert.Equal(new[] { typeof(LogoScreen), typeof(VideoContext), typeof(MainMenu) }, seen);
+        }
+
+        [Theory]
+        [InlineData(typeof(HeroLab))]
+        [InlineData(typeof(CharacterSelect))]
+        [InlineData(typeof(MissionSelect))]
+        [InlineData(typeof(CosmicVault))]
+        [InlineData(typeof(CorpsFiles))]
+        [InlineData(typeof(CreditsMenu))]
+        [InlineData(typeof(HowToPlay))]
+        public void EachMenuContextOpensFromTheStartWithTheShippedCharacters(System.Type context)
+        {
+            // Other tests replace the character list; this one puts back the list the game ships.
+            var shipped = (CharacterManager)System.Activator.CreateInstance(typeof(CharacterManager), true);
+            CharacterManager.Singleton.Characters.Clear();
+            CharacterManager.Singleton.Characters.AddRange(shipped.Characters);
+            Assert.Contains(shipped.Characters, character => character.InternalName == "Wolverine");
+
+            GameContextManager manager = Program.Start(context.FullName);
+            for (int frame = 0; frame < 60; frame++)
+                Program.Frame(manager);
+
+            Assert.IsType(context, manager.CurrentContext);
         }
 
         [Fact]

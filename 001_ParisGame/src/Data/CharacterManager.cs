@@ -1,15 +1,26 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace Paris.Game.Data
 {
     /// <summary>
-    /// The game's characters, in list order. Each character's data is a CharacterInfo.
+    /// The game's characters, in list order. Each character's data is a CharacterInfo, loaded from
+    /// Content/Data/Characters.json beside the program and made ready with Init.
     /// </summary>
     public class CharacterManager
     {
         public static CharacterManager Singleton { get; } = new CharacterManager();
 
-        public List<CharacterInfo> Characters { get; } = new List<CharacterInfo>();
+        public List<CharacterInfo> Characters { get; }
+
+        private CharacterManager()
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, "Content", "Data", "Characters.json");
+            Characters = JsonSerializer.Deserialize<List<CharacterInfo>>(File.ReadAllText(path));
+            Characters.ForEach(character => character.Init());
+        }
 
         /// <summary>The index of the character with the given internal name, or -1.</summary>
         public int GetCharacterIndexByInternalName(string internalName)
