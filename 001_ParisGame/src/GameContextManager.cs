@@ -48,6 +48,7 @@ namespace Paris.Game
 			((AudioManager)AudioManager.Singleton).SoundEventType = typeof(GameSoundEventInstance);
 			
 			base.Init();
+			Data.CharacterManager.Singleton.Load();
 
 			_tintedFlashShader = new TintedFlashShader(TINTED_FLASH_SHADER_PATH);
 			_tintedFlashShader.Load();

@@ -52,6 +52,7 @@ namespace Paris.Tests
         private T Open<T>(Action content = null)
         {
             _manager = Program.Start(typeof(T).FullName);
+            CharacterManager.Singleton.Characters.Clear();
             EngineSettings.Singleton.MaxPlayers = 2;
             GameSettings.Singleton.HeroRanks = new List<HeroRank>
             {
@@ -223,7 +224,6 @@ namespace Paris.Tests
             Assert.True(icon.Visible);
             Assert.Equal("Cubefile", icon.Animator.CurrentAnimationName);
 
-            CharacterManager.Singleton.Characters.Clear();
             _save.TeamXP = 300;
             lab = Open<HeroLab>(content);
             Assert.False(lab.Menu.GetMenuObjectByName("TeamNextRewardIcon").Visible || lab.Menu.GetMenuObjectByName("TeamNextReward").Visible);

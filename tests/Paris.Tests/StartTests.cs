@@ -41,17 +41,12 @@ namespace Paris.Tests
         [InlineData(typeof(HowToPlay))]
         public void EachMenuContextOpensFromTheStartWithTheShippedCharacters(System.Type context)
         {
-            // Other tests replace the character list; this one puts back the list the game ships.
-            var shipped = (CharacterManager)System.Activator.CreateInstance(typeof(CharacterManager), true);
-            CharacterManager.Singleton.Characters.Clear();
-            CharacterManager.Singleton.Characters.AddRange(shipped.Characters);
-            Assert.Contains(shipped.Characters, character => character.InternalName == "Wolverine");
-
             GameContextManager manager = Program.Start(context.FullName);
             for (int frame = 0; frame < 60; frame++)
                 Program.Frame(manager);
 
             Assert.IsType(context, manager.CurrentContext);
+            Assert.Contains(CharacterManager.Singleton.Characters, character => character.InternalName == "Wolverine");
         }
 
         [Fact]

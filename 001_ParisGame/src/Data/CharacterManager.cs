@@ -6,19 +6,23 @@ using System.Text.Json;
 namespace Paris.Game.Data
 {
     /// <summary>
-    /// The game's characters, in list order. Each character's data is a CharacterInfo, loaded from
-    /// Content/Data/Characters.json beside the program and made ready with Init.
+    /// The game's characters, in list order. Each character's data is a CharacterInfo.
     /// </summary>
     public class CharacterManager
     {
         public static CharacterManager Singleton { get; } = new CharacterManager();
 
-        public List<CharacterInfo> Characters { get; }
+        public List<CharacterInfo> Characters { get; } = new List<CharacterInfo>();
 
-        private CharacterManager()
+        /// <summary>
+        /// Replaces the list with the characters the game ships, read from
+        /// Content/Data/Characters.json beside the program, and Inits each one.
+        /// </summary>
+        public void Load()
         {
             string path = Path.Combine(AppContext.BaseDirectory, "Content", "Data", "Characters.json");
-            Characters = JsonSerializer.Deserialize<List<CharacterInfo>>(File.ReadAllText(path));
+            Characters.Clear();
+            Characters.AddRange(JsonSerializer.Deserialize<List<CharacterInfo>>(File.ReadAllText(path)));
             Characters.ForEach(character => character.Init());
         }
 
