@@ -9,6 +9,7 @@ using Paris.Engine.Localisation;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.Messaging;
 using Paris.Engine.Player;
+using Paris.Game.Data;
 using Paris.Game.Menu;
 using Paris.Game.System.Audio;
 
@@ -48,7 +49,7 @@ namespace Paris.Game
 			((AudioManager)AudioManager.Singleton).SoundEventType = typeof(GameSoundEventInstance);
 			
 			base.Init();
-			Data.CharacterManager.Singleton.Load();
+			CharacterManager.Singleton.Load();
 
 			_tintedFlashShader = new TintedFlashShader(TINTED_FLASH_SHADER_PATH);
 			_tintedFlashShader.Load();
