@@ -51,6 +51,9 @@ namespace Paris.Game
 			base.Init();
 			CharacterManager.Singleton.Load();
 
+			// The local host player, with its controller and its save (read from the save file at the first tick).
+			PlayerManager.Singleton.Players.Add(new GamePlayerInfo { IsLocalPlayer = true, Save = new SaveGame() });
+
 			_tintedFlashShader = new TintedFlashShader(TINTED_FLASH_SHADER_PATH);
 			_tintedFlashShader.Load();
 

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using Paris.Engine.Helper;
 using Paris.Engine.Save;
 using Paris.Engine.Stages;
 using Paris.Game.Data;
@@ -11,7 +13,12 @@ namespace Paris.Game
     /// </summary>
     public class SaveGame : StatsAchievementsSave
     {
+        /// <summary>The save's layout: from version 5, each stage's progress keeps its completed challenges.</summary>
+        public const int VERSION = 5;
+
         private readonly List<HeroInfo> _heroes = new List<HeroInfo>();
+
+        public override int Version { get { return VERSION; } }
 
         /// <summary>
         /// One record per known character, in the character list's order. A character without a
@@ -142,6 +149,63 @@ namespace Paris.Game
         public int GetCubesSpent()
         {
             return CubesSpent;
+        }
+
+        /// <summary>Writes the stats and achievements, each hero's record, each stage's progress, the team XP, the cubes and the vault.</summary>
+        public override void Write(BinaryWriter writer)
+        {
+            base.Write(writer);
+            writer.Write(Heroes.Count);
+            foreach (HeroInfo hero in Heroes)
+                hero.Write(writer);
+
+            writer.Write(StageProgress.Count);
+            foreach (KeyValuePair<string, StageCompletionInfo> stage in StageProgress)
+            {
+                writer.Write(stage.Key);
+                stage.Value.Write(writer);
+            }
+
+            writer.Write(TeamXP);
+            writer.Write(CosmicCubes.Count);
+            foreach (string cube in CosmicCubes)
+                writer.Write(cube);
+
+            writer.Write(CubesSpent);
+            writer.Write(VaultItemsUnlocked.Count);
+            foreach (global::System.Guid item in VaultItemsUnlocked)
+                NetworkHelper.Write(writer, item);
+        }
+
+        public override void Read(BinaryReader reader, int version)
+        {
+            base.Read(reader, version);
+            _heroes.Clear();
+            for (int i = reader.ReadInt32(); i > 0; i--)
+            {
+                HeroInfo hero = new HeroInfo();
+                hero.Read(reader, version);
+                _heroes.Add(hero);
+            }
+
+            StageProgress.Clear();
+            for (int i = reader.ReadInt32(); i > 0; i--)
+            {
+                string stageName = reader.ReadString();
+                StageCompletionInfo stage = new StageCompletionInfo();
+                stage.Read(reader, version);
+                StageProgress[stageName] = stage;
+            }
+
+            TeamXP = reader.ReadInt32();
+            CosmicCubes.Clear();
+            for (int i = reader.ReadInt32(); i > 0; i--)
+                CosmicCubes.Add(reader.ReadString());
+
+            CubesSpent = reader.ReadInt32();
+            VaultItemsUnlocked.Clear();
+            for (int i = reader.ReadInt32(); i > 0; i--)
+                VaultItemsUnlocked.Add(NetworkHelper.ReadGuid(reader));
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Paris.Tests
         /// <summary>Starts a stage context as the host does, with the game's combat settings, and spawns one player's two heroes in its scene (the first in play).</summary>
         private static Player StartStage()
         {
-            _manager = Program.Start("Paris.Engine.Stages.Stage");
+            _manager = StageStart.StartNew("Paris.Engine.Stages.Stage");
             Program.Frame(_manager);
             GameSettings s = GameSettings.Singleton;
             s.MaxHeroLimitPerPlayer = 2;
@@ -45,7 +45,7 @@ namespace Paris.Tests
             CharacterManager.Singleton.Characters.Clear();
             CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
             AttackList.Singleton.Items.Clear();
-            var player = new GamePlayerInfo { IsLocalPlayer = true };
+            GamePlayerInfo player = StageStart.Host;
             player.Heroes[0].CharacterIndex = player.Heroes[1].CharacterIndex = 0;
             return StageStart.Run(player, new Vector3(100, 150, 0), "Test/Hero", new Player(), new Player())[0];
         }

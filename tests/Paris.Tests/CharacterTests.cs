@@ -6,6 +6,7 @@ using Paris.Engine.Damage;
 using Paris.Engine.Menu;
 using Paris.Engine.Data;
 using Paris.Engine.GameObject;
+using Paris.Engine.Player;
 using Paris.Engine.Scene;
 using Paris.Game;
 using Paris.Game.Actor;
@@ -34,18 +35,11 @@ namespace Paris.Tests
 
         private static Scene2d NewScene()
         {
-            GlobalSettings.LoadAll();
+            Scene2d scene = StageStart.NewScene();
             GameSettings s = GameSettings.Singleton;
-            s.MaxHeroLimitPerPlayer = 2;
-            s.StartingMaxHP = 100;
-            s.EnergyPerBar = 100;
             s.InputBackBufferDuration = s.SpecialReleaseBufferDuration = 0.2f;
-            s.GravityAcceleration = -800f;
-            s.GravityMaxSpeed = -1800f;
             s.JumpImpulse = 300f;
-            CharacterManager.Singleton.Characters.Clear();
-            Scene2d.Active = new Scene2d();
-            return Scene2d.Active;
+            return scene;
         }
 
         /// <summary>Spawns the object through a pool, as the engine spawns its templates.</summary>
@@ -73,28 +67,21 @@ namespace Paris.Tests
             return attack;
         }
 
-        /// <summary>A local player with two heroes of one character that has a one-hit combo.</summary>
-        private static GamePlayerInfo NewPlayer()
+        /// <summary>The local host (or the given player) with two heroes of one character that has a one-hit combo.</summary>
+        private static GamePlayerInfo NewPlayer(GamePlayerInfo player = null)
         {
             var character = new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" };
             character.Attack.Add(new CharacterAttackInfo { AttackID = new AttackID(AddAttack("Punch", 10).ID) });
             AddAttack("PlayerSpecialAttack", 30).EnergyCost = 100;
             CharacterManager.Singleton.Characters.Add(character);
-            var player = new GamePlayerInfo { IsLocalPlayer = true };
+            player ??= StageStart.Host;
             foreach (GamePlayerHeroInfo hero in player.Heroes)
                 hero.CharacterIndex = 0;
             return player;
         }
 
-        /// <summary>Engine frames: the scene ticks, then the player's controller ends the frame.</summary>
-        private static void Frame(Scene2d scene, GamePlayerInfo player, int count = 1)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                scene.Tick(Dt);
-                player.Controller.Update();
-            }
-        }
+        /// <summary>The program's frames: the stage's scene ticks, then the players' controllers end the frame.</summary>
+        private static void Frame(Scene2d scene, GamePlayerInfo player, int count = 1) => StageStart.Tick(scene, count);
 
         [Fact]
         public void APlayerGivenInputWalksJumpsAndAttacks()
@@ -323,6 +310,9 @@ namespace Paris.Tests
                 Assert.Equal(100, hero.Energy);
                 CheatManager.Singleton.Activate(AppSettings.CheatIDs.MinHPPlayer);
                 Assert.Equal(1, hero.MinHP);
+                CheatManager.Singleton.Activate(AppSettings.CheatIDs.KillPlayer);
+                Assert.Equal(1, hero.HP); // the min-HP rule keeps the hero standing
+                Assert.False(hero.IsDead);
                 CheatManager.Singleton.Activate(AppSettings.CheatIDs.MinHPPlayer, 0);
                 Assert.Equal(0, hero.MinHP);
                 CheatManager.Singleton.Activate(AppSettings.CheatIDs.KillEnemy);
@@ -331,12 +321,12 @@ namespace Paris.Tests
 
                 Scene2d.Active = new Scene2d(); // a hero out of the active scene ignores cheats
                 CheatManager.Singleton.Activate(AppSettings.CheatIDs.PlayerLoseHP);
-                Assert.Equal(99, hero.HP);
+                Assert.Equal(1, hero.HP);
             }
             finally
             {
                 Scene2d.Active = null;
-                foreach (int id in new[] { 3, 15, 14, 9 })
+                foreach (int id in new[] { 3, 15, 14, 9, 2 })
                     CheatManager.Singleton.Activate(id, 0);
             }
         }
@@ -385,8 +375,10 @@ namespace Paris.Tests
             GamePlayerInfo player = NewPlayer();
             Hero hero = StartStage(player, new Vector3(100, 100, 0))[0];
             Foe enemy = Spawn(new Foe { MaxHP = 20 }, new Vector3(200, 100, 0));
-            GamePlayerInfo peer = NewPlayer();
+            GamePlayerInfo peer = NewPlayer(new GamePlayerInfo { IsLocalPlayer = true });
+            PlayerManager.Singleton.Players.Insert(0, peer); // the peer's copy starts first
             Hero heroCopy = StartStage(peer, new Vector3(100, 100, 0))[0];
+            PlayerManager.Singleton.Players.Remove(peer);
             Foe enemyCopy = Spawn(new Foe { MaxHP = 20 }, new Vector3(900, 900, 0));
             Frame(scene, player, 30);
 

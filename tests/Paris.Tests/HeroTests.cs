@@ -38,7 +38,7 @@ namespace Paris.Tests
         /// <summary>A new game with one character, its attacks named as the hero code names them.</summary>
         private static CharacterInfo NewGame(params string[] attacks)
         {
-            Paris.Host.Program.Start(Paris.Host.Program.FirstContext);
+            Paris.Host.Program.Frame(StageStart.StartNew("Paris.Engine.Stages.Stage"));
             GlobalSettings.LoadAll();
             GameObjectPoolManager.Singleton.Pools.Clear();
             GameSettings s = GameSettings.Singleton;
@@ -65,7 +65,6 @@ namespace Paris.Tests
             _character.PowerAttack.Add(new CharacterAttackInfo { AttackID = new AttackID(AddAttack("Power").ID) });
             _character.ParryAttack.Add(new CharacterAttackInfo { AttackID = new AttackID(AddAttack("Counter").ID) });
             CharacterManager.Singleton.Characters.Add(_character);
-            Scene2d.Active = new Scene2d();
             return _character;
         }
 
@@ -74,9 +73,8 @@ namespace Paris.Tests
 
         private static Player Spawn(global::System.Type type, int xp = 0)
         {
-            var save = new SaveGame();
-            save.Heroes[0].TotalXP = xp;
-            _player = new GamePlayerInfo { IsLocalPlayer = true, Save = save };
+            _player = StageStart.Host;
+            ((SaveGame)_player.Save).Heroes[0].TotalXP = xp;
             foreach (GamePlayerHeroInfo info in _player.Heroes)
                 info.CharacterIndex = 0;
             var heroes = new[] { (Player)global::System.Activator.CreateInstance(type), (Player)global::System.Activator.CreateInstance(type) };
@@ -89,10 +87,7 @@ namespace Paris.Tests
         private static void Frames(int count)
         {
             for (int i = 0; i < count; i++)
-            {
-                Scene2d.Active.Tick(Dt);
-                _player.Controller.Update();
-            }
+                Paris.Host.Program.Frame(GameContextManager.Singleton);
         }
 
         /// <summary>Ticks up to the given number of frames, until the condition holds; false if it never does.</summary>

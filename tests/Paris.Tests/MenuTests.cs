@@ -29,7 +29,6 @@ namespace Paris.Tests
         public MenuTests()
         {
             _host = new PlayerInfo { IsLocalPlayer = true, Save = _save, Controller = _pad };
-            PlayerManager.Singleton.Players.Add(_host);
         }
 
         public void Dispose()
@@ -51,7 +50,8 @@ namespace Paris.Tests
         /// <summary>Starts the game on the named context; the settings (content) are laid out before its first frame.</summary>
         private T Open<T>(Action content = null)
         {
-            _manager = Program.Start(typeof(T).FullName);
+            _manager = StageStart.StartNew(typeof(T).FullName);
+            PlayerManager.Singleton.Players.Insert(0, _host);
             CharacterManager.Singleton.Characters.Clear();
             EngineSettings.Singleton.MaxPlayers = 2;
             GameSettings.Singleton.HeroRanks = new List<HeroRank>

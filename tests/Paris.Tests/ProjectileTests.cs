@@ -25,9 +25,6 @@ namespace Paris.Tests
             public bool IsIdle => _fsm.IsInState((byte)TouchyState.Idle);
         }
 
-        /// <summary>A local player with a save and two heroes (the first in play), spawned by the stage start.</summary>
-        private static Player AddHeroes(Vector3 position, out Player partner) => StageStart.AddHeroes(position, out partner, new SaveGame());
-
         private static T AddAttack<T>(T attack) where T : AttackStats
         {
             AttackList.Singleton.Items.Add(attack);
@@ -170,26 +167,18 @@ namespace Paris.Tests
             Scene2d scene = NewScene();
             Player hero = AddHeroes(new Vector3(100, 100, 0), out _);
             var save = (SaveGame)hero.PlayerInfo.Save;
-            PlayerManager.Singleton.Players.Add(hero.PlayerInfo);
-            try
-            {
-                var first = Spawn(new CosmicCubePickup { CubeID = new CosmicCubeID("Cube1") }, hero.Position);
-                var second = new CosmicCubePickup { CubeID = new CosmicCubeID("Cube1") };
-                second.Position = hero.Position;
-                scene.AddGameObject(second);
-                Tick(scene, 2);
-                Assert.False(first.Active);
-                Assert.Equal(1, save.GetCosmicCubeUnlockedCount());
-                Assert.Equal(1, save.GetStat((int)StatsAchievementsSave.Stat.CosmicCubePickedUp));
+            var first = Spawn(new CosmicCubePickup { CubeID = new CosmicCubeID("Cube1") }, hero.Position);
+            var second = new CosmicCubePickup { CubeID = new CosmicCubeID("Cube1") };
+            second.Position = hero.Position;
+            scene.AddGameObject(second);
+            Tick(scene, 2);
+            Assert.False(first.Active);
+            Assert.Equal(1, save.GetCosmicCubeUnlockedCount());
+            Assert.Equal(1, save.GetStat((int)StatsAchievementsSave.Stat.CosmicCubePickedUp));
 
-                // Once every player's save holds it, the cube is gone when it is set up again.
-                second.Reset();
-                Assert.False(second.Active);
-            }
-            finally
-            {
-                PlayerManager.Singleton.Players.Remove(hero.PlayerInfo);
-            }
+            // Once every player's save holds it, the cube is gone when it is set up again.
+            second.Reset();
+            Assert.False(second.Active);
         }
     }
 }

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Player;
+using Paris.Engine.Save;
 using Paris.Engine.Scene;
 using Paris.Game;
 using Paris.Game.Actor;
@@ -18,8 +20,8 @@ namespace Paris.Tests
 
         /// <summary>
         /// The hero template's pool holds the given hero objects (as its content would); the stage's scene info,
-        /// spawned at the position with the player first in PlayerManager, starts the player's game or level,
-        /// spawns its heroes and hands them their player and slot. Returns the player's heroes in the scene.
+        /// spawned at the position, starts the game or level of the player (first in PlayerManager: the program's
+        /// local host), spawns its heroes and hands them their player and slot. Returns those heroes, as the scene holds them.
         /// </summary>
         public static List<T> Run<T>(GamePlayerInfo player, Vector3 position, string template, params T[] heroes) where T : Player
         {
@@ -29,24 +31,32 @@ namespace Paris.Tests
             foreach (T hero in heroes)
                 pools.Pools[template].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = hero });
             pools.Pools["Test/SceneInfo"].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = new GameSceneInfo() });
-            PlayerManager.Singleton.Players.Insert(0, player);
             try
             {
                 pools.SpawnObject("Test/SceneInfo", position);
             }
             finally
             {
-                PlayerManager.Singleton.Players.Remove(player);
                 pools.Pools.Remove(template);
                 pools.Pools.Remove("Test/SceneInfo");
             }
-            return Scene2d.Active.Players[player].ConvertAll(hero => (T)hero);
+            return Scene2d.Active.Players[player].FindAll(hero => global::System.Array.IndexOf(heroes, hero) >= 0).ConvertAll(hero => (T)hero);
         }
 
-        /// <summary>The game started (context manager, global settings), with the settings a stage needs, and a new running scene.</summary>
+        /// <summary>The local host player the program's start made.</summary>
+        public static GamePlayerInfo Host => (GamePlayerInfo)PlayerManager.Singleton.LocalHostPlayer;
+
+        /// <summary>Starts the program on the context, the way a new player first starts it: with no save file yet.</summary>
+        public static GameContextManager StartNew(string context)
+        {
+            SaveSystemBase.Singleton.SaveFolder = Path.Combine(Path.GetTempPath(), "ParisTests", global::System.Guid.NewGuid().ToString("N"));
+            return Program.Start(context);
+        }
+
+        /// <summary>The game started on a stage (its scene running), with the settings a stage needs.</summary>
         public static Scene2d NewScene()
         {
-            Program.Start(Program.FirstContext);
+            Program.Frame(StartNew("Paris.Engine.Stages.Stage"));
             GameSettings s = GameSettings.Singleton;
             s.MaxHeroLimitPerPlayer = 2;
             s.StartingMaxHP = 100;
@@ -54,7 +64,6 @@ namespace Paris.Tests
             s.GravityAcceleration = -800f;
             s.GravityMaxSpeed = -1800f;
             CharacterManager.Singleton.Characters.Clear();
-            Scene2d.Active = new Scene2d();
             return Scene2d.Active;
         }
 
@@ -72,11 +81,11 @@ namespace Paris.Tests
             return (T)GameObjectPoolManager.Singleton.SpawnObject(Pool(gameObject), position);
         }
 
-        /// <summary>A local player (with the save, if given) and its two heroes of a test character, spawned by the stage start at the position; the first is in play.</summary>
-        public static Player AddHeroes(Vector3 position, out Player partner, SaveGame save = null)
+        /// <summary>The local host's two heroes of a test character, spawned by the stage start at the position; the first is in play.</summary>
+        public static Player AddHeroes(Vector3 position, out Player partner)
         {
             CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
-            var player = new GamePlayerInfo { IsLocalPlayer = true, Save = save };
+            GamePlayerInfo player = Host;
             foreach (GamePlayerHeroInfo hero in player.Heroes)
                 hero.CharacterIndex = 0;
             List<Player> heroes = Run(player, position, "Test/Hero", new Player(), new Player());
@@ -86,10 +95,11 @@ namespace Paris.Tests
 
         public static Player AddHeroes(Vector3 position) => AddHeroes(position, out _);
 
+        /// <summary>The program's frames, which tick the running stage's scene.</summary>
         public static void Tick(Scene2d scene, int frames)
         {
             for (int i = 0; i < frames; i++)
-                scene.Tick(Dt);
+                Paris.Host.Program.Frame(GameContextManager.Singleton);
         }
     }
 
@@ -99,18 +109,17 @@ namespace Paris.Tests
         [Fact]
         public void EachStageStartSpawnsThePlayersHeroesWithTheirSlots()
         {
-            GameContextManager manager = Program.Start("Paris.Engine.Stages.Stage");
+            GameContextManager manager = StageStart.StartNew("Paris.Engine.Stages.Stage");
             GameSettings.Singleton.MaxHeroLimitPerPlayer = 2;
             GameSettings.Singleton.EnergyPerBar = 100;
             CharacterManager.Singleton.Characters.Clear();
             CharacterManager.Singleton.Characters.Add(new CharacterInfo { ActorTemplate = "Test/Hero" });
-            var player = new GamePlayerInfo { IsLocalPlayer = true };
+            GamePlayerInfo player = StageStart.Host;
             player.Heroes[0].CharacterIndex = player.Heroes[1].CharacterIndex = 0;
             Player first = new Player(), second = new Player();
             GameObjectPoolManager.Singleton.AddPool("Test/Hero", 2, true);
             foreach (Player hero in new[] { first, second })
                 GameObjectPoolManager.Singleton.Pools["Test/Hero"].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = hero });
-            PlayerManager.Singleton.Players.Insert(0, player);
             try
             {
                 for (int stage = 0; stage < 2; stage++)
@@ -127,7 +136,6 @@ namespace Paris.Tests
             }
             finally
             {
-                PlayerManager.Singleton.Players.Remove(player);
                 GameObjectPoolManager.Singleton.Pools.Remove("Test/Hero");
             }
         }

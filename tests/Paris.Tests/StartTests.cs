@@ -6,6 +6,7 @@ using Paris.Engine.Menu;
 using Paris.Engine.Player;
 using Paris.Engine.Save;
 using Paris.Game;
+using Paris.Game.Controller;
 using Paris.Game.Data;
 using Paris.Game.Menu;
 using Paris.Host;
@@ -18,7 +19,7 @@ namespace Paris.Tests
         [Fact]
         public void TickingFromTheLogosReachesTheMainMenuThroughTheOpeningVideo()
         {
-            GameContextManager manager = Program.Start(Program.FirstContext);
+            GameContextManager manager = StageStart.StartNew(Program.FirstContext);
             var seen = new System.Collections.Generic.List<System.Type>();
             for (int frame = 0; frame < 1200 && !(manager.CurrentContext is MainMenu); frame++)
             {
@@ -41,7 +42,7 @@ namespace Paris.Tests
         [InlineData(typeof(HowToPlay))]
         public void EachMenuContextOpensFromTheStartWithTheShippedCharacters(System.Type context)
         {
-            GameContextManager manager = Program.Start(context.FullName);
+            GameContextManager manager = StageStart.StartNew(context.FullName);
             for (int frame = 0; frame < 60; frame++)
                 Program.Frame(manager);
 
@@ -50,9 +51,49 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void TheStartGivesTheLocalHostPlayerItsControllerAndANewSaveThatKeepsTheLocks()
+        {
+            Program.Frame(StageStart.StartNew(Program.FirstContext));
+
+            var host = Assert.IsType<GamePlayerInfo>(Assert.Single(PlayerManager.Singleton.Players));
+            Assert.True(host.IsLocalPlayer);
+            Assert.IsType<GamePlayerController>(host.Controller);
+            var save = Assert.IsType<SaveGame>(host.Save);
+            Assert.All(save.Heroes, hero => Assert.Equal(LockState.Default, hero.Lockstate));
+        }
+
+        [Fact]
+        public void TheSaveWrittenAtAContextSwitchIsReadAtTheNextStart()
+        {
+            var challenge = global::System.Guid.NewGuid();
+            GameContextManager manager = StageStart.StartNew(Program.FirstContext);
+            GameSettings.Singleton.HeroRanks.Add(new HeroRank { XPRequirement = 1000 });
+            var save = (SaveGame)PlayerManager.Singleton.LocalHostPlayer.Save;
+            save.Heroes[2].TotalXP = 250;
+            save.StageProgress["Stage1"] = new StageCompletionInfo { CompletionCount = 1, BestScore = 900, ChallengesCompleted = { challenge } };
+            save.AddCosmicCube(new CosmicCubeID("Cube1"));
+            save.CubesSpent = 1;
+            Program.Frame(manager); // the switch to the logos
+
+            manager = Program.Start(Program.FirstContext);
+            GameSettings.Singleton.HeroRanks.Add(new HeroRank { XPRequirement = 1000 });
+            Program.Frame(manager);
+
+            var read = (SaveGame)PlayerManager.Singleton.LocalHostPlayer.Save;
+            Assert.NotSame(save, read);
+            Assert.Equal(250, read.Heroes[2].TotalXP);
+            Assert.True(read.IsStageCompleted("Stage1"));
+            Assert.Equal(900, read.GetStageProgressInfo("Stage1").BestScore);
+            Assert.Equal(new[] { challenge }, read.GetStageProgressInfo("Stage1").ChallengesCompleted);
+            Assert.True(read.IsComicCubeUnlocked(new CosmicCubeID("Cube1")));
+            Assert.Equal(1, read.GetCubesSpent());
+            Assert.Equal(LockState.Default, read.Heroes[0].Lockstate);
+        }
+
+        [Fact]
         public void TheCrtFilterAndTheWarpedCrtFilterShareTheShaderAndDifferByTheWarpFlag()
         {
-            GameContextManager manager = Program.Start(Program.FirstContext);
+            GameContextManager manager = StageStart.StartNew(Program.FirstContext);
 
             manager.ApplyDisplayFilter((int)DisplayFilter.CRTWarp);
             Assert.Same(manager.CRTShader, manager.DisplayShader);
@@ -69,12 +110,10 @@ namespace Paris.Tests
         [Fact]
         public void CheatFiftyThreeResetsTheLocalHostPlayersHeroLockStates()
         {
-            GameContextManager manager = Program.Start(Program.FirstContext);
-            var save = new SaveGame();
-            save.Heroes.Add(new HeroInfo { Lockstate = LockState.Unlocked });
-            save.Heroes.Add(new HeroInfo { Lockstate = LockState.Locked });
-            var player = new PlayerInfo { IsLocalPlayer = true, Save = save };
-            PlayerManager.Singleton.Players.Add(player);
+            StageStart.StartNew(Program.FirstContext);
+            var save = (SaveGame)PlayerManager.Singleton.LocalHostPlayer.Save;
+            save.Heroes[0].Lockstate = LockState.Unlocked;
+            save.Heroes[1].Lockstate = LockState.Locked;
             try
             {
                 CheatManager.Singleton.Activate(53);
@@ -82,7 +121,6 @@ namespace Paris.Tests
             finally
             {
                 CheatManager.Singleton.Activate(53, 0);
-                PlayerManager.Singleton.Players.Remove(player);
             }
 
             Assert.All(save.Heroes, hero => Assert.Equal(LockState.Default, hero.Lockstate));

@@ -398,6 +398,7 @@ namespace Paris.Game.Actor
             get => CurrentHeroInfo?.HP ?? base.HP;
             set
             {
+                value = Math.Max(value, MinHP);
                 if (CurrentHeroInfo != null)
                     CurrentHeroInfo.HP = value;
                 else

@@ -14,16 +14,24 @@ namespace Paris.Game.Data
     /// </summary>
     public class GamePlayerInfo : PlayerInfo
     {
+        private readonly List<GamePlayerHeroInfo> _heroes = new List<GamePlayerHeroInfo>();
+
         public GamePlayerInfo()
         {
             Controller = new Paris.Game.Controller.GamePlayerController();
-            int heroCount = GameSettings.Singleton?.MaxHeroLimitPerPlayer ?? 0;
-            for (int i = 0; i < heroCount; i++)
-                Heroes.Add(new GamePlayerHeroInfo(this));
         }
 
-        /// <summary>The hero slots, in team order.</summary>
-        public List<GamePlayerHeroInfo> Heroes { get; } = new List<GamePlayerHeroInfo>();
+        /// <summary>The hero slots, in team order: as many as the settings' hero limit per player (the slots missing are added empty).</summary>
+        public List<GamePlayerHeroInfo> Heroes
+        {
+            get
+            {
+                for (int i = _heroes.Count; i < (GameSettings.Singleton?.MaxHeroLimitPerPlayer ?? 0); i++)
+                    _heroes.Add(new GamePlayerHeroInfo(this));
+
+                return _heroes;
+            }
+        }
 
         /// <summary>Index of the hero being played in Heroes.</summary>
         public int CurrentHeroIndex { get; set; }

@@ -10,6 +10,8 @@ using Paris.Engine.Graphics.FX;
 using Paris.Engine.Graphics.Shaders;
 using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
+using Paris.Engine.Player;
+using Paris.Engine.Save;
 
 namespace Paris.Engine.Context
 {
@@ -29,6 +31,7 @@ namespace Paris.Engine.Context
         private float _fadeDuration;
         private float _fadeTimer;
         private bool _stayBlack;
+        private bool _saveRead;
 
         public ContextManager(Microsoft.Xna.Framework.Game game) : this(game.Services) { }
 
@@ -56,9 +59,10 @@ namespace Paris.Engine.Context
 
         public bool DisplayShaderEnabled { get; set; } = true;
 
-        /// <summary>Loads the global settings and starts the audio.</summary>
+        /// <summary>Loads the global settings and starts the audio. The program starts with no players: the game adds its own.</summary>
         public virtual void Init()
         {
+            PlayerManager.Singleton.Players.Clear();
             GlobalSettings.LoadAll();
             AudioManagerBase.Singleton.Init();
         }
@@ -100,6 +104,13 @@ namespace Paris.Engine.Context
 
         public virtual void Tick(float deltaTime)
         {
+            // The local host's save is read (from its file, when there is one) once the game runs: at its first tick.
+            if (!_saveRead)
+            {
+                _saveRead = true;
+                SaveSystemBase.Singleton.Load(PlayerManager.Singleton.LocalHostPlayer?.Save);
+            }
+
             TickFade(deltaTime);
 
             if (Fadestate == FadeState.ScreenAlreadyBlack && _contextAfterFade != null)
@@ -114,6 +125,10 @@ namespace Paris.Engine.Context
                 ApplySwitch();
 
             CurrentContext?.Tick(deltaTime);
+
+            // Each player's controller ends its frame after the tick.
+            foreach (PlayerInfo player in PlayerManager.Singleton.Players.ToArray())
+                player.Controller?.Update();
         }
 
         private void TickFade(float deltaTime)
@@ -142,6 +157,9 @@ namespace Paris.Engine.Context
             Type type = Helpers.GetType(name);
             if (type == null)
                 throw new ArgumentException("No context type named " + name, nameof(name));
+
+            // The local host's save is written at each context switch.
+            SaveSystemBase.Singleton.Save(PlayerManager.Singleton.LocalHostPlayer?.Save);
 
             Context previous = CurrentContext;
             if (!add && previous != null)

@@ -79,7 +79,8 @@ namespace Paris.Engine.Data
         public float MidRumble { get; set; }
         public float NetworkActorPositionCorrectionThreshold { get; set; }
         public int SaveSlots { get; set; }
-        public string SaveSystemFilename { get; set; } = "";
+        /// <summary>The name of the save file (a name of the stand-in's: the settings file would give it).</summary>
+        public string SaveSystemFilename { get; set; } = "Save.dat";
         public int SceneSectorReach { get; set; }
         public Vector2 SceneSectorSize { get; set; }
         public float ShadowOpacity { get; set; }

@@ -1,7 +1,8 @@
 // Stand-in for the game engine: a context that shows a menu. It loads the menu's layout (blank here:
 // layouts are content that is not here), runs the context's state machine, and turns the
-// controller's menu actions into the context's handlers: directions go to the object that has the
-// focus, accept to Accept, cancel to Cancel.
+// controller's menu actions (the local host's controller, unless the layout names one) into the
+// context's handlers: directions go to the object that has the focus, accept to Accept, cancel to
+// Cancel.
 using System.IO;
 using Paris.Engine.Context;
 using Paris.Engine.Menu.Control;
@@ -59,6 +60,8 @@ namespace Paris.Engine.Menu
         {
             base.Init();
             _menu = ContextManager.Singleton?.LoadContent<GameMenu>(MenuPath) ?? GameMenu.CreateBlank();
+            if (_menu.Controller == null)
+                _menu.Controller = PlayerManager.Singleton.GetLocalHost()?.Controller;
             _menu.Init();
             AddStates();
         }
@@ -107,7 +110,6 @@ namespace Paris.Engine.Menu
 
             _menu.Tick(deltaTime);
             _fsm.Tick(deltaTime);
-            controller?.Update();
         }
 
         public override void Render()
