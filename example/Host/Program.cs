@@ -3,6 +3,7 @@
 // Headless: a fixed step of 1/60 s, for the number of frames asked; each context switch is printed.
 // Usage: Host [context type name, default Paris.Game.Menu.LogoScreen] [frames, default 1200]
 using System;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using NLog;
 using NLog.Config;
@@ -35,6 +36,8 @@ namespace Paris.Host
         /// <summary>Creates and starts the game's context manager on the given first context.</summary>
         public static GameContextManager Start(string firstContext)
         {
+            // The serializer is part of the program: BinaryContentManager finds its read-writers once it is loaded.
+            Assembly.Load("ParisSerializer");
             var manager = new GameContextManager(new GameServiceContainer());
             manager.Init();
             manager.SwitchToContext(firstContext);

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using Paris.Engine.BinaryContent;
 using Paris.Engine.Cutscenes;
 using Paris.Engine.Data;
 using Paris.Engine.Menu;
 using Paris.Engine.Menu.Control;
+using Paris.Game;
 using Paris.Game.Actor;
 using Paris.Game.Attacks;
 using Paris.Game.Data;
@@ -20,11 +20,10 @@ namespace Paris.Tests
     /// <summary>The game's data saved and read back through the BinaryContentManager.</summary>
     public class SerializerTests
     {
-        // The manager finds the read-writers in the loaded assemblies; nothing in the game names the
-        // serializer, so its user loads it.
+        // The manager finds the read-writers in the loaded assemblies: the started program holds the serializer.
         static SerializerTests()
         {
-            Assembly.Load("ParisSerializer");
+            Program.Start(Program.FirstContext);
         }
 
         private static byte[] Save(object obj)
@@ -95,6 +94,29 @@ namespace Paris.Tests
             finally
             {
                 GlobalSettings.LoadAll();
+            }
+        }
+
+        /// <summary>A menu layout saved through the manager to a file under the program's Content folder is what the started program's LoadContent reads.</summary>
+        [Fact]
+        public void ContentSavedToAFileIsWhatTheStartedProgramLoads()
+        {
+            GameContextManager manager = Program.Start(Program.FirstContext);
+            string folder = Path.Combine(AppContext.BaseDirectory, "Content", "Test");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var menu = new GameMenu();
+                menu.ObjectList.Add(new MenuTextControl { Name = "Title", OverrideString = "Paris" });
+                using (var writer = new BinaryWriter(File.Create(Path.Combine(folder, "Menu"))))
+                    BinaryContentManager.Singleton.Save(writer, menu);
+
+                GameMenu loaded = manager.LoadContent<GameMenu>("Test\\Menu");
+                Assert.Equal("Paris", ((MenuTextControl)loaded.ObjectList[0]).OverrideString);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
 

@@ -2,9 +2,11 @@
 // it switches them, fades the screen between them, ticks and renders them, and hands them messages.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Microsoft.Xna.Framework;
 using NLog;
 using Paris.Engine.Audio;
+using Paris.Engine.BinaryContent;
 using Paris.Engine.Data;
 using Paris.Engine.Graphics.FX;
 using Paris.Engine.Graphics.Shaders;
@@ -180,10 +182,21 @@ namespace Paris.Engine.Context
             DisplayShaderData = null;
         }
 
-        /// <summary>Content made in the editor is not here: every asset asked for is missing (null).</summary>
+        /// <summary>
+        /// Reads the asset saved through BinaryContentManager at the path, under the program's Content folder.
+        /// Content made in the editor is not here: an asset with no path, or no file there, is missing (null).
+        /// </summary>
         public T LoadContent<T>(string path) where T : class
         {
-            return null;
+            if (string.IsNullOrEmpty(path))
+                return null;
+
+            string file = Path.Combine(AppContext.BaseDirectory, "Content", path.Replace('\\', Path.DirectorySeparatorChar));
+            if (!File.Exists(file))
+                return null;
+
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(file)))
+                return (T)BinaryContentManager.Singleton.Read(reader);
         }
     }
 }
