@@ -325,6 +325,23 @@ namespace Paris.Tests
             Assert.Equal(1, block.CurrentWave);
         }
 
+        /// <summary>A barricade hands its spawn area to the tentacle it spawns (its group's pooled instance): the tentacle rises inside the area and reaches for the hero.</summary>
+        [Fact]
+        public void ABarricadesTentacleRisesInsideItsAreaAndReachesForTheHero()
+        {
+            Player hero = StartStage();
+            BugBarricadeTentacle tentacle = AddInstancedGroup<BugBarricadeTentacle>("Tentacles", 1)[0];
+            Spawn(new BugBarricade { SpawnGroup = new GroupID("Tentacles"), SpawnableAxisTop = new Vector2(0, -40), SpawnableAxisBottom = new Vector2(40, 40) }, new Vector3(300, 150, 0));
+            for (int f = 0; f < 30 && tentacle.Scene == null; f++)
+                Program.Frame(_manager);
+            Vector2 risen = tentacle.Position2D;
+            Run(tentacle, 20);
+
+            Assert.InRange(risen.Y, 110, 190);
+            Assert.InRange(risen.X - (320 + (risen.Y - 150) / 2), -15, 15);
+            Assert.True(Vector2.Distance(tentacle.Position2D, hero.Position2D) < Vector2.Distance(risen, hero.Position2D) - 10);
+        }
+
         [Theory]
         [MemberData(nameof(FightingBosses))]
         public void ABossReplicationRoundTripsForGameSyncAndUpdates(Type type)

@@ -72,6 +72,9 @@ namespace Paris.Game.Actor
                                 // into world space here; moving the barricade moves the region
                                 // with it.
                                 tentacle.SetSpawnableRegion(this.SpawnableAxisTop + base.Position2D, this.SpawnableAxisBottom + base.Position2D, this.SpawnableAxisWidth);
+                                // The tentacles that spawn are this scene object's pooled instances: they get the region too.
+                                foreach (BugBarricadeTentacle instance in GameObjectPoolManager.Singleton.SceneInstances.GetValueOrDefault(tentacle, new List<GameObject2d>()))
+                                    instance.SetSpawnableRegion(this.SpawnableAxisTop + base.Position2D, this.SpawnableAxisBottom + base.Position2D, this.SpawnableAxisWidth);
                             }
                         }
                     }
