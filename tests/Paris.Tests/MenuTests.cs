@@ -28,7 +28,7 @@ namespace Paris.Tests
 
         public MenuTests()
         {
-            _host = new PlayerInfo { IsLocalPlayer = true, Save = _save, Controller = _pad };
+            _host = new GamePlayerInfo { IsLocalPlayer = true, Save = _save, Controller = _pad };
         }
 
         public void Dispose()
