@@ -199,7 +199,8 @@ namespace Paris.Engine.Scene
         /// The hits of the tick: each attack box of an object that deals damage against the
         /// vulnerability boxes of the other objects. Where boxes (and, in 3D, their depths) meet,
         /// the attacker then the victim may drop boxes from the list (index -1) or the victim dodge;
-        /// else the victim takes the attack on the first box left, and the attacker hears of a hit.
+        /// else the victim takes the attack on the first box left, and on a hit the damage is marked
+        /// landed and the attacker hears of it.
         /// </summary>
         private void ProcessHits(List<GameObject2d> gameObjects)
         {
@@ -230,7 +231,10 @@ namespace Paris.Engine.Scene
                         {
                             Damage.AttackResult result = victim.ApplyAttack(attacker, a, dmg, box);
                             if (result != null && result.Result != Damage.AttackResult.NoHitValue)
+                            {
+                                dmg.HasHit = true;
                                 attacker.OnAttackOutcome(result, a, box);
+                            }
                         }
                     }
                 }
