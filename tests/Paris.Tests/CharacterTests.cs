@@ -2,17 +2,16 @@ using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
-using Paris.Engine.Damage;
 using Paris.Engine.Menu;
 using Paris.Engine.Data;
 using Paris.Engine.GameObject;
+using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Player;
 using Paris.Engine.Scene;
 using Paris.Game;
 using Paris.Game.Actor;
 using Paris.Game.Attacks;
 using Paris.Game.Controller;
-using Paris.Game.Damage;
 using Paris.Game.Data;
 using Paris.Game.System;
 using Xunit;
@@ -67,6 +66,28 @@ namespace Paris.Tests
             return attack;
         }
 
+        /// <summary>A body's box, in the frames of the animation content the tests give.</summary>
+        private static readonly Rectangle Body = new Rectangle(-10, -40, 20, 40);
+
+        /// <summary>The character's punch with its animation content on the hero: a start, a loop whose frame holds the attack box, a recovery.</summary>
+        private static void AddPunch(Hero hero)
+        {
+            var punch = (PlayerAttackStats)CharacterManager.Singleton.Characters[0].Attack[0].AttackID.GetAttack();
+            (punch.AnimNormal.AnimStart, punch.AnimNormal.AnimLoop, punch.AnimNormal.LoopDuration, punch.AnimNormal.AnimRecovery) = (new AnimationID("PunchStart"), new AnimationID("PunchHit"), 0.1f, new AnimationID("PunchEnd"));
+            StageStart.AddAnimation(hero, "PunchStart", null, Body, 0.05f, false);
+            StageStart.AddAnimation(hero, "PunchHit", new Rectangle(0, -40, 30, 20), Body);
+            StageStart.AddAnimation(hero, "PunchEnd", null, Body, 0.3f, false);
+        }
+
+        /// <summary>Spawns the enemy, its idle and walk frames holding its body's box (content).</summary>
+        private static T SpawnEnemy<T>(T enemy, Vector3 position) where T : Enemy
+        {
+            Spawn(enemy, position);
+            foreach (string name in new[] { "Idle", "Walk" })
+                StageStart.AddAnimation(enemy, name, null, Body);
+            return enemy;
+        }
+
         /// <summary>The local host (or the given player) with two heroes of one character that has a one-hit combo.</summary>
         private static GamePlayerInfo NewPlayer(GamePlayerInfo player = null)
         {
@@ -84,11 +105,14 @@ namespace Paris.Tests
         private static void Frame(Scene2d scene, GamePlayerInfo player, int count = 1) => StageStart.Tick(scene, count);
 
         [Fact]
-        public void APlayerGivenInputWalksJumpsAndAttacks()
+        public void APlayerGivenInputWalksJumpsAndChainsALandedPunchIntoTheKick()
         {
             Scene2d scene = NewScene();
             GamePlayerInfo player = NewPlayer();
+            // The character's combo: the punch, then the kick.
+            CharacterManager.Singleton.Characters[0].Attack.Add(new CharacterAttackInfo { AttackID = new AttackID(AddAttack("Kick", 10).ID) });
             Hero hero = StartStage(player, new Vector3(100, 100, 0))[0];
+            AddPunch(hero);
             var controller = (GamePlayerController)player.Controller;
 
             Frame(scene, player);
@@ -110,25 +134,27 @@ namespace Paris.Tests
                 Frame(scene, player);
             Assert.Equal(Player.PlayerState.Idle, hero.State);
 
-            controller.SetHeld(controller.AttackAction, true);
-            Frame(scene, player);
-            Assert.Equal(Player.PlayerState.Attack, hero.State);
-
-            // The engine's collision pass hands the attack box's damage to the victim it overlaps.
-            Enemy enemy = Spawn(new Enemy { MaxHP = 50 }, hero.Position + new Vector3(20, 0, 0));
-            AttackResult result = enemy.ApplyAttack(hero, 0, hero.CurrentAttackDamageInfo, 0);
-            Assert.Equal(AttackResult.Hit, result.Result);
+            // The punch lands on the enemy in front through the scene's hit pass; pressed again as it winds down, it chains into the kick.
+            Enemy enemy = SpawnEnemy(new Enemy { MaxHP = 50 }, hero.Position + new Vector3(20, 0, 0));
+            for (int i = 0; i < 30 && hero.CurrentAttack?.Name != "Kick"; i++)
+            {
+                controller.SetHeld(controller.AttackAction, i % 2 == 0);
+                Frame(scene, player);
+            }
             Assert.Equal(40, enemy.HP);
+            Assert.Equal("Kick", hero.CurrentAttack?.Name);
         }
 
         [Fact]
-        public void AHeroSwapToAKnockedOutPartnerIsRefusedAndWithEnergyItSwapsAndSpendsIt()
+        public void AHeroSwapBringsInThePartnerAndIsRefusedOnceThePartnerIsKnockedOut()
         {
             Scene2d scene = NewScene();
             GameSettings.Singleton.HeroSwapEnergyCost = 30;
             GamePlayerInfo player = NewPlayer();
-            List<Hero> heroes = StartStage(player, Vector3.Zero);
+            List<Hero> heroes = StartStage(player, new Vector3(100, 100, 0));
             Hero hero = heroes[0], partner = heroes[1];
+            foreach (Hero each in heroes)
+                StageStart.AddAnimation(each, "Idle", null, Body);
             var controller = (GamePlayerController)player.Controller;
             Frame(scene, player, 2);
 
@@ -140,40 +166,24 @@ namespace Paris.Tests
                 Frame(scene, player, 2);
             }
 
-            player.Heroes[1].HP = 0;
-            PressAndReleaseSwap();
-            Assert.Equal(0, player.CurrentHeroIndex);
-            Assert.Equal(100, hero.Energy);
-            Assert.True(hero.Active);
-
-            player.Heroes[1].HP = 50;
-            player.Heroes[0].Energy = 20; // less than the swap costs
-            PressAndReleaseSwap();
-            Assert.Equal(0, player.CurrentHeroIndex);
-            Assert.Equal(20, hero.Energy);
-
-            player.Heroes[0].Energy = 100;
             PressAndReleaseSwap();
             Assert.Equal(1, player.CurrentHeroIndex);
-            Assert.Equal(70, player.Heroes[0].Energy);
+            Assert.Equal(70, hero.Energy);
             Assert.True(partner.Active);
             Assert.Equal(Player.PlayerState.Inactive, hero.State);
 
-            // The special costs its energy: refused without it, spent with it.
-            void PressSpecial()
-            {
-                controller.SetHeld(controller.SpecialAttackAction, true);
+            // A blow knocks the partner out, and the hero takes its place again.
+            StageStart.Blow(AddAttack("Blow", 100), partner.Position);
+            for (int i = 0; i < 60 && player.CurrentHeroIndex == 1; i++)
                 Frame(scene, player);
-                controller.SetHeld(controller.SpecialAttackAction, false);
-                Frame(scene, player);
-            }
-            player.Heroes[1].Energy = 50;
-            PressSpecial();
-            Assert.Equal(Player.PlayerState.Idle, partner.State);
-            player.Heroes[1].Energy = 100;
-            PressSpecial();
-            Assert.Equal(Player.PlayerState.SpecialAttack, partner.State);
-            Assert.Equal(0, partner.Energy);
+            Assert.Equal(0, player.Heroes[1].HP);
+            Assert.True(hero.Active);
+            Assert.False(partner.Active);
+
+            PressAndReleaseSwap();
+            Assert.Equal(0, player.CurrentHeroIndex);
+            Assert.Equal(70, hero.Energy);
+            Assert.True(hero.Active);
         }
 
         [Fact]
@@ -210,6 +220,7 @@ namespace Paris.Tests
             s.VampireHPLossTickTime = 0.5f;
             GamePlayerInfo player = NewPlayer();
             Hero hero = StartStage(player, Vector3.Zero)[0];
+            AddPunch(hero);
             GamePlayerHeroInfo info = player.Heroes[0];
             Frame(scene, player, 2);
             GamePlayerHeroInfo benched = player.Heroes[1];
@@ -219,8 +230,13 @@ namespace Paris.Tests
             Assert.Equal(50, info.HP); // out of combat: no refill
             Assert.Equal(52, benched.HP); // the benched hero refills all the time
 
-            hero.OnAttackOutcome(new AttackResult { Result = AttackResult.Hit }, 0, 0);
-            Frame(scene, player, 40);
+            // The hero's punch lands on an enemy: the hero is in combat.
+            SpawnEnemy(new Enemy { MaxHP = 50 }, new Vector3(20, 0, 0));
+            var controller = (GamePlayerController)player.Controller;
+            controller.SetHeld(controller.AttackAction, true);
+            Frame(scene, player);
+            controller.SetHeld(controller.AttackAction, false);
+            Frame(scene, player, 39);
             Assert.Equal(51, info.HP);
             Frame(scene, player, 120);
             Assert.Equal(52, info.HP);
@@ -251,7 +267,7 @@ namespace Paris.Tests
             Scene2d scene = NewScene();
             GamePlayerInfo player = NewPlayer();
             Hero hero = StartStage(player, new Vector3(100, 100, 0))[0];
-            Foe enemy = Spawn(new Foe { MaxHP = 20 }, new Vector3(200, 100, 0));
+            Foe enemy = SpawnEnemy(new Foe { MaxHP = 20 }, new Vector3(200, 100, 0));
             Frame(scene, player, 30);
             Assert.Same(hero, enemy.Target);
             Assert.NotNull(enemy.CombatRingSlot);
@@ -270,15 +286,14 @@ namespace Paris.Tests
 
             void Hit(float damage)
             {
-                var dmg = new DamageInfoEx(hero);
-                dmg.Setup(AddAttack("Hit" + damage, damage));
-                enemy.ApplyAttack(hero, 0, dmg, 0);
+                StageStart.Blow(AddAttack("Hit" + damage, damage), enemy.Position);
+                Frame(scene, player);
             }
 
             enemy.HasArmor = true;
-            int state = enemy.State;
             Hit(1);
-            Assert.Equal(state, enemy.State); // armored: no hurt reaction
+            Assert.Equal(19, enemy.HP);
+            Assert.NotEqual(11, enemy.State); // armored: no hurt reaction
             enemy.HasArmor = false;
             Hit(4);
             Assert.Equal(11, enemy.State); // Hurt

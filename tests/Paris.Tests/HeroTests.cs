@@ -68,17 +68,24 @@ namespace Paris.Tests
             return _character;
         }
 
-        /// <summary>The stage start spawns the player's two heroes of the type from the default template (the program hands them their player and slot); the first is in play.</summary>
-        private static T Spawn<T>(int xp = 0) where T : Player => (T)Spawn(typeof(T), xp);
+        /// <summary>
+        /// The stage start spawns the player's two heroes of the type from the default template (the program hands them their player and slot),
+        /// the template's properties set by the content action; the first is in play.
+        /// </summary>
+        private static T Spawn<T>(int xp = 0, global::System.Action<T> content = null) where T : Player => (T)Spawn(typeof(T), xp, hero => content?.Invoke((T)hero));
 
-        private static Player Spawn(global::System.Type type, int xp = 0)
+        private static Player Spawn(global::System.Type type, int xp = 0, global::System.Action<Player> content = null)
         {
             _player = StageStart.Host;
             ((SaveGame)_player.Save).Heroes[0].TotalXP = xp;
             foreach (GamePlayerHeroInfo info in _player.Heroes)
                 info.CharacterIndex = 0;
             var heroes = new[] { (Player)global::System.Activator.CreateInstance(type), (Player)global::System.Activator.CreateInstance(type) };
-            return StageStart.Run(_player, new Vector3(100, 200, 0), "Test/Hero", heroes)[0];
+            foreach (Player each in heroes)
+                content?.Invoke(each);
+            Player hero = StageStart.Run(_player, new Vector3(100, 200, 0), "Test/Hero", heroes)[0];
+            AddAnimation(hero, "Idle", Animator2dData.HitBox.HitBoxType.Body, loop: true);
+            return hero;
         }
 
         /// <summary>Spawns the object through a pool, as the engine spawns its templates.</summary>
@@ -114,14 +121,13 @@ namespace Paris.Tests
             Assert.True(FramesUntil(60, () => hero.CurrentAttack?.Name == "PlayerBlockChargedAttack"));
         }
     
-        /// <summary>An enemy's attack landing on the hero, as the collision check hands it (ApplyAttack).</summary>
-        private static int Hit(Player hero, string damageType = "Normal")
+        /// <summary>A blow of that damage type lands on the hero, from a hazard of the stage.</summary>
+        private static void Hit(Player hero, string damageType = "Normal")
         {
-            var attack = new EnemyAttackStats { Name = "EnemyPunch", Damage = 5, DamagePlayer = 5, DamageType = new DamageTypeID(damageType) };
-            var enemy = new EnemyBrawler();
-            enemy.Position = hero.Position + new Vector3(30, 0, 0);
-            enemy.HorizontalFlipped = true;
-            return hero.ApplyAttack(enemy, 0, attack.GenerateDamageInfo(enemy), 0).Result;
+            PlayerAttackStats blow = AddAttack("Blow");
+            blow.DamageType = new DamageTypeID(damageType);
+            StageStart.Blow(blow, hero.Position + new Vector3(10, 0, 0));
+            Frames(1);
         }
 
         /// <summary>The object's animation content (none is here): two frames of 0.1 s with a vulnerability box of that kind, the first sending the message.</summary>
@@ -263,14 +269,15 @@ namespace Paris.Tests
         public void RocketsGrenadePickFollowsItsWeightsAndRepeatsNoneThreeTimesRunning()
         {
             NewGame();
-            var hero = Spawn<RocketRacoon>();
             var grenades = new global::System.Collections.Generic.Dictionary<char, ShotProjectile[]>();
+            var settings = new global::System.Collections.Generic.List<RocketRacoon.RocketRacoonGrenadeSettings>();
             foreach ((char name, int chance) in new[] { ('F', 100), ('D', 0), ('N', 100) })
             {
                 grenades[name] = global::System.Linq.Enumerable.Range(0, 30).Select(i => new ShotProjectile()).ToArray();
                 ProjectileAttackStats grenade = AddProjectile(name.ToString(), new Vector3(100, 0, 0), grenades[name]);
-                hero.Grenades.Add(new RocketRacoon.RocketRacoonGrenadeSettings { Projectile = new DerivedAttackID<ProjectileAttackStats>(grenade.ID), Chance = chance });
+                settings.Add(new RocketRacoon.RocketRacoonGrenadeSettings { Projectile = new DerivedAttackID<ProjectileAttackStats>(grenade.ID), Chance = chance });
             }
+            var hero = Spawn<RocketRacoon>(content: rocket => rocket.Grenades.AddRange(settings));
             PowerAttackShoots(hero, AttackList.Singleton.GetAttack("F") as ProjectileAttackStats);
             Frames(1);
             string thrown = "";
@@ -337,8 +344,8 @@ namespace Paris.Tests
             Assert.False(hero.IsFlying);
         }
     
-        /// <summary>A web hero: the character swings, and the game settings give the swing's reach.</summary>
-        private static Player SpawnWebHero(global::System.Type type)
+        /// <summary>A web hero: the character swings, the game settings give the swing's reach, and the hero's template says whether it pulls with its web.</summary>
+        private static Player SpawnWebHero(global::System.Type type, bool webPull = false)
         {
             NewGame("PlayerWebPullCapturedAttack", "PlayerWebPullGrazedAttack", "PlayerWebPullDeliveredAttack", "VenomPassiveSwingingKickAttack").WebSwinging = true;
             GameSettings s = GameSettings.Singleton;
@@ -346,7 +353,7 @@ namespace Paris.Tests
             (s.WebSwingStartHeightFromGround, s.WebSwingKickAmountLimit, s.WebSwingSpeedFactor, s.WebSwingSpeedRatioMax) = (60, 3, 300f, 1f);
             (s.WebSwingAnchorOffset, s.WebSwingEndDistanceFromAnchor, s.WebSwingKickEndDistanceFromAnchor) = (new Vector3(80, 0, 120), 100f, 100f);
             (s.WebSwingAngleStartSpeedDegrees, s.WebSwingAngleMaxSpeedDegrees, s.WebSwingAngleAccelDegrees) = (90f, 180f, 90f);
-            return Spawn(type);
+            return Spawn(type, content: hero => ((WebUsingPlayer)hero).WebPullCanActivate = webPull);
         }
 
         [Theory]
@@ -364,27 +371,26 @@ namespace Paris.Tests
             Assert.True(FramesUntil(300, () => State(hero) == (byte)Player.PlayerState.Fall));
         }
     
-        /// <summary>The hero's current attack reaching the enemy, reported back to the hero, as the scene's hit pass does.</summary>
-        private static void Strike(Player hero, Enemy enemy)
-        {
-            hero.OnAttackOutcome(enemy.ApplyAttack(hero, 0, hero.CurrentAttackDamageInfo, 0), 0, 0);
-        }
-
         [Fact]
         public void SpiderMansSwingingKickCountsEachEnemyItHurtsOnce()
         {
             var hero = (Spiderman)SpawnWebHero(typeof(Spiderman));
-            var enemies = new[] { new EnemyBrawler(), new EnemyBrawler() };
+            // The kick's animation (content) holds a wide attack box; the scene's hit pass lands the kick on each enemy, frame after frame.
+            ((PlayerAttackStats)AttackList.Singleton.GetAttack("PlayerSwingingKickAttack")).AnimNormal.AnimStart = new AnimationID("Kick");
+            StageStart.AddAnimation(hero, "Kick", new Rectangle(-200, -300, 400, 400), null);
+            var enemies = new[] { new EnemyBrawler { MaxHP = 50 }, new EnemyBrawler { MaxHP = 50 } };
             foreach (Enemy enemy in enemies)
+            {
                 Pool(enemy, new Vector3(140, 200, 0));
+                foreach (string name in new[] { "Idle", "Walk" })
+                    AddAnimation(enemy, name, Animator2dData.HitBox.HitBoxType.Body, loop: true);
+            }
             Frames(1);
             Press(Pad.JumpAction);
             Frames(10);
             Press(Pad.AttackAction);
             Assert.True(FramesUntil(30, () => State(hero) == 44));
-            Strike(hero, enemies[0]);
-            Strike(hero, enemies[0]);
-            Strike(hero, enemies[1]);
+            Frames(5);
             Assert.Equal(new[] { enemies[0].Id, enemies[1].Id }, ((IComboAchievementPlayer)hero).ComboTargetHistory);
         }
     
@@ -393,8 +399,7 @@ namespace Paris.Tests
         [InlineData(typeof(Venom), (int)Player.PlayerState.GrabAntic)]
         public void AWebHeroHoldingAttackPullsTheEnemyInFrontOnHisWeb(global::System.Type type, int resultState)
         {
-            var hero = (WebUsingPlayer)SpawnWebHero(type);
-            hero.WebPullCanActivate = true;
+            var hero = (WebUsingPlayer)SpawnWebHero(type, webPull: true);
             GameSettings s = GameSettings.Singleton;
             (s.WebPullWebReach, s.WebPullWebHeightFromGround, s.WebPullWebDepth, s.WebPullDeliveredAttackRange) = (150, 40, new Paris.Engine.Types.Range(-10, 10), 20);
             (s.WebPullGrabOffsetInFrontOfTarget, s.WebPullGrabTargetMaxSpeed, s.WebPullGrabTargetAcceleration) = (16, 300f, 1000f);
@@ -416,14 +421,15 @@ namespace Paris.Tests
             Pad.SetHeld(Pad.DodgeBlockParryAction, true);
             Frames(30);
             phyla.Energy = 0;
-            Assert.Equal(Paris.Engine.Damage.AttackResult.Blocked, Hit(phyla));
+            Hit(phyla);
+            Assert.Equal(100, phyla.HP); // blocked
             Assert.Equal(0, phyla.Energy);
             Assert.Equal(Player.PlayerState.Block, (Player.PlayerState)State(phyla));
 
             var wolverine = SpawnBlocker<Wolverine>();
             Pad.SetHeld(Pad.DodgeBlockParryAction, true);
             Frames(2);
-            Assert.Equal((int)Paris.Game.Combat.AttackResultTypeEx.Parried, Hit(wolverine));
+            Hit(wolverine);
             Assert.Equal("PlayerBlockChargedAttack", wolverine.CurrentAttack?.Name);
         }
 
@@ -447,7 +453,8 @@ namespace Paris.Tests
             Pad.SetHeld(Pad.DodgeBlockParryAction, true);
             Frames(2);
             phyla.Energy = 0;
-            Assert.Equal((int)Paris.Game.Combat.AttackResultTypeEx.Parried, Hit(phyla));
+            Hit(phyla);
+            Assert.Equal(Player.PlayerState.Parry, (Player.PlayerState)State(phyla));
             Assert.Equal(0, phyla.Energy);
         }
 

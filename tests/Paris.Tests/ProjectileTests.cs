@@ -3,8 +3,6 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Damage;
 using Paris.Engine.Data;
-using Paris.Engine.GameObject;
-using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Player;
 using Paris.Engine.Save;
 using Paris.Engine.Scene;
@@ -29,18 +27,6 @@ namespace Paris.Tests
         {
             AttackList.Singleton.Items.Add(attack);
             return attack;
-        }
-
-        /// <summary>Gives the object's animation set a looping animation whose frame holds the boxes, as its content would.</summary>
-        private static void AddAnimation(AnimatedGameObject gameObject, string name, Rectangle? attackBox, Rectangle? vulnerabilityBox)
-        {
-            var frame = new Animator2dData.Frame { Duration = 1f };
-            if (attackBox.HasValue)
-                frame.AttackBoxes.Add(new Animator2dData.HitBox { Box = attackBox.Value });
-            if (vulnerabilityBox.HasValue)
-                frame.VulnerabilityBoxes.Add(new Animator2dData.HitBox { Box = vulnerabilityBox.Value });
-            gameObject.Animator.AnimationData.Animations.Add(new Animator2dData.Animation { Name = name, Loop = true, Frames = { frame } });
-            gameObject.Animator.AnimationData.Init();
         }
 
         private static DamageInfo Punch(GameObject2d attacker)

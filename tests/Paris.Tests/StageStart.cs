@@ -2,11 +2,14 @@ using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
+using Paris.Engine.GameObject;
+using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Player;
 using Paris.Engine.Save;
 using Paris.Engine.Scene;
 using Paris.Game;
 using Paris.Game.Actor;
+using Paris.Game.Attacks;
 using Paris.Game.Data;
 using Paris.Host;
 using Xunit;
@@ -94,6 +97,26 @@ namespace Paris.Tests
         }
 
         public static Player AddHeroes(Vector3 position) => AddHeroes(position, out _);
+
+        /// <summary>Gives the object's animation set an animation whose frame holds the boxes, as its content would: by default one frame of 1 s, looping.</summary>
+        public static void AddAnimation(AnimatedGameObject gameObject, string name, Rectangle? attackBox, Rectangle? vulnerabilityBox, float duration = 1f, bool loop = true)
+        {
+            var frame = new Animator2dData.Frame { Duration = duration };
+            if (attackBox.HasValue)
+                frame.AttackBoxes.Add(new Animator2dData.HitBox { Box = attackBox.Value });
+            if (vulnerabilityBox.HasValue)
+                frame.VulnerabilityBoxes.Add(new Animator2dData.HitBox { Box = vulnerabilityBox.Value });
+            gameObject.Animator.AnimationData.Animations.Add(new Animator2dData.Animation { Name = name, Loop = loop, Frames = { frame } });
+            gameObject.Animator.AnimationData.Init();
+        }
+
+        /// <summary>A hazard of the stage turns on at the position, facing left, with the attack (listed): its blow lands once, through the scene's hit pass, on what stands there.</summary>
+        public static void Blow(AttackStats attack, Vector3 position)
+        {
+            var hazard = new Hazard { Attack = new AttackID(attack.ID), ActiveAnimation = new AnimationID("On"), DieOnHitTarget = true, FaceRightOnStart = false };
+            AddAnimation(hazard, "On", new Rectangle(-20, -60, 40, 60), null);
+            Spawn(hazard, position);
+        }
 
         /// <summary>The program's frames, which tick the running stage's scene.</summary>
         public static void Tick(Scene2d scene, int frames)

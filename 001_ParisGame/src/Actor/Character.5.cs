@@ -913,6 +913,9 @@ public abstract partial class Character
 
     public DamageInfoEx CurrentAttackDamageInfo { get; set; }
 
+    /// <summary>The character's attack boxes deal the attack being delivered.</summary>
+    public override DamageInfo GetAttackBoxDamageInfo(int index) => CurrentAttackDamageInfo;
+
     public DamageInfoEx CurrentGrabDetectionDamageInfo { get; set; }
 
     public AttackPhase CurrentAttackPhase { get; set; }

@@ -893,6 +893,12 @@ namespace Paris.Game.Actor
                 case StateStep.Update:
                     if (Animator.Finished)
                         _deathCompleted = true;
+                    // Once knocked out, the hero in play leaves it to a partner still standing.
+                    if (_deathCompleted && HasAuthority && IsActivePlayerObject && HeroReadyForTeamSwapOrHelp((PlayerInfo.CurrentHeroIndex + 1) % PlayerInfo.HeroLimit))
+                    {
+                        SwitchHero((PlayerInfo.CurrentHeroIndex + 1) % PlayerInfo.HeroLimit, false, TeamHelp.DeadHero);
+                        _fsm.ChangeState((byte)PlayerState.Inactive);
+                    }
                     break;
                 case StateStep.Exit:
                     CanBeHurt = true;

@@ -189,6 +189,10 @@ namespace Paris.Game.Actor
                 return;
             }
 
+            // A swap blocks the next one until the hero it brought in has ticked.
+            if (IsActivePlayerObject)
+                PlayerInfo.JustSwapped = false;
+
             if (_inCombatTimer > 0.0f)
             {
                 _inCombatTimer -= deltaTime;
