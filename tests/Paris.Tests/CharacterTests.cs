@@ -187,6 +187,37 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void TheSpecialSpendsTheHerosEnergyAndWithoutItTheSpecialAndTheSwapAreRefused()
+        {
+            Scene2d scene = NewScene();
+            GameSettings.Singleton.HeroSwapEnergyCost = 30;
+            GamePlayerInfo player = NewPlayer();
+            Hero hero = StartStage(player, new Vector3(100, 100, 0))[0];
+            var controller = (GamePlayerController)player.Controller;
+            Frame(scene, player, 2);
+
+            void Press(int action)
+            {
+                controller.SetHeld(action, true);
+                Frame(scene, player);
+                controller.SetHeld(action, false);
+                Frame(scene, player);
+            }
+
+            Press(controller.SpecialAttackAction);
+            Assert.Equal(Player.PlayerState.SpecialAttack, hero.State);
+            Assert.Equal(0, hero.Energy);
+            for (int i = 0; i < 120 && hero.State != Player.PlayerState.Idle; i++)
+                Frame(scene, player);
+
+            Press(controller.SpecialAttackAction);
+            Assert.Equal(Player.PlayerState.Idle, hero.State);
+            Press(controller.TeamSwapAction);
+            Assert.Equal(0, player.CurrentHeroIndex);
+            Assert.True(hero.Active);
+        }
+
+        [Fact]
         public void TeamHelpCallsInThePartnerForItsActionAtTheHelpedHerosEnergyCost()
         {
             Scene2d scene = NewScene();
