@@ -61,6 +61,21 @@ namespace Paris.Game
             get { return ""; }
         }
 
+        /// <summary>The kinds of message the challenges count.</summary>
+        private static readonly int[] CountedMessages =
+        {
+            MessageType.HitResult, MessageType.CounterAttackResult, MessageType.IsEnemy, MessageType.RoomChange,
+            MessageType.UIMenuChange, MessageType.BreakableDeath, MessageType.EnemyTossedInPit
+        };
+
+        /// <summary>Starts the challenge with its stage: reset, then handed the messages of the kinds challenges count, until its messages are unlinked.</summary>
+        public void Start()
+        {
+            Reset();
+            foreach (int messageType in CountedMessages)
+                LinkMessage(messageType);
+        }
+
         /// <summary>Starts the challenge again: nothing done, nothing failed.</summary>
         public virtual void Reset()
         {

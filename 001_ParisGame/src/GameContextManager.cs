@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using Paris.Engine;
+using Paris.Engine.Achievements;
 using Paris.Engine.AssetPacks;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics.Shaders;
@@ -9,6 +10,7 @@ using Paris.Engine.Localisation;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.Messaging;
 using Paris.Engine.Player;
+using Paris.Engine.Stats;
 using Paris.Game.Data;
 using Paris.Game.Menu;
 using Paris.Game.System.Audio;
@@ -53,6 +55,12 @@ namespace Paris.Game
 
 			// The local host player, with its controller and its save (read from the save file at the first tick).
 			PlayerManager.Singleton.Players.Add(new GamePlayerInfo { IsLocalPlayer = true, Save = new SaveGame() });
+
+			// The achievements, numbered as the game's AchievementID numbers them; a save's achievements are checked when one of its stats counts.
+			AchievementManagerBase.Singleton.AchievementIDs.Clear();
+			for (AchievementID id = 0; id < AchievementID.Count; id++)
+				AchievementManagerBase.Singleton.AchievementIDs.Add(id.ToString());
+			StatsManagerBase.Singleton.StatCounted = AchievementData.CheckAchievements;
 
 			_tintedFlashShader = new TintedFlashShader(TINTED_FLASH_SHADER_PATH);
 			_tintedFlashShader.Load();

@@ -1,4 +1,6 @@
 // Stand-in for the game engine: a zone of a scene that takes the players to another scene, through its steps.
+// It is taken once a player's object enters its zone, and tells of the room change then (the scene to go to is
+// content that is not here, so the scene stays).
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
@@ -42,5 +44,32 @@ namespace Paris.Engine
         public string TargetEntrance { get; set; } = "";
 
         public string TargetScenePath { get; set; } = "";
+
+        private bool _taken;
+
+        public override void Reset()
+        {
+            base.Reset();
+            _taken = false;
+        }
+
+        /// <summary>The exit is taken once an active player object stands in its zone (TriggerZone, from its position): it tells of the room change (RoomChange).</summary>
+        public override void Tick(float deltaTime)
+        {
+            base.Tick(deltaTime);
+            if (_taken || Scene == null)
+                return;
+
+            Rectangle zone = TriggerZone;
+            zone.Offset((int)Position2D.X, (int)Position2D.Y);
+            foreach (List<GameObject.IPlayer> players in Scene.Players.Values)
+            {
+                if (!_taken && players.Exists(player => player is GameObject2d gameObject && gameObject.Active && zone.Contains(gameObject.Position2D)))
+                {
+                    _taken = true;
+                    SendMessageAll(Messaging.MessageType.RoomChange);
+                }
+            }
+        }
     }
 }

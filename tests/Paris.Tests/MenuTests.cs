@@ -254,28 +254,6 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void StageResultsTallyEachPlayersXPUpToTheirNewRankThenLeaveOnConfirm()
-        {
-            MainHUD hud = OpenStageWithHUD(GameMode.Story, true,
-                new LevelCompletedPlayerExtraInfo { MainHeroID = 0, MainStartXP = 350, SecondaryStartXP = 350, Score = 290, BestCombo = 10 },
-                new LevelCompletedPlayerExtraInfo { MainHeroID = 0, MainStartXP = 300, SecondaryStartXP = 300, Score = 100 });
-            Assert.True(hud.EndResult.OnScreen);
-            Func<int, int> rankFrame = index => ((AnimatedObjectControl)Panel(hud, index, "MainLevel")).Animator.CurrentFrameID;
-            Run(200);
-            Assert.False(hud.EndResult.IsDone);
-            Assert.Equal(new[] { 1, 1 }, new[] { rankFrame(0), rankFrame(1) });
-
-            Press(Accept); // speeds the tally up
-            Run(30);
-            Assert.True(hud.EndResult.IsDone);
-            Assert.Equal(new[] { 2, 1 }, new[] { rankFrame(0), rankFrame(1) });
-
-            Press(Accept);
-            Run(100);
-            Assert.False(hud.EndResult.OnScreen);
-        }
-
-        [Fact]
         public void ARankUpBelowTheTopShowsABannerWithTheRewardOfTheRankReached()
         {
             Open<Stage>(AddHero);
@@ -310,49 +288,6 @@ namespace Paris.Tests
                 new[] { 0, 1 }.Select(i => ((DialogControl)Panel(hud, i, "AwardName")).Text.ID));
             Assert.True(Panel(hud, 0, "AwardGroup").Visible && Panel(hud, 1, "AwardGroup").Visible);
             Assert.False(Panel(hud, 0, "XPGroup").Visible);
-        }
-
-        [Fact]
-        public void AFailedStoryStageOffersMissionSelectAndMainMenu()
-        {
-            MainHUD hud = OpenStageWithHUD(GameMode.Story, false, new LevelCompletedPlayerExtraInfo { MainHeroID = 0 });
-            Run(200);
-            var menu = (SelectionMenuControl)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("GameOverSelection");
-            Assert.Equal(new[] { true, true, false, false }, menu.Items.Select(item => item.Hidden));
-
-            Press(Accept);
-            Assert.Equal(2, menu.Selection);
-            Press(_pad.GetActionIDFromMenuAction(MenuAction.Down));
-            Assert.Equal(3, menu.Selection);
-            Press(_pad.GetActionIDFromMenuAction(MenuAction.Up));
-            Press(Accept);
-            Run(90);
-            Assert.IsType<MissionSelect>(_manager.CurrentContext);
-        }
-
-        [Fact]
-        public void AFailedArcadeStageContinuesWhileContinuesAreLeftElseGoesBackToCharacterSelect()
-        {
-            MainHUD hud = OpenStageWithHUD(GameMode.Arcade, false, new LevelCompletedPlayerExtraInfo { MainHeroID = 0 });
-            // no continues left: the results, then character select or main menu
-            Run(200);
-            var menu = (SelectionMenuControl)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("GameOverSelection");
-            Assert.Equal(new[] { true, false, true, false }, menu.Items.Select(item => item.Hidden));
-            Press(Accept);
-            Press(Accept);
-            Run(90);
-            Assert.IsType<CharacterSelect>(_manager.CurrentContext);
-
-            GameInfo.Singleton.ArcadeContinuesLeft = 2;
-            hud = OpenStageWithHUD(GameMode.Arcade, false, new LevelCompletedPlayerExtraInfo { MainHeroID = 0 });
-            var continueMenu = (SelectionMenuControl)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("ContinueSelection");
-            Assert.True(continueMenu.Visible);
-            object failedStage = _manager.CurrentContext;
-            Press(Accept);
-            Run(90);
-            Assert.Equal(1, GameInfo.Singleton.ArcadeContinuesLeft);
-            Assert.IsType<Stage>(_manager.CurrentContext);
-            Assert.NotSame(failedStage, _manager.CurrentContext);
         }
 
         [Fact]

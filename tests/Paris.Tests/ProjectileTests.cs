@@ -32,7 +32,7 @@ namespace Paris.Tests
         }
 
         /// <summary>Gives the object's animation set a looping animation whose frame holds the boxes, as its content would.</summary>
-        private static void AddAnimation(AnimatedGameObject gameObject, string name, Rectangle? attackBox, Rectangle? vulnerabilityBox)
+        internal static void AddAnimation(AnimatedGameObject gameObject, string name, Rectangle? attackBox, Rectangle? vulnerabilityBox)
         {
             var frame = new Animator2dData.Frame { Duration = 1f };
             if (attackBox.HasValue)

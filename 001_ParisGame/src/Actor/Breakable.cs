@@ -10,6 +10,7 @@ using Paris.Engine.GameObject;
 using Paris.Engine.Damage;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Helper;
+using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Game.Attacks;
 using Paris.Game.Damage;
@@ -461,6 +462,7 @@ namespace Paris.Game.Actor
                     CanBeHurt = false;
                     PlayStateAnimation(DeathAnimation);
                     SendMessageAll((int)GameMessageType.BreakableDead, null);
+                    SendMessageAll(MessageType.BreakableDeath);
                     OnDeathStep(BreakableDeathState.Death);
                     break;
                 case StateStep.Update:

@@ -1392,7 +1392,7 @@ public abstract partial class Character
         HP = Math.Max(minHP, HP - damage);
     }
 
-    /// <summary>Applies a hit that got through: damage, and the result kept for the hit reaction.</summary>
+    /// <summary>Applies a hit that got through: damage, and the result kept for the hit reaction; the hit's result is sent to the listeners (HitResult: the stage's challenges).</summary>
     protected virtual void InternalHurt(DamageInfoEx dmgEx, AttackResultEx attackResult, bool instantKo)
     {
         int hpBefore = HP;
@@ -1406,6 +1406,7 @@ public abstract partial class Character
         ApplyDamageStatusEffects(dmgEx);
         _pendingHitReceivedResult = attackResult;
         ProcessAttackResult(attackResult, AttackResultProcessType.Victim);
+        SendMessageAll(global::Paris.Engine.Messaging.MessageType.HitResult, new AttackResultExtraInfo(attackResult, HP, hpBefore - HP, IsDead, Position, HorizontalFlipped));
     }
 
     /// <summary>

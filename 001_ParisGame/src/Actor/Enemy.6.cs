@@ -689,6 +689,19 @@ namespace Paris.Game.Actor
             }
         }
 
+        /// <summary>
+        /// The enemy is defeated: the stage's challenges hear by whom and with which attack (IsEnemy), and the player
+        /// whose hero (or the hero's projectile) defeated it counts it.
+        /// </summary>
+        protected void ReportDefeat()
+        {
+            AttackResultEx lastHit = _pendingHitReceivedResult ?? _currentHitReceivedResult;
+            SendMessageAll(MessageType.IsEnemy, new ChallengeAttackMessageExtraInfo(this, LastAttacker, lastHit?.DamageInfoEx?.Attack));
+            Player player = LastAttacker as Player ?? (LastAttacker as Projectile)?.Owner as Player;
+            if (player?.PlayerInfo != null)
+                player.PlayerInfo.EnemiesDefeated++;
+        }
+
         protected virtual void StateKO(FSM.StateStep stateStep, float deltaTime)
         {
             switch (stateStep)
@@ -701,6 +714,7 @@ namespace Paris.Game.Actor
                     {
                         _wantsToReleaseCurrentSlot = true;
                         SendMessageAll(CHARACTER_MESSAGE_DEATH);
+                        ReportDefeat();
                     }
 
                     Die(); 

@@ -462,7 +462,19 @@ namespace Paris.Game.Actor
             }
         }
 
-        public int ComboPoints { get; set; }
+        private int _comboPoints;
+
+        /// <summary>The hero's combo points; the player keeps the most of the level (BestCombo).</summary>
+        public int ComboPoints
+        {
+            get => _comboPoints;
+            set
+            {
+                _comboPoints = value;
+                if (_playerInfo != null)
+                    _playerInfo.BestCombo = Math.Max(_playerInfo.BestCombo, value);
+            }
+        }
 
         public float ComboPointsExpirationTimer { get; set; }
 

@@ -1,4 +1,6 @@
+using Paris.Engine.Achievements;
 using Paris.Engine.Helper;
+using Paris.Engine.Save;
 using Paris.Game.System.Achievements;
 using System;
 using System.Linq;
@@ -9,6 +11,20 @@ namespace Paris.Game.Data
     {
         public static void ValidateAchievements()
         {
+        }
+
+        /// <summary>Unlocks, in the save, each achievement whose condition the save meets.</summary>
+        public static void CheckAchievements(PlayerSave save)
+        {
+            StatsAchievementsSave achievementsSave = save as StatsAchievementsSave;
+            if (achievementsSave == null)
+                return;
+
+            foreach (AchievementInfo achievement in ACHIEVEMENTS)
+            {
+                if (achievement.DoCheck(achievementsSave))
+                    AchievementManagerBase.Singleton.UnlockAchievement(AchievementManagerBase.Singleton.AchievementIDs.IndexOf(achievement.ID), save);
+            }
         }
 
         /// <summary>

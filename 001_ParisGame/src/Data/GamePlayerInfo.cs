@@ -3,6 +3,7 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Paris.Engine.Helper;
 using Paris.Engine.Player;
+using Paris.Engine.Stages;
 using Paris.Game.Actor;
 
 namespace Paris.Game.Data
@@ -67,6 +68,8 @@ namespace Paris.Game.Data
         public int TotalPickupsCollected { get; set; }
         public int SwapsPerformed { get; set; }
         public int PowerAttacksPerformed { get; set; }
+        /// <summary>The most combo points a hero of the player held at once.</summary>
+        public int BestCombo { get; set; }
         #endregion
 
         /// <summary>The saved record of the hero in the given slot, or null without a save or a character.</summary>
@@ -98,6 +101,49 @@ namespace Paris.Game.Data
             }
         }
 
+        /// <summary>
+        /// Ends the level: this player's results (score, best combo, award, its main and secondary heroes with the XP
+        /// they start with). Each hero's record in the save earns the XP the results tally: best combo plus score. A won
+        /// stage is marked completed in the save, with its best score and time and its completed challenges.
+        /// </summary>
+        public LevelCompletedPlayerExtraInfo EndLevel(StageData stage, bool missionClear, float time)
+        {
+            var results = new LevelCompletedPlayerExtraInfo { Score = Score, BestCombo = BestCombo, LevelAward = LevelAwardHelper.FindPlayerAward(this) };
+            GamePlayerHeroInfo main = Heroes.ValueOrDefault(0), secondary = Heroes.ValueOrDefault(1);
+            if (main != null && main.SlotUsed)
+            {
+                results.MainHeroID = main.CharacterIndex;
+                results.MainHeroPaletteID = main.PaletteIndex;
+                results.MainStartXP = GetHeroSaveInfo(0)?.TotalXP ?? 0;
+            }
+            if (secondary != null && secondary.SlotUsed)
+            {
+                results.SecondaryHeroID = secondary.CharacterIndex;
+                results.SecondaryHeroPaletteID = secondary.PaletteIndex;
+                results.SecondaryStartXP = GetHeroSaveInfo(1)?.TotalXP ?? 0;
+            }
+
+            // A hero played in two slots earns once.
+            foreach (HeroInfo record in Enumerable.Range(0, Heroes.Count).Select(GetHeroSaveInfo).Where(record => record != null).Distinct())
+                record.TotalXP += results.BestCombo + results.Score;
+
+            SaveGame save = Save as SaveGame;
+            if (missionClear && save != null && stage != null)
+            {
+                StageCompletionInfo progress = save.GetStageProgressInfo(stage.ID) ?? (save.StageProgress[stage.ID] = new StageCompletionInfo());
+                progress.CompletionCount++;
+                progress.BestScore = global::System.Math.Max(progress.BestScore, Score);
+                if (progress.BestTime <= 0f || time < progress.BestTime)
+                    progress.BestTime = time;
+                foreach (ChallengeInfo challenge in (stage as GameStageData)?.Challenges ?? new List<ChallengeInfo>())
+                {
+                    if (challenge.Completed && !progress.ChallengesCompleted.Contains(challenge.Id))
+                        progress.ChallengesCompleted.Add(challenge.Id);
+                }
+            }
+            return results;
+        }
+
         /// <summary>Starts a new game: the score is cleared, each hero takes its values from its save record, then the first level starts.</summary>
         public override void StartGame()
         {
@@ -123,6 +169,7 @@ namespace Paris.Game.Data
             TotalPickupsCollected = 0;
             SwapsPerformed = 0;
             PowerAttacksPerformed = 0;
+            BestCombo = 0;
             CurrentHeroIndex = 0;
             JustSwapped = false;
 

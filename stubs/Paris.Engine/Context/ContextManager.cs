@@ -61,10 +61,11 @@ namespace Paris.Engine.Context
 
         public bool DisplayShaderEnabled { get; set; } = true;
 
-        /// <summary>Loads the global settings and starts the audio. The program starts with no players: the game adds its own.</summary>
+        /// <summary>Loads the global settings and starts the audio. The program starts with no players (the game adds its own) and no receiver of messages.</summary>
         public virtual void Init()
         {
             PlayerManager.Singleton.Players.Clear();
+            MessageSystem.Singleton.UnlinkEverything();
             GlobalSettings.LoadAll();
             AudioManagerBase.Singleton.Init();
         }

@@ -3,7 +3,8 @@
 // SendMessageTo hands it to one receiver only. There is no network here: what is also meant for the
 // other players' machines is only delivered on this one.
 // Feed used by the engine's own objects (not called by the game): LinkMessage/UnlinkMessage/UnlinkAll
-// register a receiver for a kind of message (ParisObject.LinkMessage goes through them).
+// register a receiver for a kind of message (ParisObject.LinkMessage goes through them); UnlinkEverything,
+// at the engine's start, leaves none.
 // A kind may be given as an int, a uint or an enum value (its number).
 using System;
 using System.Collections.Generic;
@@ -65,6 +66,12 @@ namespace Paris.Engine.Helper
         {
             foreach (List<ParisObject> receivers in _receivers.Values)
                 receivers.Remove(receiver);
+        }
+
+        /// <summary>No object receives any kind of message any more (the engine starts so).</summary>
+        public void UnlinkEverything()
+        {
+            _receivers.Clear();
         }
     }
 }

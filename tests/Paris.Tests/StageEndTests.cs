@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Paris.Engine;
+using Paris.Engine.Data;
+using Paris.Engine.Graphics.Animations;
+using Paris.Engine.Helper;
+using Paris.Engine.Menu;
+using Paris.Engine.Menu.Control;
+using Paris.Engine.Messaging;
+using Paris.Engine.Save;
+using Paris.Engine.Stages;
+using Paris.Game;
+using Paris.Game.Actor;
+using Paris.Game.Attacks;
+using Paris.Game.Controller;
+using Paris.Game.Data;
+using Paris.Game.HUD;
+using Paris.Game.Menu;
+using Paris.Game.System.Challenges;
+using Paris.Host;
+using Xunit;
+
+namespace Paris.Tests
+{
+    /// <summary>A stage's end, its challenges and the achievements, as the program plays a stage picked on the mission select.</summary>
+    public class StageEndTests : IDisposable
+    {
+        private static readonly Vector3 HeroPosition = new Vector3(100, 100, 0);
+
+        private GameContextManager _manager;
+
+        private static GamePlayerController Pad => (GamePlayerController)StageStart.Host.Controller;
+
+        private static SaveGame Save => (SaveGame)StageStart.Host.Save;
+
+        public void Dispose()
+        {
+            StageList.Singleton.Items.Clear();
+            CharacterManager.Singleton.Characters.Clear();
+            GameInfo game = GameInfo.Singleton;
+            game.GameMode = GameMode.Story;
+            game.CurrentStageData = null;
+            game.LevelCompletionInfo = null;
+            game.ArcadeContinuesLeft = 0;
+            GlobalSettings.LoadAll();
+        }
+
+        private void Run(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+                Program.Frame(_manager);
+        }
+
+        /// <summary>Holds the action for a frame, then lets it go for one.</summary>
+        private void Press(int action)
+        {
+            Pad.SetHeld(action, true);
+            Run(1);
+            Pad.SetHeld(action, false);
+            Run(1);
+        }
+
+        /// <summary>
+        /// The game started on the mission select, with the stage list and settings (content); the first stage is
+        /// picked and its scene, whose HUD is the game's (as its content names it), starts: the local host's two heroes
+        /// of a test character are spawned by the stage start at the position. Returns the scene's HUD.
+        /// </summary>
+        private MainHUD Play(GameStageData stage, GameMode mode = GameMode.Story)
+        {
+            _manager = StageStart.StartNew(typeof(MissionSelect).FullName);
+            StageList.Singleton.Items = new List<StageData> { stage };
+            GameInfo.Singleton.GameMode = mode;
+            GameSettings s = GameSettings.Singleton;
+            s.MaxHeroLimitPerPlayer = 2;
+            s.StartingMaxHP = 100;
+            s.EnergyPerBar = 100;
+            s.HeroRanks = new List<HeroRank>
+            {
+                new HeroRank { XPRequirement = 100, Reward = HeroRank.RankReward.ExtraHP },
+                new HeroRank { XPRequirement = 300, Reward = HeroRank.RankReward.Palette },
+                new HeroRank { XPRequirement = 600, Reward = HeroRank.RankReward.ExtraHP },
+                new HeroRank { XPRequirement = 2000, Reward = HeroRank.RankReward.Palette },
+            };
+            Run(1);
+            Press(Pad.MenuAccept);
+            Run(90);
+            var context = (Stage)_manager.CurrentContext;
+            context.Scene.HUDType = typeof(MainHUD).FullName;
+            context.Scene.Init();
+            CharacterManager.Singleton.Characters.Clear();
+            StageStart.AddHeroes(HeroPosition);
+            Run(1);
+            return (MainHUD)context.Scene.HUD;
+        }
+
+        /// <summary>The stage's content (its end, not here) declares the stage won.</summary>
+        private static void StageContentDeclaresVictory()
+        {
+            MessageSystem.Singleton.SendMessage(null, MessageType.GameVictory, new IntNetworkMessageExtraInfo(0));
+        }
+
+        [Fact]
+        public void AWonStagesResultsTallyTheHeroesEarnedXPThatTheSaveHoldsWithTheStagesCompletionThenLeaveOnConfirm()
+        {
+            MainHUD hud = Play(new GameStageData { Name = "Stage0" });
+            Save.Heroes[0].TotalXP = 250;
+            CheatManager.Singleton.Activate(AppSettings.CheatIDs.Add1000Points); // the debug menu: the hero in play scores 1000
+            Run(60);
+            StageContentDeclaresVictory();
+            Run(1);
+
+            Assert.True(hud.EndResult.OnScreen);
+            Assert.True(GameInfo.Singleton.LevelCompletionInfo.MissionClear);
+            Assert.Equal(1250, Save.Heroes[0].TotalXP); // both slots play the one hero: it earns the score once
+            StageCompletionInfo progress = Save.GetStageProgressInfo("Stage0");
+            Assert.Equal((1, 1000), (progress.CompletionCount, progress.BestScore));
+            Assert.InRange(progress.BestTime, 1f, 1.1f);
+
+            var mainRank = (AnimatedObjectControl)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("EndResultPanel0").GetChildObject("MainLevel");
+            Run(200);
+            Assert.False(hud.EndResult.IsDone);
+            Assert.Equal(0, mainRank.Animator.CurrentFrameID); // rank 1 (250 XP), still counting
+            Press(Pad.MenuAccept); // speeds the tally up, through the rank-ups to rank 3
+            Run(60);
+            Assert.True(hud.EndResult.IsDone);
+            Assert.Equal(2, mainRank.Animator.CurrentFrameID);
+
+            Press(Pad.MenuAccept);
+            Run(100);
+            Assert.False(hud.EndResult.OnScreen);
+        }
+
+        [Fact]
+        public void AChallengeCountsTheHitsOfAnAttackThatLandsAndAWonStageKeepsItCompletedInTheSave()
+        {
+            var beam = new MeleeAttackStats { Name = "Beam", Damage = 5 };
+            var challenge = new PerformHitChallengeInfo { Count = 3, Attacks = { new CharacterAttackInfo { AttackID = new AttackID(beam.ID) } } };
+            Play(new GameStageData { Name = "Stage0", Challenges = { challenge } });
+            AttackList.Singleton.Items.Add(beam);
+
+            // The scene's content: an enemy, and a hazard whose beam hits again each time it touches.
+            var enemy = new Enemy { MaxHP = 50 };
+            foreach (string animation in new[] { "Idle", "Walk" })
+                ProjectileTests.AddAnimation(enemy, animation, null, new Rectangle(-10, -40, 20, 40));
+            var hazard = new Hazard { Attack = new AttackID(beam.ID), ActiveAnimation = new AnimationID("On"), IsMultihit = true };
+            ProjectileTests.AddAnimation(hazard, "On", new Rectangle(-20, -20, 40, 20), null);
+            StageStart.Spawn(enemy, new Vector3(300, 100, 0));
+            Assert.Equal(3, challenge.RemainingCount);
+            StageStart.Spawn(hazard, enemy.Position);
+            Run(2);
+            Assert.Equal((1, false), (challenge.RemainingCount, challenge.Completed));
+            Run(1);
+            Assert.True(challenge.Completed);
+
+            StageContentDeclaresVictory();
+            Assert.Equal(new[] { challenge.Id }, Save.GetStageProgressInfo("Stage0").ChallengesCompleted);
+        }
+
+        [Fact]
+        public void AnAchievementUnlocksInTheSaveOnceTheStatItCountsReachesItsGoal()
+        {
+            Play(new GameStageData { Name = "Stage0" });
+            Func<bool> unlocked = () => Save.AchievementLockState.TryGetValue(AchievementID.CosmicCubes.ToString(), out LockState state) && state == LockState.Unlocked;
+            // The cosmic cubes achievement: 16 cubes found, each where the hero stands.
+            for (int i = 0; i < 16; i++)
+            {
+                Assert.False(unlocked());
+                StageStart.Spawn(new CosmicCubePickup { CubeID = new CosmicCubeID("Cube" + i) }, HeroPosition);
+                Run(2);
+            }
+            Assert.True(unlocked());
+        }
+
+        /// <summary>Every hero of the local host is knocked out (the debug menu's cheat): no hero is left standing.</summary>
+        private static void KnockOutTheTeam()
+        {
+            CheatManager.Singleton.Activate(AppSettings.CheatIDs.KillPlayerAllLocal);
+        }
+
+        private static SelectionMenuControl Selection(MainHUD hud, string name)
+        {
+            return (SelectionMenuControl)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject(name);
+        }
+
+        [Fact]
+        public void ALostStoryStageOffersMissionSelectAndMainMenu()
+        {
+            MainHUD hud = Play(new GameStageData { Name = "Stage0" });
+            KnockOutTheTeam();
+            Run(200);
+            Assert.False(GameInfo.Singleton.LevelCompletionInfo.MissionClear);
+            Assert.Null(Save.GetStageProgressInfo("Stage0"));
+            SelectionMenuControl menu = Selection(hud, "GameOverSelection");
+            Assert.Equal(new[] { true, true, false, false }, menu.Items.Select(item => item.Hidden));
+
+            Press(Pad.MenuAccept);
+            Assert.Equal(2, menu.Selection);
+            Press(Pad.GetActionIDFromMenuAction(MenuAction.Down));
+            Assert.Equal(3, menu.Selection);
+            Press(Pad.GetActionIDFromMenuAction(MenuAction.Up));
+            Press(Pad.MenuAccept);
+            Run(90);
+            Assert.IsType<MissionSelect>(_manager.CurrentContext);
+        }
+
+        [Fact]
+        public void ALostArcadeStageContinuesWhileContinuesAreLeftElseGoesBackToCharacterSelect()
+        {
+            // No continues left: the results, then character select or the main menu.
+            MainHUD hud = Play(new GameStageData { Name = "Stage0" }, GameMode.Arcade);
+            KnockOutTheTeam();
+            Run(200);
+            Assert.Equal(new[] { true, false, true, false }, Selection(hud, "GameOverSelection").Items.Select(item => item.Hidden));
+            Press(Pad.MenuAccept);
+            Press(Pad.MenuAccept);
+            Run(90);
+            Assert.IsType<CharacterSelect>(_manager.CurrentContext);
+
+            hud = Play(new GameStageData { Name = "Stage0" }, GameMode.Arcade);
+            GameInfo.Singleton.ArcadeContinuesLeft = 2;
+            KnockOutTheTeam();
+            Run(1);
+            Assert.True(Selection(hud, "ContinueSelection").Visible);
+            object lostStage = _manager.CurrentContext;
+            Press(Pad.MenuAccept);
+            Run(90);
+            Assert.Equal(1, GameInfo.Singleton.ArcadeContinuesLeft);
+            Assert.IsType<Stage>(_manager.CurrentContext);
+            Assert.NotSame(lostStage, _manager.CurrentContext);
+        }
+    }
+}
