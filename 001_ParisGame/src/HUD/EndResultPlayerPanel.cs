@@ -371,7 +371,7 @@ namespace Paris.Game.HUD
                             var banner = GetBestBannerToShow();
                             // The banner takes the rank reached and the HeroRanks entry for it,
                             // whose Reward picks the reward text key.
-                            banner?.Show(_mainCharacterID, endRank, settings.HeroRanks[endRank - 1], _mainCharacterPaletteID);
+                            banner.Show(_mainCharacterID, endRank, settings.HeroRanks[endRank - 1], _mainCharacterPaletteID);
                         }
                     }
                 }
@@ -419,7 +419,7 @@ namespace Paris.Game.HUD
                         if (endRank < settings.HeroRanks.Count)
                         {
                             var banner = GetBestBannerToShow();
-                            banner?.Show(_secondaryCharacterID, endRank, settings.HeroRanks[endRank - 1], _secondaryCharacterPaletteID);
+                            banner.Show(_secondaryCharacterID, endRank, settings.HeroRanks[endRank - 1], _secondaryCharacterPaletteID);
                         }
                     }
                 }

@@ -1,7 +1,8 @@
 // Stand-in for the game engine: the answer for menu layouts, which are editor content that is not
 // here. A control looked up by name in a missing layout is made blank on first use, of the type the
 // calling code casts it to (read from the cast that follows the call in the caller's IL), else of
-// the type the lookup returns.
+// the type the lookup returns. A loop over a blank control's children casts each one it reads (after
+// IEnumerator.Current).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -13,7 +14,7 @@ namespace Paris.Engine.Menu
     internal static class BlankMenuContent
     {
         /// <summary>The engine lookups whose result may be cast by the caller.</summary>
-        private static readonly HashSet<string> LOOKUPS = new HashSet<string> { "GetMenuObjectByName", "GetChildObject", "get_Item", "FirstOrDefault" };
+        private static readonly HashSet<string> LOOKUPS = new HashSet<string> { "GetMenuObjectByName", "GetChildObject", "get_Item", "FirstOrDefault", "GetEnumerator" };
 
         private static readonly Dictionary<short, OpCode> _opCodes = new Dictionary<short, OpCode>();
 
@@ -67,6 +68,7 @@ namespace Paris.Engine.Menu
             Type[] typeArgs = method.DeclaringType.IsGenericType ? method.DeclaringType.GetGenericArguments() : null;
             Type[] methodArgs = method.IsGenericMethod ? method.GetGenericArguments() : null;
             bool afterLookup = false;
+            bool enumerating = false;
 
             int pos = 0;
             while (pos < il.Length)
@@ -86,7 +88,7 @@ namespace Paris.Engine.Menu
 
                 if (afterLookup)
                 {
-                    if (opCode == OpCodes.Nop)
+                    if (opCode == OpCodes.Nop || (enumerating && (opCode.Name.StartsWith("stloc") || opCode.Name.StartsWith("ldloc"))))
                         continue;
                     if (opCode == OpCodes.Castclass || opCode == OpCodes.Isinst)
                         return ResolveType(module, token, typeArgs, methodArgs);
@@ -96,7 +98,14 @@ namespace Paris.Engine.Menu
                 if (start >= offset && (opCode == OpCodes.Call || opCode == OpCodes.Callvirt))
                 {
                     MethodBase target = ResolveMethod(module, token, typeArgs, methodArgs);
+                    if (enumerating)
+                    {
+                        afterLookup = target != null && target.Name == "get_Current";
+                        continue;
+                    }
                     afterLookup = target != null && target.DeclaringType != null && target.DeclaringType.Assembly == engine && LOOKUPS.Contains(target.Name);
+                    enumerating = afterLookup && target.Name == "GetEnumerator";
+                    afterLookup &= !enumerating;
                 }
             }
             return null;

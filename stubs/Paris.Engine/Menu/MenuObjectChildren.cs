@@ -2,6 +2,8 @@
 // of a blank control (one made for a missing menu layout) are made blank on first use, like the
 // controls of the layout.
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
 
 namespace Paris.Engine.Menu
 {
@@ -33,7 +35,20 @@ namespace Paris.Engine.Menu
             return Count > 0 ? base[0] : null;
         }
 
+        /// <summary>The children, in order; for a loop of the game's that casts them to a type of control, a blank control's first child is made on first use, of that type.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public new IEnumerator<MenuObject> GetEnumerator()
+        {
+            if (Count == 0 && _owner.IsBlank && new StackFrame(1).GetMethod()?.DeclaringType?.Assembly != typeof(MenuObject).Assembly)
+            {
+                MenuObject child = BlankMenuContent.Create("");
+                if (child.GetType() != typeof(MenuObject))
+                    _owner.AddChild(child);
+            }
+            return Enumerate();
+        }
+
+        private IEnumerator<MenuObject> Enumerate()
         {
             for (int i = 0; i < Count; i++)
                 yield return (MenuObject)base[i];
