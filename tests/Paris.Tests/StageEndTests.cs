@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
+using Paris.Engine.BinaryContent;
 using Paris.Engine.Data;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Helper;
@@ -10,6 +12,7 @@ using Paris.Engine.Menu;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.Messaging;
 using Paris.Engine.Save;
+using Paris.Engine.Scene;
 using Paris.Engine.Stages;
 using Paris.Game;
 using Paris.Game.Actor;
@@ -63,13 +66,18 @@ namespace Paris.Tests
         }
 
         /// <summary>
-        /// The game started on the mission select, with the stage list and settings (content); the first stage is
-        /// picked and its scene, whose HUD is the game's (as its content names it), starts: the local host's two heroes
+        /// The game started on the mission select, with the stage list, its scene and settings (content); the first stage
+        /// is picked and its scene, whose HUD is the game's, starts: the local host's two heroes
         /// of a test character are spawned by the stage start at the position. Returns the scene's HUD.
         /// </summary>
         private MainHUD Play(GameStageData stage, GameMode mode = GameMode.Story)
         {
             _manager = StageStart.StartNew(typeof(MissionSelect).FullName);
+            string folder = Path.Combine(AppContext.BaseDirectory, "Content", "Test");
+            Directory.CreateDirectory(folder);
+            using (var writer = new BinaryWriter(File.Create(Path.Combine(folder, "Scene"))))
+                BinaryContentManager.Singleton.Save(writer, new Scene2d { HUDType = typeof(MainHUD).FullName });
+            stage.ScenePaths.Add("Test\\Scene");
             StageList.Singleton.Items = new List<StageData> { stage };
             GameInfo.Singleton.GameMode = mode;
             GameSettings s = GameSettings.Singleton;
@@ -87,8 +95,6 @@ namespace Paris.Tests
             Press(Pad.MenuAccept);
             Run(90);
             var context = (Stage)_manager.CurrentContext;
-            context.Scene.HUDType = typeof(MainHUD).FullName;
-            context.Scene.Init();
             CharacterManager.Singleton.Characters.Clear();
             StageStart.AddHeroes(HeroPosition);
             Run(1);

@@ -1,4 +1,5 @@
-// Stand-in for the game engine: the context that plays a stage: it holds the stage's scene and ticks it.
+// Stand-in for the game engine: the context that plays a stage: it holds the stage's scene (read from
+// content when there is one) and ticks it.
 using Paris.Engine.Context;
 using Paris.Engine.Scene;
 
@@ -14,14 +15,14 @@ namespace Paris.Engine.Stages
         public bool IsSwitchingScene { get; private set; }
 
         /// <summary>
-        /// Starts the current stage of the stage list. Its scenes are editor content that is not
-        /// here, so its scene starts empty.
+        /// Starts the current stage of the stage list on its first scene, read from content; a scene
+        /// whose content is not here starts empty.
         /// </summary>
         public override void Init()
         {
             base.Init();
             Data = StageList.Singleton.CurrentStage;
-            Scene = new Scene2d();
+            Scene = (Data != null && Data.ScenePaths.Count > 0 ? ContextManager.Singleton.LoadContent<Scene2d>(Data.ScenePaths[0]) : null) ?? new Scene2d();
             Scene2d.Active = Scene;
             Scene.Init();
         }
