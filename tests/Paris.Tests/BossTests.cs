@@ -13,6 +13,7 @@ using Paris.Game;
 using Paris.Game.Actor;
 using Paris.Game.Attacks;
 using Paris.Game.Camera;
+using Paris.Game.Controller;
 using Paris.Game.Data;
 using Paris.Game.System.Attacks;
 using Paris.Game.Triggers;
@@ -36,6 +37,7 @@ namespace Paris.Tests
             s.MaxHeroLimitPerPlayer = 2;
             s.StartingMaxHP = 100;
             s.EnergyPerBar = 100;
+            s.InputBackBufferDuration = 0.2f;
             s.GravityAcceleration = -800f;
             s.GravityMaxSpeed = -1800f;
             s.CombatRingTokens = new DifficultyInt(2, 2, 2);
@@ -43,11 +45,38 @@ namespace Paris.Tests
             s.CombatRingSlotMediumOffset = 80f;
             s.CombatRingSlotFarOffset = 120f;
             CharacterManager.Singleton.Characters.Clear();
-            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
             AttackList.Singleton.Items.Clear();
+            _punch = AddStats(new PlayerAttackStats { Name = "Punch" });
+            _punch.AnimNormal.AnimStart = new AnimationID("Punch");
+            var character = new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" };
+            character.Attack.Add(new CharacterAttackInfo { AttackID = new AttackID(_punch.ID) });
+            CharacterManager.Singleton.Characters.Add(character);
             GamePlayerInfo player = StageStart.Host;
             player.Heroes[0].CharacterIndex = player.Heroes[1].CharacterIndex = 0;
-            return StageStart.Run(player, new Vector3(100, 150, 0), "Test/Hero", new Player(), new Player())[0];
+            Player hero = StageStart.Run(player, new Vector3(100, 150, 0), "Test/Hero", new Player(), new Player())[0];
+            StageStart.AddAnimation(hero, "Punch", new Rectangle(-100, -200, 400, 300), null, 0.1f, false);
+            return hero;
+        }
+
+        private static PlayerAttackStats _punch;
+
+        /// <summary>The object's animations (content) of those names: a frame that holds its body's box.</summary>
+        private static void AddBody(AnimatedGameObject obj, params string[] names)
+        {
+            foreach (string name in names)
+                StageStart.AddAnimation(obj, name, null, new Rectangle(-10, -40, 20, 40));
+        }
+
+        /// <summary>The hero's punch of that damage, pressed through the controller: its frame (content) reaches across the arena, and the scene's hit pass lands it.</summary>
+        private static void Punch(float damage)
+        {
+            (_punch.Damage, _punch.DamagePlayer) = (damage, damage);
+            var pad = (GamePlayerController)StageStart.Host.Controller;
+            pad.SetHeld(pad.AttackAction, true);
+            Program.Frame(_manager);
+            pad.SetHeld(pad.AttackAction, false);
+            for (int f = 0; f < 20; f++)
+                Program.Frame(_manager);
         }
 
         /// <summary>Spawns the object as the engine spawns its templates: from its pool into the running scene.</summary>
@@ -250,7 +279,7 @@ namespace Paris.Tests
             var instances = new List<T>();
             for (int i = 0; i < count; i++)
             {
-                var template = new T { StartActive = false, Position = new Vector3(120 + 100 * i, 120, 0) };
+                var template = new T { StartActive = false, Position = new Vector3(120 + 100 * i, 150, 0) };
                 Scene.AddGameObject(template);
                 group.Members[template.Id] = new GameObjectGroup.GroupMembership();
                 instances.Add(new T());
@@ -263,22 +292,21 @@ namespace Paris.Tests
         [Fact]
         public void KnullIsShieldedByItsSpiresUntilTheHeroBreaksThemAll()
         {
-            Player hero = StartStage();
+            StartStage();
             List<KnullSpire> spires = AddInstancedGroup<KnullSpire>("Spires", 2);
-            var knull = Spawn(WithData(new Knull { PlayfieldSpires = new GroupID("Spires"), SpireCountPlayer1Or2 = 2 }), new Vector3(300, 150, 0));
+            var knull = WithData(new Knull { PlayfieldSpires = new GroupID("Spires"), SpireCountPlayer1Or2 = 2 });
+            AddBody(knull, "Idle", "Walk");
+            spires.ForEach(spire => AddBody(spire, "Idle"));
+            Spawn(knull, new Vector3(300, 150, 0));
             Run(knull, 5);
-            var blow = AddStats(new PlayerAttackStats { Name = "Blow", Damage = 50, DamagePlayer = 50 });
 
             Assert.All(spires, spire => Assert.Same(knull, spire.Knull));
-            knull.ApplyAttack(hero, 0, blow.GenerateDamageInfo(hero), 0);
+            Punch(50);
             Assert.Equal(1000, knull.HP);
 
-            foreach (KnullSpire spire in spires)
-                spire.ApplyAttack(hero, 0, blow.GenerateDamageInfo(hero), 0);
             Run(knull, 60);
-
             Assert.True(knull.IsVulnerable);
-            knull.ApplyAttack(hero, 0, blow.GenerateDamageInfo(hero), 0);
+            Punch(50);
             Assert.Equal(950, knull.HP);
         }
 

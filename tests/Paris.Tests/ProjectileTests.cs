@@ -3,12 +3,14 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Damage;
 using Paris.Engine.Data;
+using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Player;
 using Paris.Engine.Save;
 using Paris.Engine.Scene;
 using Paris.Game;
 using Paris.Game.Actor;
 using Paris.Game.Attacks;
+using Paris.Game.Controller;
 using Paris.Game.Data;
 using Paris.Game.System.Attacks;
 using Xunit;
@@ -34,16 +36,38 @@ namespace Paris.Tests
             return new MeleeAttackStats { Name = "Punch", Damage = 5 }.GenerateDamageInfo(attacker);
         }
 
+        /// <summary>The character's punch (content): its animation starts on a frame that reaches 40 px ahead.</summary>
+        private static PlayerAttackStats AddPunch()
+        {
+            GameSettings.Singleton.InputBackBufferDuration = 0.2f;
+            var punch = AddAttack(new PlayerAttackStats { Name = "Punch", Damage = 5, DamagePlayer = 5 });
+            punch.AnimNormal.AnimStart = new AnimationID("Punch");
+            return punch;
+        }
+
+        /// <summary>The hero punches, pressed through the controller; the scene's hit pass lands it.</summary>
+        private static void Strike(Scene2d scene, Player hero)
+        {
+            AddAnimation(hero, "Punch", new Rectangle(0, -40, 40, 40), null, 0.1f, false);
+            var pad = (GamePlayerController)hero.PlayerInfo.Controller;
+            pad.SetHeld(pad.AttackAction, true);
+            Tick(scene, 1);
+            pad.SetHeld(pad.AttackAction, false);
+            Tick(scene, 1);
+        }
+
         [Fact]
         public void AStruckSpaceMineCountsDownExplodesHidesAndComesBackAfterItsCooldown()
         {
             Scene2d scene = NewScene();
-            Player hero = AddHeroes(new Vector3(80, 100, 0), out _);
+            Player hero = AddHeroes(new Vector3(80, 100, 0), out _, AddPunch());
             var body = AddAttack(new MeleeAttackStats { Name = "MineBody", Damage = 5 });
-            Mine mine = Spawn(new Mine { BodyAttack = new DerivedAttackID<MeleeAttackStats>(body.ID) }, new Vector3(100, 100, 0));
+            var mine = new Mine { BodyAttack = new DerivedAttackID<MeleeAttackStats>(body.ID), IdleAnim = new AnimationID("Idle") };
+            AddAnimation(mine, "Idle", null, new Rectangle(-10, -20, 20, 20));
+            Spawn(mine, new Vector3(100, 100, 0));
             Tick(scene, 2);
 
-            Assert.Equal(AttackResult.Blocked, mine.ApplyAttack(hero, 0, Punch(hero), 0).Result);
+            Strike(scene, hero);
             Assert.False(mine.IsIdle);
             // Countdown (3 s): still shown; then it explodes and hides for its cooldown (2.5 s).
             Tick(scene, 175);
@@ -61,9 +85,11 @@ namespace Paris.Tests
         public void AStruckTurretFiresBackButNotAtItsOwnOrAnEnemysProjectile()
         {
             Scene2d scene = NewScene();
-            Player hero = AddHeroes(new Vector3(80, 100, 0), out _);
+            Player hero = AddHeroes(new Vector3(80, 100, 0), out _, AddPunch());
             var shot = AddAttack(new MeleeAttackStats { Name = "TurretShot", Damage = 5 });
-            Turret turret = Spawn(new Turret { ActiveAttack = new DerivedAttackID<MeleeAttackStats>(shot.ID), IgnoreEnemyProjectile = true }, new Vector3(100, 100, 0));
+            var turret = new Turret { ActiveAttack = new DerivedAttackID<MeleeAttackStats>(shot.ID), IgnoreEnemyProjectile = true };
+            AddAnimation(turret, "Idle", null, new Rectangle(-10, -20, 20, 20));
+            Spawn(turret, new Vector3(100, 100, 0));
             Tick(scene, 2);
 
             foreach (GameObject2d owner in new GameObject2d[] { turret, new Enemy() })
@@ -74,7 +100,7 @@ namespace Paris.Tests
                 Assert.Null(turret.CurrentAttack);
             }
 
-            turret.ApplyAttack(hero, 0, Punch(hero), 0);
+            Strike(scene, hero);
             Assert.Same(shot, turret.CurrentAttack);
         }
 

@@ -84,10 +84,13 @@ namespace Paris.Tests
             return (T)GameObjectPoolManager.Singleton.SpawnObject(Pool(gameObject), position);
         }
 
-        /// <summary>The local host's two heroes of a test character, spawned by the stage start at the position; the first is in play.</summary>
-        public static Player AddHeroes(Vector3 position, out Player partner)
+        /// <summary>The local host's two heroes of a test character (whose combo is the attack, if one is given), spawned by the stage start at the position; the first is in play.</summary>
+        public static Player AddHeroes(Vector3 position, out Player partner, AttackStats attack = null)
         {
-            CharacterManager.Singleton.Characters.Add(new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" });
+            var character = new CharacterInfo { InternalName = "TestHero", ActorTemplate = "Test/Hero" };
+            if (attack != null)
+                character.Attack.Add(new CharacterAttackInfo { AttackID = new AttackID(attack.ID) });
+            CharacterManager.Singleton.Characters.Add(character);
             GamePlayerInfo player = Host;
             foreach (GamePlayerHeroInfo hero in player.Heroes)
                 hero.CharacterIndex = 0;
