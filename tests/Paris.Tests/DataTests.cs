@@ -12,7 +12,6 @@ using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
 using Paris.Engine.Player;
 using Paris.Engine.Save;
-using Paris.Engine.Scene;
 using Paris.Engine.Stages;
 using Paris.Game;
 using Paris.Game.Actor;
@@ -40,60 +39,6 @@ namespace Paris.Tests
                 new HeroRank { XPRequirement = 600, Reward = HeroRank.RankReward.ExtraHP },
             };
             return GameSettings.Singleton;
-        }
-
-        private static Scene2d PlayStage()
-        {
-            var scene = new Scene2d();
-            scene.AddGameObject(new GameSceneInfo());
-            scene.Tick(1f / 60);
-            return scene;
-        }
-
-        [Fact]
-        public void TheStageSceneStartsTheFirstPlayersGameOnceThenEachLaterStagesLevel()
-        {
-            GameSettings settings = SettingsWithRanks();
-            settings.StartingMaxHP = 5;
-            settings.EnergyPerBar = 100;
-            settings.MaxHeroLimitPerPlayer = 1;
-            var save = new SaveGame();
-            save.Heroes.Add(new HeroInfo { TotalXP = 300 });
-            var player = new GamePlayerInfo { IsLocalPlayer = true, Save = save };
-            GamePlayerHeroInfo hero = player.Heroes[0];
-            hero.CharacterIndex = 0;
-            GameMode mode = GameInfo.Singleton.GameMode;
-            PlayerManager.Singleton.Players.Clear();
-            try
-            {
-                Scene2d first = PlayStage();
-                PlayerManager.Singleton.Players.Add(player);
-                first.Tick(1f / 60);
-                Assert.True(player.StartedGame);
-                Assert.Equal(6, hero.MaxHP);
-                Assert.Equal(.75f, hero.EnergyCost);
-                Assert.Equal(6, hero.HP);
-                Assert.Equal(100, hero.Energy);
-
-                player.Score = 50;
-                hero.HP = 2;
-                first.Tick(1f / 60);
-                Assert.Equal(2, hero.HP);
-
-                PlayStage();
-                Assert.Equal(50, player.Score);
-                Assert.Equal(6, hero.HP);
-
-                GameInfo.Singleton.GameMode = GameMode.Arcade;
-                hero.HP = 2;
-                PlayStage();
-                Assert.Equal(2, hero.HP);
-            }
-            finally
-            {
-                GameInfo.Singleton.GameMode = mode;
-                PlayerManager.Singleton.Players.Remove(player);
-            }
         }
 
         [Fact]

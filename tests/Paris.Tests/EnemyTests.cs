@@ -152,7 +152,7 @@ namespace Paris.Tests
             Spawn(charger, new Vector3(100, 100, 0));
             AddAnimations(charger, ("ChargeStart", 0.25f), ("ChargeLoop", 0.5f));
             for (int i = 0; i < 600 && !charger.IsCharging; i++)
-                scene.Tick(Dt);
+                Tick(scene, 1);
             Assert.True(charger.IsCharging);
 
             // The antic (ChargeAnticTime, 1 s) holds it in place, then it rushes at the charge's speed.

@@ -5,12 +5,10 @@ using Paris.Engine.Data;
 using Paris.Engine.Helper;
 using Paris.Engine.Menu;
 using Paris.Engine.Menu.Control;
-using Paris.Engine.Messaging;
 using Paris.Engine.Player;
 using Paris.Engine.Stages;
 using Paris.Game;
 using Paris.Game.Data;
-using Paris.Game.HUD;
 using Paris.Game.Menu;
 using Paris.Host;
 using Xunit;
@@ -227,84 +225,6 @@ namespace Paris.Tests
             _save.TeamXP = 300;
             lab = Open<HeroLab>(content);
             Assert.False(lab.Menu.GetMenuObjectByName("TeamNextRewardIcon").Visible || lab.Menu.GetMenuObjectByName("TeamNextReward").Visible);
-        }
-
-        /// <summary>A stage whose scene's HUD is the game's (HUDType, as the scene's content names it).</summary>
-        private MainHUD OpenStageWithHUD(GameMode mode, bool missionClear, params LevelCompletedPlayerExtraInfo[] players)
-        {
-            Open<Stage>(() =>
-            {
-                AddHero();
-                AddStages(3);
-                GameInfo.Singleton.GameMode = mode;
-                GameInfo.Singleton.CurrentStageData = StageList.Singleton.Items[1];
-            });
-            var stage = (Stage)_manager.CurrentContext;
-            stage.Scene.HUDType = typeof(MainHUD).FullName;
-            stage.Scene.Init();
-            var info = new LevelCompletedExtraInfo { MissionClear = missionClear, EnemiesDefeated = 12, TimeInStage = 90 };
-            info.PlayerExtraInfo.AddRange(players);
-            MessageSystem.Singleton.SendMessage(null, MessageType.StageGameVictory, info);
-            return (MainHUD)stage.Scene.HUD;
-        }
-
-        private static MenuObject Panel(MainHUD hud, int index, string child)
-        {
-            return (MenuObject)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("EndResultPanel" + index).GetChildObject(child);
-        }
-
-        [Fact]
-        public void ARankUpBelowTheTopShowsABannerWithTheRewardOfTheRankReached()
-        {
-            Open<Stage>(AddHero);
-            GameMenu layout = GameMenu.CreateBlank();
-            MenuObject results = layout.GetMenuObjectByName("EndResults");
-            var banner = (AnimatedObjectControl)results.GetChildObject("EndResultPanel0").GetChildObject("LevelUpBanners").GetChildObject("Banner0");
-            var endResult = new EndResultHUD(layout);
-            var info = new LevelCompletedExtraInfo { MissionClear = true };
-            info.PlayerExtraInfo.Add(new LevelCompletedPlayerExtraInfo { MainHeroID = 0, MainStartXP = 250, Score = 60 });
-            GameInfo.Singleton.LevelCompletionInfo = info;
-
-            endResult.Start();
-            endResult.Skip();
-            for (int i = 0; i < 150 && !endResult.IsDone; i++)
-                endResult.Tick(Program.FrameTime);
-
-            Assert.True(endResult.IsDone && banner.Visible);
-            Assert.Equal("mnuRankRewardPalette", ((MenuTextControl)banner.GetChildObject("RankUpText")).Text.ID);
-            Assert.Equal(1, ((AnimatedObjectControl)banner.GetChildObject("Rank")).Animator.CurrentFrameID);
-        }
-
-        [Fact]
-        public void ArcadeResultsGiveEachPlayerTheirAward()
-        {
-            MainHUD hud = OpenStageWithHUD(GameMode.Arcade, true,
-                new LevelCompletedPlayerExtraInfo { MainHeroID = 0, LevelAward = LevelAwards.Berzerker },
-                new LevelCompletedPlayerExtraInfo { MainHeroID = 0, LevelAward = LevelAwards.HighScore });
-            Run(200);
-
-            Assert.True(hud.EndResult.IsDone);
-            Assert.Equal(new[] { "mnuAwardNameBerzerker", "mnuAwardNameHighScore" },
-                new[] { 0, 1 }.Select(i => ((DialogControl)Panel(hud, i, "AwardName")).Text.ID));
-            Assert.True(Panel(hud, 0, "AwardGroup").Visible && Panel(hud, 1, "AwardGroup").Visible);
-            Assert.False(Panel(hud, 0, "XPGroup").Visible);
-        }
-
-        [Fact]
-        public void AbandoningAnArcadeContinueShowsTheResultsThenTheMainMenuOption()
-        {
-            GameInfo.Singleton.ArcadeContinuesLeft = 1;
-            MainHUD hud = OpenStageWithHUD(GameMode.Arcade, false, new LevelCompletedPlayerExtraInfo { MainHeroID = 0 });
-            Press(_pad.GetActionIDFromMenuAction(MenuAction.Down));
-            Press(Accept);
-            Assert.True(hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("TotalTime").Visible);
-            Run(200);
-            Press(Accept);
-            Press(_pad.GetActionIDFromMenuAction(MenuAction.Down));
-            Press(Accept);
-            Run(90);
-            Assert.IsType<MainMenu>(_manager.CurrentContext);
-            Assert.Equal(1, GameInfo.Singleton.ArcadeContinuesLeft);
         }
 
         private static CosmicVaultItem VaultItem(CosmicVaultItem.CosmicVaultItemType type)

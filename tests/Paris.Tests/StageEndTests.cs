@@ -124,7 +124,7 @@ namespace Paris.Tests
             Assert.Equal((1, 1000), (progress.CompletionCount, progress.BestScore));
             Assert.InRange(progress.BestTime, 1f, 1.1f);
 
-            var mainRank = (AnimatedObjectControl)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("EndResultPanel0").GetChildObject("MainLevel");
+            var mainRank = (AnimatedObjectControl)Panel(hud, "MainLevel");
             Run(200);
             Assert.False(hud.EndResult.IsDone);
             Assert.Equal(0, mainRank.Animator.CurrentFrameID); // rank 1 (250 XP), still counting
@@ -132,10 +132,32 @@ namespace Paris.Tests
             Run(60);
             Assert.True(hud.EndResult.IsDone);
             Assert.Equal(2, mainRank.Animator.CurrentFrameID);
+            // Rank 3 is below the top: a banner shows its reward.
+            var banner = (MenuObject)Panel(hud, "LevelUpBanners").Children[0];
+            Assert.True(banner.Visible);
+            Assert.Equal("mnuRankRewardExtraHP", ((MenuTextControl)banner.GetChildObject("RankUpText")).Text.ID);
+            Assert.Equal(2, ((AnimatedObjectControl)banner.GetChildObject("Rank")).Animator.CurrentFrameID);
 
             Press(Pad.MenuAccept);
             Run(100);
             Assert.False(hud.EndResult.OnScreen);
+        }
+
+        private static MenuObject Panel(MainHUD hud, string child)
+        {
+            return (MenuObject)hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("EndResultPanel0").GetChildObject(child);
+        }
+
+        [Fact]
+        public void AWonArcadeStagesResultsShowThePlayersAwardInsteadOfTheXP()
+        {
+            MainHUD hud = Play(new GameStageData { Name = "Stage0" }, GameMode.Arcade);
+            StageContentDeclaresVictory();
+            Run(200);
+            Assert.True(hud.EndResult.IsDone);
+            Assert.Equal("mnuAwardNameHighScore", ((DialogControl)Panel(hud, "AwardName")).Text.ID); // the top score: alone, the player has it
+            Assert.True(Panel(hud, "AwardGroup").Visible);
+            Assert.False(Panel(hud, "XPGroup").Visible);
         }
 
         [Fact]
@@ -235,6 +257,25 @@ namespace Paris.Tests
             Assert.Equal(1, GameInfo.Singleton.ArcadeContinuesLeft);
             Assert.IsType<Stage>(_manager.CurrentContext);
             Assert.NotSame(lostStage, _manager.CurrentContext);
+        }
+
+        [Fact]
+        public void AbandoningAnArcadeContinueShowsTheResultsThenTheGameOverMenu()
+        {
+            MainHUD hud = Play(new GameStageData { Name = "Stage0" }, GameMode.Arcade);
+            GameInfo.Singleton.ArcadeContinuesLeft = 1;
+            KnockOutTheTeam();
+            Run(1);
+            Press(Pad.GetActionIDFromMenuAction(MenuAction.Down));
+            Press(Pad.MenuAccept);
+            Assert.True(hud.Menu.GetMenuObjectByName("EndResults").GetChildObject("TotalTime").Visible);
+            Run(200);
+            Press(Pad.MenuAccept);
+            Press(Pad.GetActionIDFromMenuAction(MenuAction.Down));
+            Press(Pad.MenuAccept);
+            Run(90);
+            Assert.IsType<MainMenu>(_manager.CurrentContext);
+            Assert.Equal(1, GameInfo.Singleton.ArcadeContinuesLeft);
         }
     }
 }

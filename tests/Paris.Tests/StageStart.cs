@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
+using Paris.Engine.Data;
 using Paris.Engine.GameObject;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Player;
@@ -19,8 +20,6 @@ namespace Paris.Tests
     /// <summary>The stage start as the program runs it, for the tests that play heroes.</summary>
     internal static class StageStart
     {
-        public const float Dt = 1f / 60f;
-
         /// <summary>
         /// The hero template's pool holds the given hero objects (as its content would); the stage's scene info,
         /// spawned at the position, starts the game or level of the player (first in PlayerManager: the program's
@@ -131,25 +130,32 @@ namespace Paris.Tests
 
     public class StageStartTests
     {
-        /// <summary>Each stage's scene info spawns the first player's heroes from their pool and hands them their player and slot: at the first stage and again at the next one.</summary>
+        /// <summary>
+        /// Each stage's scene info spawns the first player's heroes from their pool and hands them their player and slot.
+        /// The first stage starts the player's game (each hero's values from its rank rewards in the save), a later one
+        /// only its level: the score stays, and the heroes' HP is refilled, except in arcade where it carries over.
+        /// </summary>
         [Fact]
-        public void EachStageStartSpawnsThePlayersHeroesWithTheirSlots()
+        public void EachStageStartSpawnsThePlayersHeroesWithTheirSlotsAndStartsTheGameOnceThenALevel()
         {
-            GameContextManager manager = StageStart.StartNew("Paris.Engine.Stages.Stage");
-            GameSettings.Singleton.MaxHeroLimitPerPlayer = 2;
-            GameSettings.Singleton.EnergyPerBar = 100;
-            CharacterManager.Singleton.Characters.Clear();
+            StageStart.NewScene();
+            GameContextManager manager = GameContextManager.Singleton;
+            GameSettings.Singleton.StartingMaxHP = 5;
+            GameSettings.Singleton.HeroRanks = new List<HeroRank> { new HeroRank { XPRequirement = 100, Reward = HeroRank.RankReward.ExtraHP }, new HeroRank { XPRequirement = 300, Reward = HeroRank.RankReward.FocusUpgrade } };
             CharacterManager.Singleton.Characters.Add(new CharacterInfo { ActorTemplate = "Test/Hero" });
             GamePlayerInfo player = StageStart.Host;
+            ((SaveGame)player.Save).Heroes[0].TotalXP = 300;
             player.Heroes[0].CharacterIndex = player.Heroes[1].CharacterIndex = 0;
+            GamePlayerHeroInfo hero = player.Heroes[0];
             Player first = new Player(), second = new Player();
             GameObjectPoolManager.Singleton.AddPool("Test/Hero", 2, true);
-            foreach (Player hero in new[] { first, second })
-                GameObjectPoolManager.Singleton.Pools["Test/Hero"].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = hero });
+            foreach (Player heroObject in new[] { first, second })
+                GameObjectPoolManager.Singleton.Pools["Test/Hero"].Objects.Add(new GameObjectPoolManager.PooledObject { GameObject = heroObject });
             try
             {
-                for (int stage = 0; stage < 2; stage++)
+                for (int stage = 0; stage < 3; stage++)
                 {
+                    GameInfo.Singleton.GameMode = stage < 2 ? GameMode.Story : GameMode.Arcade;
                     manager.SwitchToContext("Paris.Engine.Stages.Stage");
                     Program.Frame(manager);
                     Scene2d.Active.AddGameObject(new GameSceneInfo());
@@ -158,11 +164,20 @@ namespace Paris.Tests
                     Assert.Equal(new[] { first, second }, Scene2d.Active.Players[player]);
                     Assert.Equal((0, 1), (first.PlayerIndex, second.PlayerIndex));
                     Assert.True(first.Active && !second.Active); // the hero in play starts, its partner waits
+                    Assert.Equal((6, .75f, 100), (hero.MaxHP, hero.EnergyCost, hero.Energy));
+                    Assert.Equal((stage == 0 ? 0 : 50, stage < 2 ? 6 : 2), (player.Score, hero.HP));
+
+                    player.Score = 50;
+                    hero.HP = 2;
+                    Program.Frame(manager);
+                    Assert.Equal(2, hero.HP);
                 }
             }
             finally
             {
                 GameObjectPoolManager.Singleton.Pools.Remove("Test/Hero");
+                GameInfo.Singleton.GameMode = GameMode.Story;
+                GlobalSettings.LoadAll();
             }
         }
     }
