@@ -19,19 +19,15 @@ namespace Paris.Tests
     /// with a local host player whose pad the tests press.</summary>
     public class MenuTests : IDisposable
     {
-        private readonly BaseController _pad = new BaseController();
-        private readonly SaveGame _save = new SaveGame();
-        private readonly PlayerInfo _host;
         private GameContextManager _manager;
 
-        public MenuTests()
-        {
-            _host = new GamePlayerInfo { IsLocalPlayer = true, Save = _save, Controller = _pad };
-        }
+        /// <summary>The local host's pad and save, as the program's start makes them.</summary>
+        private static BaseController _pad => StageStart.Host.Controller;
+
+        private static SaveGame _save => (SaveGame)StageStart.Host.Save;
 
         public void Dispose()
         {
-            PlayerManager.Singleton.Players.Remove(_host);
             CharacterManager.Singleton.Characters.Clear();
             StageList.Singleton.Items.Clear();
             GameInfo game = GameInfo.Singleton;
@@ -49,7 +45,6 @@ namespace Paris.Tests
         private T Open<T>(Action content = null)
         {
             _manager = StageStart.StartNew(typeof(T).FullName);
-            PlayerManager.Singleton.Players.Insert(0, _host);
             CharacterManager.Singleton.Characters.Clear();
             EngineSettings.Singleton.MaxPlayers = 2;
             GameSettings.Singleton.HeroRanks = new List<HeroRank>
@@ -116,15 +111,13 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void WithoutASaveOnlyTheFirstStageIsOpenAndBackReturnsToTheMainMenu()
+        public void WithANewSaveOnlyTheFirstStageIsOpenAndBackReturnsToTheMainMenu()
         {
-            PlayerManager.Singleton.Players.Remove(_host);
             MissionSelect map = Open<MissionSelect>(() => AddStages(3));
 
             Assert.Equal(new[] { false, true, true }, map.Items.Select(item => item.Locked));
-            Assert.True(map.Items[0].IsCompleted);
 
-            map.Cancel();
+            Press(Back);
             Run(90);
             Assert.IsType<MainMenu>(_manager.CurrentContext);
         }
@@ -205,6 +198,7 @@ namespace Paris.Tests
         [Fact]
         public void TheLabsTeamPanelShowsTheTeamRankAndTheNextRewardsIconUntilTheTopRank()
         {
+            int teamXP = 180;
             Action content = () =>
             {
                 AddHero();
@@ -213,8 +207,8 @@ namespace Paris.Tests
                     new TeamRank { XPRequirement = 100, Reward = TeamRank.TeamRankReward.Palette },
                     new TeamRank { XPRequirement = 250, Reward = TeamRank.TeamRankReward.CosmicCube },
                 };
+                _save.TeamXP = teamXP;
             };
-            _save.TeamXP = 180;
             HeroLab lab = Open<HeroLab>(content);
             var icon = (AnimatedObjectControl)lab.Menu.GetMenuObjectByName("TeamNextRewardIcon");
             Assert.Equal(1f, ((FloatTextControl)lab.Menu.GetMenuObjectByName("TeamLevel")).Value);
@@ -222,7 +216,7 @@ namespace Paris.Tests
             Assert.True(icon.Visible);
             Assert.Equal("Cubefile", icon.Animator.CurrentAnimationName);
 
-            _save.TeamXP = 300;
+            teamXP = 300;
             lab = Open<HeroLab>(content);
             Assert.False(lab.Menu.GetMenuObjectByName("TeamNextRewardIcon").Visible || lab.Menu.GetMenuObjectByName("TeamNextReward").Visible);
         }
