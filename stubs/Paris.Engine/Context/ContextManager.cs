@@ -1,5 +1,7 @@
 // Stand-in for the game engine: runs the game's contexts, one at a time (or stacked when added):
 // it switches them, fades the screen between them, ticks and renders them, and hands them messages.
+// It reads the local host's save at the first tick and writes it at each switch, ends each player's
+// controller frame after each tick, and reads content saved through BinaryContentManager (LoadContent).
 using System;
 using System.Collections.Generic;
 using System.IO;
