@@ -22,15 +22,15 @@ namespace Paris.Game
 
         /// <summary>
         /// One record per known character, in the character list's order. A character without a
-        /// record yet (a new save, or characters loaded after the save was made) gets one in its
-        /// default lock state, so that CharacterInfo.IsLocked keeps it locked until the save unlocks it.
+        /// record yet (a new save, or characters loaded after the save was made) gets a new one,
+        /// which starts unlocked (HeroInfo).
         /// </summary>
         public List<HeroInfo> Heroes
         {
             get
             {
                 for (int i = _heroes.Count; i < CharacterManager.Singleton.Characters.Count; i++)
-                    _heroes.Add(new HeroInfo { Lockstate = LockState.Default });
+                    _heroes.Add(new HeroInfo());
 
                 return _heroes;
             }

@@ -34,12 +34,6 @@ namespace Paris.Tests
             _manager = StageStart.StartNew("Paris.Engine.Stages.Stage");
             Program.Frame(_manager);
             GameSettings s = GameSettings.Singleton;
-            s.MaxHeroLimitPerPlayer = 2;
-            s.StartingMaxHP = 100;
-            s.EnergyPerBar = 100;
-            s.InputBackBufferDuration = 0.2f;
-            s.GravityAcceleration = -800f;
-            s.GravityMaxSpeed = -1800f;
             s.CombatRingTokens = new DifficultyInt(2, 2, 2);
             s.CombatRingSlotCloseOffset = 40f;
             s.CombatRingSlotMediumOffset = 80f;

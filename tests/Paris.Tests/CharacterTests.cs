@@ -32,14 +32,7 @@ namespace Paris.Tests
             public int State => _fsm.CurrentState;
         }
 
-        private static Scene2d NewScene()
-        {
-            Scene2d scene = StageStart.NewScene();
-            GameSettings s = GameSettings.Singleton;
-            s.InputBackBufferDuration = s.SpecialReleaseBufferDuration = 0.2f;
-            s.JumpImpulse = 300f;
-            return scene;
-        }
+        private static Scene2d NewScene() => StageStart.NewScene();
 
         /// <summary>Spawns the object through a pool, as the engine spawns its templates.</summary>
         private static T Spawn<T>(T gameObject, Vector3 position) where T : GameObject2d

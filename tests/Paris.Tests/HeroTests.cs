@@ -42,13 +42,6 @@ namespace Paris.Tests
             GlobalSettings.LoadAll();
             GameObjectPoolManager.Singleton.Pools.Clear();
             GameSettings s = GameSettings.Singleton;
-            s.MaxHeroLimitPerPlayer = 2;
-            s.StartingMaxHP = 100;
-            s.EnergyPerBar = 100;
-            s.InputBackBufferDuration = 0.2f;
-            s.GravityAcceleration = -800f;
-            s.GravityMaxSpeed = -1800f;
-            s.JumpImpulse = 300f;
             s.PlayerDefaultActorTemplate = "Test/Hero"; // the characters name no template of their own
             s.DamageTypes.Add(new DamageType { Name = "Normal" });
             s.DamageTypes.Add(new DamageType { Name = "Electric", Elemental = DamageType.ElementalFlag.Electric });

@@ -53,18 +53,32 @@ namespace Paris.Tests
             Assert.Equal((int)MainMenu.Entry.HeroLab, ((SelectionMenuControl)menu.Menu.GetMenuObjectByName("MainSelection")).Selection);
         }
 
+        /// <summary>From a new start (the shipped settings, a new save): two heroes picked, the second after the first.</summary>
         [Fact]
-        public void CharacterSelectSkipsALockedHeroFillsTheSlotsThenGoesToMissionSelectInStory()
+        public void FromANewStartCharacterSelectFillsBothHeroSlotsThenGoesToMissionSelectInStory()
         {
             _manager = StageStart.StartNew(typeof(MainMenu).FullName);
-            GameSettings.Singleton.MaxHeroLimitPerPlayer = 2;
             GameInfo.Singleton.GameMode = GameMode.Arcade;
-            var save = (SaveGame)StageStart.Host.Save;
-            foreach (int unlocked in new[] { 0, 2 })
-                save.Heroes[unlocked].Lockstate = LockState.Unlocked;
             Run(1);
             Press(MenuAction.Accept, 90); // Story
             Assert.IsType<CharacterSelect>(_manager.CurrentContext);
+
+            Press(MenuAction.Accept);
+            Press(MenuAction.Right);
+            Press(MenuAction.Accept, 90);
+
+            Assert.Equal(new[] { 0, 1 }, StageStart.Host.Heroes.Select(hero => hero.CharacterIndex));
+            Assert.Equal(GameMode.Story, GameInfo.Singleton.GameMode);
+            Assert.IsType<MissionSelect>(_manager.CurrentContext);
+        }
+
+        [Fact]
+        public void CharacterSelectSkipsALockedHeroAndCancelTakesBackThePick()
+        {
+            _manager = StageStart.StartNew(typeof(MainMenu).FullName);
+            ((SaveGame)StageStart.Host.Save).Heroes[1].Lockstate = LockState.Default;
+            Run(1);
+            Press(MenuAction.Accept, 90); // Story
 
             Press(MenuAction.Accept);
             Press(MenuAction.Right); // over the locked hero 1
@@ -74,8 +88,6 @@ namespace Paris.Tests
             Press(MenuAction.Accept, 90);
 
             Assert.Equal(new[] { 2, 0 }, StageStart.Host.Heroes.Select(hero => hero.CharacterIndex));
-            Assert.Equal(GameMode.Story, GameInfo.Singleton.GameMode);
-            Assert.IsType<MissionSelect>(_manager.CurrentContext);
         }
     }
 }

@@ -39,7 +39,6 @@ namespace Paris.Tests
         /// <summary>The character's punch (content): its animation starts on a frame that reaches 40 px ahead.</summary>
         private static PlayerAttackStats AddPunch()
         {
-            GameSettings.Singleton.InputBackBufferDuration = 0.2f;
             var punch = AddAttack(new PlayerAttackStats { Name = "Punch", Damage = 5, DamagePlayer = 5 });
             punch.AnimNormal.AnimStart = new AnimationID("Punch");
             return punch;

@@ -80,11 +80,7 @@ namespace Paris.Tests
             stage.ScenePaths.Add("Test\\Scene");
             StageList.Singleton.Items = new List<StageData> { stage };
             GameInfo.Singleton.GameMode = mode;
-            GameSettings s = GameSettings.Singleton;
-            s.MaxHeroLimitPerPlayer = 2;
-            s.StartingMaxHP = 100;
-            s.EnergyPerBar = 100;
-            s.HeroRanks = new List<HeroRank>
+            GameSettings.Singleton.HeroRanks = new List<HeroRank>
             {
                 new HeroRank { XPRequirement = 100, Reward = HeroRank.RankReward.ExtraHP },
                 new HeroRank { XPRequirement = 300, Reward = HeroRank.RankReward.Palette },

@@ -55,16 +55,10 @@ namespace Paris.Tests
             return Program.Start(context);
         }
 
-        /// <summary>The game started on a stage (its scene running), with the settings a stage needs.</summary>
+        /// <summary>The game started on a stage (its scene running), with the game's shipped settings and no characters.</summary>
         public static Scene2d NewScene()
         {
             Program.Frame(StartNew("Paris.Engine.Stages.Stage"));
-            GameSettings s = GameSettings.Singleton;
-            s.MaxHeroLimitPerPlayer = 2;
-            s.StartingMaxHP = 100;
-            s.EnergyPerBar = 100;
-            s.GravityAcceleration = -800f;
-            s.GravityMaxSpeed = -1800f;
             CharacterManager.Singleton.Characters.Clear();
             return Scene2d.Active;
         }

@@ -51,7 +51,7 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void TheStartGivesTheLocalHostPlayerItsControllerAndANewSaveThatKeepsTheLocks()
+        public void TheStartGivesTheLocalHostPlayerItsControllerAndANewSaveWithItsHeroesUnlocked()
         {
             Program.Frame(StageStart.StartNew(Program.FirstContext));
 
@@ -59,7 +59,7 @@ namespace Paris.Tests
             Assert.True(host.IsLocalPlayer);
             Assert.IsType<GamePlayerController>(host.Controller);
             var save = Assert.IsType<SaveGame>(host.Save);
-            Assert.All(save.Heroes, hero => Assert.Equal(LockState.Default, hero.Lockstate));
+            Assert.All(save.Heroes, hero => Assert.False(CharacterManager.Singleton.Characters[save.Heroes.IndexOf(hero)].IsLocked(save)));
         }
 
         [Fact]
@@ -87,7 +87,7 @@ namespace Paris.Tests
             Assert.Equal(new[] { challenge }, read.GetStageProgressInfo("Stage1").ChallengesCompleted);
             Assert.True(read.IsComicCubeUnlocked(new CosmicCubeID("Cube1")));
             Assert.Equal(1, read.GetCubesSpent());
-            Assert.Equal(LockState.Default, read.Heroes[0].Lockstate);
+            Assert.Equal(LockState.Unlocked, read.Heroes[0].Lockstate);
         }
 
         [Fact]
