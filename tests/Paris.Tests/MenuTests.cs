@@ -122,46 +122,6 @@ namespace Paris.Tests
             Assert.IsType<MainMenu>(_manager.CurrentContext);
         }
 
-        [Fact]
-        public void ArcadeVotePanelsShowEachPlayersVoteAndEndReadyOnceWonOrLost()
-        {
-            GlobalSettings.LoadAll();
-            EngineSettings.Singleton.MaxPlayers = 2;
-            GameMenu layout = GameMenu.CreateBlank();
-            var panels = new[]
-            {
-                new ArcadeVotePanel(0, (AnimatedObjectControl)layout.GetMenuObjectByName("Panel0")),
-                new ArcadeVotePanel(1, (AnimatedObjectControl)layout.GetMenuObjectByName("Panel1")),
-            };
-            foreach (ArcadeVotePanel panel in panels)
-            {
-                panel.Reset();
-                panel.SetStage(new StageData { Index = 7 });
-                panel.SetState(0, 0); // player 1 hovers panel 0
-                panel.SetState(1, 3); // player 2 picked panel 1
-            }
-            Func<int, string, bool> shown = (panel, marker) => ((MenuObject)panels[panel].BasePanel.GetChildObject(marker)).Visible;
-
-            Assert.Equal(new[] { true, false, false, false }, new[] { shown(0, "P1Selecting"), shown(1, "P1Selecting"), shown(0, "P2Selection"), shown(0, "P1Selection") });
-            Assert.Equal(new[] { false, true }, new[] { shown(1, "P2Selecting"), shown(1, "P2Selection") });
-            Assert.Equal("Level07", ((AnimatedObjectControl)panels[0].BasePanel.GetChildObject("LocationIcon")).Animator.CurrentAnimationName);
-
-            panels[0].Lost();
-            panels[1].Won();
-            for (int i = 0; i < 15; i++)
-                Array.ForEach(panels, panel => panel.Tick(Program.FrameTime));
-            Assert.False(panels[1].Ready);
-            for (int i = 0; i < 10; i++)
-                Array.ForEach(panels, panel => panel.Tick(Program.FrameTime));
-
-            Assert.True(panels[0].Ready && panels[1].Ready);
-            Assert.Equal(124f, panels[1].BasePanel.Position.Y);
-            Assert.False(shown(0, "Selection") || shown(1, "Selection"));
-
-            panels[1].SetState(1, byte.MaxValue); // no vote
-            Assert.False(shown(1, "P2Selecting") || shown(1, "P2Selection"));
-        }
-
         private void AddHero()
         {
             var hero = new CharacterInfo { InternalName = "Hero", AnimationSetPath = "Animations\\Players\\Hero" };
@@ -315,13 +275,6 @@ namespace Paris.Tests
             Run(90);
             Assert.IsType<MainMenu>(_manager.CurrentContext);
             Assert.Equal(MenuSaveState.Credits, GameInfo.Singleton.MainMenuSaveState);
-
-            CreditsMenu.InGame = true;
-            GameInfo.Singleton.GameMode = GameMode.Arcade;
-            Open<CreditsMenu>();
-            Press(Accept, 62);
-            Run(90);
-            Assert.IsType<CharacterSelect>(_manager.CurrentContext);
         }
 
         [Fact]

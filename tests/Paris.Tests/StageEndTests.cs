@@ -47,6 +47,7 @@ namespace Paris.Tests
             game.CurrentStageData = null;
             game.LevelCompletionInfo = null;
             game.ArcadeContinuesLeft = 0;
+            CreditsMenu.InGame = false;
             GlobalSettings.LoadAll();
         }
 
@@ -80,13 +81,7 @@ namespace Paris.Tests
             stage.ScenePaths.Add("Test\\Scene");
             StageList.Singleton.Items = new List<StageData> { stage };
             GameInfo.Singleton.GameMode = mode;
-            GameSettings.Singleton.HeroRanks = new List<HeroRank>
-            {
-                new HeroRank { XPRequirement = 100, Reward = HeroRank.RankReward.ExtraHP },
-                new HeroRank { XPRequirement = 300, Reward = HeroRank.RankReward.Palette },
-                new HeroRank { XPRequirement = 600, Reward = HeroRank.RankReward.ExtraHP },
-                new HeroRank { XPRequirement = 2000, Reward = HeroRank.RankReward.Palette },
-            };
+            LayOutHeroRanks();
             Run(1);
             Press(Pad.MenuAccept);
             Run(90);
@@ -95,6 +90,18 @@ namespace Paris.Tests
             StageStart.AddHeroes(HeroPosition);
             Run(1);
             return (MainHUD)context.Scene.HUD;
+        }
+
+        /// <summary>The heroes' ranks, as the settings' content gives them, before the program's first frame.</summary>
+        private static void LayOutHeroRanks()
+        {
+            GameSettings.Singleton.HeroRanks = new List<HeroRank>
+            {
+                new HeroRank { XPRequirement = 100, Reward = HeroRank.RankReward.ExtraHP },
+                new HeroRank { XPRequirement = 300, Reward = HeroRank.RankReward.Palette },
+                new HeroRank { XPRequirement = 600, Reward = HeroRank.RankReward.ExtraHP },
+                new HeroRank { XPRequirement = 2000, Reward = HeroRank.RankReward.Palette },
+            };
         }
 
         /// <summary>The stage's content (its end, not here) declares the stage won.</summary>
@@ -195,6 +202,86 @@ namespace Paris.Tests
                 Run(2);
             }
             Assert.True(unlocked());
+        }
+
+        /// <summary>The player presses Accept through the won stage's results until they leave the screen; then the fade to what follows.</summary>
+        private void LeaveTheResults(MainHUD hud)
+        {
+            for (int i = 0; i < 300 && hud.EndResult.OnScreen; i++)
+                Press(Pad.MenuAccept);
+            Run(90);
+        }
+
+        [Fact]
+        public void AWonStoryStageReturnsToMissionSelectAndTheNextStartReadsItsCompletionAndXPFromTheSaveFile()
+        {
+            MainHUD hud = Play(new GameStageData { Name = "Stage0" });
+            StageList.Singleton.Items.Add(new GameStageData { Name = "Stage1", Index = 1 });
+            CheatManager.Singleton.Activate(AppSettings.CheatIDs.Add1000Points);
+            StageContentDeclaresVictory();
+            LeaveTheResults(hud);
+            Assert.False(((MissionSelect)_manager.CurrentContext).Items[1].Locked);
+
+            _manager = Program.Start(typeof(MissionSelect).FullName); // the same save folder
+            LayOutHeroRanks();
+            Run(1);
+            Assert.Equal(1000, Save.Heroes[0].TotalXP);
+            Assert.Equal(1, Save.GetStageProgressInfo("Stage0").CompletionCount);
+            Assert.False(((MissionSelect)_manager.CurrentContext).Items[1].Locked);
+        }
+
+        [Fact]
+        public void AWonArcadeStageThatTwoStagesFollowShowsTheVoteThenPlaysTheStageVotedFor()
+        {
+            MainHUD hud = Play(new GameStageData { Name = "Stage0", NextStages = "Stage1, Stage7" }, GameMode.Arcade);
+            var voted = new GameStageData { Name = "Stage7", Index = 7 };
+            StageList.Singleton.Items.AddRange(new[] { new GameStageData { Name = "Stage1", Index = 1 }, voted });
+            StageContentDeclaresVictory();
+            LeaveTheResults(hud);
+            var vote = Assert.IsType<ArcadeVote>(_manager.CurrentContext);
+            Func<int, string, bool> shown = (panel, marker) => ((MenuObject)vote.Menu.GetMenuObjectByName("Panel" + panel).GetChildObject(marker)).Visible;
+            Assert.Equal("Level07", ((AnimatedObjectControl)vote.Menu.GetMenuObjectByName("Panel1").GetChildObject("LocationIcon")).Animator.CurrentAnimationName);
+            Assert.Equal(new[] { true, false, false, false }, new[] { shown(0, "P1Selecting"), shown(1, "P1Selecting"), shown(0, "P2Selecting"), shown(1, "P2Selecting") }); // no second player
+
+            Press(Pad.GetActionIDFromMenuAction(MenuAction.Right));
+            Assert.Equal(new[] { false, true }, new[] { shown(0, "P1Selecting"), shown(1, "P1Selecting") });
+            Press(Pad.MenuAccept); // every player has voted: the stage won slides up, the other fades
+            Run(20);
+            Assert.Equal(124f, vote.Menu.GetMenuObjectByName("Panel1").Position.Y);
+            Assert.False(shown(0, "Selection") || shown(1, "Selection"));
+            Run(70);
+            Assert.Same(voted, Assert.IsType<Stage>(_manager.CurrentContext).Data);
+            Assert.Same(voted, GameInfo.Singleton.CurrentStageData);
+        }
+
+        [Fact]
+        public void AWonLastLevelShowsTheCreditsThenCharacterSelectInArcade()
+        {
+            MainHUD hud = Play(new GameStageData { Name = "Stage0", IsLastLevel = true }, GameMode.Arcade);
+            StageContentDeclaresVictory();
+            LeaveTheResults(hud);
+            Assert.IsType<CreditsMenu>(_manager.CurrentContext);
+            SkipTheCredits();
+            Assert.IsType<CharacterSelect>(_manager.CurrentContext);
+
+            // The credits opened from the main menu return to it.
+            Press(Pad.MenuCancel);
+            Run(90);
+            for (int i = 0; i < (int)MainMenu.Entry.Credits; i++)
+                Press(Pad.GetActionIDFromMenuAction(MenuAction.Down));
+            Press(Pad.MenuAccept);
+            Run(90);
+            SkipTheCredits();
+            Assert.IsType<MainMenu>(_manager.CurrentContext);
+        }
+
+        /// <summary>The credits' hold to skip, then the fade to what follows.</summary>
+        private void SkipTheCredits()
+        {
+            Pad.SetHeld(Pad.MenuAccept, true);
+            Run(62);
+            Pad.SetHeld(Pad.MenuAccept, false);
+            Run(90);
         }
 
         /// <summary>Every hero of the local host is knocked out (the debug menu's cheat): no hero is left standing.</summary>

@@ -7,7 +7,10 @@ using Paris.Engine.Menu.Control;
 using Paris.Engine.Messaging;
 using Paris.Engine.Player;
 using Paris.Engine.Scene.HUD;
+using Paris.Engine.Stages;
 using Paris.Game.Data;
+using Paris.Game.Menu;
+using Microsoft.Xna.Framework;
 
 namespace Paris.Game.HUD
 {
@@ -15,7 +18,9 @@ namespace Paris.Game.HUD
     /// The HUD of the game's stages. It holds the end-of-stage results screen, which it starts when
     /// the stage is won, with the stage's completion info. While the results are on screen, the
     /// local host's menu directions move the results' menu, and accept skips the counting, picks
-    /// the menu's entry, and once the results are done takes them off.
+    /// the menu's entry, and once the results are done takes them off. Once a won stage's results have
+    /// left the screen, the game goes on: after the last level to the credits, in story to the mission
+    /// select, in arcade to the stage that follows, or to the vote between the two that follow.
     /// </summary>
     public class MainHUD : GameHUD
     {
@@ -100,8 +105,44 @@ namespace Paris.Game.HUD
                 }
             }
 
+            bool resultsShown = EndResult.OnScreen;
             _menu.Tick(deltaTime);
             EndResult.Tick(deltaTime);
+            if (resultsShown && !EndResult.OnScreen)
+            {
+                GoOnAfterWonStage();
+            }
+        }
+
+        /// <summary>
+        /// After the last level (or a stage played outside a run), the credits in game; in story, back to the
+        /// mission select; in arcade, the next stage the stage names, or the vote when it names two.
+        /// </summary>
+        private static void GoOnAfterWonStage()
+        {
+            StageData stage = GameInfo.Singleton.CurrentStageData;
+            if (stage == null || stage.IsLastLevel)
+            {
+                CreditsMenu.InGame = true;
+                ContextManager.Singleton.SwitchToContext(typeof(CreditsMenu).AssemblyQualifiedName, 1f, Color.Black, false, true);
+            }
+            else if (GameInfo.Singleton.GameMode == GameMode.Story)
+            {
+                ContextManager.Singleton.SwitchToContext(typeof(MissionSelect).AssemblyQualifiedName, 1f, Color.Black, false, true);
+            }
+            else
+            {
+                string[] nextStages = stage.GetNextStageNames();
+                if (nextStages.Length == 1)
+                {
+                    GameInfo.Singleton.CurrentStageData = StageList.Singleton.GetStageDataByName(nextStages[0]);
+                    StageList.Singleton.SwitchToStage(GameInfo.Singleton.CurrentStageData, true, true);
+                }
+                else if (nextStages.Length == 2)
+                {
+                    ContextManager.Singleton.SwitchToContext(typeof(ArcadeVote).AssemblyQualifiedName, 1f, Color.Black, false, true);
+                }
+            }
         }
 
         /// <summary>True on the first tick the action is held.</summary>

@@ -88,6 +88,11 @@ namespace Paris.Game.Menu
                 GameInfo.Singleton.GameMode = GameMode.Arcade;
                 GameInfo.Singleton.ResetArcade();
             }
+            else if (entry == Entry.Credits)
+            {
+                // From the main menu the credits return to it (a run's end shows them in game).
+                CreditsMenu.InGame = false;
+            }
 
             ContextManager.Singleton.SwitchToContext(EntryContexts[(int)entry].AssemblyQualifiedName, 1.0f, Color.Black, false);
             return true;

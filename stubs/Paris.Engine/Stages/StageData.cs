@@ -1,4 +1,5 @@
 // Stand-in for the game engine: the description of a stage (its name, scenes and links to the next ones).
+using System;
 using System.Collections.Generic;
 using Paris.Engine.Audio;
 using Paris.Engine.Localisation;
@@ -29,7 +30,14 @@ namespace Paris.Engine.Stages
 
         public string Intro { get; set; } = "";
 
+        /// <summary>The names of the stages that follow this one, separated by commas.</summary>
         public string NextStages { get; set; } = "";
+
+        /// <summary>The names NextStages lists, in its order.</summary>
+        public string[] GetNextStageNames()
+        {
+            return NextStages.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        }
 
         public float PostBossResultDelay { get; set; }
 
