@@ -72,7 +72,7 @@ namespace Paris.Game
 
         /// <summary>
         /// Takes a free object from the template's pool, places it at the position and adds it to the
-        /// running scene; null when the pool holds none. remote and reliable also send the spawn to the
+        /// running scene, where it is set up (its Reset decides whether it starts active); null when the pool holds none. remote and reliable also send the spawn to the
         /// peers, local keeps it on this machine (as SendMessage's flags; there are no peers here).
         /// </summary>
         public GameObject2d SpawnObject(string templatePath, Vector3 position, bool remote = false, bool reliable = false, bool local = false)
@@ -98,14 +98,13 @@ namespace Paris.Game
             gameObject.InitialPosition = position;
             Scene2d.Active?.AddGameObject(gameObject);
             gameObject.Reset();
-            gameObject.Active = true;
             gameObject.JustSpawned();
             return gameObject;
         }
 
         /// <summary>
         /// Spawns an instance of a scene object (a member of an instanced group) from its group's
-        /// pool, at the object's place; null when the pool holds none.
+        /// pool, at the object's place, set up as SpawnObject sets it up; null when the pool holds none.
         /// </summary>
         public GameObject2d SpawnSceneInstance(GameObject2d sceneObject, bool remote = false, bool reliable = false)
         {
@@ -121,7 +120,6 @@ namespace Paris.Game
             instance.InitialPosition = sceneObject.InitialPosition;
             Scene2d.Active?.AddGameObject(instance);
             instance.Reset();
-            instance.Active = true;
             instance.JustSpawned();
             return instance;
         }

@@ -916,6 +916,12 @@ public abstract partial class Character
     /// <summary>The character's attack boxes deal the attack being delivered.</summary>
     public override DamageInfo GetAttackBoxDamageInfo(int index) => CurrentAttackDamageInfo;
 
+    /// <summary>The character's attack boxes reach over the depth of the attack being delivered, around its Y.</summary>
+    public override Range Get3DAttackBoxDepth(int index) => CurrentAttackDamageInfo?.Depth?.Offset(Position.Y) ?? base.Get3DAttackBoxDepth(index);
+
+    /// <summary>The character's vulnerability boxes cover its VulnerabilityBoxDepth, around its Y.</summary>
+    public override Range Get3DVulnerabilityBoxDepth(int index = 0) => VulnerabilityBoxDepth.Offset(Position.Y);
+
     public DamageInfoEx CurrentGrabDetectionDamageInfo { get; set; }
 
     public AttackPhase CurrentAttackPhase { get; set; }

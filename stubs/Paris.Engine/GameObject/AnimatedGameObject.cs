@@ -235,9 +235,10 @@ namespace Paris.Engine.GameObject
             return CollisionFlag.None;
         }
 
+        /// <summary>The kind of the object's vulnerability boxes: boxes that hits (blows and blasts) hurt.</summary>
         public virtual CollisionFlag GetVulnerabilityBoxDefaultType()
         {
-            return CollisionFlag.None;
+            return CollisionFlag.Hurt;
         }
 
         public override void Tick(float deltaTime)

@@ -1,6 +1,7 @@
 // Stand-in for the game engine: a menu layout, made in the editor: its objects, the one that has the
 // focus, and the controller it reads. A layout that is not here is blank: an object looked up by name
-// is made on first use, of the type the caller asks for.
+// is made on first use, of the type the caller asks for. A menu of the layout shown or hidden is a menu change,
+// which it tells of (UIMenuChange).
 using System.Collections.Generic;
 using Paris.Engine.Menu.Control;
 
@@ -66,6 +67,20 @@ namespace Paris.Engine.Menu
                 if (obj.Active)
                     obj.Tick(deltaTime);
             }
+            CheckMenuChange();
+        }
+
+        /// <summary>The menus of the layout (its top objects) shown at the last tick; null before the first.</summary>
+        private List<MenuObject> _shownMenus;
+
+        /// <summary>A menu of the layout shown or hidden since the last tick is a menu change: the layout tells of it (UIMenuChange).</summary>
+        private void CheckMenuChange()
+        {
+            List<MenuObject> shown = ObjectList.FindAll(obj => obj.Visible);
+            bool changed = _shownMenus != null && (shown.Count != _shownMenus.Count || !shown.TrueForAll(_shownMenus.Contains));
+            _shownMenus = shown;
+            if (changed)
+                SendMessageAll(Messaging.MessageType.UIMenuChange);
         }
 
         public void Render()
