@@ -14,6 +14,7 @@ using Paris.Game.Actor;
 using Paris.Game.Attacks;
 using Paris.Game.Camera;
 using Paris.Game.Controller;
+using Paris.Game.Damage;
 using Paris.Game.Data;
 using Paris.Game.System.Attacks;
 using Paris.Game.Triggers;
@@ -302,6 +303,31 @@ namespace Paris.Tests
             Assert.True(knull.IsVulnerable);
             Punch(50);
             Assert.Equal(950, knull.HP);
+        }
+
+        /// <summary>
+        /// The fight's camera block (content) holds Klaw, let out by a spawner into its wave; a magnet the hero punches
+        /// open sends its shockwave over the wave: the blast makes Klaw vulnerable and takes its HP.
+        /// </summary>
+        [Fact]
+        public void AMagnetsShockwaveMakesKlawVulnerableAndTakesItsHP()
+        {
+            StartStage();
+            Scene.CurrentCamera = new BeatEmUpCamera { CameraBlock = Spawn(new CameraBlockTrigger(), Vector3.Zero) };
+            var shockwave = AddStats(new MeleeAttackStats { Name = "Shockwave", Damage = 100 });
+            var klaw = WithData(new Klaw { MagnetShockwaveAttack = new DerivedAttackID<MeleeAttackStats>(shockwave.ID) });
+            AddBody(klaw, "Idle", "Walk");
+            Spawn(new EnemySpawner { SpawnObjectId = AddToPool(klaw) }, new Vector3(300, 150, 0));
+            var magnet = new Magnet { ShockwaveAttack = new DerivedAttackID<MeleeAttackStats>(shockwave.ID), AttackRadius = 200, AttackTargets = AttackTargetType.Enemies };
+            AddBody(magnet, "Idle");
+            Spawn(magnet, new Vector3(200, 150, 0));
+            Run(klaw, 60);
+            Assert.False(klaw.IsVulnerable);
+
+            Punch(0);
+
+            Assert.True(klaw.IsVulnerable);
+            Assert.Equal(900, klaw.HP);
         }
 
         [Fact]
