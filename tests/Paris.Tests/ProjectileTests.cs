@@ -173,10 +173,10 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void ACosmicCubeIsAddedToTheSaveOnceAndCountsItsStatOnce()
+        public void ACosmicCubeIsAddedToTheSaveOnceAndCountsItsStatOnceAndOnceHeldIsGoneWhenDroppedAgain()
         {
             Scene2d scene = NewScene();
-            Player hero = AddHeroes(new Vector3(100, 100, 0), out _);
+            Player hero = AddHeroes(new Vector3(100, 100, 0), out _, AddPunch());
             var save = (SaveGame)hero.PlayerInfo.Save;
             var first = Spawn(new CosmicCubePickup { CubeID = new CosmicCubeID("Cube1") }, hero.Position);
             var second = new CosmicCubePickup { CubeID = new CosmicCubeID("Cube1") };
@@ -187,9 +187,15 @@ namespace Paris.Tests
             Assert.Equal(1, save.GetCosmicCubeUnlockedCount());
             Assert.Equal(1, save.GetStat((int)StatsAchievementsSave.Stat.CosmicCubePickedUp));
 
-            // Once every player's save holds it, the cube is gone when it is set up again.
-            second.Reset();
-            Assert.False(second.Active);
+            // Once every player's save holds it, a crate the hero breaks (out of the cube's reach) drops it gone.
+            var dropped = new CosmicCubePickup { CubeID = new CosmicCubeID("Cube1") };
+            var crate = new Breakable { MaxHP = 1, PickupPath = Pool(dropped) };
+            AddAnimation(crate, "Idle", null, new Rectangle(-10, -20, 20, 20));
+            Spawn(crate, new Vector3(135, 100, 0));
+            Tick(scene, 2);
+            Strike(scene, hero);
+            Assert.Same(scene, dropped.Scene);
+            Assert.False(dropped.Active);
         }
     }
 }
