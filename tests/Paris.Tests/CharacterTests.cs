@@ -138,6 +138,30 @@ namespace Paris.Tests
             Assert.Equal("Kick", hero.CurrentAttack?.Name);
         }
 
+        /// <summary>
+        /// The punch (5 deep each way) lands on an enemy off the hero's depth line where it meets the enemy's
+        /// vulnerability depth (the game's default, 10 each way): 13 off, and misses one 17 off.
+        /// </summary>
+        [Fact]
+        public void APunchLandsOnAnEnemyOffTheHerosDepthLineWithinTheDepthRangesAndMissesBeyondThem()
+        {
+            Scene2d scene = NewScene();
+            GamePlayerInfo player = NewPlayer();
+            CharacterManager.Singleton.Characters[0].Attack[0].AttackID.GetAttack().Depth = new Paris.Engine.Types.Range(-5, 5);
+            Hero hero = StartStage(player, new Vector3(100, 100, 0))[0];
+            AddPunch(hero);
+            Enemy near = SpawnEnemy(new Enemy { MaxHP = 50 }, new Vector3(120, 113, 0));
+            Enemy far = SpawnEnemy(new Enemy { MaxHP = 50 }, new Vector3(120, 117, 0));
+            var controller = (GamePlayerController)player.Controller;
+
+            controller.SetHeld(controller.AttackAction, true);
+            Frame(scene, player);
+            controller.SetHeld(controller.AttackAction, false);
+            Frame(scene, player, 10);
+
+            Assert.Equal((40, 50), (near.HP, far.HP));
+        }
+
         [Fact]
         public void AHeroSwapBringsInThePartnerAndIsRefusedOnceThePartnerIsKnockedOut()
         {
