@@ -34,6 +34,8 @@ namespace Paris.Tests
 
         private GameContextManager _manager;
 
+        private Player _hero;
+
         private static GamePlayerController Pad => (GamePlayerController)StageStart.Host.Controller;
 
         private static SaveGame Save => (SaveGame)StageStart.Host.Save;
@@ -69,9 +71,10 @@ namespace Paris.Tests
         /// <summary>
         /// The game started on the mission select, with the stage list, its scene and settings (content); the first stage
         /// is picked and its scene, whose HUD is the game's, starts: the local host's two heroes
-        /// of a test character are spawned by the stage start at the position. Returns the scene's HUD.
+        /// of a test character (whose combo is the attack, listed, if one is given) are spawned by the stage start at the
+        /// position, the first in play (_hero). Returns the scene's HUD.
         /// </summary>
-        private MainHUD Play(GameStageData stage, GameMode mode = GameMode.Story)
+        private MainHUD Play(GameStageData stage, GameMode mode = GameMode.Story, AttackStats attack = null)
         {
             _manager = StageStart.StartNew(typeof(MissionSelect).FullName);
             string folder = Path.Combine(AppContext.BaseDirectory, "Content", "Test");
@@ -87,7 +90,9 @@ namespace Paris.Tests
             Run(90);
             var context = (Stage)_manager.CurrentContext;
             CharacterManager.Singleton.Characters.Clear();
-            StageStart.AddHeroes(HeroPosition);
+            if (attack != null)
+                AttackList.Singleton.Items.Add(attack);
+            _hero = StageStart.AddHeroes(HeroPosition, out _, attack);
             Run(1);
             return (MainHUD)context.Scene.HUD;
         }
@@ -172,12 +177,9 @@ namespace Paris.Tests
             AttackList.Singleton.Items.Add(beam);
 
             // The scene's content: an enemy, and a hazard whose beam hits again each time it touches.
-            var enemy = new Enemy { MaxHP = 50 };
-            foreach (string animation in new[] { "Idle", "Walk" })
-                StageStart.AddAnimation(enemy, animation, null, new Rectangle(-10, -40, 20, 40));
+            Enemy enemy = SpawnEnemy(new Vector3(300, 100, 0));
             var hazard = new Hazard { Attack = new AttackID(beam.ID), ActiveAnimation = new AnimationID("On"), IsMultihit = true };
             StageStart.AddAnimation(hazard, "On", new Rectangle(-20, -20, 40, 20), null);
-            StageStart.Spawn(enemy, new Vector3(300, 100, 0));
             Assert.Equal(3, challenge.RemainingCount);
             StageStart.Spawn(hazard, enemy.Position);
             Run(2);
@@ -187,6 +189,32 @@ namespace Paris.Tests
 
             StageContentDeclaresVictory();
             Assert.Equal(new[] { challenge.Id }, Save.GetStageProgressInfo("Stage0").ChallengesCompleted);
+        }
+
+        /// <summary>An enemy of the scene with the HP (content: its idle and walk frames hold its body's box).</summary>
+        private static Enemy SpawnEnemy(Vector3 position, int hp = 50)
+        {
+            var enemy = new Enemy { MaxHP = hp };
+            foreach (string animation in new[] { "Idle", "Walk" })
+                StageStart.AddAnimation(enemy, animation, null, new Rectangle(-10, -40, 20, 40));
+            return StageStart.Spawn(enemy, position);
+        }
+
+        [Fact]
+        public void TwoEnemiesPunchedToKOCompleteADefeatEnemiesChallenge()
+        {
+            var punch = new PlayerAttackStats { Name = "Punch", Damage = 10, DamagePlayer = 10 };
+            punch.AnimNormal.AnimStart = new AnimationID("Punch");
+            var challenge = new DefeatEnemiesChallengeInfo { Count = 2, Attacks = { new CharacterAttackInfo { AttackID = new AttackID(punch.ID) } } };
+            Play(new GameStageData { Name = "Stage0", Challenges = { challenge } }, GameMode.Story, punch);
+            StageStart.AddAnimation(_hero, "Punch", new Rectangle(0, -40, 40, 40), null, 0.1f, false); // its frame reaches 40 ahead
+            SpawnEnemy(HeroPosition + new Vector3(20, 0, 0), 10);
+            SpawnEnemy(HeroPosition + new Vector3(30, 0, 0), 10);
+
+            Press(Pad.AttackAction);
+            Run(30);
+
+            Assert.True(challenge.Completed);
         }
 
         [Fact]

@@ -1069,6 +1069,7 @@ public abstract partial class Character
         SyncedThrownReactionInstigator = null;
         _pendingHitReceivedResult = null;
         _currentHitReceivedResult = null;
+        _defeatHitResult = null;
         _statusEffectList?.ClearStatusEffects();
         _freezable.Reset();
     }
@@ -1401,6 +1402,9 @@ public abstract partial class Character
         HP = Math.Max(minHP, HP - damage);
     }
 
+    /// <summary>The hit that took the character's last HP (kept past the hit reaction, for the defeat to name it); null while it lives.</summary>
+    protected AttackResultEx _defeatHitResult;
+
     /// <summary>Applies a hit that got through: damage, and the result kept for the hit reaction; the hit's result is sent to the listeners (HitResult: the stage's challenges).</summary>
     protected virtual void InternalHurt(DamageInfoEx dmgEx, AttackResultEx attackResult, bool instantKo)
     {
@@ -1412,6 +1416,8 @@ public abstract partial class Character
         attackResult.Result = AttackResult.Hit;
         attackResult.DamageDone = hpBefore - HP;
         attackResult.VictimHasJustDied = hpBefore > 0 && IsDead;
+        if (attackResult.VictimHasJustDied)
+            _defeatHitResult = attackResult;
         ApplyDamageStatusEffects(dmgEx);
         _pendingHitReceivedResult = attackResult;
         ProcessAttackResult(attackResult, AttackResultProcessType.Victim);

@@ -690,12 +690,12 @@ namespace Paris.Game.Actor
         }
 
         /// <summary>
-        /// The enemy is defeated: the stage's challenges hear by whom and with which attack (IsEnemy), and the player
+        /// The enemy is defeated: the stage's challenges hear by whom and with which attack (IsEnemy: the hit that took its last HP), and the player
         /// whose hero (or the hero's projectile) defeated it counts it.
         /// </summary>
         protected void ReportDefeat()
         {
-            AttackResultEx lastHit = _pendingHitReceivedResult ?? _currentHitReceivedResult;
+            AttackResultEx lastHit = _defeatHitResult ?? _pendingHitReceivedResult ?? _currentHitReceivedResult;
             SendMessageAll(MessageType.IsEnemy, new ChallengeAttackMessageExtraInfo(this, LastAttacker, lastHit?.DamageInfoEx?.Attack));
             Player player = LastAttacker as Player ?? (LastAttacker as Projectile)?.Owner as Player;
             if (player?.PlayerInfo != null)
