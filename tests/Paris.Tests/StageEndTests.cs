@@ -217,6 +217,22 @@ namespace Paris.Tests
             Assert.True(challenge.Completed);
         }
 
+        /// <summary>The hero stands in the zone of the stage's exit (content) to the challenge's path; the results of the won stage then complete it.</summary>
+        [Fact]
+        public void LeavingThroughTheTargetExitThenFinishingTheStageCompletesAPathSelectionChallenge()
+        {
+            var challenge = new PathSelectionChallengeInfo { TargetScenePath = "Test\\Below" };
+            Play(new GameStageData { Name = "Stage0", Challenges = { challenge } });
+            StageStart.Spawn(new RoomExit { TriggerZone = new Rectangle(-20, -20, 40, 40), TargetScenePath = "Test\\Below" }, HeroPosition);
+            Run(2);
+            Assert.False(challenge.Completed);
+
+            StageContentDeclaresVictory();
+            Run(2);
+
+            Assert.True(challenge.Completed);
+        }
+
         [Fact]
         public void AnAchievementUnlocksInTheSaveOnceTheStatItCountsReachesItsGoal()
         {
