@@ -50,10 +50,12 @@ namespace Paris.Tests
             player.Heroes[0].CharacterIndex = player.Heroes[1].CharacterIndex = 0;
             Player hero = StageStart.Run(player, new Vector3(100, 150, 0), "Test/Hero", new Player(), new Player())[0];
             StageStart.AddAnimation(hero, "Punch", new Rectangle(-100, -200, 400, 300), null, 0.1f, false);
-            return hero;
+            return _hero = hero;
         }
 
         private static PlayerAttackStats _punch;
+
+        private static Player _hero;
 
         /// <summary>The object's animations (content) of those names: a frame that holds its body's box.</summary>
         private static void AddBody(AnimatedGameObject obj, params string[] names)
@@ -62,16 +64,20 @@ namespace Paris.Tests
                 StageStart.AddAnimation(obj, name, null, new Rectangle(-10, -40, 20, 40));
         }
 
-        /// <summary>The hero's punch of that damage, pressed through the controller: its frame (content) reaches across the arena, and the scene's hit pass lands it.</summary>
-        private static void Punch(float damage)
+        /// <summary>
+        /// The hero's punch of that damage, pressed through the controller: its frame (content) reaches across the arena
+        /// (over the depth of the hero's line), and the scene's hit pass lands it. Returns the states the watched actor
+        /// (by default the hero) went through meanwhile.
+        /// </summary>
+        private static List<string> Punch(float damage, Actor2d watched = null)
         {
             (_punch.Damage, _punch.DamagePlayer) = (damage, damage);
             var pad = (GamePlayerController)StageStart.Host.Controller;
             pad.SetHeld(pad.AttackAction, true);
-            Program.Frame(_manager);
+            List<string> states = Run(watched ?? _hero, 1);
             pad.SetHeld(pad.AttackAction, false);
-            for (int f = 0; f < 20; f++)
-                Program.Frame(_manager);
+            states.AddRange(Run(watched ?? _hero, 20));
+            return states;
         }
 
         /// <summary>Spawns the object as the engine spawns its templates: from its pool into the running scene.</summary>
@@ -357,18 +363,19 @@ namespace Paris.Tests
         [Fact]
         public void HittingASecondaryQueenHurtsTheHealthHolderWhoseThresholdStartsTheNextWave()
         {
-            Player hero = StartStage();
+            StartStage();
             var block = Spawn(new CameraBlockTrigger(), Vector3.Zero);
             Scene.CurrentCamera = new BeatEmUpCamera { CameraBlock = block };
-            var eradica = Spawn(WithData(new QueenOfAnnihilation { Character = QueenOfAnnihilation.Queen.Eradica }), new Vector3(250, 130, 0));
-            var extirpia = Spawn(WithData(new QueenOfAnnihilation { Character = QueenOfAnnihilation.Queen.Extirpia }), new Vector3(250, 180, 0));
-            Run(eradica, 30);
-            var blow = AddStats(new PlayerAttackStats { Name = "Blow", Damage = 800, DamagePlayer = 800 });
+            var eradica = Spawn(WithData(new QueenOfAnnihilation { Character = QueenOfAnnihilation.Queen.Eradica }), new Vector3(250, 120, 0));
+            var extirpia = Spawn(WithData(new QueenOfAnnihilation { Character = QueenOfAnnihilation.Queen.Extirpia }), new Vector3(250, 158, 0));
+            AddBody(eradica, "Idle", "Walk");
+            AddBody(extirpia, "Idle", "Walk");
+            Run(eradica, 1);
 
-            extirpia.ApplyAttack(hero, 0, blow.GenerateDamageInfo(hero), 0);
+            List<string> states = Punch(800, eradica); // lands on Extirpia, still within reach of the hero's line (150) in depth; Eradica is beyond
 
             Assert.Equal(200, eradica.HP);
-            Assert.Equal("StateThresholdHurt", Fsm(eradica).CurrentStateName);
+            Assert.Contains("StateThresholdHurt", states);
             Run(eradica, 300, () => Fsm(eradica).CurrentStateName != "StateThresholdHurt");
             Assert.Equal(1, block.CurrentWave);
         }
