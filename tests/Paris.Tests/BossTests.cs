@@ -245,14 +245,14 @@ namespace Paris.Tests
         [Fact]
         public void TaskmasterGoesToItsShieldKnockedAwayByAHeroAndPicksItUp()
         {
-            Player hero = StartStage();
+            StartStage();
             Taskmaster boss = SpawnTaskmaster(out TaskmasterShield shield);
             boss.RecoverShieldDelay = new Paris.Engine.Types.Range(0.1f, 0.1f);
+            shield.ActiveAnimation = new AnimationID("Spin");
+            AddBody(shield, "Spin");
             Run(boss, 600, () => shield.Scene != null);
 
-            shield.ApplyAttack(hero, 0, AddStats(new PlayerAttackStats { Name = "Swat" }).GenerateDamageInfo(hero), 0);
-
-            Assert.Equal("StateKnockdown", Fsm(shield).CurrentStateName);
+            Assert.Contains("StateKnockdown", Punch(0, shield));
             List<string> states = Run(boss, 900, () => Fsm(boss).CurrentStateName == "StateShieldPickup");
             Assert.Contains("StateMoveToStartAction", states);
             Assert.Equal("StateShieldPickup", Fsm(boss).CurrentStateName);
