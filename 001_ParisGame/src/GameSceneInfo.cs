@@ -5,6 +5,7 @@ using Paris.Engine.GameObject;
 using Paris.Engine.Messaging;
 using Paris.Engine.Player;
 using Paris.Engine.Scene;
+using Paris.Engine.Stages;
 using Paris.Game.Data;
 
 namespace Paris.Game
@@ -13,20 +14,25 @@ namespace Paris.Game
     /// The stage's rules: at its start the players' heroes are spawned and the stage's challenges started; it ends
     /// won when the stage's content sends GameVictory, or lost once no player has a hero left standing. At its end
     /// each player's results are made (their XP and a won stage's completion go into their save), each local
-    /// player's achievements are checked, and the results are sent (StageGameVictory).
+    /// player's achievements are checked, and the results are sent (StageGameVictory). When the scene of a won
+    /// stage ends, the challenges completed by then (some complete on the results, a menu change) go into the saves.
     /// </summary>
     public class GameSceneInfo : SceneInfo
     {
         private bool _spawnedPlayer;
         private bool _stageEnded;
         private float _stageTime;
+        private StageData _stage;
+        private bool _won;
 
         /// <summary>The challenges of the stage being played.</summary>
-        private static List<ChallengeInfo> Challenges => (GameInfo.Singleton.CurrentStageData as GameStageData)?.Challenges ?? new List<ChallengeInfo>();
+        private List<ChallengeInfo> Challenges => (_stage as GameStageData)?.Challenges ?? new List<ChallengeInfo>();
 
         public override void Reset()
         {
             base.Reset();
+            _stage = GameInfo.Singleton.CurrentStageData;
+            _won = false;
             _stageEnded = false;
             _stageTime = 0f;
             // Spawning is tried at once on reset; if no player exists yet, PostTick keeps
@@ -85,6 +91,11 @@ namespace Paris.Game
         public override void Uninit()
         {
             base.Uninit();
+            if (_won && _stage != null)
+            {
+                foreach (GamePlayerInfo player in PlayerManager.Singleton.Players.OfType<GamePlayerInfo>())
+                    player.SaveCompletedChallenges(_stage);
+            }
             foreach (ChallengeInfo challenge in Challenges)
                 challenge.UnlinkAllMessages();
         }
@@ -93,11 +104,12 @@ namespace Paris.Game
         private void EndStage(bool missionClear)
         {
             _stageEnded = true;
+            _won = missionClear;
             var info = new LevelCompletedExtraInfo { MissionClear = missionClear, TimeInStage = _stageTime };
             foreach (GamePlayerInfo player in PlayerManager.Singleton.Players.OfType<GamePlayerInfo>())
             {
                 info.EnemiesDefeated += player.EnemiesDefeated;
-                info.PlayerExtraInfo.Add(player.EndLevel(GameInfo.Singleton.CurrentStageData, missionClear, _stageTime));
+                info.PlayerExtraInfo.Add(player.EndLevel(_stage, missionClear, _stageTime));
             }
             foreach (PlayerInfo player in PlayerManager.Singleton.Players.Where(player => player.IsLocalPlayer))
                 AchievementData.CheckAchievements(player.Save);

@@ -16,6 +16,9 @@ namespace Paris.Tests
     {
         private GameContextManager _manager;
 
+        /// <summary>Each test starts with the game's info as a new start leaves it (another test's menus may have written it).</summary>
+        public MainMenuTests() => Dispose();
+
         public void Dispose()
         {
             GameInfo.Singleton.GameMode = GameMode.Story;

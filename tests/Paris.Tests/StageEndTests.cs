@@ -222,15 +222,17 @@ namespace Paris.Tests
         public void LeavingThroughTheTargetExitThenFinishingTheStageCompletesAPathSelectionChallenge()
         {
             var challenge = new PathSelectionChallengeInfo { TargetScenePath = "Test\\Below" };
-            Play(new GameStageData { Name = "Stage0", Challenges = { challenge } });
+            MainHUD hud = Play(new GameStageData { Name = "Stage0", Challenges = { challenge } });
             StageStart.Spawn(new RoomExit { TriggerZone = new Rectangle(-20, -20, 40, 40), TargetScenePath = "Test\\Below" }, HeroPosition);
             Run(2);
             Assert.False(challenge.Completed);
 
             StageContentDeclaresVictory();
             Run(2);
-
             Assert.True(challenge.Completed);
+
+            LeaveTheResults(hud);
+            Assert.Equal(new[] { challenge.Id }, Save.GetStageProgressInfo("Stage0").ChallengesCompleted);
         }
 
         [Fact]

@@ -135,13 +135,20 @@ namespace Paris.Game.Data
                 progress.BestScore = global::System.Math.Max(progress.BestScore, Score);
                 if (progress.BestTime <= 0f || time < progress.BestTime)
                     progress.BestTime = time;
-                foreach (ChallengeInfo challenge in (stage as GameStageData)?.Challenges ?? new List<ChallengeInfo>())
-                {
-                    if (challenge.Completed && !progress.ChallengesCompleted.Contains(challenge.Id))
-                        progress.ChallengesCompleted.Add(challenge.Id);
-                }
+                SaveCompletedChallenges(stage);
             }
             return results;
+        }
+
+        /// <summary>The stage's challenges completed so far are kept completed in the save's progress of the stage (a won stage has one).</summary>
+        public void SaveCompletedChallenges(StageData stage)
+        {
+            StageCompletionInfo progress = (Save as SaveGame)?.GetStageProgressInfo(stage.ID);
+            foreach (ChallengeInfo challenge in (stage as GameStageData)?.Challenges ?? new List<ChallengeInfo>())
+            {
+                if (progress != null && challenge.Completed && !progress.ChallengesCompleted.Contains(challenge.Id))
+                    progress.ChallengesCompleted.Add(challenge.Id);
+            }
         }
 
         /// <summary>Starts a new game: the score is cleared, each hero takes its values from its save record, then the first level starts.</summary>

@@ -163,15 +163,15 @@ namespace Paris.Engine.Context
             if (type == null)
                 throw new ArgumentException("No context type named " + name, nameof(name));
 
-            // The local host's save is written at each context switch.
-            SaveSystemBase.Singleton.Save(PlayerManager.Singleton.LocalHostPlayer?.Save);
-
             Context previous = CurrentContext;
             if (!add && previous != null)
             {
                 previous.Uninit();
                 _contexts.Remove(previous);
             }
+
+            // The local host's save is written at each context switch, once the context left has ended.
+            SaveSystemBase.Singleton.Save(PlayerManager.Singleton.LocalHostPlayer?.Save);
 
             Context context = (Context)Activator.CreateInstance(type);
             _contexts.Add(context);
