@@ -9,7 +9,7 @@ namespace Paris.Game.Damage
 {
     /// <summary>
     /// The damage of one hit of a game attack: the engine's damage info plus the attack it comes
-    /// from, its damage type and knockdown, read from the attack's stats by Setup.
+    /// from, its damage type, reaction and knockdown, read from the attack's stats by Setup.
     /// </summary>
     public class DamageInfoEx : DamageInfo
     {
@@ -92,6 +92,7 @@ namespace Paris.Game.Damage
             MultiHitBossOnly = attack.MultiHitBossOnly;
             IsUsedForGrabDetection = attack.IsUsedForGrabDetection;
             Depth = attack.Depth;
+            Reaction = attack.Reaction;
 
             DamageType = attack.DamageType?.GetDamageType();
             if (DamageType != null)

@@ -26,7 +26,7 @@ namespace Paris.Game.Data
             ToCameraCenter
         }
 
-        public PlayerState State { get; set; }
+        public PlayerState State { get; set; } = PlayerState.Idle;
 
         public SpawnRelative RelativeTo { get; set; }
 
