@@ -114,13 +114,14 @@ namespace Paris.Tests
             Assert.True(FramesUntil(60, () => hero.CurrentAttack?.Name == "PlayerBlockChargedAttack"));
         }
     
-        /// <summary>A blow of that damage type lands on the hero, from a hazard of the stage.</summary>
+        /// <summary>A blow of that damage type lands on the hero, from a hazard of the stage; the hero's hurt (of no set duration) passes.</summary>
         private static void Hit(Player hero, string damageType = "Normal")
         {
             PlayerAttackStats blow = AddAttack("Blow");
             blow.DamageType = new DamageTypeID(damageType);
             StageStart.Blow(blow, hero.Position + new Vector3(10, 0, 0));
             Frames(1);
+            Assert.True(State(hero) != (byte)Player.PlayerState.Hurt || FramesUntil(60, () => State(hero) != (byte)Player.PlayerState.Hurt));
         }
 
         /// <summary>The object's animation content (none is here): two frames of 0.1 s with a vulnerability box of that kind, the first sending the message.</summary>

@@ -728,6 +728,13 @@ namespace Paris.Game.Actor
             
             AddHitToProcessed(dmg);
 
+            // A grab detection hit takes no damage: a character that can be grabbed tells the attacker it is grabbed.
+            if (dmgEx != null && dmgEx.IsUsedForGrabDetection && CanCurrentlyBeGrabbed)
+            {
+                attackResult.Result = AttackResult.OutcomeType.Grabbed;
+                return attackResult;
+            }
+
             // Operator precedence groups this as (damage > 0 and not CannotBeBlocked) or
             // CanKillAtZeroDamage, so CanKillAtZeroDamage alone is enough for the hit to be
             // applied.

@@ -747,6 +747,9 @@ namespace Paris.Game.Actor
             }
         }
 
+        /// <summary>In a grab antic the hero's attack boxes look for an enemy to grab (its grab detection).</summary>
+        public override DamageInfo GetAttackBoxDamageInfo(int index) => IsInStateGrabAntic ? CurrentGrabDetectionDamageInfo : base.GetAttackBoxDamageInfo(index);
+
         public override CollisionFlag GetAttackBoxDefaultType()
         {
             if(IsThrownByOpponent)
@@ -883,6 +886,11 @@ namespace Paris.Game.Actor
                             {
                                 _fsm.ChangeState((byte)PlayerState.AirKnockdown);
                             }
+                        }
+                        // Any other hit hurts the hero, unless it is armored, down, thrown or knocked out.
+                        else if (!IsCurrentlyArmored && !IsInStateKnockdown && !IsInStateThrown && !IsKO)
+                        {
+                            _fsm.ChangeState((byte)PlayerState.Hurt);
                         }
                     }
                     break;

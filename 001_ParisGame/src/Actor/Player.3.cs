@@ -828,6 +828,15 @@ namespace Paris.Game.Actor
             }
             return hit;
         }
+
+        /// <summary>What the hero loses can come back: the refill climbs back toward the HP it had (HPToRecover).</summary>
+        public override void HurtDirect(int damage)
+        {
+            int hpBefore = HP;
+            base.HurtDirect(damage);
+            if (CurrentHeroInfo != null)
+                CurrentHeroInfo.HPToRecover = Math.Max(CurrentHeroInfo.HPToRecover, hpBefore);
+        }
         /// <summary>
         /// Increases character health
         /// </summary>

@@ -15,6 +15,7 @@ using Paris.Engine.Scene;
 using Paris.Engine.Stages;
 using Paris.Game.Attacks;
 using Paris.Game.Controller;
+using Paris.Game.Damage;
 using Paris.Game.Data;
 using Paris.Engine.Combat;
 using Paris.Engine.Input;
@@ -923,6 +924,7 @@ namespace Paris.Game.Actor
             {
                 case StateStep.OnEnter:
                     PlayAnimation(CurrentCharacterInfo.GrabAnticAnim.ID);
+                    CurrentGrabDetectionDamageInfo = new DamageInfoEx(this) { IsUsedForGrabDetection = true }; // the grab detection, new for each grab
                     if (CurrentGrabDetectionDamageInfo != null)
                     {
                         CurrentGrabDetectionDamageInfo.RefreshAttack(false);

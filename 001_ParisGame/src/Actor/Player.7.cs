@@ -280,6 +280,7 @@ namespace Paris.Game.Actor
                     BodyComponent.Displacement.Acceleration =
                         BodyComponent.Displacement.Acceleration.WithZ(GravityAcceleration);
                     PlayAnimation(CurrentCharacterInfo.AirGrabAnticAnim.ID);
+                    CurrentGrabDetectionDamageInfo = new DamageInfoEx(this) { IsUsedForGrabDetection = true }; // the grab detection, new for each grab
                     if (CurrentGrabDetectionDamageInfo != null)
                     {
                         CurrentGrabDetectionDamageInfo.RefreshAttack(false);

@@ -236,6 +236,7 @@ namespace Paris.Game.Actor
                 case StateStep.Begin:
                     SetGrabTarget(null);
                     PlayAnimation(CurrentCharacterInfo.GrabAnticAnim.ID);
+                    CurrentGrabDetectionDamageInfo = new DamageInfoEx(this) { IsUsedForGrabDetection = true }; // the grab detection, new for each grab
                     if (CurrentGrabDetectionDamageInfo != null)
                         CurrentGrabDetectionDamageInfo.RefreshAttack();
                     var direction4 = new Vector2(HorizontalValue, 0);
@@ -386,6 +387,7 @@ namespace Paris.Game.Actor
                     if(CurrentAttack != null)
                         StopAttack(false);
                     SetGrabTarget(null);
+                    CurrentGrabDetectionDamageInfo = new DamageInfoEx(this) { IsUsedForGrabDetection = true }; // the grab detection, new for each grab
                     if (CurrentGrabDetectionDamageInfo != null)
                         CurrentGrabDetectionDamageInfo.RefreshAttack();
                     PlayAnimation(CurrentCharacterInfo.GrabAnticAnim.ID);
