@@ -163,6 +163,33 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void AHerosGrabHoldsAnEnemyAndThrowsIt()
+        {
+            NewGame();
+            (_character.CanGrab, _character.MaxAmmo) = (true, 0); // the power button grabs
+            GameSettings.Singleton.KnockdownTypes.Add(new KnockdownType { Name = "Thrown", KnockdownHorizontalImpulse = new Impulse(300, 0), KnockdownVerticalImpulse = new Impulse(200, 0) });
+            var toss = (PlayerAttackStats)AttackList.Singleton.GetAttack("PlayerThrow");
+            (toss.KnockdownType, toss.AnimNormal.AnimStart) = (new KnockdownTypeID("Thrown"), new AnimationID("Throw"));
+            var hero = Spawn<Player>();
+            // The grab antic's frame reaches ahead of the hero; the throw's first frame lets go (content).
+            StageStart.AddAnimation(hero, "Grabantic", new Rectangle(0, -60, 40, 60), null, 0.1f, false);
+            AddAnimation(hero, "Throw", Animator2dData.HitBox.HitBoxType.Body, CombatReactionAnimationMessageData.Reaction.Throw);
+            var enemy = new EnemyBrawler();
+            Pool(enemy, hero.Position + new Vector3(25, 0, 0));
+            AddAnimation(enemy, "Idle", Animator2dData.HitBox.HitBoxType.Body, loop: true);
+            Frames(1);
+            Press(Pad.PowerAttackAction);
+            Assert.True(FramesUntil(30, () => State(hero) == (byte)Player.PlayerState.Grab));
+            Assert.Same(enemy, hero.GrabTarget);
+            Frames(10);
+            Assert.Same(hero, enemy.GrabInstigator); // held
+            Press(Pad.AttackAction);
+            Assert.Equal((byte)Player.PlayerState.Throw, State(hero));
+            Assert.True(FramesUntil(60, () => enemy.Position.X > hero.Position.X + 100 && enemy.IsOnGround));
+            Assert.Null(enemy.GrabInstigator);
+        }
+
+        [Fact]
         public void BlackPantherHitWithHisPassiveUnlockedMakesHisNextAttackASonicCounter()
         {
             NewGame();

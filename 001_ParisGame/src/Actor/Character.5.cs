@@ -1564,10 +1564,10 @@ public abstract partial class Character
 
     #region Grab
 
-    /// <summary>Takes hold of GrabTarget, which starts its grab reaction.</summary>
+    /// <summary>Takes hold of GrabTarget (set by SetGrabTarget, which made this its instigator), which starts its grab reaction.</summary>
     public void StartGrab()
     {
-        if (GrabTarget != null && GrabTarget.GrabInstigator != this)
+        if (GrabTarget != null)
             GrabTarget.StartGrabReaction(this);
     }
 

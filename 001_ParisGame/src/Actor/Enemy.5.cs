@@ -597,6 +597,13 @@ namespace Paris.Game.Actor
             }
         }
 
+        /// <summary>Launched by its thrower: the enemy flies off in its thrown state (leaving its grab reaction lets go of it).</summary>
+        public override void DoThrow(Vector3? newPos = null)
+        {
+            base.DoThrow(newPos);
+            _fsm.ChangeState(EnemyState.Thrown);
+        }
+
         public void StateThrown(StateStep stateStep, float deltaTime)
         {
             switch (stateStep)
@@ -623,8 +630,8 @@ namespace Paris.Game.Actor
                         BodyComponent.Displacement.MaxSpeed = BodyComponent.Displacement.MaxSpeed.WithZ(GravityMaxSpeed);
                     }
 
-                    // Landing counts only after the grabber has released the body.
-                    if (IsOnGround && GrabInstigator == null)
+                    // Landing counts only after the grabber has released the body, and not while it still rises from the throw.
+                    if (IsOnGround && GrabInstigator == null && BodyComponent.Displacement.Speed.Z <= 0)
                     {
                         if (ShouldThrownBounce)
                         {

@@ -573,8 +573,9 @@ namespace Paris.Game.Actor
         protected virtual PlayerState GrabAttackState => PlayerState.Throw;
         protected virtual byte ParryState => (byte)PlayerState.Parry;
 
-        public virtual bool ShouldStopGrabInDestructor => true;
-        public virtual bool ShouldStopAirGrabInDestructor => true;
+        // The grab holds on into the throw (or the grab's attack), which needs the victim still held.
+        public virtual bool ShouldStopGrabInDestructor => _fsm.NextState != (byte)PlayerState.Throw && _fsm.NextState != (byte)GrabAttackState;
+        public virtual bool ShouldStopAirGrabInDestructor => _fsm.NextState != (byte)PlayerState.AirThrow;
 
         /// <summary>Time since the hero took the block pose (the block states count it).</summary>
         protected float _blockStartTimer;
