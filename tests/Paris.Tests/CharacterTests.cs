@@ -3,6 +3,7 @@ using System.IO;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Menu;
+using Paris.Engine.Damage;
 using Paris.Engine.Data;
 using Paris.Engine.GameObject;
 using Paris.Engine.Graphics.Animations;
@@ -258,7 +259,32 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void HPRefillsInCombatUpToTheHPToRecoverUnlessNoRefillAndVampireDrainsToOneHP()
+        public void AnAssistOfACharacterWithNoSwapActionsBringsThePartnerInStanding()
+        {
+            Scene2d scene = NewScene();
+            GamePlayerInfo player = NewPlayer(); // its character sets no swap action
+            List<Hero> heroes = StartStage(player, Vector3.Zero);
+            var controller = (GamePlayerController)player.Controller;
+            Frame(scene, player, 2);
+            controller.SetHeld(controller.TeamSwapAction, true);
+            Frame(scene, player, 2);
+            controller.SetHeld(controller.TeamSwapAction, false);
+            Frame(scene, player, 2);
+            Assert.Equal(1, player.CurrentHeroIndex); // the partner is in play
+
+            controller.SetHeld(controller.TeamSwapAction, true);
+            Frame(scene, player);
+            controller.SetHeld(controller.AttackAction, true);
+            for (int i = 0; i < 5 && !heroes[0].Active; i++)
+                Frame(scene, player);
+            Assert.Equal(Player.PlayerState.Idle, heroes[0].State); // called in with no action: standing...
+            Frame(scene, player);
+            Assert.Equal(Player.PlayerState.Inactive, heroes[0].State); // ...and gone, the partner still in play
+            Assert.Equal(1, player.CurrentHeroIndex);
+        }
+
+        [Fact]
+        public void HPLostToABlowRefillsInCombatUnlessNoRefillAndVampireDrainsToOneHP()
         {
             Scene2d scene = NewScene();
             GameSettings s = GameSettings.Singleton;
@@ -269,14 +295,13 @@ namespace Paris.Tests
             GamePlayerInfo player = NewPlayer();
             Hero hero = StartStage(player, Vector3.Zero)[0];
             AddPunch(hero);
+            StageStart.AddAnimation(hero, "Idle", null, Body);
             GamePlayerHeroInfo info = player.Heroes[0];
             Frame(scene, player, 2);
-            GamePlayerHeroInfo benched = player.Heroes[1];
-            info.HP = benched.HP = 50;
-            info.HPToRecover = benched.HPToRecover = 52;
+            info.HP = 90;
+            StageStart.Blow(AddAttack("Blow", 3), hero.Position); // the 3 HP lost can come back, up to 90
             Frame(scene, player, 70);
-            Assert.Equal(50, info.HP); // out of combat: no refill
-            Assert.Equal(52, benched.HP); // the benched hero refills all the time
+            Assert.Equal(87, info.HP); // out of combat: no refill
 
             // The hero's punch lands on an enemy: the hero is in combat.
             SpawnEnemy(new Enemy { MaxHP = 50 }, new Vector3(20, 0, 0));
@@ -285,16 +310,16 @@ namespace Paris.Tests
             Frame(scene, player);
             controller.SetHeld(controller.AttackAction, false);
             Frame(scene, player, 39);
-            Assert.Equal(51, info.HP);
-            Frame(scene, player, 120);
-            Assert.Equal(52, info.HP);
+            Assert.Equal(88, info.HP);
 
             try
             {
-                info.HPToRecover = 60;
                 CustomGameConfig.Singleton.ActiveSettings.Add((int)CustomGameSetting.NoRefill);
                 Frame(scene, player, 120);
-                Assert.Equal(52, info.HP);
+                Assert.Equal(88, info.HP);
+                CustomGameConfig.Singleton.ActiveSettings.Clear();
+                Frame(scene, player, 120);
+                Assert.Equal(90, info.HP);
 
                 CustomGameConfig.Singleton.ActiveSettings.Add((int)CustomGameSetting.Vampire);
                 info.HP = 7;
@@ -307,6 +332,52 @@ namespace Paris.Tests
             {
                 CustomGameConfig.Singleton.ActiveSettings.Clear();
             }
+        }
+
+        /// <summary>A hazard's blow of that damage and reaction lands on the hero in play (its idle frame holds its body).</summary>
+        private static Hero HitHero(Scene2d scene, GamePlayerInfo player, float damage, DamageReaction reaction = DamageReaction.None)
+        {
+            List<Hero> heroes = StartStage(player, new Vector3(100, 100, 0));
+            foreach (Hero each in heroes)
+                StageStart.AddAnimation(each, "Idle", null, Body);
+            Frame(scene, player, 2);
+            PlayerAttackStats blow = AddAttack("Blow", damage);
+            blow.Reaction = reaction;
+            StageStart.Blow(blow, heroes[0].Position);
+            Frame(scene, player);
+            return heroes[0];
+        }
+
+        [Theory]
+        [InlineData(DamageReaction.None, Player.PlayerState.Hurt)]
+        [InlineData(DamageReaction.Knockdown, Player.PlayerState.KnockdownFall)]
+        public void ANormalBlowHurtsTheHeroAndAKnockdownBlowKnocksItDown(DamageReaction reaction, Player.PlayerState state)
+        {
+            Scene2d scene = NewScene();
+            GamePlayerInfo player = NewPlayer();
+            Hero hero = HitHero(scene, player, 9, reaction);
+            Assert.Equal(91, hero.HP);
+            Assert.Equal(state, hero.State);
+        }
+
+        [Fact]
+        public void ABenchedHeroHurtByABlowGetsItsHPBackOverTime()
+        {
+            Scene2d scene = NewScene();
+            GameSettings.Singleton.HPRefillTickTime = new DifficultyFloat(0.1f, 0.1f, 0.1f);
+            GamePlayerInfo player = NewPlayer();
+            HitHero(scene, player, 20);
+            Assert.Equal(80, player.Heroes[0].HP);
+            var controller = (GamePlayerController)player.Controller;
+            controller.SetHeld(controller.TeamSwapAction, true);
+            Frame(scene, player, 2);
+            controller.SetHeld(controller.TeamSwapAction, false);
+            Frame(scene, player, 2);
+            Assert.Equal(1, player.CurrentHeroIndex);
+            Frame(scene, player, 60);
+            Assert.InRange(player.Heroes[0].HP, 85, 95);
+            Frame(scene, player, 120);
+            Assert.Equal(100, player.Heroes[0].HP);
         }
 
         [Fact]
