@@ -829,13 +829,13 @@ namespace Paris.Game.Actor
             return hit;
         }
 
-        /// <summary>What the hero loses can come back: the refill climbs back toward the HP it had (HPToRecover).</summary>
+        /// <summary>What the hero loses can come back: the refill climbs back toward the HP it had (HPToRecover); a knocked-out hero has none to recover.</summary>
         public override void HurtDirect(int damage)
         {
             int hpBefore = HP;
             base.HurtDirect(damage);
             if (CurrentHeroInfo != null)
-                CurrentHeroInfo.HPToRecover = Math.Max(CurrentHeroInfo.HPToRecover, hpBefore);
+                CurrentHeroInfo.HPToRecover = HP > 0 ? Math.Max(CurrentHeroInfo.HPToRecover, hpBefore) : 0;
         }
         /// <summary>
         /// Increases character health
