@@ -189,6 +189,39 @@ namespace Paris.Tests
             Assert.Null(enemy.GrabInstigator);
         }
 
+        [Theory]
+        [InlineData(typeof(Wolverine), null)] // his stab lands as its animation ends
+        [InlineData(typeof(Phoenix), CombatReactionAnimationMessageData.Reaction.AttackImpact)] // her blow lands at its impact
+        public void AHeldEnemyTakesItsGrabbersBlowsWhileTheHoldLastsUntilTheyRunOut(global::System.Type type, CombatReactionAnimationMessageData.Reaction? impact)
+        {
+            NewGame("PhoenixMashAttack");
+            (_character.CanGrab, _character.MaxAmmo) = (true, 0); // the power button grabs
+            ((PlayerAttackStats)AttackList.Singleton.GetAttack("PhoenixMashAttack")).AnimNormal.AnimStart = new AnimationID("Mash");
+            GameSettings.Singleton.KnockdownTypes.Add(new KnockdownType { Name = "Thrown", KnockdownHorizontalImpulse = new Impulse(300, 0), KnockdownVerticalImpulse = new Impulse(200, 0) });
+            ((PlayerAttackStats)AttackList.Singleton.GetAttack("PlayerPowerThrow")).KnockdownType = new KnockdownTypeID("Thrown");
+            var hero = Spawn(type);
+            _character.GrabAnim.SourceData = hero.Animator.AnimationData; // the character's animation set (content) is the one its hero plays
+            StageStart.AddAnimation(hero, "Grabantic", new Rectangle(0, -60, 40, 60), null, 0.1f, false);
+            AddAnimation(hero, "Grab", Animator2dData.HitBox.HitBoxType.Body, loop: true);
+            AddAnimation(hero, "Mash", Animator2dData.HitBox.HitBoxType.Body, impact);
+            var enemy = new EnemyBrawler { MaxHP = 100 };
+            Pool(enemy, hero.Position + new Vector3(25, 0, 0));
+            AddAnimation(enemy, "Idle", Animator2dData.HitBox.HitBoxType.Body, loop: true);
+            Frames(1);
+            Press(Pad.PowerAttackAction);
+            Assert.True(FramesUntil(30, () => State(hero) == (byte)Player.PlayerState.Grab && hero.GrabTarget == enemy));
+            for (int blow = 1; blow <= 3; blow++)
+            {
+                int hp = enemy.HP;
+                Press(Pad.AttackAction);
+                Assert.True(FramesUntil(20, () => enemy.HP < hp), $"blow {blow}");
+                Frames(12); // the blow ends
+                Assert.Same(hero, enemy.GrabInstigator); // still held
+            }
+            Press(Pad.AttackAction); // the blows have run out: this press throws her or pulls her away
+            Assert.Equal((byte)Player.PlayerState.Throw, State(hero));
+        }
+
         [Fact]
         public void BlackPantherHitWithHisPassiveUnlockedMakesHisNextAttackASonicCounter()
         {

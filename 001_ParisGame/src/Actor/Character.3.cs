@@ -388,6 +388,7 @@ namespace Paris.Game.Actor
                 var instantKo = IsInstantKOBox(vulnerabilityBoxIndex);
             
                 InternalHurt(dmgEx, attackResult, instantKo);
+                dmg.HasHit = true; // landed, as a hit through the attack boxes
                 return attackResult;
             }
 

@@ -838,7 +838,8 @@ public abstract partial class Character
 
     public bool IsKO => IsDead || IsInStateKO;
 
-    public bool CanBeHurt { get; set; } = true;
+    /// <summary>Whether a hit can hurt the character: its damage taker's flag.</summary>
+    public bool CanBeHurt { get => _damageTaker.CanBeHurt; set => _damageTaker.CanBeHurt = value; }
 
     public bool CanDie { get; set; } = true;
 

@@ -328,7 +328,8 @@ namespace Paris.Game.Actor
 
         /// <summary>
         /// The reaction to a hit that landed on the enemy: a knockdown hit, or one that leaves it
-        /// KO, knocks it down (it is KO'd once it lands); any other hit hurts it unless it is armored.
+        /// KO, knocks it down (it is KO'd once it lands); any other hit hurts it unless it is armored
+        /// or it is a blow of the character that holds it (the hold goes on).
         /// </summary>
         protected override void ProcessAttackResult(Paris.Engine.Damage.AttackResult attackResult, AttackResultProcessType processType = AttackResultProcessType.Victim)
         {
@@ -338,7 +339,7 @@ namespace Paris.Game.Actor
 
             if (IsKO || (attackResult.DamageInfo != null && (attackResult.DamageInfo.Reaction & Paris.Engine.Damage.DamageReaction.Knockdown) != 0))
                 StartKnockdownFall(attackResult as Paris.Game.Combat.AttackResultEx);
-            else if (!IsCurrentlyArmored)
+            else if (!IsCurrentlyArmored && (GrabInstigator == null || attackResult.DamageInfo?.Owner != GrabInstigator))
                 _fsm.ChangeState((byte)EnemyState.Hurt);
         }
 
