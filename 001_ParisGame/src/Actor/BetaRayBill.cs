@@ -621,6 +621,7 @@ namespace Paris.Game.Actor
         protected override void ConsumePassiveAbility(bool timedOut)
         {
             base.ConsumePassiveAbility(timedOut);
+            _useRetaliationOnNextAttack = false;
         }
 
         #endregion
