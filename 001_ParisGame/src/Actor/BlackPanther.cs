@@ -157,6 +157,7 @@ namespace Paris.Game.Actor
         protected override void ConsumePassiveAbility(bool timedOut)
         {
             base.ConsumePassiveAbility(timedOut);
+            _useSonicCounterOnNextAttack = false;
         }
 
         /// <summary>
