@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine.Input;
+using System;
 using System.ComponentModel;
 using System.IO;
 
@@ -67,10 +68,10 @@ namespace Paris.Game.Actor
             // p and c are interval indices for the previous and current timer; a shake fires when
             // the timer crosses a boundary. With initial 0.5 and repeat 0.2, boundaries fall at
             // 0.5, 0.7, 0.9 and so on.
-            int p = (int)((player.PreviousTimer - ShakeDelayInitial) / (ShakeDelayRepeat > 0 ? ShakeDelayRepeat : ShakeDelayInitial));
-            // The cast truncates toward zero, so times from just before the initial delay up to
-            // the first interval all map to 0.
-            int c = (int)((player.Timer - ShakeDelayInitial) / (ShakeDelayRepeat > 0 ? ShakeDelayRepeat : ShakeDelayInitial));
+            int p = (int)Math.Floor((player.PreviousTimer - ShakeDelayInitial) / (ShakeDelayRepeat > 0 ? ShakeDelayRepeat : ShakeDelayInitial));
+            // Flooring maps times before the initial delay to negative indices, so index 0 starts
+            // exactly at the initial delay.
+            int c = (int)Math.Floor((player.Timer - ShakeDelayInitial) / (ShakeDelayRepeat > 0 ? ShakeDelayRepeat : ShakeDelayInitial));
             if (p != c)
             {
                 // Without a repeat delay only the crossing into index 0 fires, giving one delayed
