@@ -385,7 +385,7 @@ namespace Paris.Game.Actor
             // and resets the timer.
             if (ReinforcedArmorRepairTimeLimit > 0 && ReinforcedArmorRepairTimer >= ReinforcedArmorRepairTimeLimit)
             {
-                HealReinforcedArmor(ReinforcedArmorMaxHP);
+                HealReinforcedArmor(ReinforcedArmorMaxHP - ReinforcedArmorHP);
             }
         }
 
