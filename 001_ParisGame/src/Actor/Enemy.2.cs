@@ -548,13 +548,14 @@ namespace Paris.Game.Actor
                 return baseDir;
 
             // This will calculate the velocity required if this projectile will be affected by the global gravity
-            Vector3 dir = Vector3.Normalize(Target.Position - Position);
+            Vector3 offset = Target.Position - Position;
+            Vector3 dir = Vector3.Normalize(offset);
 
             if (projectile.ProjectileAttack.ApplyGameGravityAndMaxSpeed)
             {
                 float g = GameSettings.Singleton.GravityAcceleration * projectile.ProjectileAttack.GravityFactor;
 
-                float x = new Vector2(dir.X, dir.Y).Length();
+                float x = new Vector2(offset.X, offset.Y).Length();
                 float y = dir.Z;
                 float v = projectile.ProjectileAttack.Speed.Length();
 
@@ -565,9 +566,8 @@ namespace Paris.Game.Actor
                 if (float.IsNaN(theta))
                     return baseDir;
 
-                // Z mixes v·sin(θ) with the vertical offset before normalizing, so the result is a
-                // direction, not a velocity.
-                return Vector3.Normalize(new Vector3(dir.X * (float)Math.Cos(theta), dir.Y * (float)Math.Cos(theta),
+                // The launch velocity is normalized, so the result is a direction, not a velocity.
+                return Vector3.Normalize(new Vector3(dir.X * v * (float)Math.Cos(theta), dir.Y * v * (float)Math.Cos(theta),
                                                  (v * (float)Math.Sin(theta) - y)));
             }
 
