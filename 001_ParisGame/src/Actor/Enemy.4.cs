@@ -721,9 +721,8 @@ namespace Paris.Game.Actor
 							}
 						}
 						UpdateTarget();
-						// Each update picks the ground or flying ring with equal odds, which moves
-						// the strafing enemy between both layers.
-						CombatRingLayer ringLayerToUse = ParisMath.GetRandom() < 0.5 ? CombatRingLayer.Ground : CombatRingLayer.Flying;
+						// The ring layer follows whether the strafing enemy is currently flying.
+						CombatRingLayer ringLayerToUse = IsFlying ? CombatRingLayer.Flying : CombatRingLayer.Ground;
 						CheckCombatRingSlot(deltaTime, ringLayerToUse, 0f);
 						
 						// Calculate the new seek destination for seek mode.
