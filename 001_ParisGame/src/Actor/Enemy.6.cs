@@ -132,9 +132,9 @@ namespace Paris.Game.Actor
                     string anim = Animator.CurrentAnimationName;
                     if (BodyComponent.Displacement.Speed.Z > 0f)
                     {
-                        // Switch to the apex only out of JumpUp. Any other rising case goes back
+                        // Switch to the apex only out of JumpUp, or stay in it. Any other rising case goes back
                         // to JumpUp, so the apex is never entered straight from JumpDown.
-                        if (BodyComponent.Displacement.Speed.Z < GameSettings.Singleton.JumpPeakRequiredSpeed && anim == JumpUpAnim)
+                        if (BodyComponent.Displacement.Speed.Z < GameSettings.Singleton.JumpPeakRequiredSpeed && (anim == JumpUpAnim || anim == JumpApexAnim))
                         {
                             anim = JumpApexAnim;
                         }
