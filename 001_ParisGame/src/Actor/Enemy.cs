@@ -562,12 +562,13 @@ namespace Paris.Game.Actor
 			var animIdle = IdleAnim.GetAnimID();
 			// The flying idle is used only more than 2 units above the floor, and only if one is
 			// set.
-			if (Position.Z > BodyComponent.FloorHeight + 2 && !IdleAnimFlying.IsEmpty)
+			var useFlyingIdle = Position.Z > BodyComponent.FloorHeight + 2 && !IdleAnimFlying.IsEmpty;
+			if (useFlyingIdle)
 				animIdle = IdleAnimFlying.GetAnimID();
 			// While flying, the idle animation is restarted whenever a different clip is playing.
 			if (this.Animator.CurrentAnimationID != animIdle && this.IsFlying == true)
 			{
-				PlayAnimation(IdleAnimName);
+				PlayAnimation(useFlyingIdle ? IdleAnimFlying.ID : IdleAnimName);
 			}
 		}
 
