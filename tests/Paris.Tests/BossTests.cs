@@ -337,6 +337,20 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void ACosmicDronePlacedInAStageSetsOffOnItsOwn()
+        {
+            StartStage();
+            var drone = new EnemyCosmicDrone();
+            AddBody(drone, "Idle", "Walk");
+            Spawn(drone, new Vector3(300, 150, 0));
+
+            Run(drone, 30);
+
+            Assert.True(float.IsFinite(drone.Position.X) && float.IsFinite(drone.Position.Y));
+            Assert.NotEqual(new Vector2(300, 150), drone.Position2D);
+        }
+
+        [Fact]
         public void ThanosSendsItsDronesHopsToItsThroneAndSummonsItsTurrets()
         {
             StartStage();

@@ -174,7 +174,11 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 case StateStep.Execute:
-                    MoveInDirection(Vector2.Normalize(_moveDirection), 
+                    if (_moveDirection == Vector2.Zero)
+                    {
+                        SetDirection(ParisMath.Vector2FromAngle(ParisMath.GetRandom(0f, MathHelper.TwoPi)));
+                    }
+                    MoveInDirection(_moveDirection, 
                         WalkSpeed * CurrentMovementSpeedFactor, WalkAcceleration * CurrentMovementSpeedFactor);
                     CheckCollisions(deltaTime);
                     // Velocity, max speed and acceleration are kept flat on Z so the drone stays
@@ -196,7 +200,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 case StateStep.Execute:
-                    MoveInDirection(Vector2.Normalize(_moveDirection),
+                    MoveInDirection(_moveDirection,
                        WalkSpeed * CurrentMovementSpeedFactor, WalkAcceleration * CurrentMovementSpeedFactor);
                     CheckCollisions(deltaTime);
                     break;
