@@ -211,8 +211,9 @@ namespace Paris.Game.Actor
           // through ReadPacket, and show no marker if none arrived.
           if (this.IsInMissileBarrageAttack && (this.HasAuthority && this.DetermineMissileBarrageTarget() || this._missileBarrageTarget != null))
           {
-            this._targetMarker.Visible = true;
-            this._targetMarker.Play(this.TargetMarkerAnimation, false, 1f);
+            this._targetMarker.Visible = !string.IsNullOrEmpty(this.TargetMarkerPath);
+            if (this._targetMarker.Visible)
+              this._targetMarker.Play(this.TargetMarkerAnimation, false, 1f);
             this.UpdateBarrageTargetMarkerPosition();
             this.UpdateLastBarrageTargetPosition();
             break;
