@@ -165,9 +165,9 @@ namespace Paris.Game.Actor
         {
             base.AnimationStringMessageReceived(animator, messageName);
 
-            // String-message path uses the same "Spawn" name; its role check differs from the
+            // String-message path uses the same "Spawn" name; its role check matches the
             // custom-message check above.
-            if (messageName == "Spawn" && RemoteRole == NetworkRole.Server)
+            if (messageName == "Spawn" && HasAuthority)
             {
                 SpawnObject(Position + SpawnOffset, HorizontalFlipped);
             }
