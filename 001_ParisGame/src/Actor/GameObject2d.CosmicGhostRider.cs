@@ -696,7 +696,7 @@ namespace Paris.Game.Actor
       if (_fsm.IsInState((byte)CharacterState.AttackRising) && CurrentAttackPhase == AttackPhase.Active)
       {
         // During the rising attack's active phase the body collides with nothing. The mask is
-        // restored from _collisionMask by the special attack's Finalize, and Reset captures it as
+        // restored from _collisionMask by the rising and special attacks' Finalize, and Reset captures it as
         // the baseline.
         BodyComponent.CollisionMask = CollisionFlag.None;
       }
@@ -718,9 +718,9 @@ namespace Paris.Game.Actor
 
       var projectile = base.ShootProjectileAttack(projectileSpawnInfo);
 
-      // The special-attack grenade is remembered so the rising attack can chain its follow-up once
+      // The rising-attack grenade is remembered so the rising attack can chain its follow-up once
       // that grenade dies.
-      if (_fsm.IsInState((byte)CharacterState.SpecialAttack) && projectile.CurrentAttack.Name == AttackTypes.CosmicGhostRiderGrenade)
+      if (_fsm.IsInState((byte)CharacterState.AttackRising) && projectile != null && projectile.CurrentAttack.Name == AttackTypes.CosmicGhostRiderGrenade)
       {
         _grenadeProjectile = (ShotProjectile)projectile;
       }
@@ -923,6 +923,10 @@ namespace Paris.Game.Actor
           }
 
           break;
+
+        case StateStep.Finalize:
+          BodyComponent.CollisionMask = _collisionMask;
+          break;
       }
 
       BaseStateAttack(stateStep, deltaTime, allowMovementInput: false, resetHorSpeed: false, consumeWhenFirstFramePressed: true);
@@ -1078,11 +1082,11 @@ namespace Paris.Game.Actor
           break;
 
         case StateStep.Finalize:
-          // If the swing ends after launch without heading into a pull-back, force a full-length
+          // If the swing ends after launch without heading into a pull or pull-back, force a full-length
           // retraction so the rope never stays out.
           if (WebPullCanActivate)
           {
-            if (_fsm.NextState != (byte)CosmicGhostRiderState.WebPullBack)
+            if (_fsm.NextState != (byte)CosmicGhostRiderState.WebPullBack && _fsm.NextState != (byte)WebUsingPlayerState.WebPull)
             {
               _webPullBackInitialDistance = WebPullMaxLength;
 
