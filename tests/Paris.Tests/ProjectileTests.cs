@@ -147,6 +147,13 @@ namespace Paris.Tests
             Assert.Equal(70, hero.HP);
             Assert.Equal(6, partner.HP);
 
+            // A pickup that heals only the hero in play is left for a hurt partner.
+            hero.HP = hero.MaxHP;
+            HealthPickup kept = Spawn(new HealthPickup(), here);
+            Tick(scene, 2);
+            Assert.True(kept.Active);
+            kept.Despawn();
+
             // With the hero in play knocked out, the pickup is left and the partner stays out.
             partner.HP = 0;
             hero.HP = 0;

@@ -21,13 +21,13 @@ namespace Paris.Game.Actor {
                 return false;
             }
  
-            // Either hero missing HP makes the pickup usable.
-            if (player.HP < player.MaxHP || player.SecondaryPlayer.HP < player.SecondaryPlayer.MaxHP) {
+            // Either hero missing HP makes the pickup usable, the inactive one only if it can be healed.
+            if (player.HP < player.MaxHP || (ApplyToInactivePlayer && player.SecondaryPlayer != null && player.SecondaryPlayer.HP < player.SecondaryPlayer.MaxHP)) {
                 return true;
             }
 
             // With HealAmountIfDead, you can pick up a life with two characters alive and one dead.
-            return HealAmountIfDead > 0 && ApplyToInactivePlayer && player.SecondaryHeroInfo.HP == 0;
+            return HealAmountIfDead > 0 && ApplyToInactivePlayer && player.SecondaryHeroInfo?.HP == 0;
         }
 
         protected override void ApplyPickupEffect(Player player, Player secondaryPlayer) {
