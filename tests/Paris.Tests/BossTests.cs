@@ -127,7 +127,7 @@ namespace Paris.Tests
         /// The boss's data as a level gives it: HP, arena, and an attack for each attack it names
         /// (each EnemyAttackID and projectile attack, Modok's crystals and mind barrage, the queens' four summons).
         /// </summary>
-        private static T WithData<T>(T boss) where T : Boss
+        internal static T WithData<T>(T boss) where T : Boss
         {
             boss.MaxHP = 1000;
             boss.AttackPositionTopLeft = new Vector2(60, 120);
@@ -313,7 +313,8 @@ namespace Paris.Tests
 
         /// <summary>
         /// The fight's camera block (content) holds Klaw, let out by a spawner into its wave; a magnet the hero punches
-        /// open sends its shockwave over the wave: the blast makes Klaw vulnerable and takes its HP.
+        /// open sends its shockwave over the wave: the blast makes Klaw vulnerable and takes its HP. Out of its stun
+        /// (the blast's damage reaches its threshold) Klaw hops to a magnet, here the only one, close beside it, and shields up.
         /// </summary>
         [Fact]
         public void AMagnetsShockwaveMakesKlawVulnerableAndTakesItsHP()
@@ -334,6 +335,7 @@ namespace Paris.Tests
 
             Assert.True(klaw.IsVulnerable);
             Assert.Equal(900, klaw.HP);
+            Assert.Contains("StateShieldUp", Run(klaw, 300, () => !klaw.IsVulnerable));
         }
 
         [Fact]

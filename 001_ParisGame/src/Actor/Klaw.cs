@@ -752,6 +752,7 @@ namespace Paris.Game.Actor
 		private Magnet GetValidMagnet(Boolean excludeIfClose)
 		{
 			Magnet usingMagnet;
+			excludeIfClose = excludeIfClose && _magnets.Any(m => Vector2.DistanceSquared(Position2D, m.Position2D) >= CloseMagnetDetectionDistanceSquared);
 			do
 			{
 				// Both bounds are passed as indices into the list, and the loop keeps redrawing
