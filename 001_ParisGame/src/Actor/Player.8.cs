@@ -650,12 +650,6 @@ namespace Paris.Game.Actor
                         break;
                     }
 
-                    // A hit with no instigator skips the swap target and the timer setup.
-                    if (CurrentHitReceivedResult?.Instigator == null)
-                    {
-                        break;
-                    }
-
                     if (CurrentHitReceivedResult?.Instigator is Enemy enemy)
                     {
                         TeamSwapTarget = enemy;
