@@ -345,6 +345,16 @@ namespace Paris.Tests
             Assert.Matches("^[FN]{10,}$", thrown);
             Assert.DoesNotContain("FFF", thrown);
             Assert.DoesNotContain("NNN", thrown);
+
+            // With one grenade left to roll, it comes every time, three times running and more.
+            hero.Grenades.RemoveAt(2);
+            for (int i = 0; i < 30; i++)
+            {
+                Press(Pad.PowerAttackAction);
+                Frames(10);
+            }
+            Assert.True(grenades['F'].Count(p => p.Owner == hero) >= thrown.Count(c => c == 'F') + 3);
+            Assert.Equal(thrown.Count(c => c == 'N'), grenades['N'].Count(p => p.Owner == hero));
         }
     
         [Fact]

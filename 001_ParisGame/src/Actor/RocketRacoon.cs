@@ -204,8 +204,8 @@ namespace Paris.Game.Actor
 
 			RocketRacoonGrenadeSettings selection = null;
 			// When rolling overshoots the list, the result falls back to the last entry. The loop
-			// repeats until the repeat rule passes, so a list where every entry is blocked never
-			// ends.
+			// repeats until the repeat rule passes, which holds only while more than one grenade can
+			// be rolled.
 			while (selection == null)
 			{
 				var val = ParisMath.GetRandom(0, totalWeight);
@@ -224,7 +224,7 @@ namespace Paris.Game.Actor
 				}
 
 				// Check it hasn't been thrown recently
-				if (_grenadeHistory.Count((x) => x == selection) > GRENADE_MAX_REPEATS)
+				if (grenades.Count((x) => x.Chance > 0) > 1 && _grenadeHistory.Count((x) => x == selection) > GRENADE_MAX_REPEATS)
 				{
 					selection = null;
 					continue;
