@@ -477,6 +477,7 @@ namespace Paris.Game.Actor
         {
             var Players = new List<Player>();
             Scene?.GetGameObjectsOfType<Player>().ForEach(x => { Players.Add((Player)x); });
+            MutantPlayer = null;
             foreach (Player p in Players)
             {
                 if (p != null && p.CurrentHeroInfo != null && p.CurrentHeroInfo.CharacterInfo != null)
