@@ -152,7 +152,7 @@ namespace Paris.Game.Actor
         /// </summary>
         protected override void OnProjectileSpawnedFromNetwork(Projectile projectile)
         {
-            base.OnProjectileJustShot(projectile);
+            base.OnProjectileSpawnedFromNetwork(projectile);
             BurstProjectile bProj = projectile as BurstProjectile;
             if (bProj != null)
             {
