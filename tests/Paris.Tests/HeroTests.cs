@@ -477,6 +477,22 @@ namespace Paris.Tests
             Assert.True(FramesUntil(60, () => State(hero) == resultState));
             Assert.True(enemy.Position.X - hero.Position.X < 40);
         }
+
+        [Fact]
+        public void AWebHerosPullDoesNotTakeHoldOfTaskmasterHoldingItsShield()
+        {
+            Player hero = SpawnWebHero(typeof(Spiderman), webPull: true);
+            GameSettings s = GameSettings.Singleton;
+            (s.WebPullWebReach, s.WebPullWebHeightFromGround, s.WebPullWebDepth) = (150, 40, new Paris.Engine.Types.Range(-10, 10));
+            var boss = BossTests.WithData(new Taskmaster()); // its data as a level gives it
+            Pool(boss, new Vector3(200, 200, 0));
+            foreach (string name in new[] { "Idle", "Walk" })
+                AddAnimation(boss, name, Animator2dData.HitBox.HitBoxType.Body, loop: true);
+            Frames(1);
+            Pad.SetHeld(Pad.AttackAction, true);
+            Assert.True(FramesUntil(60, () => State(hero) == (byte)Player.PlayerState.HeavySwingAttack)); // the web shoots
+            Assert.False(FramesUntil(30, () => hero.GrabTarget == boss)); // its shield takes the web
+        }
     
         [Fact]
         public void ABlockParriesOnlyWithinItsWindowAndWolverinesParryIsHisChargedCounter()

@@ -180,7 +180,7 @@ namespace Paris.Game.Actor
 					return false;
 
 				// Cannot be grab while shield equipped
-				if (IsShieldProtected() && base.CanCurrentlyBeGrabbed == false)
+				if (IsShieldProtected() || base.CanCurrentlyBeGrabbed == false)
 					return false;
 
 				return true;
