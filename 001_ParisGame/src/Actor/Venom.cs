@@ -310,7 +310,7 @@ namespace Paris.Game.Actor
 
 			// Without this guard, base attack handling would run with no attack if StartAttack
 			// failed to set one.
-			if( CurrentAttack != null )
+			if( CurrentAttack != null || stateStep == StateStep.Leave )
 				BaseStateAttack( stateStep, deltaTime, true );
 		}
 		#endregion
