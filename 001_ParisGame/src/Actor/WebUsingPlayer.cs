@@ -574,10 +574,10 @@ namespace Paris.Game.Actor
                             // Deal damage to the enemy unless he says otherwise
                             _webPullRopeComponent.DistortionRenderer.ApplyConstant(0);
                             StartWebPullBreak(WebPullBreakType.Grazed);
-                            bool gotDeflected = enemy.ApplyAttackDirect(enemy.GetVulnerabilityBoxOwner(i).Position, _webPullGrazedAttack.GenerateDamageInfo(this), i)?.DidDamage ?? false;
+                            bool gotDeflected = !(enemy.ApplyAttackDirect(enemy.GetVulnerabilityBoxOwner(i).Position, _webPullGrazedAttack.GenerateDamageInfo(this), i)?.DidDamage ?? false);
 
-                            // The sound follows the DidDamage result of the direct attack. A null
-                            // result counts as false.
+                            // The sound follows the DidDamage result of the direct attack: no damage,
+                            // or no result, counts as deflected.
                             AudioManager.Singleton.PlaySound(gotDeflected ? CurrentCharacterInfo.WebPullTargetDeflectedSound : CurrentCharacterInfo.WebPullTargetGrazedSound);
 
                             result = gotDeflected ? AttackResult.Deflected : AttackResult.Grazed;
