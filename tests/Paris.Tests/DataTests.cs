@@ -196,10 +196,10 @@ namespace Paris.Tests
             var top = new GamePlayerInfo
             {
                 PlayerID = 0, Score = 100, DodgesPerformed = 1, TimeSprinting = 1, ParriesPerformed = 1,
-                TotalDamageTaken = 1, TotalPickupsCollected = 1, SwapsPerformed = 1, PowerAttacksPerformed = 1,
+                TotalPickupsCollected = 1, SwapsPerformed = 1, PowerAttacksPerformed = 1,
             };
             var tied = new GamePlayerInfo { PlayerID = 1, Score = 100 };
-            var other = new GamePlayerInfo { PlayerID = 2, Score = 40, EnemiesDefeated = 5 };
+            var other = new GamePlayerInfo { PlayerID = 2, Score = 40, EnemiesDefeated = 5, TotalDamageTaken = 1 };
             var players = new[] { top, tied, other };
             PlayerManager.Singleton.Players.Clear();
             PlayerManager.Singleton.Players.AddRange(players);

@@ -79,9 +79,9 @@ namespace Paris.Game.Data
 								return false;
 							break;
 						case LevelAwards.ImperviousRex:
-							// This passes for the player who took the most damage, matching the
+							// This passes for the player who took the least damage, matching the
 							// comparison as written.
-							if (pinfo.TotalDamageTaken < otherpinfo.TotalDamageTaken)
+							if (pinfo.TotalDamageTaken > otherpinfo.TotalDamageTaken)
 								return false;
 							break;
 						case LevelAwards.Unboxer:
