@@ -105,6 +105,8 @@ namespace Paris.Game.Menu
 			_stageName.OutlineColor.ColorWhenEmpty = _stageName.OutlineColor.ColorWhenEmpty.WithAlpha(1f);
 			_locationName.TextColor = _locationName.TextColor.WithAlpha(1f);
 			_locationName.OutlineColor = _locationName.OutlineColor.WithAlpha(1f);
+			_base.Animator.AnimColor = Color.White;
+			_locationIcon.Animator.AnimColor = Color.White;
 			_playerIdPanels.Visible = true;
 			_flash.Visible = false;
 			_fsm.SetState(0);
