@@ -263,6 +263,7 @@ namespace Paris.Game.Actor
                     splitBehavior.CurrentSpawnTimes = 0;
                     splitBehavior.SpawnObjectID = SplitObjectID;
                     splitBehavior.DelayUntilBehaviorActive = SplitAfterTime;
+                    splitBehavior.SpawnedActorImpulse = SplitActorImpulse;
                     splitBehavior.TimerUntilBehaviorActive = 0.0f;
                     splitBehavior.SpawnGuids = new List<Guid>();
                     // One guid is prepared per allowed split. With MaxSplitTimes of 0 or less, the
@@ -294,6 +295,7 @@ namespace Paris.Game.Actor
                     transformBehavior.MaxRecursiveSpawnTimes = -1;
                     transformBehavior.SpawnObjectID = TransformObjectID;
                     transformBehavior.DelayUntilBehaviorActive = TransformAfterTime;
+                    transformBehavior.SpawnedActorImpulse = TranformedActorImpulse;
                     transformBehavior.TimerUntilBehaviorActive = 0.0f;
                     transformBehavior.SpawnGuids = new List<Guid>() { GetUniqueGuidForSpawn(30) };
 
