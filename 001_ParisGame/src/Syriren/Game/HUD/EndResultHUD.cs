@@ -383,7 +383,7 @@ namespace Paris.Game.HUD
         /// <param name="action"></param>
         private void DoGameOverAction(GameOverItems action)
         {
-            GameOverItems selectedMenuItem = (GameOverItems)_gameOverSelection.Selection;
+            GameOverItems selectedMenuItem = action;
             switch (selectedMenuItem)
             {
                 case GameOverItems.Retry:
@@ -595,7 +595,8 @@ namespace Paris.Game.HUD
                     {
                         // On exit the exact final count is written, in case the last Body frame
                         // truncated it below the total.
-                        _resultsEnemiesDefeatedValue.Value = GameInfo.Singleton.LevelCompletionInfo.EnemiesDefeated;
+                        if (GameInfo.Singleton.LevelCompletionInfo != null)
+                            _resultsEnemiesDefeatedValue.Value = GameInfo.Singleton.LevelCompletionInfo.EnemiesDefeated;
                         break;
                     }
             }
@@ -614,7 +615,8 @@ namespace Paris.Game.HUD
                     int panelSpacing = 8; // spacing between panels
                     // Panels are centred as one block. Example: with 2 players, bar = 104*2 + 8 =
                     // 216, so the first panel starts at (width - 216) / 2.
-                    int barWidth = (panelWidth * GameInfo.Singleton.LevelCompletionInfo.PlayerExtraInfo.Count) +
+                    int barWidth = GameInfo.Singleton.LevelCompletionInfo == null ? 0 :
+                                   (panelWidth * GameInfo.Singleton.LevelCompletionInfo.PlayerExtraInfo.Count) +
                                    (panelSpacing * (GameInfo.Singleton.LevelCompletionInfo.PlayerExtraInfo.Count - 1)); // total width of the panels (minus last spacing)
 
                     int rightPanelPos = (int)(((EngineSettings.Singleton.GameResolution.X) - barWidth) * 0.5f);
@@ -681,7 +683,7 @@ namespace Paris.Game.HUD
             // stage data, the last level, a failed mission, or story mode. Otherwise panels are
             // not started and the tally counts as done at once.
             bool doArcade = GameInfo.Singleton.CurrentStageData == null || GameInfo.Singleton.CurrentStageData.IsLastLevel ||
-                                GameInfo.Singleton.LevelCompletionInfo.MissionClear == false ||
+                                GameInfo.Singleton.LevelCompletionInfo?.MissionClear == false ||
                             GameInfo.Singleton.GameMode == GameMode.Story;
 
 
@@ -721,7 +723,7 @@ namespace Paris.Game.HUD
                         // Only a cleared mission moves on to Done by itself. After a failure this
                         // state waits until Accept sees every panel finished and moves to
                         // GameOver.
-                        if (allDone && GameInfo.Singleton.LevelCompletionInfo.MissionClear)
+                        if (allDone && GameInfo.Singleton.LevelCompletionInfo?.MissionClear == true)
                         {
                             _fsm.ChangeState((byte)States.Done);
                         }
