@@ -217,6 +217,23 @@ namespace Paris.Tests
             Assert.True(challenge.Completed);
         }
 
+        [Fact]
+        public void ASpecialHittingTwoEnemiesCompletesASpecialAttackChallengeOfNoCharacter()
+        {
+            var special = new PlayerAttackStats { Name = "PlayerSpecialAttack", Damage = 5, DamagePlayer = 5 }; // the character's special, by its name
+            special.AnimNormal.AnimStart = new AnimationID("Special");
+            var challenge = new SpecialAttackChallengeInfo { Count = 2, Attacks = { new CharacterAttackInfo { AttackID = new AttackID(special.ID) } } };
+            Play(new GameStageData { Name = "Stage0", Challenges = { challenge } }, GameMode.Story, special);
+            StageStart.AddAnimation(_hero, "Special", new Rectangle(0, -40, 40, 40), null, 0.1f, false); // its frame reaches 40 ahead
+            SpawnEnemy(HeroPosition + new Vector3(20, 0, 0));
+            SpawnEnemy(HeroPosition + new Vector3(30, 0, 0));
+
+            Press(Pad.SpecialAttackAction);
+            Run(30);
+
+            Assert.True(challenge.Completed);
+        }
+
         /// <summary>The hero stands in the zone of the stage's exit (content) to the challenge's path; the results of the won stage then complete it.</summary>
         [Fact]
         public void LeavingThroughTheTargetExitThenFinishingTheStageCompletesAPathSelectionChallenge()

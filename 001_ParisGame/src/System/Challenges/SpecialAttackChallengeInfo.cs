@@ -64,8 +64,8 @@ namespace Paris.Game.System.Challenges
         protected override void InternalProcessMessage(ParisObject sender, int messageType, MessageExtraInfo param)
         {
             base.InternalProcessMessage(sender, messageType, param);
-            // player is set only inside the Character check, so it stays null when no character is
-            // configured.
+            // player is set inside the Character check, or from the damage owner when no character
+            // is configured.
             Player player = null;
             if (messageType == (int)MessageType.HitResult || messageType == (int)MessageType.CounterAttackResult)
             {
@@ -108,6 +108,16 @@ namespace Paris.Game.System.Challenges
                     // Grouping uses the player's special-attack instance id rather than the damage
                     // id, so all hits of one special count together. A new instance clears the
                     // set.
+                    if (player == null)
+                    {
+                        GameObject2d attacker = result.DamageInfoEx.Owner;
+                        var attackerProjectile = attacker as Projectile;
+                        if (attackerProjectile != null)
+                            attacker = attackerProjectile.Owner;
+                        player = attacker as Player;
+                        if (player == null)
+                            return;
+                    }
                     if (_lastSpecialAttackInstanceID != player.SpecialAttackInstanceId)
                     {
                         _enemiesHit.Clear();
