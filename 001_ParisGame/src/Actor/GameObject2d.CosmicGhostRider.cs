@@ -429,12 +429,12 @@ namespace Paris.Game.Actor
 
                 var checkBlock = enemy.ApplyAttackDirect(enemy.Position, _webPullGrazedAttack.GenerateDamageInfo(this), vIndex);
 
-                var wasDeflected = checkBlock?.DidDamage ?? false;
+                var wasDeflected = !(checkBlock?.DidDamage ?? false);
                 AudioManagerBase.Singleton.PlaySound(wasDeflected ? CurrentCharacterInfo.WebPullTargetDeflectedSound : CurrentCharacterInfo.WebPullTargetGrazedSound);
 
-                // The grazed attack reporting DidDamage counts as a deflection hit. Otherwise the
-                // result is treated as Blocked, and that choice drives which sound plays.
-                attackResult = wasDeflected ? (int)AttackResult.Hit : (int)AttackResult.Blocked;
+                // A grazed attack that did no damage was deflected and counts as Blocked; one that
+                // did damage counts as a Hit.
+                attackResult = wasDeflected ? (int)AttackResult.Blocked : (int)AttackResult.Hit;
               }
 
               // attackResult is only ever Hit or Blocked here, so the hit FX branch always runs.
