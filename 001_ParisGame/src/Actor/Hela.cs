@@ -1128,7 +1128,7 @@ namespace Paris.Game.Actor
 					_existingMeteorSpawnPositions.Clear();
 					BodyComponent.Displacement.ResetSpeed();
 					// Reinforced armour is refilled at the start of the meteor attack.
-					HealReinforcedArmor(ReinforcedArmorMaxHP);
+					HealReinforcedArmor(ReinforcedArmorMaxHP - ReinforcedArmorHP);
 
 					StartAttack(CurrentAttack);
 					_localTimer = 0;
