@@ -168,9 +168,9 @@ namespace Paris.Game.Actor
 
         protected override void OnProjectileSpawnedFromNetwork(Projectile projectile)
         {
-            // A projectile spawned from the network runs through the same hook as a locally shot
-            // one, then gets the extra second only when this actor lacks authority.
-            base.OnProjectileJustShot(projectile);
+            // A projectile spawned from the network runs through the base network hook, then gets
+            // the extra second only when this actor lacks authority.
+            base.OnProjectileSpawnedFromNetwork(projectile);
             if (!this.HasAuthority)
             {
                 projectile.MinimumOffScreenTimeBeforeDestroying += 1.0f;
