@@ -14,9 +14,9 @@ namespace Paris.Game.Actor {
         public float InfiniteEnergyDuration { get; set; } = 0;
 
         public override bool CanPickup(Player player) {
-            // Allowed when either the active or the partner hero is below max energy, as long as
-            // the active one is alive. SecondaryPlayer must be non-null here.
-            return ! player.IsDead && (player.Energy < player.MaxEnergy || player.SecondaryPlayer.Energy < player.SecondaryPlayer.MaxEnergy);
+            // Allowed when the active hero, or the partner hero it can give energy to, is below
+            // max energy, as long as the active one is alive.
+            return ! player.IsDead && (player.Energy < player.MaxEnergy || (ApplyToInactivePlayer && player.SecondaryPlayer != null && player.SecondaryPlayer.Energy < player.SecondaryPlayer.MaxEnergy));
         }
 
         protected override void ApplyPickupEffect(Player player, Player secondaryPlayer = null) {
