@@ -8,7 +8,7 @@ namespace Paris.Engine.FSM
     // before the owner moves), PostUpdate (after it moves), Exit (leaving; Uninit) and Render (drawing).
     // A name that stands beside another of the same moment in one switch is a value of its own, sent
     // at that moment too (see the arrays below, in order), so each case runs once. An FSM whose owner
-    // calls PostTick (actors) sends Post after the motion (Player.8); any other FSM (menus, HUD panels,
+    // calls PostTick (actors) sends Post after the motion (Player.AttackStates); any other FSM (menus, HUD panels,
     // the enemy's spawn sequence) sends the after-motion steps in Tick and Post on leaving (HeroLab).
     // Cancel, Timeout, Restart, Pausing, Resuming, MenuGoBack, OnRollback, UpdateSendState, Fixed and
     // Release are never sent: nothing here brings their moments about.
@@ -43,7 +43,7 @@ namespace Paris.Engine.FSM
 
             // Sent beside Update: before it (QueenOfAnnihilation) and after it (BeamProjectile).
             EarlyUpdate, LogicUpdate,
-            // Sent after the motion: Post (see above), then FrameEnd (Enemy.6's spawn states).
+            // Sent after the motion: Post (see above), then FrameEnd (Enemy.GrabStates' spawn states).
             Post, FrameEnd,
             // Sent beside Exit: before it (Sauron) and after it (Klaw, PossessedSilverSurfer).
             PreExit, Finish,

@@ -330,7 +330,7 @@ namespace Paris.Game.Actor
         /// <summary>Index of this hero among its player's heroes.</summary>
         public int PlayerIndex { get; set; }
 
-        /// <summary>The messages ProcessMessage handles (Player.4): linked, so that those sent to all reach the hero.</summary>
+        /// <summary>The messages ProcessMessage handles (Player.MessageHandling): linked, so that those sent to all reach the hero.</summary>
         private static readonly int[] HandledMessages =
         {
             MessageType.CutsceneStarted, MessageType.GameVictory, MessageType.LevelIntro, MessageType.CharacterSound,
