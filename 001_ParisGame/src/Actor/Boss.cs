@@ -329,7 +329,7 @@ namespace Paris.Game.Actor
         {
             ProcessAttackResult(attackResult, AttackResultProcessType.Victim);
 
-            SendMessageAll(33, new AttackResultExtraInfo(attackResult, HP, previousHP - HP, IsDead, Position, HorizontalFlipped,
+            SendMessageAll((int)GameMessageType.CharacterAttacked, new AttackResultExtraInfo(attackResult, HP, previousHP - HP, IsDead, Position, HorizontalFlipped,
                 previousReinforcedArmorHP - ReinforcedArmorHP), false, false);
         }
 

@@ -525,7 +525,7 @@ namespace Paris.Game.Actor
 					int actualReinforcedHPDamage = prevReinforcedHP - ReinforcedArmorHP;
 
 					// Create a packet to send to event subscribers about the hit result
-					SendMessageAll(33, new AttackResultExtraInfo(
+					SendMessageAll((int)GameMessageType.CharacterAttacked, new AttackResultExtraInfo(
 						_pendingHitReceivedResult,
 						HP,
 						actualHPDamage,
@@ -862,7 +862,7 @@ namespace Paris.Game.Actor
 				_processKill = false;
 
 				MessageExtraInfo extra = new CharacterKillExtraInfo(this);
-				SendMessage(this, 53, extra, true, true);
+				SendMessage(this, (int)GameNetworkMessageType.CharacterKill, extra, true, true);
 
 				_processKill = true;
 			}

@@ -237,8 +237,8 @@ namespace Paris.Game.Actor
         protected override void AddMessageLinks()
         {
             base.AddMessageLinks();
-            LinkMessage(58);        // MESSAGE_ID_ACTOR_SPAWNED
-            LinkMessage(129);       // MESSAGE_ID_BOSS_VULNERABILITY_STATE_CHANGE
+            LinkMessage((int)GameNetworkMessageType.ActorSpawned);        // MESSAGE_ID_ACTOR_SPAWNED
+            LinkMessage((int)GameNetworkMessageType.VulnerabilityUpdated);       // MESSAGE_ID_BOSS_VULNERABILITY_STATE_CHANGE
         }
 
         protected override void AddStates()
@@ -491,7 +491,7 @@ namespace Paris.Game.Actor
 
             switch (messageType)
             {
-                case 58:        // MESSAGE_ID_ACTOR_SPAWNED
+                case (int)GameNetworkMessageType.ActorSpawned:        // MESSAGE_ID_ACTOR_SPAWNED
                     Guid id = Guid.Empty;
                     // Only a peer that does not own the boss registers spires from this message.
                     // The authority already added them in SpawnSpires.
@@ -510,7 +510,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case 129:       // MESSAGE_ID_BOSS_VULNERABILITY_STATE_CHANGE
+                case (int)GameNetworkMessageType.VulnerabilityUpdated:       // MESSAGE_ID_BOSS_VULNERABILITY_STATE_CHANGE
                     IntNetworkMessageExtraInfo vulnerabilityParam = (IntNetworkMessageExtraInfo)param;
                     var oldVulnerability = IsVulnerable;
                     IsVulnerable = (vulnerabilityParam.Value == 1);
@@ -585,8 +585,8 @@ namespace Paris.Game.Actor
                 this.AddHitToProcessed(dmg);
 
                 result.Result = AttackResultEx.Type.RecentlyHitWithForceBehind;
-                base.SendMessage(this, 54, new AttackResultExtraInfo(result, HP, 0, IsDead, Position, HorizontalFlipped, 0), true, true);
-                base.SendMessageAll(33, new AttackResultExtraInfo(result, HP, 0, IsDead, Position, HorizontalFlipped, 0), false, false);
+                base.SendMessage(this, (int)GameNetworkMessageType.CharacterAttacked, new AttackResultExtraInfo(result, HP, 0, IsDead, Position, HorizontalFlipped, 0), true, true);
+                base.SendMessageAll((int)GameMessageType.CharacterAttacked, new AttackResultExtraInfo(result, HP, 0, IsDead, Position, HorizontalFlipped, 0), false, false);
 
 
                 return AttackResult.Unaffected;
@@ -612,7 +612,7 @@ namespace Paris.Game.Actor
                 // shield visuals.
                 var oldVulnerability = IsVulnerable;
                 IsVulnerable = true;
-                SendMessage(this, 129, new IntNetworkMessageExtraInfo((IsVulnerable ? 1 : 0)), true, true);
+                SendMessage(this, (int)GameNetworkMessageType.VulnerabilityUpdated, new IntNetworkMessageExtraInfo((IsVulnerable ? 1 : 0)), true, true);
 
                 if (oldVulnerability != IsVulnerable)
                     UpdateVulnerability();
@@ -687,7 +687,7 @@ namespace Paris.Game.Actor
                     }
 
                     // Remote peers use this message to link the new spire to their own boss.
-                    SendMessage(this, 58, new ActorSpawnedExtraInfo(go.Id, go.Position, Vector3.Zero, 0), true, true);
+                    SendMessage(this, (int)GameNetworkMessageType.ActorSpawned, new ActorSpawnedExtraInfo(go.Id, go.Position, Vector3.Zero, 0), true, true);
                 }
             }
         }
@@ -714,7 +714,7 @@ namespace Paris.Game.Actor
                 IsVulnerable = false;
                 _areSpiresActive = true;
                 UpdateVulnerability();
-                SendMessage(this, 129, new IntNetworkMessageExtraInfo(0), true, true);
+                SendMessage(this, (int)GameNetworkMessageType.VulnerabilityUpdated, new IntNetworkMessageExtraInfo(0), true, true);
             }
         }
 
@@ -732,7 +732,7 @@ namespace Paris.Game.Actor
                 _areSpiresActive = false;
                 IsVulnerable = true;
                 UpdateVulnerability();
-                SendMessage(this, 129, new IntNetworkMessageExtraInfo(1), true, true);
+                SendMessage(this, (int)GameNetworkMessageType.VulnerabilityUpdated, new IntNetworkMessageExtraInfo(1), true, true);
 
                 _fsm.ChangeState((byte)KnullState.Stunned);
             }
