@@ -545,7 +545,7 @@ namespace Paris.Game.Actor
 		{
 			if (NetworkManagerBase.Singleton.IsConnected)
 			{
-				SendMessage(this, 74, new GameObjectNetworkMessageExtraInfo(Target), true);
+				SendMessage(this, (int)GameNetworkMessageType.EnemyTargetChanged, new GameObjectNetworkMessageExtraInfo(Target), true);
 			}
 		}
 

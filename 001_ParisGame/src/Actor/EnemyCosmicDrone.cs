@@ -291,7 +291,7 @@ namespace Paris.Game.Actor
                 case StateStep.Start:
                     if (HasAuthority)
                     {
-                        SendMessageAll(76);
+                        SendMessageAll((int)GameNetworkMessageType.EnemyKO);
                     }
                     PlayAnimation(KOAnim.ID);
                     Die();

@@ -625,7 +625,7 @@ namespace Paris.Game.Actor
 					if (i == _diagonalTurretIndex)
 					{
 						turret.SetupDiagonal();
-						SendMessage(turret, 100, null, true, true);
+						SendMessage(turret, MessageTypes.MsgSetupDiagonal, null, true, true);
 					}
 				}
 			}
