@@ -95,7 +95,7 @@ namespace Paris.Game.Actor
                 // The magazine refills all at once when the cooldown runs out. The cooldown itself
                 // is not reset here.
                 heroInfo.Ammo = heroInfo.MaxAmmo;
-                MessageSystem.Singleton.SendMessage(null, 42, new PlayerMessageExtraInfo { PlayerInfo = this.PlayerInfo }, false, false);
+                MessageSystem.Singleton.SendMessage(null, (int)GameMessageType.AmmoRefilled, new PlayerMessageExtraInfo { PlayerInfo = this.PlayerInfo }, false, false);
             }
         }
 
@@ -253,7 +253,7 @@ namespace Paris.Game.Actor
                             // The authority tells remote peers about the team help it performed.
                             if ((RemoteRole == Engine.NetworkRole.Authority) && (teamHelp != TeamHelp.None))
                             {
-                                SendMessage(this, 127, new IntNetworkMessageExtraInfo((int)teamHelp), true, true);
+                                SendMessage(this, (int)GameNetworkMessageType.PlayerHeroAssist, new IntNetworkMessageExtraInfo((int)teamHelp), true, true);
                             }
                         }
                     }
@@ -382,11 +382,11 @@ namespace Paris.Game.Actor
                     // press shows only this player's ID.
                     if (_lastShowPlayerIDTime <= GameSettings.Singleton.ShowPlayerIdDoubleTapTimer)
                     {
-                        SendMessageAll(41, null);
+                        SendMessageAll((int)GameMessageType.ShowPlayerID, null);
                     }
                     else
                     {
-                        SendMessage(this, 41, null);
+                        SendMessage(this, (int)GameMessageType.ShowPlayerID, null);
                     }
                     _lastShowPlayerIDTime = 0f;
                 }
@@ -648,7 +648,7 @@ namespace Paris.Game.Actor
                     if (!_specialWasAlreadyReleased && _specialHoldTimer >= GameSettings.Singleton.SpecialTeamUpHoldDuration && 
                         (!_isSpecialReadyForTeamUp || !_specialTeamUpWaitingIDs.Contains(PlayerInfo.PlayerID)))
                     {
-                        SendMessageAll(85, null, true, true);
+                        SendMessageAll((int)GameNetworkMessageType.TeamSpecialJoin, null, true, true);
                         _isSpecialReadyForTeamUp = true;
                     }
                 }
@@ -698,7 +698,7 @@ namespace Paris.Game.Actor
             // Peers are only told the player withdrew if it had announced readiness.
             if (shouldWithdraw && _isSpecialReadyForTeamUp)
             {
-                SendMessageAll(87, null, false, false);
+                SendMessageAll((int)GameNetworkMessageType.TeamSpecialWithdraw, null, false, false);
             }
 
             if (_tintedFlashFX.Active && _tintedFlashFX.Animation == _specialTeamReadyFlash)
