@@ -9,6 +9,7 @@ using Paris.Engine.Helper;
 using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Game.Data;
+using Paris.Game.Damage;
 using Attacktypes = Paris.Engine.CollisionFlag;
 using Microsoft.Xna.Framework;
 
@@ -67,7 +68,7 @@ namespace Paris.Game.Actor
 
             // Without this link, message 95 would not reach ProcessMessage and networked recalls
             // would be lost.
-            LinkMessage(95);
+            LinkMessage((int)DamageInfoEx.MessageTypes.ProjectileSetRecallOffset);
         }
 
         /// <inheritdoc/>
@@ -115,7 +116,7 @@ namespace Paris.Game.Actor
         {
             base.ProcessMessage(sender, messageType, param);
 
-            if (messageType == 95) {
+            if (messageType == (int)DamageInfoEx.MessageTypes.ProjectileSetRecallOffset) {
                 // The cast throws if message 95 arrives with any other parameter type.
                 var typedParams = (FloatNetworkMessageExtraInfo)param;
                 RecallAngleOffset = typedParams.Value;
@@ -166,7 +167,7 @@ namespace Paris.Game.Actor
             if (!WasDeflected && (hitByPlayerProjectile || dmg.Owner is Player)) {
                 // The attacker is sent with message 62 before Deflect changes state, so the
                 // receiver sees the shield still in its pre-knock state.
-                SendMessage(this, 62, new GameObjectNetworkMessageExtraInfo(attacker));
+                SendMessage(this, (int)GameNetworkMessageType.ProjectileDeflected, new GameObjectNetworkMessageExtraInfo(attacker));
 
                 Deflect();
             }
@@ -183,7 +184,7 @@ namespace Paris.Game.Actor
             if (attackResult.Result == AttackResult.BlockedResults.Deflected) {
                 // Here the other side blocked the shield, so the victim of the shield's attack is
                 // reported as the deflector.
-                SendMessage(this, 62, new GameObjectNetworkMessageExtraInfo(attackResult.Victim));
+                SendMessage(this, (int)GameNetworkMessageType.ProjectileDeflected, new GameObjectNetworkMessageExtraInfo(attackResult.Victim));
                 Deflect();
             }
         }
@@ -319,7 +320,7 @@ namespace Paris.Game.Actor
                         // 1) is never tested.
                         if (Vector2.DistanceSquared(ParisMath.Lerp(posn, posr, (i / (float)detectionIntervalCount)), ownerPos) < detectionDistanceSq) {
                             if (HasAuthority) {
-                                SendMessage(Owner, 92, null);
+                                SendMessage(Owner, (int)GameNetworkMessageType.TaskmasterShieldCatch, null);
                             }
                             // Returns even without authority, so the timeout and collision checks
                             // below are skipped on any tick the owner is in range. The shield
@@ -359,7 +360,7 @@ namespace Paris.Game.Actor
                     if (HasAuthority) {
                         // Only the authoritative instance notifies the owner, so the message is
                         // sent once across the network.
-                        SendMessage(Owner, 93, null);
+                        SendMessage(Owner, (int)GameNetworkMessageType.TaskmasterShieldDeflect, null);
                     }
 
                     Animator.CurrentAnimationID = ShieldDeflectAnim.GetAnimID();
@@ -417,7 +418,7 @@ namespace Paris.Game.Actor
                         if (HasAuthority) {
                             // Resent every tick while the conditions hold, until the owner changes
                             // the shield's state.
-                            SendMessage(Owner, 94, null);
+                            SendMessage(Owner, (int)GameNetworkMessageType.TaskmasterShieldPickup, null);
                         }
                     }
                     break;
