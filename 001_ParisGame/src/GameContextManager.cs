@@ -171,7 +171,7 @@ namespace Paris.Game
 				_multiDash.ProcessMessage(sender, messageType, param);
 			}
 
-			if(messageType == 8)
+			if(messageType == MessageType.CheatManagerActivated)
 			{
 				// A message of this type is expected to carry CheatMessageExtraInfo; any other
 				// payload makes the "as" cast null and the ID read throws.
