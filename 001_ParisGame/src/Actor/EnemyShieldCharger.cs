@@ -135,12 +135,12 @@ namespace Paris.Game.Actor
       if (messageType != 130 || this.RemoteRole != NetworkRole.ParisAuthority)
         return;
       this._currentChargeAttackCounter = 0;
-      if (!this._fsm.IsInState((byte) 21))
+      if (!this._fsm.IsInState((byte) EnemyState.Charge))
         return;
       // Inside state 21, a charge already in recovery goes straight to vulnerable; otherwise it is
       // pushed into recovery first.
       if (this.CurrentAttackPhase == AttackPhase.Recovery)
-        this._fsm.ChangeState((byte) 32);
+        this._fsm.ChangeState((byte) ShieldChargerState.Vulnerable);
       else
         this.CurrentAttackPhase = AttackPhase.Recovery;
     }
@@ -150,12 +150,12 @@ namespace Paris.Game.Actor
       chanceModifier = 0;
       // Outside state 22 the first attack setting gets the full bonus; inside it, every other
       // setting does. This splits choices by state.
-      if (!this._fsm.IsInState((byte) 22) && setting.InternalIndex == 0)
+      if (!this._fsm.IsInState((byte) EnemyState.Block) && setting.InternalIndex == 0)
       {
         chanceModifier = 100;
         return true;
       }
-      if (this._fsm.IsInState((byte) 22) && setting.InternalIndex > 0)
+      if (this._fsm.IsInState((byte) EnemyState.Block) && setting.InternalIndex > 0)
       {
         chanceModifier = 100;
         return true;
@@ -176,7 +176,7 @@ namespace Paris.Game.Actor
             // Restores the stored charge, because the idle, roaming and seeking states may have
             // changed CurrentAttack while passing through.
             this.CurrentAttack = this._recurringAttack;
-            this._fsm.ChangeState((byte) 21);
+            this._fsm.ChangeState((byte) EnemyState.Charge);
             break;
           }
           break;
@@ -225,7 +225,7 @@ namespace Paris.Game.Actor
     {
       base.OnAttackOutcome(attackResult, attackBoxIndex, vulnerabilityBoxIndex);
       // The hit sound plays only for damaging hits made while charging (state 21).
-      if (!attackResult.DidDamage || !this._fsm.IsInState((byte) 21))
+      if (!attackResult.DidDamage || !this._fsm.IsInState((byte) EnemyState.Charge))
         return;
       AudioManagerBase.Singleton.PlaySound(this.HitTargetSound, -1);
     }
@@ -296,7 +296,7 @@ namespace Paris.Game.Actor
           if ((double) this._localTimer > 0.0)
             break;
           // When the timer expires, the enemy returns to state 8.
-          this._fsm.ChangeState((byte) 8);
+          this._fsm.ChangeState((byte) EnemyState.Seeking);
           break;
       }
     }

@@ -60,7 +60,7 @@ namespace Paris.Game.Actor
         case StateStep.OnUpdate:
           if (this.CurrentAttack == null)
           {
-            this._fsm.ChangeState((byte) 7);
+            this._fsm.ChangeState((byte) EnemyState.Idle);
             break;
           }
           if (!this.IsVisibleOnScreen)
@@ -117,7 +117,7 @@ namespace Paris.Game.Actor
                     // Stores the charge and passes through idle state 7, where ShouldKeepCharging
                     // re-enters state 21 on the next update.
                     this._recurringAttack = this.CurrentAttack;
-                    this._fsm.SetState((byte) 7);
+                    this._fsm.SetState((byte) EnemyState.Idle);
                     return;
                   }
                   this._currentChargeAttackCounter = 0;
@@ -147,7 +147,7 @@ namespace Paris.Game.Actor
               if (!this.JustLanded)
                 break;
               this._vulnerableAnimName = this.CurrentAttack.AnimNormal.AnimRecovery.ID;
-              this._fsm.ChangeState((byte) 32);
+              this._fsm.ChangeState((byte) ShieldChargerState.Vulnerable);
               return;
           }
           break;
