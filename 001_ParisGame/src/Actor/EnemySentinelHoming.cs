@@ -192,7 +192,7 @@ namespace Paris.Game.Actor
     {
       // The target is sent only while state 10 is active with the barrage attack; otherwise
       // receivers clear their target.
-      if (this._fsm.IsInState((byte) 10) && this.IsInMissileBarrageAttack)
+      if (this._fsm.IsInState((byte) EnemyState.AttackRanged) && this.IsInMissileBarrageAttack)
       {
         packetWriter.Write(true);
         NetworkHelper.WriteGORef(packetWriter, (GameObject2d) this._missileBarrageTarget);

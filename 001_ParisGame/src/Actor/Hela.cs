@@ -447,7 +447,7 @@ namespace Paris.Game.Actor
 				Vector2? dest = _movementComponent.SeekDestination;
 				// State 5 is excluded from the jump-up transition. The same check appears in
 				// StartWalking and must stay in step with this one.
-				bool shouldOrientFaceTransition = dest.HasValue && IsDestinationOnOppoisiteScreenSide(dest.Value.X) && !_fsm.IsInState((byte)5);
+				bool shouldOrientFaceTransition = dest.HasValue && IsDestinationOnOppoisiteScreenSide(dest.Value.X) && !_fsm.IsInState((byte)EnemyState.Roaming);
 				packetWriter.Write(shouldOrientFaceTransition);
 			}
 
@@ -596,7 +596,7 @@ namespace Paris.Game.Actor
 			if (!seekDestination.HasValue)
 				return;
 
-			if (IsDestinationOnOppoisiteScreenSide(seekDestination.Value.X) && !_fsm.IsInState((byte)5))
+			if (IsDestinationOnOppoisiteScreenSide(seekDestination.Value.X) && !_fsm.IsInState((byte)EnemyState.Roaming))
 			{
 				if (Animator.CurrentAnimation.Name != JumpUpAnim.ID)
 					PlayAnimation(JumpUpAnim.ID);
