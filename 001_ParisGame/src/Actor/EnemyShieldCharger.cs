@@ -201,10 +201,10 @@ namespace Paris.Game.Actor
         if ((double) angle > (double) radian && (double) angle < 3.14159274101257)
           angle = radian;
         else if ((double) angle < 6.28318548202515 - (double) radian && (double) angle > 3.14159274101257)
-          angle = 6.2831855f - radian;
+          angle = MathHelper.TwoPi - radian;
       }
       else
-        angle = ParisMath.Clamp(angle, 3.1415927f - radian, 3.1415927f + radian);
+        angle = ParisMath.Clamp(angle, MathHelper.Pi - radian, MathHelper.Pi + radian);
       return ParisMath.Vector2FromAngle(angle);
     }
 

@@ -343,7 +343,7 @@ namespace Paris.Game.Actor
 			// The character is placed on a circle of radius _distanceFromAnchor around the anchor;
 			// _angle is the tilt and the heading flips with facing, so the same angle mirrors for
 			// left and right.
-			Vector3 integrateVector = ParisMath.Vector3FromAnglePair(new AnglePair(this._character.IsFacingRight ? 0f : 3.1415927f, this._angle)) * this._distanceFromAnchor;
+			Vector3 integrateVector = ParisMath.Vector3FromAnglePair(new AnglePair(this._character.IsFacingRight ? 0f : MathHelper.Pi, this._angle)) * this._distanceFromAnchor;
 			// Moving by a speed rather than setting Position keeps the body's collision pass in
 			// the loop, which is what fills CameraCollision and PlayfieldCollision for the stop
 			// checks below.
@@ -406,7 +406,7 @@ namespace Paris.Game.Actor
 				int angleSign = Math.Sign(this._angleDirection) * (this._character.IsFacingRight ? 1 : -1);
 				// Reverses when past the anchor by more than the X threshold, or close to a half
 				// turn, and only while still moving forward, so one crossing counts once.
-				if ((this._attachedPosition.X - currentPosition.X < -this._owner.WebSwingTurnAroundThresholdX || this._angle >= 3.141592653589793 - (double)turnAroundThresholdAngle) && angleSpeedSign >= 0 && angleSign >= 0)
+				if ((this._attachedPosition.X - currentPosition.X < -this._owner.WebSwingTurnAroundThresholdX || this._angle >= Math.PI - (double)turnAroundThresholdAngle) && angleSpeedSign >= 0 && angleSign >= 0)
 				{
 					this._angleDirection *= -1f;
 					this._reversalCount++;
@@ -493,13 +493,13 @@ namespace Paris.Game.Actor
 			this._angleSpeed = ((this._angleDirection < 0f) ? Math.Max(this._angleSpeed, -angleMaxSpeed) : Math.Min(this._angleSpeed, angleMaxSpeed));
 			this._angle += deltaTime * this._angleSpeed;
 			// Wraps the angle into -pi..pi, which the half-turn checks above rely on.
-			while (this._angle < -3.1415927f)
+			while (this._angle < -MathHelper.Pi)
 			{
-				this._angle += 6.2831855f;
+				this._angle += MathHelper.TwoPi;
 			}
-			while (this._angle > 3.1415927f)
+			while (this._angle > MathHelper.Pi)
 			{
-				this._angle -= 6.2831855f;
+				this._angle -= MathHelper.TwoPi;
 			}
 			// On a Z hit the rope is shortened by the overlap, rounded up, and the target by 16
 			// more, never below 4; e.g. overlap 2.3 with radius 40 gives radius 37 and target 21.
