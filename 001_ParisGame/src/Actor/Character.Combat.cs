@@ -19,7 +19,6 @@ namespace Paris.Game.Actor
     using global::System;
     using global::System.Collections.Generic;
     using global::System.Linq;
-    using DamageProperty = Paris.Engine.Damage.DamageFlag;
 
     public abstract partial class Character : Actor2d, IDamageTaker, IHealthStat, IFreezable, IPushback, IShakable,
         IAutoScrollObject
@@ -374,7 +373,7 @@ namespace Paris.Game.Actor
             // positive damage is always eligible. The int cast truncates, so an effective damage
             // of 0.9 counts as no damage.
             var damageCanBeDealt = (int) dmgEx?.GetEffectiveDamage(this).Damage > 0 ||
-                                   dmg.DamageProperties.HasFlag(DamageProperty.CanKillAtZeroDamage);
+                                   dmg.DamageProperties.HasFlag(DamageFlag.CanKillAtZeroDamage);
             
             // True unless the current attack is marked invincible. A missing current attack counts
             // as true.
@@ -740,8 +739,8 @@ namespace Paris.Game.Actor
             // CanKillAtZeroDamage, so CanKillAtZeroDamage alone is enough for the hit to be
             // applied.
             var damageCanBeDealt = (int)dmgEx?.GetEffectiveDamage(this).Damage > 0 &&
-                                   !dmg.DamageProperties.HasFlag(DamageProperty.CannotBeBlocked) ||
-                                   dmg.DamageProperties.HasFlag(DamageProperty.CanKillAtZeroDamage);
+                                   !dmg.DamageProperties.HasFlag(DamageFlag.CannotBeBlocked) ||
+                                   dmg.DamageProperties.HasFlag(DamageFlag.CanKillAtZeroDamage);
             
             // The name is inverted: this is true when the current attack is not invincible or
             // there is no current attack, and false only while an invincible attack is playing.

@@ -29,7 +29,6 @@ using Paris.Engine.Attributes;
 using Paris.Engine.Effects;
 using Paris.Game.Data;
 using Paris.Engine.Data;
-using HomingMode = Paris.Game.Actor.HomingDataType;
 
 namespace Paris.Game.Actor;
 
@@ -612,7 +611,7 @@ public abstract partial class Character : Actor2d, IDamageTaker, IHealthStat, IF
     {
         base.LogDump();
 
-        _log.Info($"HP={HP}/{MaxHP} CanBeHurt={CanBeHurt} IsFrozen={IsFrozen} HasArmor={HasArmor} HasArmorNoKO={HasArmorNoKO} IsCurrentlyArmored={IsCurrentlyArmored} CanDie={CanDie} CanDoDamage={CanDoDamage} CurrentAttack={CurrentAttack?.ToString() ?? "NULL"} CurrentAttackPhase={CurrentAttackPhase} HomingTargetNormal={_homingTarget[(int)HomingMode.Normal]?.ToString() ?? "NULL"} HomingTargetSuper={_homingTarget[(int)HomingMode.Super]?.ToString() ?? "NULL"} ");
+        _log.Info($"HP={HP}/{MaxHP} CanBeHurt={CanBeHurt} IsFrozen={IsFrozen} HasArmor={HasArmor} HasArmorNoKO={HasArmorNoKO} IsCurrentlyArmored={IsCurrentlyArmored} CanDie={CanDie} CanDoDamage={CanDoDamage} CurrentAttack={CurrentAttack?.ToString() ?? "NULL"} CurrentAttackPhase={CurrentAttackPhase} HomingTargetNormal={_homingTarget[(int)HomingDataType.Normal]?.ToString() ?? "NULL"} HomingTargetSuper={_homingTarget[(int)HomingDataType.Super]?.ToString() ?? "NULL"} ");
         foreach(var component in _components)
         {
             component.LogDump();

@@ -23,7 +23,6 @@ using System.Linq;
 using Paris.Game.System.Attacks;
 using Maestro = Paris.Game.Music.Maestro;
 using Paris.Game.Music;
-using Reaction = Paris.Engine.Damage.DamageReaction;
 
 namespace Paris.Game.Actor
 {
@@ -866,7 +865,7 @@ namespace Paris.Game.Actor
             {
                 case AttackResult.OutcomeType.Hit:
                     {
-                        if ((attackResult.DamageInfo.Reaction & Reaction.Knockdown) != 0)
+                        if ((attackResult.DamageInfo.Reaction & DamageReaction.Knockdown) != 0)
                         {
                             if (IsOnGround || IsInStateGrabReaction)
                             {

@@ -10,7 +10,6 @@ using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Game.Data;
 using Paris.Game.Damage;
-using Attacktypes = Paris.Engine.CollisionFlag;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Game.Actor
@@ -162,7 +161,7 @@ namespace Paris.Game.Actor
                 return AttackResult.Unaffected;
 
             // Hardcoded collisions are just for taskmaster
-            bool hitByPlayerProjectile = CanCollideWithPlayerProjectiles && dmg.Owner is Projectile ownerProjectile && ownerProjectile.GetAttackBoxDefaultType().HasFlag(Attacktypes.PlayerProjectile);
+            bool hitByPlayerProjectile = CanCollideWithPlayerProjectiles && dmg.Owner is Projectile ownerProjectile && ownerProjectile.GetAttackBoxDefaultType().HasFlag(CollisionFlag.PlayerProjectile);
 
             if (!WasDeflected && (hitByPlayerProjectile || dmg.Owner is Player)) {
                 // The attacker is sent with message 62 before Deflect changes state, so the
