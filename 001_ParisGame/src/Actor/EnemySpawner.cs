@@ -16,7 +16,6 @@ using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Engine.Attributes;
 using Paris.Game.Camera;
-using GameMessage = Paris.Game.GameNetworkMessageType;
 using System.ComponentModel;
 
 namespace Paris.Game.Actor
@@ -146,7 +145,7 @@ namespace Paris.Game.Actor
         {
             base.AddMessageLinks();
 
-            LinkMessage((int)GameMessage.ActorSpawned);
+            LinkMessage((int)GameNetworkMessageType.ActorSpawned);
         }
 
         public override void AnimationCustomMessageReceived(Animator2d animator, AnimationCustomMessage message)
@@ -177,7 +176,7 @@ namespace Paris.Game.Actor
         {
             base.ProcessMessage(sender, messageType, param);
 
-            if (messageType == (int)GameMessage.ActorSpawned)
+            if (messageType == (int)GameNetworkMessageType.ActorSpawned)
             {
                 var objId = Guid.Empty;
                 if (RemoteRole == NetworkRole.Server)
@@ -217,7 +216,7 @@ namespace Paris.Game.Actor
                 {
                     // Only the authority broadcasts; receivers spawn from the sent position and
                     // direction, where Direction.X below zero means flipped.
-                    SendMessage(this, (int)GameMessage.ActorSpawned, new ActorSpawnedExtraInfo(spawned.Id, spawned.Position, Vector3.UnitX * HorizontalValue));
+                    SendMessage(this, (int)GameNetworkMessageType.ActorSpawned, new ActorSpawnedExtraInfo(spawned.Id, spawned.Position, Vector3.UnitX * HorizontalValue));
                 }
 
                 // Adding the enemy to the camera block's wave makes it count toward the current

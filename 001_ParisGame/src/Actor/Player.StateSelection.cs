@@ -23,7 +23,6 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using CombatLayer = Paris.Engine.Utilities.Layer;
-using PacketType = Paris.Game.Network.Packets.GamePacketType;
 
 namespace Paris.Game.Actor
 {
@@ -815,7 +814,7 @@ namespace Paris.Game.Actor
             {
                 //Clears player combo points if they are hit
                 ComboPoints = 0;
-                NetworkManagerBase.Singleton.PacketMan.Write((byte)PacketType.UpdatePlayerInfo, new PacketUpdatePlayerInfo.UpdatePlayerInfo(PlayerInfo, PlayerInfoToUpdate.ComboPoints));
+                NetworkManagerBase.Singleton.PacketMan.Write((byte)GamePacketType.UpdatePlayerInfo, new PacketUpdatePlayerInfo.UpdatePlayerInfo(PlayerInfo, PlayerInfoToUpdate.ComboPoints));
 
                 if (IsInStateKnockdown || IsDead)
                 {

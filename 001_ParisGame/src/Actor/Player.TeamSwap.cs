@@ -30,7 +30,6 @@ using Paris.Game.Network.Packets;
 using Paris.Engine.Stages;
 using Paris.Engine.Save;
 using Paris.Engine.Context;
-using NetworkPacketEventType = Paris.Game.Network.Packets.GamePacketType;
 using Paris.Engine.Achievements;
 
 namespace Paris.Game.Actor
@@ -199,7 +198,7 @@ namespace Paris.Game.Actor
             // ran.
             if (PlayerInfo != null && PlayerInfo.IsLocalPlayer)
             {
-                NetworkManagerBase.Singleton.PacketMan.Write((byte)NetworkPacketEventType.UpdatePlayerInfo, new PacketUpdatePlayerInfo.UpdatePlayerInfo(PlayerInfo, PlayerInfoToUpdate.Score));
+                NetworkManagerBase.Singleton.PacketMan.Write((byte)GamePacketType.UpdatePlayerInfo, new PacketUpdatePlayerInfo.UpdatePlayerInfo(PlayerInfo, PlayerInfoToUpdate.Score));
             }
         }
 
