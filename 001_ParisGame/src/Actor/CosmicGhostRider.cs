@@ -30,7 +30,6 @@ using Paris.Game.Data;
 using Paris.Game.Damage;
 using Paris.Game.Effects;
 using Paris.Game.System.Components;
-using CharacterState = Paris.Game.Actor.Player.PlayerState;
 
 namespace Paris.Game.Actor
 {
@@ -693,7 +692,7 @@ namespace Paris.Game.Actor
     {
       base.Tick(deltaTime);
 
-      if (_fsm.IsInState((byte)CharacterState.AttackRising) && CurrentAttackPhase == AttackPhase.Active)
+      if (_fsm.IsInState((byte)PlayerState.AttackRising) && CurrentAttackPhase == AttackPhase.Active)
       {
         // During the rising attack's active phase the body collides with nothing. The mask is
         // restored from _collisionMask by the rising and special attacks' Finalize, and Reset captures it as
@@ -720,7 +719,7 @@ namespace Paris.Game.Actor
 
       // The rising-attack grenade is remembered so the rising attack can chain its follow-up once
       // that grenade dies.
-      if (_fsm.IsInState((byte)CharacterState.AttackRising) && projectile != null && projectile.CurrentAttack.Name == AttackTypes.CosmicGhostRiderGrenade)
+      if (_fsm.IsInState((byte)PlayerState.AttackRising) && projectile != null && projectile.CurrentAttack.Name == AttackTypes.CosmicGhostRiderGrenade)
       {
         _grenadeProjectile = (ShotProjectile)projectile;
       }
@@ -844,7 +843,7 @@ namespace Paris.Game.Actor
           {
             if (CurrentAttack == null)
             {
-              _fsm.ChangeState((byte)CharacterState.MovementStand);
+              _fsm.ChangeState((byte)PlayerState.MovementStand);
               return;
             }
 
@@ -854,7 +853,7 @@ namespace Paris.Game.Actor
             {
               if (!IsOnGround)
               {
-                _fsm.ChangeState((byte)CharacterState.MovementFall);
+                _fsm.ChangeState((byte)PlayerState.MovementFall);
                 return;
               }
 
@@ -964,7 +963,7 @@ namespace Paris.Game.Actor
             {
               if (IsOnGround && BodyComponent.Displacement.Speed.Z == 0)
               {
-                _fsm.SetState((byte)CharacterState.MovementLanding);
+                _fsm.SetState((byte)PlayerState.MovementLanding);
               }
             }
           }
@@ -1155,7 +1154,7 @@ namespace Paris.Game.Actor
 
             if (_localTimer < 0)
             {
-              _fsm.ChangeState((byte)CharacterState.MovementStand);
+              _fsm.ChangeState((byte)PlayerState.MovementStand);
               break;
             }
 
@@ -1289,7 +1288,7 @@ namespace Paris.Game.Actor
 
             if (_localTimer < 0)
             {
-              _fsm.ChangeState((byte)CharacterState.MovementStand);
+              _fsm.ChangeState((byte)PlayerState.MovementStand);
               break;
             }
 
@@ -1405,7 +1404,7 @@ namespace Paris.Game.Actor
 
               if (CurrentAttackPhase == AttackPhase.Recovery && Animator.Finished)
               {
-                _fsm.ChangeState((byte)CharacterState.MovementStand);
+                _fsm.ChangeState((byte)PlayerState.MovementStand);
                 break;
               }
             }

@@ -19,7 +19,6 @@ using Paris.Game.Attacks;
 using Paris.Game.Combat;
 using Paris.Game.Data;
 using Paris.Game.Damage;
-using States = Paris.Game.Actor.Player.PlayerState;
 
 namespace Paris.Game.Actor
 {
@@ -104,7 +103,7 @@ namespace Paris.Game.Actor
             {
                 // The grab is kept alive across a switch into a throw or into the stab loop.
                 // Stopping it here would drop the target before the next state could use it.
-                return _fsm.NextState != (byte)States.Throw && _fsm.NextState != (byte)WolverineState.PowerGrabMash;
+                return _fsm.NextState != (byte)PlayerState.Throw && _fsm.NextState != (byte)WolverineState.PowerGrabMash;
             }
         }
         public override bool ShouldStopAirGrabInDestructor
@@ -112,7 +111,7 @@ namespace Paris.Game.Actor
             get
             {
                 // Same rule as ShouldStopGrabInDestructor, but applied to the airborne throw.
-                return _fsm.NextState != (byte)States.AirThrow && _fsm.NextState != (byte)WolverineState.PowerGrabMash;
+                return _fsm.NextState != (byte)PlayerState.AirThrow && _fsm.NextState != (byte)WolverineState.PowerGrabMash;
             }
         }
 
@@ -122,7 +121,7 @@ namespace Paris.Game.Actor
             {
                 // Holding block long enough turns a parry into the charged counter-attack instead
                 // of the base parry state.
-                if (_fsm.CurrentState == (byte)States.BlockHold)
+                if (_fsm.CurrentState == (byte)PlayerState.BlockHold)
                 {
                     // Hold block
                     return (byte)WolverineState.BlockChargeAttack;
@@ -267,17 +266,17 @@ namespace Paris.Game.Actor
                         if (IsOnGround)
                         {
                             if (GrabTarget != null)
-                                _fsm.ChangeState((byte)States.Grab);
+                                _fsm.ChangeState((byte)PlayerState.Grab);
                             else
-                                _fsm.ChangeState((byte)States.GrabAbort);
+                                _fsm.ChangeState((byte)PlayerState.GrabAbort);
                         }
                         else if (GrabTarget != null)
                         {
-                            _fsm.ChangeState((byte)States.AirGrab);
+                            _fsm.ChangeState((byte)PlayerState.AirGrab);
                         }
                         else if(Animator.Finished)
                         {
-                            _fsm.ChangeState((byte)States.AirGrabAbort);
+                            _fsm.ChangeState((byte)PlayerState.AirGrabAbort);
                         }
                     }
                     break;
@@ -314,7 +313,7 @@ namespace Paris.Game.Actor
                     // the code falls through to the stab check.
                     if (IsOnGround && CheckAttackInput(ActionBackBuffers.PowerAttack))
                     {
-                        if (TryThrow((byte)States.AirThrow))
+                        if (TryThrow((byte)PlayerState.AirThrow))
                         {
                             return;
                         }
@@ -365,7 +364,7 @@ namespace Paris.Game.Actor
 
                     if (IsOnGround)
                     {
-                        _fsm.ChangeState((byte)States.Land);
+                        _fsm.ChangeState((byte)PlayerState.Land);
                         return;
                     }
                     break;
@@ -403,11 +402,11 @@ namespace Paris.Game.Actor
                         // A found target wins even in midair. Otherwise the grab aborts on landing
                         // or when the antic animation ends.
                         if (GrabTarget != null)
-                            _fsm.ChangeState((byte)States.Grab);
+                            _fsm.ChangeState((byte)PlayerState.Grab);
                         else if (IsOnGround)
-                            _fsm.ChangeState((byte)States.GrabAbort);
+                            _fsm.ChangeState((byte)PlayerState.GrabAbort);
                         else if (Animator.Finished)
-                            _fsm.ChangeState((byte)States.GrabAbort);
+                            _fsm.ChangeState((byte)PlayerState.GrabAbort);
                     }
                     break;
             }
@@ -532,7 +531,7 @@ namespace Paris.Game.Actor
 
                     if (!IsOnGround)
                     {
-                        _fsm.ChangeState((byte)States.Fall);
+                        _fsm.ChangeState((byte)PlayerState.Fall);
                         break;
                     }
 
@@ -548,7 +547,7 @@ namespace Paris.Game.Actor
                     // Quick release
                     if (!((HasControl && IsTriggered(Controller.DodgeBlockParryAction)) || (!IsActivePlayerObject && _blockStartTimer <= 1.0f)))
                     {
-                        _fsm.ChangeState((byte)States.Idle);
+                        _fsm.ChangeState((byte)PlayerState.Idle);
                         break;
                     }
                     break;
@@ -619,13 +618,13 @@ namespace Paris.Game.Actor
                             // follows a single outcome.
                             if (_mashCount <= 0 || _localTimer <= 0 || (GrabTarget != null && GrabTarget.IsDead))
                             {
-                                _fsm.ChangeState((byte)States.Idle);
+                                _fsm.ChangeState((byte)PlayerState.Idle);
                                 return;
                             }
 
                             if (CheckAttackInput(ActionBackBuffers.PowerAttack))
                             {
-                                if (TryThrow((byte)States.Throw))
+                                if (TryThrow((byte)PlayerState.Throw))
                                 {
                                     return;
                                 }
@@ -638,7 +637,7 @@ namespace Paris.Game.Actor
                                 // vertical direction), the stab restarts instead.
                                 if (_mashCount <= 1)
                                 {
-                                    if (TryThrow((byte)States.Throw))
+                                    if (TryThrow((byte)PlayerState.Throw))
                                     {
                                         return;
                                     }
@@ -797,7 +796,7 @@ namespace Paris.Game.Actor
                         if (Animator.Finished)
                         {
                             if (!IsOnGround)
-                                _fsm.ChangeState((byte)States.Fall);
+                                _fsm.ChangeState((byte)PlayerState.Fall);
                             else
                             {
                                 var hasDirection = GetDirection() != Vector2.Zero;
