@@ -80,7 +80,7 @@ namespace Paris.Game.Actor
     public override void Init()
     {
       base.Init();
-      this.MissileBarrageAttack.Source = (ParisObject) this;
+      this.MissileBarrageAttack.Source = this;
       (_, int missileBarrageEnemyAttackIndex1) = this.MissileBarrageAttack.GetIsMeleeAndIndex();
       this._missileBarrageEnemyAttackIndex = missileBarrageEnemyAttackIndex1;
       // With no marker path set, the marker stays hidden and is never initialised, so Tick and

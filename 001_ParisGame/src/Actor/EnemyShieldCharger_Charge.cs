@@ -123,7 +123,7 @@ namespace Paris.Game.Actor
                   this._currentChargeAttackCounter = 0;
                   this.CurrentAttackPhase = AttackPhase.Recovery;
                   AudioManagerBase.Singleton.PlaySound(this.HitWallSound, -1);
-                  this.SendMessage((ParisObject) this, 130, (MessageExtraInfo) null, true, true);
+                  this.SendMessage(this, 130, null, true, true);
                 }
                 // Non-authority peers also bounce here, so the visuals stay in step even though
                 // they do not decide the chain.
@@ -141,7 +141,7 @@ namespace Paris.Game.Actor
                 break;
               this._wasStateInterrupted = false;
               this._currentChargeAttackCounter = 0;
-              this.SendMessage((ParisObject) this, 130, (MessageExtraInfo) null, true, true);
+              this.SendMessage(this, 130, null, true, true);
               // The enemy turns vulnerable only after landing from the bounce; until then the end
               // message keeps being sent each update.
               if (!this.JustLanded)
@@ -156,7 +156,7 @@ namespace Paris.Game.Actor
           // stay consistent.
           if (this.HasAuthority && this._wasStateInterrupted)
           {
-            this.SendMessage((ParisObject) this, 130, (MessageExtraInfo) null, true, true);
+            this.SendMessage(this, 130, null, true, true);
             this._currentChargeAttackCounter = 0;
           }
           this.CanBeMovedByClientAttack = true;
