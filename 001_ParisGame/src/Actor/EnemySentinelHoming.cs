@@ -121,7 +121,7 @@ namespace Paris.Game.Actor
       // Converts world position to screen space: subtract the camera, then lift by height Z and by
       // the marker offset. For example, a target at (500, 300) with Z 20, camera at (400, 200) and
       // offset Y -30 draws at (100, 110).
-      Vector2 position = (this._markerPos.ToVector2() - ((GameObject2d) Scene2d.Active.CurrentCamera).Position2D - new Vector2(0.0f, this._markerPos.Z)) - this._markerOffset;
+      Vector2 position = (this._markerPos.ToVector2() - Scene2d.Active.CurrentCamera.Position2D - new Vector2(0.0f, this._markerPos.Z)) - this._markerOffset;
       this._targetMarker.SetPosition(position);
       this._targetMarker.Render();
     }
@@ -195,7 +195,7 @@ namespace Paris.Game.Actor
       if (this._fsm.IsInState((byte) EnemyState.AttackRanged) && this.IsInMissileBarrageAttack)
       {
         packetWriter.Write(true);
-        NetworkHelper.WriteGORef(packetWriter, (GameObject2d) this._missileBarrageTarget);
+        NetworkHelper.WriteGORef(packetWriter, this._missileBarrageTarget);
       }
       else
         packetWriter.Write(false);

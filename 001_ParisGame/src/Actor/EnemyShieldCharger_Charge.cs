@@ -88,7 +88,7 @@ namespace Paris.Game.Actor
               {
                 this.OnAttackAnticEnd();
                 this.PlayAttackAnimation(this.CurrentAttack, this.CurrentAttack.AnimNormal.AnimLoop.ID);
-                this.Face((GameObject2d) this.Target);
+                this.Face(this.Target);
                 // With no target, the charge goes straight ahead along the facing direction.
                 Vector2 vector2 = this.Target != null ? this.GetChargeAngle(this.Target.Position2D) : ParisMath.InvertFacing(Vector2.UnitX, this.IsFacingRight);
                 this.BodyComponent.Displacement.Speed = new Vector3(this.CurrentAttack.HorizontalDisplacement.Speed * vector2, 0.0f);
