@@ -157,7 +157,7 @@ namespace Paris.Game.Actor
       int height = bounds.Height;
       // An actor without vulnerability boxes gives zero height; the offset from the previous
       // target is then kept rather than collapsing the marker to the feet.
-      if ((double) height <= 0.0)
+      if (height <= 0)
         return;
       // Offset from the bottom of the box. For example, with height 60, ratio 0.6 and Bottom 0, Y
       // = 36, which RenderHUD subtracts to raise the marker 36 pixels.

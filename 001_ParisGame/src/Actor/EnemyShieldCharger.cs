@@ -198,7 +198,7 @@ namespace Paris.Game.Actor
       float radian = ParisMath.DegreeToRadian(this.ChargeMaxAngle);
       if (this.IsFacingRight)
       {
-        if ((double) angle > (double) radian && (double) angle < 3.14159274101257)
+        if (angle > radian && (double) angle < 3.14159274101257)
           angle = radian;
         else if ((double) angle < 6.28318548202515 - (double) radian && (double) angle > 3.14159274101257)
           angle = MathHelper.TwoPi - radian;
@@ -266,7 +266,7 @@ namespace Paris.Game.Actor
           break;
         case StateStep.OnUpdate:
           this._localTimer -= deltaTime;
-          if ((double) this._localTimer > 0.0)
+          if (this._localTimer > 0.0f)
             break;
           this.SelectAttackState();
           break;
@@ -293,7 +293,7 @@ namespace Paris.Game.Actor
           if (!this.HasAuthority)
             break;
           this._localTimer -= deltaTime;
-          if ((double) this._localTimer > 0.0)
+          if (this._localTimer > 0.0f)
             break;
           // When the timer expires, the enemy returns to state 8.
           this._fsm.ChangeState((byte) EnemyState.Seeking);

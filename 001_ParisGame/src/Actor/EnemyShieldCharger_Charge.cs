@@ -36,7 +36,7 @@ namespace Paris.Game.Actor
           // charging.
           if (!this.IsVisibleOnScreen)
           {
-            if ((double) this.Position.X > (double) Scene2d.Active.CurrentCamera.CenterPos.X)
+            if (this.Position.X > Scene2d.Active.CurrentCamera.CenterPos.X)
               this.PlayAttackWarning(Direction.Left);
             else
               this.PlayAttackWarning(Direction.Right);
@@ -84,7 +84,7 @@ namespace Paris.Game.Actor
           {
             case AttackPhase.Antic:
               this._localTimer -= deltaTime;
-              if ((double) this._localTimer <= 0.0)
+              if (this._localTimer <= 0.0f)
               {
                 this.OnAttackAnticEnd();
                 this.PlayAttackAnimation(this.CurrentAttack, this.CurrentAttack.AnimNormal.AnimLoop.ID);
@@ -97,7 +97,7 @@ namespace Paris.Game.Actor
                 this.BodyComponent.Displacement.MaxSpeed = this.BodyComponent.Displacement.Speed.WithZ(this.GravityMaxSpeed);
                 return;
               }
-              if ((double) this._localTimer > 0.0 && this.Animator.Finished && this.CurrentAttack != null)
+              if (this._localTimer > 0.0f && this.Animator.Finished && this.CurrentAttack != null)
               {
                 this.Animator.Play(this.CurrentAttack.AnimNormal.AnimStart.ID, false, 1f);
                 break;
@@ -108,7 +108,7 @@ namespace Paris.Game.Actor
               // starting off-screen can still enter the view.
               if (this.IsFullyOnScreen && (this.BodyComponent.CollisionMask & CollisionFlag.CameraBounds) == CollisionFlag.None)
                 this.BodyComponent.CollisionMask |= CollisionFlag.CameraBounds;
-              if (this.BodyComponent.HasCollidedWithPlayfieldOnX || this.BodyComponent.HasCollidedWithPlayfieldOnY || (double) this.BodyComponent.CameraCollision.X != 0.0)
+              if (this.BodyComponent.HasCollidedWithPlayfieldOnX || this.BodyComponent.HasCollidedWithPlayfieldOnY || this.BodyComponent.CameraCollision.X != 0.0f)
               {
                 if (this.HasAuthority)
                 {
