@@ -174,7 +174,7 @@ namespace Paris.Game.Actor
 			// Cubing the 0..1 progress gives an ease-in: at half the adjust time the character has
 			// covered 0.125 of the lift, then it speeds up toward the end.
 			adjustTime = adjustTime * adjustTime * adjustTime;
-			Vector3 destination = ParisMath.Lerp(this._startPosition, vector, (double)adjustTime);
+			Vector3 destination = ParisMath.Lerp(this._startPosition, vector, adjustTime);
 			// The lerp can only raise the character; if the target is below the start height Z
 			// stays at the start.
 			destination.Z = Math.Max(this._startPosition.Z, destination.Z);
@@ -235,7 +235,7 @@ namespace Paris.Game.Actor
 			}
 			this._distanceFromAnchor = (this._attachedPosition - this._character.Position).Length();
 			this._targetDistanceFromAnchor = this._owner.WebSwingEndDistanceFromAnchor;
-			this._distanceSpeed = ParisMath.Lerp((double)this._owner.WebSwingDistanceStartSpeed, (double)this._owner.WebSwingDistanceMaxSpeed, (double)ratio);
+			this._distanceSpeed = ParisMath.Lerp(this._owner.WebSwingDistanceStartSpeed, this._owner.WebSwingDistanceMaxSpeed, ratio);
 			this._angle = ParisMath.GetAnglePair(this._attachedPosition - this._character.Position).Tilt;
 			// Sign of the start tilt picks the swing direction; a tilt of exactly 0 falls back to
 			// facing.
@@ -294,7 +294,7 @@ namespace Paris.Game.Actor
 			}
 			this._distanceFromAnchor = (this._attachedPosition - this._character.Position).Length();
 			this._targetDistanceFromAnchor = this._owner.WebSwingKickEndDistanceFromAnchor;
-			this._distanceSpeed = ParisMath.Lerp((double)this._owner.WebSwingDistanceStartSpeed, (double)this._owner.WebSwingDistanceMaxSpeed, (double)ratio);
+			this._distanceSpeed = ParisMath.Lerp(this._owner.WebSwingDistanceStartSpeed, this._owner.WebSwingDistanceMaxSpeed, ratio);
 			this._angle = ParisMath.GetAnglePair(this._attachedPosition - this._character.Position).Tilt;
 			this._angleDirection = (float)Math.Sign(this._angle);
 			if (this._angleDirection == 0f)
