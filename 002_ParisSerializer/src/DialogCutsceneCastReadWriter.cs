@@ -181,14 +181,14 @@ namespace ParisSerializer
                     }
                 }
                 // The null type argument matches the plain Read call in Read.
-                BinaryContentManager.Singleton.Save(writer, (object)o.TextFont, (Type)null);
+                BinaryContentManager.Singleton.Save(writer, o.TextFont, null);
                 {
                     System.Single __x27595 = o.TextOffset.X;
                     writer.Write(__x27595);
                     System.Single __y27596 = o.TextOffset.Y;
                     writer.Write(__y27596);
                 }
-                BinaryContentManager.Singleton.Save(writer, (object)o.TextSound, (Type)null);
+                BinaryContentManager.Singleton.Save(writer, o.TextSound, null);
                 writer.Write(o.TextSoundEnabled);
                 writer.Write(o.TextSpeed);
         

@@ -161,7 +161,7 @@ namespace ParisSerializer
             writer.Write(writing.BoundsY.Max);
             writer.Write(writing.CanGetUp);
             writer.Write(writing.CanRusherAttack);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.CloseRangeAttack, null);
+            BinaryContentManager.Singleton.Save(writer, writing.CloseRangeAttack, null);
             writer.Write(writing.CloseRangeAttackCooldown.Easy);
             writer.Write(writing.CloseRangeAttackCooldown.Normal);
             writer.Write(writing.CloseRangeAttackCooldown.Hard);
@@ -171,24 +171,24 @@ namespace ParisSerializer
             writer.Write(writing.CooldownSpeedFactorIncrease);
             writer.Write(writing.CooldownSpeedFactorRange.Min);
             writer.Write(writing.CooldownSpeedFactorRange.Max);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.CounterAttack, null);
+            BinaryContentManager.Singleton.Save(writer, writing.CounterAttack, null);
             writer.Write(writing.CounterAttackCooldown.Easy);
             writer.Write(writing.CounterAttackCooldown.Normal);
             writer.Write(writing.CounterAttackCooldown.Hard);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.CreatorDamageAttack, null);
+            BinaryContentManager.Singleton.Save(writer, writing.CreatorDamageAttack, null);
             writer.Write(writing.DamageCreatorOnKO);
             writer.Write(writing.DustFXOffset.X);
             writer.Write(writing.DustFXOffset.Y);
             writer.Write(writing.DustFXOffset.Z);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.ExplodeAttack, null);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.ExplodeSound, null);
+            BinaryContentManager.Singleton.Save(writer, writing.ExplodeAttack, null);
+            BinaryContentManager.Singleton.Save(writer, writing.ExplodeSound, null);
             writer.Write(writing.ExtraAttackSpeedIncrease);
             writer.Write(writing.ExtraAttackSpeedMax);
             writer.Write(writing.ExtraAttackSpeedStart);
             writer.Write(writing.HasSlidingKO);
             writer.Write(writing.HiddenWarningDelay);
             writer.Write(writing.ImmuneToHitReaction);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.LoopSound, null);
+            BinaryContentManager.Singleton.Save(writer, writing.LoopSound, null);
             writer.Write(writing.RiderDropMaxCount);
             writer.Write(writing.RiderDropsWhileMoving);
             // BinaryWriter cannot write a null string, so null is written as "", and it is read
@@ -200,7 +200,7 @@ namespace ParisSerializer
             writer.Write(writing.RiderSpawnOffset.Z);
             writer.Write(writing.RiderSpawnVerticalSpeed);
             writer.Write(writing.RushAimAtPlayer);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.RushAttack, null);
+            BinaryContentManager.Singleton.Save(writer, writing.RushAttack, null);
             writer.Write(writing.RushIgnoreToken);
             // The count is written before the items, so Read knows how many singles to take.
             writer.Write(writing.RushLanesY.Count);

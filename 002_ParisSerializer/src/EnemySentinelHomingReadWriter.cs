@@ -55,7 +55,7 @@ namespace ParisSerializer
         {
             base.Write(writer, obj, writeType);
             var writing = (Paris.Game.Actor.EnemySentinelHoming)obj;
-            BinaryContentManager.Singleton.Save(writer, (object)writing.MissileBarrageAttack, null);
+            BinaryContentManager.Singleton.Save(writer, writing.MissileBarrageAttack, null);
             // Null strings are stored as "", so after a round trip they load as empty rather than
             // null.
             writer.Write(((writing.TargetMarkerAnimation == null)? "" : writing.TargetMarkerAnimation));

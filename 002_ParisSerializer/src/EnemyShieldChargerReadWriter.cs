@@ -82,9 +82,9 @@ namespace ParisSerializer
             writer.Write(writing.ChargeAttackTime.Easy);
             writer.Write(writing.ChargeAttackTime.Normal);
             writer.Write(writing.ChargeAttackTime.Hard);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.HitTargetSound, null);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.HitWallSound, null);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.SpawnSound, null);
+            BinaryContentManager.Singleton.Save(writer, writing.HitTargetSound, null);
+            BinaryContentManager.Singleton.Save(writer, writing.HitWallSound, null);
+            BinaryContentManager.Singleton.Save(writer, writing.SpawnSound, null);
             writer.Write(writing.VulnerableTimeAfterWallHit.Easy);
             writer.Write(writing.VulnerableTimeAfterWallHit.Normal);
             writer.Write(writing.VulnerableTimeAfterWallHit.Hard);

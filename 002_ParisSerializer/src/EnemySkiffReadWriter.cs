@@ -80,7 +80,7 @@ namespace ParisSerializer
             base.Write(writer, obj, writeType);
             var writing = (Paris.Game.Actor.EnemySkiff)obj;
             writer.Write(writing.AimAtPlayer);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.Attack, null);
+            BinaryContentManager.Singleton.Save(writer, writing.Attack, null);
             writer.Write(writing.AttackOnceAndDisappear);
             writer.Write(writing.AttackProximity);
             writer.Write(writing.AttackRepeatCount);
@@ -95,7 +95,7 @@ namespace ParisSerializer
             // The enum is written as an int; Read casts it back without checking that the value is
             // a defined member.
             writer.Write((int)writing.DropType);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.LoopSound, null);
+            BinaryContentManager.Singleton.Save(writer, writing.LoopSound, null);
             writer.Write(writing.MaxDropCount);
             writer.Write(((writing.PilotActorId == null)? "" : writing.PilotActorId));
             writer.Write(((writing.PilotSpawnAnchorName == null)? "" : writing.PilotSpawnAnchorName));

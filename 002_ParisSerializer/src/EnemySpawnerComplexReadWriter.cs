@@ -90,10 +90,10 @@ namespace ParisSerializer
             writer.Write(writing.SplitActorImpulse.Y);
             writer.Write(writing.SplitActorImpulse.Z);
             writer.Write(writing.SplitAfterTime);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.SplitAnim, null);
+            BinaryContentManager.Singleton.Save(writer, writing.SplitAnim, null);
             // Null object ids are written as "" and come back empty.
             writer.Write(((writing.SplitObjectID == null)? "" : writing.SplitObjectID));
-            BinaryContentManager.Singleton.Save(writer, (object)writing.SplitPostAnim, null);
+            BinaryContentManager.Singleton.Save(writer, writing.SplitPostAnim, null);
             writer.Write(writing.TeleportAfterSecondsByPlayer);
             writer.Write(writing.TeleportAfterSecondsByPlayerRetry);
             writer.Write((int)writing.TeleportBehaviorType);
@@ -101,15 +101,15 @@ namespace ParisSerializer
             writer.Write(writing.TeleportChanceIncrease);
             writer.Write(writing.TeleportCheckDistance);
             writer.Write(writing.TeleportCooldown);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.TeleportInAnimation, null);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.TeleportOutAnimation, null);
+            BinaryContentManager.Singleton.Save(writer, writing.TeleportInAnimation, null);
+            BinaryContentManager.Singleton.Save(writer, writing.TeleportOutAnimation, null);
             writer.Write(writing.TranformedActorImpulse.X);
             writer.Write(writing.TranformedActorImpulse.Y);
             writer.Write(writing.TranformedActorImpulse.Z);
             writer.Write(writing.TransformAfterTime);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.TransformAnim, null);
+            BinaryContentManager.Singleton.Save(writer, writing.TransformAnim, null);
             writer.Write(((writing.TransformObjectID == null)? "" : writing.TransformObjectID));
-            BinaryContentManager.Singleton.Save(writer, (object)writing.TransformPostAnim, null);
+            BinaryContentManager.Singleton.Save(writer, writing.TransformPostAnim, null);
         }
         public override List<string> GetDependencies(object obj)
         {

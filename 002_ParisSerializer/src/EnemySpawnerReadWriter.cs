@@ -61,8 +61,8 @@ namespace ParisSerializer
         {
             base.Write(writer, obj, writeType);
             var writing = (Paris.Game.Actor.EnemySpawner)obj;
-            BinaryContentManager.Singleton.Save(writer, (object)writing.PostSpawnAnim, null);
-            BinaryContentManager.Singleton.Save(writer, (object)writing.SpawnAnim, null);
+            BinaryContentManager.Singleton.Save(writer, writing.PostSpawnAnim, null);
+            BinaryContentManager.Singleton.Save(writer, writing.SpawnAnim, null);
             writer.Write(writing.SpawnDelay);
             writer.Write(writing.SpawnHorizontalSpeed);
             // Null becomes "" on disk, so a missing id loads back as empty.
