@@ -55,8 +55,8 @@ namespace ParisSerializer
         {
             base.Write(writer, obj, writeType);
             Paris.Engine.Types.ParisCurve elem = (Paris.Engine.Types.ParisCurve)obj;
-            writer.Write(((System.Collections.Generic.List<Paris.Engine.Types.ParisCurveKey>)elem.KeyCollection).Count);
-            for (Int32 a1 = 0; a1 < (((System.Collections.Generic.List<Paris.Engine.Types.ParisCurveKey>)elem.KeyCollection).Count); a1++)
+            writer.Write(elem.KeyCollection.Count);
+            for (Int32 a1 = 0; a1 < elem.KeyCollection.Count; a1++)
             {
                 writer.Write((Int32)elem.KeyCollection[a1].Continuity);
                 writer.Write(elem.KeyCollection[a1].Position);

@@ -41,8 +41,8 @@ namespace ParisSerializer
         {
             base.Write(writer, obj, writeType);
             Paris.Engine.Input.SwitchVibrationSettings elem = (Paris.Engine.Input.SwitchVibrationSettings)obj;
-            writer.Write(((System.Collections.Generic.List<System.String>)elem.Vibrations).Count);
-            for (Int32 a0 = 0; a0 < (((System.Collections.Generic.List<System.String>)elem.Vibrations).Count); a0++)
+            writer.Write(elem.Vibrations.Count);
+            for (Int32 a0 = 0; a0 < elem.Vibrations.Count; a0++)
             {
                 // A null entry is written as an empty string, so after a round trip it comes back
                 // as "" rather than null.
