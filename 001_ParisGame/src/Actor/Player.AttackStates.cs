@@ -331,8 +331,7 @@ namespace Paris.Game.Actor
         public void BaseStateHeavySwingCharging(StateStep stateStep, float deltaTime, string playerActionName, PlayerAttackStats releaseAttack, float chargingDuration, float autoAttackDelay, PlayerAttackStats fullyChargedAttack)
         {
             // This is read once before the switch and used when the attack starts.
-            bool isWalking = false;
-            isWalking = GetDirection() != Vector2.Zero;
+            bool isWalking = GetDirection() != Vector2.Zero;
 
             switch (stateStep)
             {

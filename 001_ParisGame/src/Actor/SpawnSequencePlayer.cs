@@ -69,8 +69,7 @@ namespace Paris.Game.Actor
         {
             get
             {
-                int index = _sequence.Actions.FindIndex(action => action.IsSpawnTrigger);
-                return index;
+                return _sequence.Actions.FindIndex(action => action.IsSpawnTrigger);
             }
         }
 
