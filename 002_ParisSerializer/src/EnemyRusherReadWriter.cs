@@ -136,9 +136,8 @@ namespace ParisSerializer
             var c0 = reader.ReadInt32();
             for (int i0 = 0; i0 < c0 ; ++i0 )
             {
-                float v18 = 0f;
-                v18 = reader.ReadSingle();
-                reading.RushLanesY.Add(v18);
+                float laneY = reader.ReadSingle();
+                reading.RushLanesY.Add(laneY);
             }
             reading.ShowWarningAnimation = reader.ReadBoolean();
             reading.SlidingDeceleration = reader.ReadSingle();

@@ -68,13 +68,11 @@ namespace ParisSerializer
 			t.UnderworldSpikesFlightHeight = reader.ReadSingle();
 			t.UnderworldSpikesGroundHeight = reader.ReadSingle();
 			
-			int listCount;
-			listCount = reader.ReadInt32();
+			int listCount = reader.ReadInt32();
 			// The lane Y values are appended to the existing list. A count of zero adds nothing.
 			for (int i = 0; i < listCount; i++)
 			{
-				float element = 0.0f;
-				element = reader.ReadSingle();
+				float element = reader.ReadSingle();
 				t.UnderworldSpikesLanesY.Add(element);
 			}
 		}
