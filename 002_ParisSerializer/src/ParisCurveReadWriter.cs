@@ -31,14 +31,14 @@ namespace ParisSerializer
             {
                 // Each key is built fresh and only added once all five of its values have been
                 // read.
-                Paris.Engine.Types.ParisCurveKey _0 = new Paris.Engine.Types.ParisCurveKey();
-                _0.Continuity = (Microsoft.Xna.Framework.CurveContinuity)reader.ReadInt32();
-                _0.Position = reader.ReadSingle();
-                _0.TangentIn = reader.ReadSingle();
-                _0.TangentOut = reader.ReadSingle();
-                _0.Value = reader.ReadSingle();
+                Paris.Engine.Types.ParisCurveKey key = new Paris.Engine.Types.ParisCurveKey();
+                key.Continuity = (Microsoft.Xna.Framework.CurveContinuity)reader.ReadInt32();
+                key.Position = reader.ReadSingle();
+                key.TangentIn = reader.ReadSingle();
+                key.TangentOut = reader.ReadSingle();
+                key.Value = reader.ReadSingle();
 
-                elem.KeyCollection.Add(_0);
+                elem.KeyCollection.Add(key);
             }
             // These four trailing values come after every key. PostLoop is stored ahead of
             // PreLoop, and both Read and Write keep that order.

@@ -28,9 +28,9 @@ namespace ParisSerializer
             Int32 vibrationsLength = reader.ReadInt32();
             for (Int32 a1 = 0; a1 < vibrationsLength; a1++)
             {
-                System.String _0 = reader.ReadString();
+                System.String vibration = reader.ReadString();
 
-                elem.Vibrations.Add(_0);
+                elem.Vibrations.Add(vibration);
             }
         }
 
