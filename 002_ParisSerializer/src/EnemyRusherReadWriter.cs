@@ -63,9 +63,9 @@ namespace ParisSerializer
             reading.AttackWhileMoving = reader.ReadBoolean();
             {
                 // A Range is stored as two singles, Min then Max, with no length prefix.
-                float v0 = reader.ReadSingle();
-                float v1 = reader.ReadSingle();
-                reading.BoundsY = new Range(v0, v1);
+                float min = reader.ReadSingle();
+                float max = reader.ReadSingle();
+                reading.BoundsY = new Range(min, max);
             }
             reading.CanGetUp = reader.ReadBoolean();
             reading.CanRusherAttack = reader.ReadBoolean();
@@ -75,37 +75,37 @@ namespace ParisSerializer
             {
                 // A DifficultyFloat is three singles in the order Easy, Normal, Hard, as Write
                 // emits them.
-                float v2 = reader.ReadSingle();
-                float v3 = reader.ReadSingle();
-                float v4 = reader.ReadSingle();
-                reading.CloseRangeAttackCooldown = new DifficultyFloat(v2, v3, v4);
+                float easy = reader.ReadSingle();
+                float normal = reader.ReadSingle();
+                float hard = reader.ReadSingle();
+                reading.CloseRangeAttackCooldown = new DifficultyFloat(easy, normal, hard);
             }
             {
-                float v5 = reader.ReadSingle();
-                float v6 = reader.ReadSingle();
-                reading.CloseRangeAttackDetectionDepth = new Range(v5, v6);
+                float min = reader.ReadSingle();
+                float max = reader.ReadSingle();
+                reading.CloseRangeAttackDetectionDepth = new Range(min, max);
             }
             reading.CloseRangeAttackDetectionWidth = reader.ReadSingle();
             reading.CooldownSpeedFactorIncrease = reader.ReadSingle();
             {
-                float v7 = reader.ReadSingle();
-                float v8 = reader.ReadSingle();
-                reading.CooldownSpeedFactorRange = new Range(v7, v8);
+                float min = reader.ReadSingle();
+                float max = reader.ReadSingle();
+                reading.CooldownSpeedFactorRange = new Range(min, max);
             }
             reading.CounterAttack = (DerivedAttackID<EnemyAttackStats>)BinaryContentManager.Singleton.Read(reader);
             {
-                float v9 = reader.ReadSingle();
-                float v10 = reader.ReadSingle();
-                float v11 = reader.ReadSingle();
-                reading.CounterAttackCooldown = new DifficultyFloat(v9, v10, v11);
+                float easy = reader.ReadSingle();
+                float normal = reader.ReadSingle();
+                float hard = reader.ReadSingle();
+                reading.CounterAttackCooldown = new DifficultyFloat(easy, normal, hard);
             }
             reading.CreatorDamageAttack = (DerivedAttackID<MeleeAttackStats>)BinaryContentManager.Singleton.Read(reader);
             reading.DamageCreatorOnKO = reader.ReadBoolean();
             {
-                float v12 = reader.ReadSingle();
-                float v13 = reader.ReadSingle();
-                float v14 = reader.ReadSingle();
-                reading.DustFXOffset = new Vector3(v12, v13, v14);
+                float x = reader.ReadSingle();
+                float y = reader.ReadSingle();
+                float z = reader.ReadSingle();
+                reading.DustFXOffset = new Vector3(x, y, z);
             }
             reading.ExplodeAttack = (DerivedAttackID<MeleeAttackStats>)BinaryContentManager.Singleton.Read(reader);
             reading.ExplodeSound = (SoundID)BinaryContentManager.Singleton.Read(reader);
@@ -122,10 +122,10 @@ namespace ParisSerializer
             reading.RiderPath = reader.ReadString();
             reading.RiderSpawnHorizontalSpeed = reader.ReadSingle();
             {
-                float v15 = reader.ReadSingle();
-                float v16 = reader.ReadSingle();
-                float v17 = reader.ReadSingle();
-                reading.RiderSpawnOffset = new Vector3(v15, v16, v17);
+                float x = reader.ReadSingle();
+                float y = reader.ReadSingle();
+                float z = reader.ReadSingle();
+                reading.RiderSpawnOffset = new Vector3(x, y, z);
             }
             reading.RiderSpawnVerticalSpeed = reader.ReadSingle();
             reading.RushAimAtPlayer = reader.ReadBoolean();
@@ -203,9 +203,9 @@ namespace ParisSerializer
             writer.Write(writing.RushIgnoreToken);
             // The count is written before the items, so Read knows how many singles to take.
             writer.Write(writing.RushLanesY.Count);
-            foreach (float v0 in writing.RushLanesY)
+            foreach (float laneY in writing.RushLanesY)
             {
-                writer.Write(v0);
+                writer.Write(laneY);
             }
             writer.Write(writing.ShowWarningAnimation);
             writer.Write(writing.SlidingDeceleration);

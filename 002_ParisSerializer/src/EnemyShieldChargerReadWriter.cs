@@ -43,18 +43,18 @@ namespace ParisSerializer
             // Field order mirrors Write; any reordering misaligns every value that follows.
             reading.ChargeAnticOutscreenAdditionalTime = reader.ReadSingle();
             {
-                float v0 = reader.ReadSingle();
-                float v1 = reader.ReadSingle();
-                float v2 = reader.ReadSingle();
-                reading.ChargeAnticTime = new DifficultyFloat(v0, v1, v2);
+                float easy = reader.ReadSingle();
+                float normal = reader.ReadSingle();
+                float hard = reader.ReadSingle();
+                reading.ChargeAnticTime = new DifficultyFloat(easy, normal, hard);
             }
             {
                 // A DifficultyInt is three Int32 values in Easy, Normal, Hard order, unlike the
                 // single-based DifficultyFloat.
-                int v3 = reader.ReadInt32();
-                int v4 = reader.ReadInt32();
-                int v5 = reader.ReadInt32();
-                reading.ChargeAttackTime = new DifficultyInt(v3, v4, v5);
+                int easy = reader.ReadInt32();
+                int normal = reader.ReadInt32();
+                int hard = reader.ReadInt32();
+                reading.ChargeAttackTime = new DifficultyInt(easy, normal, hard);
             }
             // The sound references are read through the content manager in the same order Save
             // wrote them.
@@ -62,10 +62,10 @@ namespace ParisSerializer
             reading.HitWallSound = (SoundID)BinaryContentManager.Singleton.Read(reader);
             reading.SpawnSound = (SoundID)BinaryContentManager.Singleton.Read(reader);
             {
-                float v6 = reader.ReadSingle();
-                float v7 = reader.ReadSingle();
-                float v8 = reader.ReadSingle();
-                reading.VulnerableTimeAfterWallHit = new DifficultyFloat(v6, v7, v8);
+                float easy = reader.ReadSingle();
+                float normal = reader.ReadSingle();
+                float hard = reader.ReadSingle();
+                reading.VulnerableTimeAfterWallHit = new DifficultyFloat(easy, normal, hard);
             }
         }
         /// <summary>

@@ -51,17 +51,17 @@ namespace ParisSerializer
             reading.AttackRepeatCount = reader.ReadInt32();
             reading.AttackSpeedMultiplier = reader.ReadSingle();
             {
-                float v0 = reader.ReadSingle();
-                float v1 = reader.ReadSingle();
-                reading.AttackZone = new Range(v0, v1);
+                float min = reader.ReadSingle();
+                float max = reader.ReadSingle();
+                reading.AttackZone = new Range(min, max);
             }
             reading.DropActorId = reader.ReadString();
             reading.DropSpawnAnchorName = reader.ReadString();
             {
-                float v2 = reader.ReadSingle();
-                float v3 = reader.ReadSingle();
-                float v4 = reader.ReadSingle();
-                reading.DropSpawnImpulse = new Vector3(v2, v3, v4);
+                float x = reader.ReadSingle();
+                float y = reader.ReadSingle();
+                float z = reader.ReadSingle();
+                reading.DropSpawnImpulse = new Vector3(x, y, z);
             }
             // The enum is stored as its Int32 value, so renumbering its members changes what
             // existing files load as.

@@ -43,10 +43,10 @@ namespace ParisSerializer
             reading.CanTransform = reader.ReadBoolean();
             reading.MaxSplitTimes = reader.ReadInt32();
             {
-                float v0 = reader.ReadSingle();
-                float v1 = reader.ReadSingle();
-                float v2 = reader.ReadSingle();
-                reading.SplitActorImpulse = new Vector3(v0, v1, v2);
+                float x = reader.ReadSingle();
+                float y = reader.ReadSingle();
+                float z = reader.ReadSingle();
+                reading.SplitActorImpulse = new Vector3(x, y, z);
             }
             reading.SplitAfterTime = reader.ReadSingle();
             reading.SplitAnim = (AnimationID)BinaryContentManager.Singleton.Read(reader);
@@ -64,12 +64,12 @@ namespace ParisSerializer
             reading.TeleportInAnimation = (AnimationID)BinaryContentManager.Singleton.Read(reader);
             reading.TeleportOutAnimation = (AnimationID)BinaryContentManager.Singleton.Read(reader);
             {
-                float v3 = reader.ReadSingle();
-                float v4 = reader.ReadSingle();
-                float v5 = reader.ReadSingle();
+                float x = reader.ReadSingle();
+                float y = reader.ReadSingle();
+                float z = reader.ReadSingle();
                 // The property is spelled TranformedActorImpulse, and Write uses the same name, so
                 // the two stay in step.
-                reading.TranformedActorImpulse = new Vector3(v3, v4, v5);
+                reading.TranformedActorImpulse = new Vector3(x, y, z);
             }
             reading.TransformAfterTime = reader.ReadSingle();
             reading.TransformAnim = (AnimationID)BinaryContentManager.Singleton.Read(reader);

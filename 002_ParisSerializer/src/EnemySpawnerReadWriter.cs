@@ -47,10 +47,10 @@ namespace ParisSerializer
             reading.SpawnHorizontalSpeed = reader.ReadSingle();
             reading.SpawnObjectId = reader.ReadString();
             {
-                float v0 = reader.ReadSingle();
-                float v1 = reader.ReadSingle();
-                float v2 = reader.ReadSingle();
-                reading.SpawnOffset = new Vector3(v0, v1, v2);
+                float x = reader.ReadSingle();
+                float y = reader.ReadSingle();
+                float z = reader.ReadSingle();
+                reading.SpawnOffset = new Vector3(x, y, z);
             }
             reading.SpawnVerticalSpeed = reader.ReadSingle();
         }
