@@ -70,11 +70,11 @@ namespace ParisSerializer
             // save and load.
             annihilus.NegativeRainGroundMarkerFX = reader.ReadString();
             // The impact zone is four Int32 values in X, Y, Width, Height order.
-            int num = reader.ReadInt32();
-            int num2 = reader.ReadInt32();
-            int num3 = reader.ReadInt32();
-            int num4 = reader.ReadInt32();
-            annihilus.NegativeRainImpactZone = new Microsoft.Xna.Framework.Rectangle(num, num2, num3, num4);
+            int impactZoneX = reader.ReadInt32();
+            int impactZoneY = reader.ReadInt32();
+            int impactZoneWidth = reader.ReadInt32();
+            int impactZoneHeight = reader.ReadInt32();
+            annihilus.NegativeRainImpactZone = new Microsoft.Xna.Framework.Rectangle(impactZoneX, impactZoneY, impactZoneWidth, impactZoneHeight);
             annihilus.NegativeRainMeteorSpawnDistance = reader.ReadInt32();
             annihilus.NegativeRainSoundLoop = (SoundID)BinaryContentManager.Singleton.Read(reader);
             annihilus.NegativeRainStartDelay = reader.ReadSingle();
@@ -89,20 +89,20 @@ namespace ParisSerializer
             annihilus.NegativeWavePosOffsetX = reader.ReadInt32();
             annihilus.NegativeWaveProjPerWave = reader.ReadInt32();
             // Each projectile range is two singles, Min then Max: X first, then Y.
-            float num5 = reader.ReadSingle();
-            float num6 = reader.ReadSingle();
-            annihilus.NegativeWaveProjRangeX = new Paris.Engine.Types.Range(num5, num6);
-            float num7 = reader.ReadSingle();
-            float num8 = reader.ReadSingle();
-            annihilus.NegativeWaveProjRangeY = new Paris.Engine.Types.Range(num7, num8);
+            float projRangeXMin = reader.ReadSingle();
+            float projRangeXMax = reader.ReadSingle();
+            annihilus.NegativeWaveProjRangeX = new Paris.Engine.Types.Range(projRangeXMin, projRangeXMax);
+            float projRangeYMin = reader.ReadSingle();
+            float projRangeYMax = reader.ReadSingle();
+            annihilus.NegativeWaveProjRangeY = new Paris.Engine.Types.Range(projRangeYMin, projRangeYMax);
             annihilus.NegativeWaveProjStartOffsetX = reader.ReadInt32();
             annihilus.NegativeWaveSoundLoop = (SoundID)BinaryContentManager.Singleton.Read(reader);
             annihilus.RainBombVOCooldownDuration = reader.ReadSingle();
             // The voice-line list has a count prefix followed by that many entries. A count of
             // zero reads no entries. Items are appended to the existing RainBombVOs list, so a
             // reused object that already holds entries keeps them and gains the new ones.
-            int num9 = reader.ReadInt32();
-            for (int i = 0; i < num9; i++)
+            int rainBombVOCount = reader.ReadInt32();
+            for (int i = 0; i < rainBombVOCount; i++)
             {
                 CharacterVOInfo item = (CharacterVOInfo)BinaryContentManager.Singleton.Read(reader);
                 annihilus.RainBombVOs.Add(item);

@@ -56,11 +56,11 @@ namespace ParisSerializer
             basicShadowAnimatedGameObject.BlobAnimation = (AnimationID)BinaryContentManager.Singleton.Read(reader);
             // The detection zone is stored as four Int32 values in X, Y, Width, Height order,
             // matching the four writes in Write.
-            int num = reader.ReadInt32();
-            int num2 = reader.ReadInt32();
-            int num3 = reader.ReadInt32();
-            int num4 = reader.ReadInt32();
-            basicShadowAnimatedGameObject.ShadowDetectionZone = new Microsoft.Xna.Framework.Rectangle(num, num2, num3, num4);
+            int zoneX = reader.ReadInt32();
+            int zoneY = reader.ReadInt32();
+            int zoneWidth = reader.ReadInt32();
+            int zoneHeight = reader.ReadInt32();
+            basicShadowAnimatedGameObject.ShadowDetectionZone = new Microsoft.Xna.Framework.Rectangle(zoneX, zoneY, zoneWidth, zoneHeight);
             basicShadowAnimatedGameObject.ShadowEnabled = reader.ReadBoolean();
             basicShadowAnimatedGameObject.ShadowFloorHeightOverride = reader.ReadSingle();
         }

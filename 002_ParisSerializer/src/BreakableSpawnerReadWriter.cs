@@ -49,9 +49,9 @@ namespace ParisSerializer
 
             // DelayBetweenSpawns is a Range stored as two singles, Min then Max; for example, 1.5
             // and 3.0 rebuild Range(1.5, 3.0).
-            float num = reader.ReadSingle();
-            float num2 = reader.ReadSingle();
-            breakableSpawner.DelayBetweenSpawns = new Paris.Engine.Types.Range(num, num2);
+            float delayMin = reader.ReadSingle();
+            float delayMax = reader.ReadSingle();
+            breakableSpawner.DelayBetweenSpawns = new Paris.Engine.Types.Range(delayMin, delayMax);
             breakableSpawner.InitialSpawnDelay = reader.ReadSingle();
             breakableSpawner.MaxActiveSpawns = reader.ReadInt32();
             breakableSpawner.NeedsToBeFullyVisibleOnScreen = reader.ReadBoolean();

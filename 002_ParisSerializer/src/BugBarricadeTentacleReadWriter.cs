@@ -48,9 +48,9 @@ namespace ParisSerializer
 
             // Acceleration is a Vector2 stored as two singles, X then Y; for example, 0.5 and -2
             // rebuild Vector2(0.5, -2).
-            float num = reader.ReadSingle();
-            float num2 = reader.ReadSingle();
-            bugBarricadeTentacle.Acceleration = new Microsoft.Xna.Framework.Vector2(num, num2);
+            float accelerationX = reader.ReadSingle();
+            float accelerationY = reader.ReadSingle();
+            bugBarricadeTentacle.Acceleration = new Microsoft.Xna.Framework.Vector2(accelerationX, accelerationY);
             bugBarricadeTentacle.AutomaticAttackTimeout = reader.ReadSingle();
             // The animation ID is read through the content manager, between the timeout and
             // MaxSpeed, matching the order in Write.

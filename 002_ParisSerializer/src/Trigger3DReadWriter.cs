@@ -40,8 +40,8 @@ namespace ParisSerializer
             Trigger3D trigger3D = (Trigger3D)obj;
             trigger3D.OnlyTriggerWhenVisibleOnScreen = reader.ReadBoolean();
             // Count of target handles. Zero means the loop reads no items.
-            int num = reader.ReadInt32();
-            for (int item = 0; item < num; item++)
+            int targetCount = reader.ReadInt32();
+            for (int item = 0; item < targetCount; item++)
             {
                 // Each handle is read through the content manager, which matches the Save call in
                 // Write.

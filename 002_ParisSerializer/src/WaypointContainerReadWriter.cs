@@ -39,8 +39,8 @@ namespace ParisSerializer
             waypointContainer.AllowGoIndicator = reader.ReadBoolean();
             // Number of waypoints that follow. Each one is read through the content manager as a
             // WaypointInfo.
-            int num = reader.ReadInt32();
-            for (int item = 0; item < num; item++)
+            int waypointCount = reader.ReadInt32();
+            for (int item = 0; item < waypointCount; item++)
             {
                 WaypointInfo waypointInfo = (WaypointInfo)BinaryContentManager.Singleton.Read(reader);
                 // Waypoints keep their stored order and are appended to the existing Waypoints
