@@ -39,7 +39,7 @@ namespace ParisSerializer
             //Read from parent
             base.Read(reader, ref obj);
 
-            var obj2 = ((Paris.Game.Actor.Armadillo)obj);
+            var armadillo = ((Paris.Game.Actor.Armadillo)obj);
 
 
 
@@ -62,7 +62,7 @@ namespace ParisSerializer
 
 
 
-            var obj2 = (Paris.Game.Actor.Armadillo)obj;
+            var armadillo = (Paris.Game.Actor.Armadillo)obj;
 
 
 
@@ -70,7 +70,7 @@ namespace ParisSerializer
 
         public override List<string> GetDependencies(object obj)
         {
-            var obj2 = (Paris.Game.Actor.Armadillo)obj;
+            var armadillo = (Paris.Game.Actor.Armadillo)obj;
 
             List<string> dependencies = base.GetDependencies(obj);
 

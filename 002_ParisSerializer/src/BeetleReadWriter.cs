@@ -36,18 +36,18 @@ namespace ParisSerializer
             //Read from parent
             base.Read(reader, ref obj);
 
-            var obj2 = ((Paris.Game.Actor.Beetle)obj);
+            var beetle = ((Paris.Game.Actor.Beetle)obj);
 
 
 
 
             // The beam timings follow the boss fields, in the same order Write emits them.
-            obj2.ElectroBeamDuration = reader.ReadSingle();
-            obj2.ElectroBeamEnterScreenSpeed = reader.ReadSingle();
-            obj2.ElectroBeamLeaveScreenAcceleration = reader.ReadSingle();
-            obj2.ElectroBeamLeaveScreenSpeed = reader.ReadSingle();
-            obj2.ElectroBeamMovementSpeed = reader.ReadSingle();
-            obj2.ElectroBeamRerouteTime = reader.ReadSingle();
+            beetle.ElectroBeamDuration = reader.ReadSingle();
+            beetle.ElectroBeamEnterScreenSpeed = reader.ReadSingle();
+            beetle.ElectroBeamLeaveScreenAcceleration = reader.ReadSingle();
+            beetle.ElectroBeamLeaveScreenSpeed = reader.ReadSingle();
+            beetle.ElectroBeamMovementSpeed = reader.ReadSingle();
+            beetle.ElectroBeamRerouteTime = reader.ReadSingle();
 
 
         }
@@ -66,7 +66,7 @@ namespace ParisSerializer
 
 
 
-            var obj2 = (Paris.Game.Actor.Beetle)obj;
+            var beetle = (Paris.Game.Actor.Beetle)obj;
 
 
 
@@ -75,17 +75,17 @@ namespace ParisSerializer
 
 
             // Must stay in step with the order of the reads in Read.
-            writer.Write(obj2.ElectroBeamDuration);
-            writer.Write(obj2.ElectroBeamEnterScreenSpeed);
-            writer.Write(obj2.ElectroBeamLeaveScreenAcceleration);
-            writer.Write(obj2.ElectroBeamLeaveScreenSpeed);
-            writer.Write(obj2.ElectroBeamMovementSpeed);
-            writer.Write(obj2.ElectroBeamRerouteTime);
+            writer.Write(beetle.ElectroBeamDuration);
+            writer.Write(beetle.ElectroBeamEnterScreenSpeed);
+            writer.Write(beetle.ElectroBeamLeaveScreenAcceleration);
+            writer.Write(beetle.ElectroBeamLeaveScreenSpeed);
+            writer.Write(beetle.ElectroBeamMovementSpeed);
+            writer.Write(beetle.ElectroBeamRerouteTime);
         }
 
         public override List<string> GetDependencies(object obj)
         {
-            var obj2 = (Paris.Game.Actor.Beetle)obj;
+            var beetle = (Paris.Game.Actor.Beetle)obj;
 
             List<string> dependencies = base.GetDependencies(obj);
 

@@ -36,24 +36,24 @@ namespace ParisSerializer
             //Read from parent
             base.Read(reader, ref obj);
 
-            var obj2 = ((Paris.Game.Actor.Modok)obj);
+            var modok = ((Paris.Game.Actor.Modok)obj);
 
 
 
 
             // The five angle values are Int32 and come before the six Single durations; swapping a
             // type or position shifts every later field.
-            obj2.MobileBladesAngleAmplitudeBetween = reader.ReadInt32();
-            obj2.MobileBladesAngleAmplitudeGroundFly = reader.ReadInt32();
-            obj2.MobileBladesAnglePositionBetween = reader.ReadInt32();
-            obj2.MobileBladesAnglePositionFly = reader.ReadInt32();
-            obj2.MobileBladesAnglePositionGround = reader.ReadInt32();
-            obj2.MobileBladesDisappearDuration = reader.ReadSingle();
-            obj2.MobileBladesRecoveryDuration = reader.ReadSingle();
-            obj2.MobileBladesRecoveryEnragedDuration = reader.ReadSingle();
-            obj2.MobileBladesRotationPeriod = reader.ReadSingle();
-            obj2.MobileBladesStaticDuration = reader.ReadSingle();
-            obj2.MobileBladesStaticEnragedDuration = reader.ReadSingle();
+            modok.MobileBladesAngleAmplitudeBetween = reader.ReadInt32();
+            modok.MobileBladesAngleAmplitudeGroundFly = reader.ReadInt32();
+            modok.MobileBladesAnglePositionBetween = reader.ReadInt32();
+            modok.MobileBladesAnglePositionFly = reader.ReadInt32();
+            modok.MobileBladesAnglePositionGround = reader.ReadInt32();
+            modok.MobileBladesDisappearDuration = reader.ReadSingle();
+            modok.MobileBladesRecoveryDuration = reader.ReadSingle();
+            modok.MobileBladesRecoveryEnragedDuration = reader.ReadSingle();
+            modok.MobileBladesRotationPeriod = reader.ReadSingle();
+            modok.MobileBladesStaticDuration = reader.ReadSingle();
+            modok.MobileBladesStaticEnragedDuration = reader.ReadSingle();
 
 
         }
@@ -72,7 +72,7 @@ namespace ParisSerializer
 
 
 
-            var obj2 = (Paris.Game.Actor.Modok)obj;
+            var modok = (Paris.Game.Actor.Modok)obj;
 
 
 
@@ -81,22 +81,22 @@ namespace ParisSerializer
 
 
             // The order and types must match Read exactly: five ints, then six floats.
-            writer.Write(obj2.MobileBladesAngleAmplitudeBetween);
-            writer.Write(obj2.MobileBladesAngleAmplitudeGroundFly);
-            writer.Write(obj2.MobileBladesAnglePositionBetween);
-            writer.Write(obj2.MobileBladesAnglePositionFly);
-            writer.Write(obj2.MobileBladesAnglePositionGround);
-            writer.Write(obj2.MobileBladesDisappearDuration);
-            writer.Write(obj2.MobileBladesRecoveryDuration);
-            writer.Write(obj2.MobileBladesRecoveryEnragedDuration);
-            writer.Write(obj2.MobileBladesRotationPeriod);
-            writer.Write(obj2.MobileBladesStaticDuration);
-            writer.Write(obj2.MobileBladesStaticEnragedDuration);
+            writer.Write(modok.MobileBladesAngleAmplitudeBetween);
+            writer.Write(modok.MobileBladesAngleAmplitudeGroundFly);
+            writer.Write(modok.MobileBladesAnglePositionBetween);
+            writer.Write(modok.MobileBladesAnglePositionFly);
+            writer.Write(modok.MobileBladesAnglePositionGround);
+            writer.Write(modok.MobileBladesDisappearDuration);
+            writer.Write(modok.MobileBladesRecoveryDuration);
+            writer.Write(modok.MobileBladesRecoveryEnragedDuration);
+            writer.Write(modok.MobileBladesRotationPeriod);
+            writer.Write(modok.MobileBladesStaticDuration);
+            writer.Write(modok.MobileBladesStaticEnragedDuration);
         }
 
         public override List<string> GetDependencies(object obj)
         {
-            var obj2 = (Paris.Game.Actor.Modok)obj;
+            var modok = (Paris.Game.Actor.Modok)obj;
 
             List<string> dependencies = base.GetDependencies(obj);
 
