@@ -167,11 +167,11 @@ namespace Paris.Game.Actor
     {
       // Chaining continues only while a charge was stored at a wall hit and the counter is below
       // the count for the current difficulty.
-      bool flag = this._recurringAttack != null && this._currentChargeAttackCounter < this.ChargeAttackTime.Get(GameInfo.Singleton.DifficultySetting);
+      bool keepCharging = this._recurringAttack != null && this._currentChargeAttackCounter < this.ChargeAttackTime.Get(GameInfo.Singleton.DifficultySetting);
       switch (stateStep)
       {
         case StateStep.OnUpdate:
-          if (flag)
+          if (keepCharging)
           {
             // Restores the stored charge, because the idle, roaming and seeking states may have
             // changed CurrentAttack while passing through.
@@ -186,7 +186,7 @@ namespace Paris.Game.Actor
           this._recurringAttack = (MeleeAttackStats) null;
           break;
       }
-      return flag;
+      return keepCharging;
     }
 
     protected Vector2 GetChargeAngle(Vector2 targetPosition)
