@@ -316,7 +316,6 @@ public class PossessedPhylaVell : Boss
                 {
                     if (CurrentAttackPhase == AttackPhase.Contact)
                     {
-                        //STEP 3
                         CurrentAttackPhase = AttackPhase.Recovery;
                         PlayAnimation(CurrentAttack.AnimNormal.AnimRecovery.ID);
                             
