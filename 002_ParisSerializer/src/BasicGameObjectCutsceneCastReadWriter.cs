@@ -41,27 +41,27 @@ namespace ParisSerializer
                     o.AnimationSetPath = reader.ReadString();
                     ((Paris.Engine.Cutscenes.CutsceneCast)o).HorizontalFlipped = reader.ReadBoolean();
                     {
-                        System.Single __x27562 = reader.ReadSingle();
-                        System.Single __y27563 = reader.ReadSingle();
-                        System.Single __z27564 = reader.ReadSingle();
-                        ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition = new Vector3(__x27562, __y27563, __z27564);
+                        System.Single x = reader.ReadSingle();
+                        System.Single y = reader.ReadSingle();
+                        System.Single z = reader.ReadSingle();
+                        ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition = new Vector3(x, y, z);
                     }
                     ((Paris.Engine.Cutscenes.CutsceneCast)o).IsVisible = reader.ReadBoolean();
                     {
-                        System.Single __x27565 = reader.ReadSingle();
-                        System.Single __y27566 = reader.ReadSingle();
-                        System.Single __z27567 = reader.ReadSingle();
-                        ((Paris.Engine.Cutscenes.CutsceneCast)o).Position = new Vector3(__x27565, __y27566, __z27567);
+                        System.Single x = reader.ReadSingle();
+                        System.Single y = reader.ReadSingle();
+                        System.Single z = reader.ReadSingle();
+                        ((Paris.Engine.Cutscenes.CutsceneCast)o).Position = new Vector3(x, y, z);
                     }
                     // Empty strings here may stand for null values, because Write stores null
                     // strings as "".
                     o.StartAnimation = reader.ReadString();
                     o.StartHorizontalFlipped = reader.ReadBoolean();
                     {
-                        System.Single __x27568 = reader.ReadSingle();
-                        System.Single __y27569 = reader.ReadSingle();
-                        System.Single __z27570 = reader.ReadSingle();
-                        o.StartPosition = new Vector3(__x27568, __y27569, __z27570);
+                        System.Single x = reader.ReadSingle();
+                        System.Single y = reader.ReadSingle();
+                        System.Single z = reader.ReadSingle();
+                        o.StartPosition = new Vector3(x, y, z);
                     }
                     o.TexturePath = reader.ReadString();
         
@@ -77,31 +77,31 @@ namespace ParisSerializer
                 writer.Write((o.AnimationSetPath == null ? "" : o.AnimationSetPath));
                 writer.Write(((Paris.Engine.Cutscenes.CutsceneCast)o).HorizontalFlipped);
                 {
-                    System.Single __x27562 = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.X;
-                    writer.Write(__x27562);
-                    System.Single __y27563 = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.Y;
-                    writer.Write(__y27563);
-                    System.Single __z27564 = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.Z;
-                    writer.Write(__z27564);
+                    System.Single x = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.X;
+                    writer.Write(x);
+                    System.Single y = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.Y;
+                    writer.Write(y);
+                    System.Single z = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.Z;
+                    writer.Write(z);
                 }
                 writer.Write(((Paris.Engine.Cutscenes.CutsceneCast)o).IsVisible);
                 {
-                    System.Single __x27565 = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.X;
-                    writer.Write(__x27565);
-                    System.Single __y27566 = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.Y;
-                    writer.Write(__y27566);
-                    System.Single __z27567 = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.Z;
-                    writer.Write(__z27567);
+                    System.Single x = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.X;
+                    writer.Write(x);
+                    System.Single y = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.Y;
+                    writer.Write(y);
+                    System.Single z = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.Z;
+                    writer.Write(z);
                 }
                 writer.Write((o.StartAnimation == null ? "" : o.StartAnimation));
                 writer.Write(o.StartHorizontalFlipped);
                 {
-                    System.Single __x27568 = o.StartPosition.X;
-                    writer.Write(__x27568);
-                    System.Single __y27569 = o.StartPosition.Y;
-                    writer.Write(__y27569);
-                    System.Single __z27570 = o.StartPosition.Z;
-                    writer.Write(__z27570);
+                    System.Single x = o.StartPosition.X;
+                    writer.Write(x);
+                    System.Single y = o.StartPosition.Y;
+                    writer.Write(y);
+                    System.Single z = o.StartPosition.Z;
+                    writer.Write(z);
                 }
                 // Null is written as "" to avoid the ArgumentNullException that BinaryWriter
                 // throws for null strings.

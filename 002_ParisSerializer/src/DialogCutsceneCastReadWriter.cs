@@ -45,9 +45,9 @@ namespace ParisSerializer
 	        {
                         // Fields are read in exactly the order Write emits them. Reordering one
                         // side without the other shifts every later field.
-                        System.Single __x27579 = reader.ReadSingle();
-                        System.Single __y27580 = reader.ReadSingle();
-                        o.BoxSize = new Vector2(__x27579, __y27580);
+                        System.Single x = reader.ReadSingle();
+                        System.Single y = reader.ReadSingle();
+                        o.BoxSize = new Vector2(x, y);
                     }
                     // A null path is saved as "" by Write, so it comes back as an empty string and
                     // never as null.
@@ -56,53 +56,53 @@ namespace ParisSerializer
                     {
                         // A colour takes four bytes, in R, G, B, A order. For example, opaque red
                         // is stored as 255, 0, 0, 255.
-                        byte __rRed27576 = reader.ReadByte();
-                        byte __rGreen27577 = reader.ReadByte();
-                        byte __rBlue27578 = reader.ReadByte();
-                        byte __rAlpha27579 = reader.ReadByte();
+                        byte red = reader.ReadByte();
+                        byte green = reader.ReadByte();
+                        byte blue = reader.ReadByte();
+                        byte alpha = reader.ReadByte();
                         // The bytes are widened to int only to call the int constructor. Values of
                         // 0–255 pass through unchanged.
-                        o.DropShadowColor = new Color((int)__rRed27576, (int)__rGreen27577, (int)__rBlue27578, (int)__rAlpha27579);
+                        o.DropShadowColor = new Color((int)red, (int)green, (int)blue, (int)alpha);
                     }
                     {
-                        System.Single __x27581 = reader.ReadSingle();
-                        System.Single __y27582 = reader.ReadSingle();
-                        o.DropShadowOffset = new Vector2(__x27581, __y27582);
+                        System.Single x = reader.ReadSingle();
+                        System.Single y = reader.ReadSingle();
+                        o.DropShadowOffset = new Vector2(x, y);
                     }
                     {
-                        System.Single __x27583 = reader.ReadSingle();
-                        System.Single __y27584 = reader.ReadSingle();
-                        System.Single __z27585 = reader.ReadSingle();
-                        ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition = new Vector3(__x27583, __y27584, __z27585);
+                        System.Single x = reader.ReadSingle();
+                        System.Single y = reader.ReadSingle();
+                        System.Single z = reader.ReadSingle();
+                        ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition = new Vector3(x, y, z);
                     }
                     o.IsInteractive = reader.ReadBoolean();
                     {
-                        System.Single __x27586 = reader.ReadSingle();
-                        System.Single __y27587 = reader.ReadSingle();
-                        o.LineOffset = new Vector2(__x27586, __y27587);
+                        System.Single x = reader.ReadSingle();
+                        System.Single y = reader.ReadSingle();
+                        o.LineOffset = new Vector2(x, y);
                     }
                     o.MoreArrowPath = reader.ReadString();
                     {
-                        System.Single __x27588 = reader.ReadSingle();
-                        System.Single __y27589 = reader.ReadSingle();
-                        System.Single __z27590 = reader.ReadSingle();
-                        ((Paris.Engine.Cutscenes.CutsceneCast)o).Position = new Vector3(__x27588, __y27589, __z27590);
+                        System.Single x = reader.ReadSingle();
+                        System.Single y = reader.ReadSingle();
+                        System.Single z = reader.ReadSingle();
+                        ((Paris.Engine.Cutscenes.CutsceneCast)o).Position = new Vector3(x, y, z);
                     }
                     {
-                        byte __rRed27591 = reader.ReadByte();
-                        byte __rGreen27592 = reader.ReadByte();
-                        byte __rBlue27593 = reader.ReadByte();
-                        byte __rAlpha27594 = reader.ReadByte();
-                        o.TextColor = new Color((int)__rRed27591, (int)__rGreen27592, (int)__rBlue27593, (int)__rAlpha27594);
+                        byte red = reader.ReadByte();
+                        byte green = reader.ReadByte();
+                        byte blue = reader.ReadByte();
+                        byte alpha = reader.ReadByte();
+                        o.TextColor = new Color((int)red, (int)green, (int)blue, (int)alpha);
                     }
                     // The font and the sound are written through BinaryContentManager, which
                     // records their type. They are read back the same way and then cast to their
                     // type.
                     o.TextFont = (Paris.Engine.Graphics.Font.FontID)BinaryContentManager.Singleton.Read(reader);
                     {
-                        System.Single __x27595 = reader.ReadSingle();
-                        System.Single __y27596 = reader.ReadSingle();
-                        o.TextOffset = new Vector2(__x27595, __y27596);
+                        System.Single x = reader.ReadSingle();
+                        System.Single y = reader.ReadSingle();
+                        o.TextOffset = new Vector2(x, y);
                     }
                     o.TextSound = (Paris.Engine.Audio.SoundID)BinaryContentManager.Singleton.Read(reader);
                     o.TextSoundEnabled = reader.ReadBoolean();
@@ -117,10 +117,10 @@ namespace ParisSerializer
 	        base.Write(writer, obj, writeType);
 	        DialogCutsceneCast o = (DialogCutsceneCast)obj;
 	        {
-                    System.Single __x27579 = o.BoxSize.X;
-                    writer.Write(__x27579);
-                    System.Single __y27580 = o.BoxSize.Y;
-                    writer.Write(__y27580);
+                    System.Single x = o.BoxSize.X;
+                    writer.Write(x);
+                    System.Single y = o.BoxSize.Y;
+                    writer.Write(y);
                 }
                 // BinaryWriter.Write(string) throws on null. Null paths are therefore stored as
                 // "".
@@ -128,65 +128,65 @@ namespace ParisSerializer
                 writer.Write(o.CenterText);
                 {
                     {
-                        byte __rRed27576 = o.DropShadowColor.R;
-                        writer.Write(__rRed27576);
-                        byte __rGreen27577 = o.DropShadowColor.G;
-                        writer.Write(__rGreen27577);
-                        byte __rBlue27578 = o.DropShadowColor.B;
-                        writer.Write(__rBlue27578);
-                        byte __rAlpha27579 = o.DropShadowColor.A;
-                        writer.Write(__rAlpha27579);
+                        byte red = o.DropShadowColor.R;
+                        writer.Write(red);
+                        byte green = o.DropShadowColor.G;
+                        writer.Write(green);
+                        byte blue = o.DropShadowColor.B;
+                        writer.Write(blue);
+                        byte alpha = o.DropShadowColor.A;
+                        writer.Write(alpha);
                     }
                 }
                 {
-                    System.Single __x27581 = o.DropShadowOffset.X;
-                    writer.Write(__x27581);
-                    System.Single __y27582 = o.DropShadowOffset.Y;
-                    writer.Write(__y27582);
+                    System.Single x = o.DropShadowOffset.X;
+                    writer.Write(x);
+                    System.Single y = o.DropShadowOffset.Y;
+                    writer.Write(y);
                 }
                 {
-                    System.Single __x27583 = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.X;
-                    writer.Write(__x27583);
-                    System.Single __y27584 = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.Y;
-                    writer.Write(__y27584);
-                    System.Single __z27585 = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.Z;
-                    writer.Write(__z27585);
+                    System.Single x = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.X;
+                    writer.Write(x);
+                    System.Single y = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.Y;
+                    writer.Write(y);
+                    System.Single z = ((Paris.Engine.Cutscenes.CutsceneCast)o).InitialPosition.Z;
+                    writer.Write(z);
                 }
                 writer.Write(o.IsInteractive);
                 {
-                    System.Single __x27586 = o.LineOffset.X;
-                    writer.Write(__x27586);
-                    System.Single __y27587 = o.LineOffset.Y;
-                    writer.Write(__y27587);
+                    System.Single x = o.LineOffset.X;
+                    writer.Write(x);
+                    System.Single y = o.LineOffset.Y;
+                    writer.Write(y);
                 }
                 writer.Write((o.MoreArrowPath == null ? "" : o.MoreArrowPath));
                 {
-                    System.Single __x27588 = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.X;
-                    writer.Write(__x27588);
-                    System.Single __y27589 = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.Y;
-                    writer.Write(__y27589);
-                    System.Single __z27590 = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.Z;
-                    writer.Write(__z27590);
+                    System.Single x = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.X;
+                    writer.Write(x);
+                    System.Single y = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.Y;
+                    writer.Write(y);
+                    System.Single z = ((Paris.Engine.Cutscenes.CutsceneCast)o).Position.Z;
+                    writer.Write(z);
                 }
                 {
                     {
-                        byte __rRed27591 = o.TextColor.R;
-                        writer.Write(__rRed27591);
-                        byte __rGreen27592 = o.TextColor.G;
-                        writer.Write(__rGreen27592);
-                        byte __rBlue27593 = o.TextColor.B;
-                        writer.Write(__rBlue27593);
-                        byte __rAlpha27594 = o.TextColor.A;
-                        writer.Write(__rAlpha27594);
+                        byte red = o.TextColor.R;
+                        writer.Write(red);
+                        byte green = o.TextColor.G;
+                        writer.Write(green);
+                        byte blue = o.TextColor.B;
+                        writer.Write(blue);
+                        byte alpha = o.TextColor.A;
+                        writer.Write(alpha);
                     }
                 }
                 // The null type argument matches the plain Read call in Read.
                 BinaryContentManager.Singleton.Save(writer, o.TextFont, null);
                 {
-                    System.Single __x27595 = o.TextOffset.X;
-                    writer.Write(__x27595);
-                    System.Single __y27596 = o.TextOffset.Y;
-                    writer.Write(__y27596);
+                    System.Single x = o.TextOffset.X;
+                    writer.Write(x);
+                    System.Single y = o.TextOffset.Y;
+                    writer.Write(y);
                 }
                 BinaryContentManager.Singleton.Save(writer, o.TextSound, null);
                 writer.Write(o.TextSoundEnabled);
