@@ -240,6 +240,7 @@ namespace Paris.Tests
             Assert.Equal(new[] { "StateShieldThrow", "StateShieldless", "StateShieldCatch" }, states.GetRange(states.Count - 3, 3));
             Assert.Equal(new[] { "StateIdle", "StateSpinInPlace", "StateRecall" }, shieldStates);
             Assert.Null(shield.Scene);
+            Assert.DoesNotContain("StateShieldThrow", Run(boss, 300)); // the toss waits out its delay after the catch
         }
 
         [Fact]

@@ -596,7 +596,7 @@ namespace Paris.Game.Actor
 								ApplyNormalAttackCooldown();
 
 							// Wait until the next recover shield dropped before allowing toss again
-							_attackMeleeInstances[_shieldTossEnemyAttackIndex].Cooldown = ShieldTossAfterShieldRecoverDelay;
+							_attackRangedInstances[_shieldTossEnemyAttackIndex].Cooldown = ShieldTossAfterShieldRecoverDelay;
 
 							// Start catch or pick up animation
 							if (messageType == (int)DamageInfoEx.MessageTypes.ProjectileShieldDeflect)
