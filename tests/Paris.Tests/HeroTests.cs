@@ -220,6 +220,8 @@ namespace Paris.Tests
             }
             Press(Pad.AttackAction); // the blows have run out: this press throws her or pulls her away
             Assert.Equal((byte)Player.PlayerState.Throw, State(hero));
+            if (type == typeof(Phoenix))
+                Assert.Same(enemy, hero.GrabTarget); // her pull-away (the throw's animation) acts on the enemy she holds
         }
 
         [Fact]

@@ -345,10 +345,6 @@ namespace Paris.Game.Actor
                                     // pull-away move.
                                     _currentAttackStep = 3;
 
-                                    // The grab is released before the state changes, so Throw
-                                    // starts with no held target.
-                                    StopGrab(StopGrabReason.AttackerInterrupted);
-
                                     _fsm.ChangeState((byte)Player.PlayerState.Throw); // pull away
                                 }
                                 else
