@@ -174,6 +174,7 @@ namespace Paris.Game.Actor
                 Steps.Add(step);
             }
             FrameInterval = reader.ReadSingle();
+            FireAndForget = reader.ReadBoolean();
         }
 
         public override void Write(BinaryWriter writer)
@@ -187,6 +188,7 @@ namespace Paris.Game.Actor
                 writer.Write(i.Duration);
             }
             writer.Write(FrameInterval);
+            writer.Write(FireAndForget);
         }
     }
 }
