@@ -214,7 +214,7 @@ public abstract partial class Character : Actor2d, IDamageTaker, IHealthStat, IF
         Vector2 anchorPos = Vector2.Zero;
         if (!String.IsNullOrEmpty(projectileSpawnInfo.AnchorName))
         {
-            Animator.TryGetAnchorPointByName(projectileSpawnInfo.AnchorName, out anchorPos);
+            animator.TryGetAnchorPointByName(projectileSpawnInfo.AnchorName, out anchorPos);
         }
         else
         {
